@@ -12,8 +12,8 @@ using dravalio.schoolmaster.smhamsu;
 using dravalio.schoolmaster.subj_tong;
 using dravalio.schoolmaster.loading_form;
 using dravalio.schoolmaster.edjindo2_form2;
-using inicls;
-using kjuclass;
+using dravalio.schoolmaster.inicls;
+using dravalio.schoolmaster.kjuclass;
 
 namespace dravalio.schoolmaster.edjindo2_form
 {

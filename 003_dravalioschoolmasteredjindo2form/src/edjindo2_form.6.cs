@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.OleDb;
 using System.Drawing;
-using inicls;
+using dravalio.schoolmaster.inicls;
 using dravalio.schoolmaster.smhamsu;
 using dravalio.schoolmaster.apply_alldata;
 using dravalio.schoolmaster.g_siilsu_get;

@@ -6,7 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using dravalio.schoolmaster.edjindo2_form;
 using dravalio.schoolmaster.simple_hy;
-using image_selection = kjuclass.Form1.image_selection;
+using image_selection = dravalio.schoolmaster.kjuclass.Form1.image_selection;
 
 
 namespace dravalio.schoolmaster.edjindo2_form2

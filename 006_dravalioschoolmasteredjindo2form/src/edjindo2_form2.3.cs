@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using dravalio.schoolmaster.edjindo2_form;
 using System.Collections.Generic;
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 
 namespace dravalio.schoolmaster.edjindo2_form2
 {

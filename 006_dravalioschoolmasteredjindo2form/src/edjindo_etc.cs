@@ -6,7 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Data.OleDb;
 
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 
 namespace dravalio.schoolmaster.edjindo2_form2
 {

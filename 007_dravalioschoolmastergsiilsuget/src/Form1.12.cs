@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
-using inicls;
+using dravalio.schoolmaster.inicls;
 using dravalio.schoolmaster.edjindo2_form;
 
 

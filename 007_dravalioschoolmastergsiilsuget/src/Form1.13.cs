@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using inicls;
+using dravalio.schoolmaster.inicls;
 using edjindo2_form;
 using dravalio.schoolmaster;
 using smhamsu;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Drawing.Imaging;
-using inicls;
+using dravalio.schoolmaster.inicls;
 
 
 

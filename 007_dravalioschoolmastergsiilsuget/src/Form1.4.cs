@@ -1,4 +1,4 @@
-using inicls;
+using dravalio.schoolmaster.inicls;
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using edjindo2_form;
 using setting_enb;
-using inicls;
+using dravalio.schoolmaster.inicls;
 using sm_main;
 
 namespace dravalio.schoolmaster.g_siilsu_get

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using System.Data.OleDb;
 
-using inicls;
+using dravalio.schoolmaster.inicls;
 using dravalio.schoolmaster.edjindo2_form;
 using dravalio.schoolmaster.sm_main;
 

@@ -1,5 +1,4 @@
-using kjuclass;
-using smhamsu;
+using dravalio.schoolmaster.kjuclass;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

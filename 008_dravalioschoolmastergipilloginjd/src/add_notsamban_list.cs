@@ -1,4 +1,4 @@
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

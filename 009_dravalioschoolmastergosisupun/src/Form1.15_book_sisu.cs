@@ -4,8 +4,8 @@ using System.Windows.Forms;
 
 using System.Data.OleDb;
 
-using inicls;
-using kjuclass;
+using dravalio.schoolmaster.inicls;
+using dravalio.schoolmaster.kjuclass;
 using dravalio.schoolmaster.smhamsu;
 
 namespace dravalio.schoolmaster.gosisupun

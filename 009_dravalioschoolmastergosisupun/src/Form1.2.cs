@@ -2,10 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using g_siilsu_get;
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 using smhamsu;
 using hmake_simple;
-using inicls;
+using dravalio.schoolmaster.inicls;
 using sisucan_form;
 
 namespace dravalio.schoolmaster.gosisupun

@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.IO;
-using inicls;
+using dravalio.schoolmaster.inicls;
 using dravalio.kju_zip_class;
 using dravalio.schoolmaster.smhamsu;
 

@@ -12,7 +12,7 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.IO;
 
-using inicls;
+using dravalio.schoolmaster.inicls;
 
 using dravalio.schoolmaster.g_siilsu_get;
 

@@ -9,7 +9,7 @@ using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using HWPCONTROLLib;
 
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 
 namespace dravalio.schoolmaster.simple_hy
 {

@@ -7,10 +7,10 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 
 using HWPCONTROLLib;
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 using kju_zip_class;
 using hmake_hamsu;
-using inicls;
+using dravalio.schoolmaster.inicls;
 using smhamsu;
 using web_hamsu;
 using db_out_in;

@@ -11,8 +11,8 @@ using Microsoft.Win32;
 using AxHWPCONTROLLib;
 using HWPCONTROLLib;
 
-using kjuclass;
-using inicls;
+using dravalio.schoolmaster.kjuclass;
+using dravalio.schoolmaster.inicls;
 
 using setting_ban;
 using g_siilsu_get;

@@ -4,7 +4,7 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.Windows.Forms;
 
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 using dravalio.schoolmaster.hangsa;
 using dravalio.schoolmaster.simple;
 using System.Xml;

@@ -7,8 +7,8 @@ using HWPCONTROLLib;
 using System.Collections.Generic;
 using g_siilsu;
 
-using inicls;
-using kjuclass;
+using dravalio.schoolmaster.inicls;
+using dravalio.schoolmaster.kjuclass;
 using setting_ban;
 
 namespace dravalio.schoolmaster.simple_hy

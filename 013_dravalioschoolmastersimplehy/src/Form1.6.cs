@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using System.IO;
 using HWPCONTROLLib;
-using inicls;
+using dravalio.schoolmaster.inicls;
 using dravalio.schoolmaster;
 
 namespace dravalio.schoolmaster.simple_hy

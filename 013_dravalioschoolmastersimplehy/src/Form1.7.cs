@@ -1,6 +1,6 @@
 using AxHWPCONTROLLib;
 using HWPCONTROLLib;
-using inicls;
+using dravalio.schoolmaster.inicls;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

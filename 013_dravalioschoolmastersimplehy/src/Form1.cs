@@ -6,7 +6,7 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 using web_hamsu;
 
 namespace dravalio.schoolmaster.simple_hy {

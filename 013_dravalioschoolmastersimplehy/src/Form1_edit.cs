@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
 
-using dravalio.kjuclass;
+using dravalio.schoolmaster.kjuclass;
 using dravalio.schoolmaster.s890util;
 
 using System.Data.OleDb;

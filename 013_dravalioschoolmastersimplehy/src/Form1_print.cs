@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using inicls;
+using dravalio.schoolmaster.inicls;
 
 namespace dravalio.schoolmaster.simple_hy
 {

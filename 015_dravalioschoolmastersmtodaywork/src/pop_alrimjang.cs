@@ -4,10 +4,10 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using kjuclass;
+using dravalio.schoolmaster.kjuclass;
 using qtsuhan;
 using smhamsu;
-using inicls;
+using dravalio.schoolmaster.inicls;
 using hcls;
 
 namespace dravalio.schoolmaster.sm_todaywork

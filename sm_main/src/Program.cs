@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace dravalio.schoolmaster.sm_main
+{
+    /// <summary>
+    /// 프로그램 시작. 첫 인자로 받은 이름의 폼을 띄우고, 나머지 인자는 그 폼에 넘긴다.
+    /// 부르는 쪽이 없는 대화상자는 ShowDialog로 띄우고 돌려주는 값을 표준 출력에 쓴다.
+    /// </summary>
+    static class Program
+    {
+        private static readonly Dictionary<string, Action<string[]>> forms = new Dictionary<string, Action<string[]>>
+        {
+            { "add_banp", a => {
+                gipillogin_jd.add_banp f = new gipillogin_jd.add_banp { Preban = a.ToList() };
+                if (f.ShowDialog() == DialogResult.OK) print(f.Nae);
+            } },
+            { "add_notsamban_list", a => {
+                gipillogin_jd.add_notsamban_list f = new gipillogin_jd.add_notsamban_list();
+                print(f.ShowDialog());
+            } },
+        };
+
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Action<string[]> run;
+            if (args.Length == 0 || !forms.TryGetValue(args[0], out run))
+            {
+                Console.WriteLine(string.Join(Environment.NewLine, forms.Keys));
+                Environment.ExitCode = 1;
+                return;
+            }
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            run(args.Skip(1).ToArray());
+        }
+
+        private static void print(params object[] values)
+        {
+            foreach (object v in values)
+            {
+                if (v is IEnumerable<string>) foreach (string s in (IEnumerable<string>)v) Console.WriteLine(s);
+                else Console.WriteLine(v);
+            }
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Each test class runs in its own scratch copy of the output folder, as the start runs in the exe's folder.
+    /// </summary>
+    public abstract class InScratch : IDisposable
+    {
+        protected readonly string dir;
+        private readonly string before;
+
+        protected InScratch()
+        {
+            before = Environment.CurrentDirectory;
+            string from = AppDomain.CurrentDomain.BaseDirectory;
+            dir = Path.Combine(Path.GetTempPath(), "sm-test-" + Guid.NewGuid().ToString("N"));
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(dir, f.Substring(from.Length).TrimStart('/'));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            Environment.CurrentDirectory = dir;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = before;
+            try { Directory.Delete(dir, true); } catch { }
+        }
+    }
+
+    static class Ui
+    {
+        /// <summary>Calls a form's private member (an event handler or helper) as the form itself does.</summary>
+        public static object Call(object target, string method, params object[] args)
+        {
+            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            try { return m.Invoke(target, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        public static void Click(object form, string handler)
+        {
+            Call(form, handler, null, EventArgs.Empty);
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+
+        /// <summary>
+        /// Runs act; every popup (kjuclass.Form1) it opens is answered with the given result.
+        /// Returns the popups' texts in order.
+        /// </summary>
+        public static List<string> Answering(DialogResult answer, Action act)
+        {
+            List<string> seen = new List<string>();
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f is dravalio.schoolmaster.kjuclass.Form1 && f.Visible && f.DialogResult == DialogResult.None)
+                    {
+                        seen.Add(string.Join(" ", f.Controls.OfType<Label>().Select(l => l.Text)));
+                        f.DialogResult = answer;
+                    }
+                }
+            };
+            t.Start();
+            try { act(); }
+            finally { t.Stop(); t.Dispose(); }
+            return seen;
+        }
+    }
+}
