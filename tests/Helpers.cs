@@ -32,7 +32,7 @@ namespace Tests
             Environment.CurrentDirectory = dir;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Environment.CurrentDirectory = before;
             try { Directory.Delete(dir, true); } catch { }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Data.OleDb;
 using System.Windows.Forms;
+using dravalio.schoolmaster.sm_main;
 using dravalio.schoolmaster.gipillogin_jd;
 using Xunit;
 
@@ -44,6 +46,62 @@ namespace Tests
             Assert.True(grid[2, 0].Selected);
             Assert.Equal(DialogResult.None, f.DialogResult);
             Assert.Empty(f.Nae);
+            f.Dispose();
+        }
+    
+        private static add_notsamban_list open_notsamban(string editnae, params string[] students)
+        {
+            add_notsamban_list f = new add_notsamban_list { Editnae = editnae };
+            f.Show();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView2");
+            for (int i = 0; i < students.Length; i++)
+            {
+                string[] s = students[i].Split('-');
+                for (int k = 0; k < 3; k++) grid[k, i].Value = s[k];
+            }
+            return f;
+        }
+
+        private static List<string> groups()
+        {
+            List<string> list = new List<string>();
+            OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=gipil.mdb");
+            con.Open();
+            OleDbDataReader r = new OleDbCommand("select nae, jj from nosameban", con).ExecuteReader();
+            while (r.Read()) list.Add(r[0] + "/" + r[1]);
+            con.Close();
+            return list;
+        }
+
+        [Fact]
+        public void NotSameBanStoresTheGroupAndAnEditReplacesIt()
+        {
+            Program.make_db();
+            add_notsamban_list f = open_notsamban("", "2-5-Lee", "1-3-Kim");
+            Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "button1_Click"));
+            Assert.Equal(DialogResult.OK, f.DialogResult);
+            Assert.Equal(new[] { "2-5-Lee,1-3-Kim/1" }, groups());
+            f.Dispose();
+
+            f = open_notsamban("2-5-Lee,1-3-Kim");
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView2");
+            grid[1, 0].Value = "6";
+            Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "button1_Click"));
+            Assert.Equal(new[] { "2-6-Lee,1-3-Kim/1" }, groups());
+            f.Dispose();
+        }
+
+        [Fact]
+        public void NotSameBanNeedsTwoStudentsAndWholeRows()
+        {
+            Program.make_db();
+            add_notsamban_list f = open_notsamban("", "1-3-Kim");
+            Assert.Equal(new[] { "같은반으로 편성을 막을 학생은 2명 이상이 입력되어야합니다." }, Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "button1_Click")));
+
+            Ui.Field<DataGridView>(f, "dataGridView2")[1, 1].Value = "4";
+            Assert.Equal(new[] { "2번째 줄에 반명이 입력안되었습니다." }, Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "button1_Click")));
+            Assert.Equal(DialogResult.None, f.DialogResult);
+            Assert.Empty(groups());
             f.Dispose();
         }
     }

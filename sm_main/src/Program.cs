@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Mono.Data.Sqlite;
 
 namespace dravalio.schoolmaster.sm_main
 {
@@ -9,7 +11,7 @@ namespace dravalio.schoolmaster.sm_main
     /// 프로그램 시작. 첫 인자로 받은 이름의 폼을 띄우고, 나머지 인자는 그 폼에 넘긴다.
     /// 부르는 쪽이 없는 대화상자는 ShowDialog로 띄우고 돌려주는 값을 표준 출력에 쓴다.
     /// </summary>
-    static class Program
+    public static class Program
     {
         private static readonly Dictionary<string, Action<string[]>> forms = new Dictionary<string, Action<string[]>>
         {
@@ -18,7 +20,7 @@ namespace dravalio.schoolmaster.sm_main
                 if (f.ShowDialog() == DialogResult.OK) print(f.Nae);
             } },
             { "add_notsamban_list", a => {
-                gipillogin_jd.add_notsamban_list f = new gipillogin_jd.add_notsamban_list();
+                gipillogin_jd.add_notsamban_list f = new gipillogin_jd.add_notsamban_list { Editnae = a.FirstOrDefault() ?? "" };
                 print(f.ShowDialog());
             } },
         };
@@ -27,6 +29,7 @@ namespace dravalio.schoolmaster.sm_main
         static void Main(string[] args)
         {
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            make_db();
             Action<string[]> run;
             if (args.Length == 0 || !forms.TryGetValue(args[0], out run))
             {
@@ -37,6 +40,24 @@ namespace dravalio.schoolmaster.sm_main
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             run(args.Skip(1).ToArray());
+        }
+
+        /// <summary>
+        /// 현재 폴더에 없는 데이터베이스(이름.mdb)를 같은 이름의 스키마(이름.sql)로 만든다.
+        /// </summary>
+        public static void make_db()
+        {
+            foreach (string sql in Directory.GetFiles(".", "*.sql"))
+            {
+                string mdb = Path.ChangeExtension(sql, ".mdb");
+                if (File.Exists(mdb)) continue;
+                using (SqliteConnection con = new SqliteConnection("Data Source=" + mdb))
+                using (SqliteCommand cmd = new SqliteCommand(File.ReadAllText(sql), con))
+                {
+                    con.Open();
+                    cmd.ExecuteNonQuery();
+                }
+            }
         }
 
         private static void print(params object[] values)

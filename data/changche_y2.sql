@@ -1,0 +1,3 @@
+-- changche_y2.mdb: the grade-shared creative-activity progress table of semester 2.
+-- Numbers are "number" (compared as numbers); text compares without case, as in Jet.
+create table 창 (sno number, sgs text collate nocase, sdan text collate nocase, ssub text collate nocase, scs text collate nocase, sct text collate nocase, sgt text collate nocase, sjun text collate nocase, stjun text collate nocase, sp_t text collate nocase, sp_i text collate nocase, sp1 text collate nocase, sp2 text collate nocase, sp3 text collate nocase, h text collate nocase, ayoung text collate nocase, sgno text collate nocase, aweekt text collate nocase, sil text collate nocase, sno2 integer primary key autoincrement);

@@ -1,0 +1,2 @@
+-- sjall1.mdb: the master progress tables of semester 1, one per textbook; they come with the textbooks' data.
+-- Numbers are "number" (compared as numbers); text compares without case, as in Jet.

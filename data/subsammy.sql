@@ -1,0 +1,2 @@
+-- subsammy.mdb: the teacher's own lesson notes, one table per subject.
+-- Numbers are "number" (compared as numbers); text compares without case, as in Jet.

@@ -1,0 +1,120 @@
+// Stand-in for System.Data.OleDb's command, parameters and reader (see OleDbConnection.cs).
+// Parameters are bound by position to the "?" marks; their names are ignored, as Jet ignores them.
+// Integers come back as Int32 where they fit, as Jet's Long columns and count(...) do.
+using System.Collections.Generic;
+using Mono.Data.Sqlite;
+
+namespace System.Data.OleDb
+{
+    public sealed class OleDbCommand : IDisposable
+    {
+        public OleDbCommand()
+        {
+        }
+
+        public OleDbCommand(string cmdText, OleDbConnection connection)
+        {
+            CommandText = cmdText;
+            Connection = connection;
+        }
+
+        public string CommandText { get; set; }
+
+        public OleDbConnection Connection { get; set; }
+
+        public OleDbParameterCollection Parameters { get; } = new OleDbParameterCollection();
+
+        public int ExecuteNonQuery()
+        {
+            int n = 0;
+            run(c => n = c.ExecuteNonQuery());
+            return n;
+        }
+
+        public object ExecuteScalar()
+        {
+            object v = null;
+            run(c => v = JetSql.Value(c.ExecuteScalar()));
+            return v;
+        }
+
+        public OleDbDataReader ExecuteReader()
+        {
+            SqliteDataReader r = null;
+            run(c => r = c.ExecuteReader());
+            return new OleDbDataReader(r);
+        }
+
+        /// <summary>Runs the statements that the Jet statement becomes; the parameters go to its main one.</summary>
+        private void run(Action<SqliteCommand> main)
+        {
+            if (Connection == null || Connection.sqlite == null) throw new InvalidOperationException("The connection is not open.");
+            int at;
+            List<string> steps = JetSql.Translate(CommandText, Connection.sqlite, out at);
+            for (int i = 0; i < at; i++) step(steps[i]);
+            try
+            {
+                SqliteCommand c = new SqliteCommand(steps[at], Connection.sqlite);
+                foreach (object v in Parameters.values) c.Parameters.Add(new SqliteParameter { Value = v ?? DBNull.Value });
+                main(c);
+            }
+            finally
+            {
+                for (int i = at + 1; i < steps.Count; i++) step(steps[i]);
+            }
+        }
+
+        private void step(string sql)
+        {
+            using (SqliteCommand c = new SqliteCommand(sql, Connection.sqlite)) c.ExecuteNonQuery();
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public sealed class OleDbParameterCollection
+    {
+        internal readonly List<object> values = new List<object>();
+
+        public void AddWithValue(string parameterName, object value)
+        {
+            values.Add(value);
+        }
+    }
+
+    public sealed class OleDbDataReader : IDisposable
+    {
+        private readonly SqliteDataReader reader;
+
+        internal OleDbDataReader(SqliteDataReader reader)
+        {
+            this.reader = reader;
+        }
+
+        public bool HasRows => reader.HasRows;
+
+        public object this[int ordinal] => JetSql.Value(reader.GetValue(ordinal));
+
+        public bool Read()
+        {
+            return reader.Read();
+        }
+
+        public int GetInt32(int ordinal)
+        {
+            return Convert.ToInt32(reader.GetValue(ordinal));
+        }
+
+        public void Close()
+        {
+            reader.Close();
+        }
+
+        public void Dispose()
+        {
+            reader.Dispose();
+        }
+    }
+}
