@@ -84,5 +84,11 @@ namespace Tests
             finally { t.Stop(); t.Dispose(); }
             return seen;
         }
+
+        /// <summary>Closes a form as its close box does, answering its popups; returns their texts.</summary>
+        public static List<string> Close(Form form, DialogResult answer)
+        {
+            return Answering(answer, () => form.Close());
+        }
     }
 }

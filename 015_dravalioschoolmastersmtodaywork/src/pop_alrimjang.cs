@@ -5,10 +5,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using dravalio.schoolmaster.kjuclass;
-using qtsuhan;
-using smhamsu;
 using dravalio.schoolmaster.inicls;
-using hcls;
 
 namespace dravalio.schoolmaster.sm_todaywork
 {
@@ -500,7 +497,7 @@ namespace dravalio.schoolmaster.sm_todaywork
 				// Fields are joined without padding, so the length varies: 16 Oct 17:08:00.500
 				// gives "10161780500".
 				string dt3 = dt2.Month.ToString() +  dt2.Day.ToString() + dt2.Hour.ToString() +  dt2.Minute.ToString() + dt2.Second.ToString() + dt2.Millisecond.ToString();
-				string file2 = "bin\\alrim" + dt3;
+				string file2 = "bin/alrim" + dt3;
 
 				string soruce_file =file1;
 				string target_file =file2;

@@ -23,6 +23,11 @@ namespace dravalio.schoolmaster.sm_main
                 gipillogin_jd.add_notsamban_list f = new gipillogin_jd.add_notsamban_list { Editnae = a.FirstOrDefault() ?? "" };
                 print(f.ShowDialog());
             } },
+            { "pop_alrimjang", a => {
+                sm_todaywork.pop_alrimjang f = new sm_todaywork.pop_alrimjang { Ee_jj = a.FirstOrDefault() ?? "" };
+                f.ShowDialog();
+                print(f.Ee_changed, f.Ee_hwp);
+            } },
         };
 
         [STAThread]

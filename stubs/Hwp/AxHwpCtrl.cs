@@ -1,0 +1,244 @@
+// Stand-in for the HWP word-processor ActiveX control (AxHWPCONTROLLib.AxHwpCtrl), a whole word processor that
+// these machines lack. It is not rebuilt: the document is only the list of fields and texts that the code puts in
+// (and the text given to SetTextFile). Every field the code moves to exists; actions, parameter sets, toolbars and
+// printing are accepted and do nothing else. SaveAs writes what the document holds as "field<TAB>text" lines (then
+// the SetTextFile text), so a run's result can be read; Open loads such a file, or an empty document from any other.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using HWPCONTROLLib;
+
+namespace AxHWPCONTROLLib
+{
+    public class AxHwpCtrl : Control, ISupportInitialize
+    {
+        private const char sep = '\x02';
+        private readonly List<string[]> fields = new List<string[]>();
+        private string text = "";
+        private string curfield = "";
+        private bool modified;
+
+        public AxHost.State OcxState { get; set; }
+
+        public void BeginInit()
+        {
+        }
+
+        /// <summary>Behind the form's buttons: the stand-in shows nothing of its own.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            SendToBack();
+        }
+
+        public void EndInit()
+        {
+        }
+
+        public int PageCount => 1;
+
+        public int IsModified => modified ? 1 : 0;
+
+        /// <summary>Counts as the newest version of the word processor.</summary>
+        public int Version => int.MaxValue;
+
+        public object CharShape { get; set; } = new DHwpParameterSet();
+
+        public object ParaShape { get; set; } = new DHwpParameterSet();
+
+        public object CellShape { get; set; } = new DHwpParameterSet();
+
+        /// <summary>The document has no controls (tables, bookmarks) to walk.</summary>
+        public object HeadCtrl => null;
+
+        private string[] field(string name)
+        {
+            string[] f = fields.FirstOrDefault(x => x[0] == name);
+            if (f == null) fields.Add(f = new[] { name, "" });
+            return f;
+        }
+
+        public void PutFieldText(string fieldlist, string textlist)
+        {
+            string[] names = fieldlist.Split(sep);
+            string[] texts = (textlist ?? "").Split(sep);
+            for (int i = 0; i < names.Length; i++) field(names[i])[1] = i < texts.Length ? texts[i] : "";
+            modified = true;
+        }
+
+        public string GetFieldText(string fieldlist)
+        {
+            return string.Join(sep.ToString(), fieldlist.Split(sep).Select(n => field(n)[1]));
+        }
+
+        public string GetFieldList()
+        {
+            return string.Join(sep.ToString(), fields.Select(f => f[0]));
+        }
+
+        public bool SetCurFieldName(string name, object option = null, object direction = null, object memo = null)
+        {
+            curfield = name;
+            field(name);
+            modified = true;
+            return true;
+        }
+
+        public string GetCurFieldName()
+        {
+            return curfield;
+        }
+
+        public bool RenameField(string oldlist, string newlist)
+        {
+            string[] olds = oldlist.Split(sep);
+            string[] news = newlist.Split(sep);
+            for (int i = 0; i < olds.Length; i++)
+            {
+                string[] f = fields.FirstOrDefault(x => x[0] == olds[i]);
+                if (f == null) continue;
+                if (i < news.Length && news[i] != "") f[0] = news[i];
+                else fields.Remove(f);
+            }
+            modified = true;
+            return true;
+        }
+
+        public bool MoveToField(string name, bool text = true, bool start = true, bool select = false)
+        {
+            curfield = name;
+            field(name);
+            return true;
+        }
+
+        public bool FieldExist(string name)
+        {
+            return true;
+        }
+
+        public bool SetTextFile(string data, string format, string option)
+        {
+            text = data ?? "";
+            modified = true;
+            return true;
+        }
+
+        public object GetTextFile(string format, string option)
+        {
+            return text;
+        }
+
+        public bool SaveAs(string path, object format = null, object arg = null)
+        {
+            string file = path.Replace('\\', '/');
+            string dir = Path.GetDirectoryName(file);
+            if (dir != "" && !Directory.Exists(dir)) return false;
+            StringBuilder sb = new StringBuilder();
+            foreach (string[] f in fields) sb.Append(f[0] + "\t" + f[1].Replace("\r", "").Replace("\n", " ") + "\n");
+            sb.Append(text);
+            File.WriteAllText(file, sb.ToString(), new UTF8Encoding(false));
+            modified = false;
+            return true;
+        }
+
+        public bool Save(bool save_if_dirty = true)
+        {
+            modified = false;
+            return true;
+        }
+
+        public bool Open(string path, object format = null, object arg = null)
+        {
+            string file = path.Replace('\\', '/');
+            if (!File.Exists(file)) return false;
+            Clear(1);
+            string all = File.ReadAllText(file, Encoding.UTF8);
+            string[] lines = all.Split('\n');
+            int i = 0;
+            for (; i < lines.Length - 1 && lines[i].Contains("\t"); i++)
+            {
+                string[] ft = lines[i].Split(new[] { '\t' }, 2);
+                fields.Add(new[] { ft[0], ft[1] });
+            }
+            text = all.Contains("\0") ? "" : string.Join("\n", lines.Skip(i));
+            modified = false;
+            return true;
+        }
+
+        public bool Insert(string path, object format = null, object arg = null)
+        {
+            modified = true;
+            return File.Exists(path.Replace('\\', '/'));
+        }
+
+        public void Clear(object option = null)
+        {
+            fields.Clear();
+            text = "";
+            curfield = "";
+            modified = false;
+        }
+
+        public bool Run(string action)
+        {
+            return true;
+        }
+
+        public object CreateAction(string actionid)
+        {
+            return new DHwpAction();
+        }
+
+        public object CreateSet(string setid)
+        {
+            return new DHwpParameterSet();
+        }
+
+        public object GetPosBySet()
+        {
+            return new DHwpParameterSet();
+        }
+
+        public bool SetPosBySet(DHwpParameterSet dispVal)
+        {
+            return true;
+        }
+
+        public bool MovePos(object moveid = null, object para = null, object pos = null)
+        {
+            return true;
+        }
+
+        public int GetTableCellAddr(int type)
+        {
+            return 0;
+        }
+
+        public bool DeleteCtrl(DHwpCtrlCode ctrl)
+        {
+            return true;
+        }
+
+        public bool RegisterModule(string moduletype, string moduledata)
+        {
+            return true;
+        }
+
+        public void SetToolBar(int toolbarid, object toolbarbuttons)
+        {
+        }
+
+        public void ShowToolBar(int show)
+        {
+        }
+
+        public bool PrintDocument()
+        {
+            return true;
+        }
+    }
+}
