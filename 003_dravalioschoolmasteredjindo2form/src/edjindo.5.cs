@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Data.OleDb;
 using System.IO;
 using System.Windows.Forms;
-using NX;
 using dravalio.schoolmaster;
 using System.Linq;
 using dravalio.schoolmaster.smhamsu;

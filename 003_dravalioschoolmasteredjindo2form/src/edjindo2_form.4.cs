@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data ;
 using System.Data.OleDb ;
-using kmcls;
 using System.Drawing;
 using System.Windows.Forms ;
 using dravalio;
 using dravalio.edjindo2_form2;
 using dravalio.get_clipboard_html;
-using dravalio.scommon;
 
 namespace dravalio.schoolmaster.edjindo2_form
 {

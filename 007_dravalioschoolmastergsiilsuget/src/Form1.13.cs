@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using dravalio.schoolmaster.inicls;
 using edjindo2_form;
 using dravalio.schoolmaster;
-using smhamsu;
+using dravalio.schoolmaster.smhamsu;
 
 namespace dravalio.schoolmaster.g_siilsu_get
 {

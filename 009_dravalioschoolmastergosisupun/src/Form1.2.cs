@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using g_siilsu_get;
 using dravalio.schoolmaster.kjuclass;
-using smhamsu;
+using dravalio.schoolmaster.smhamsu;
 using hmake_simple;
 using dravalio.schoolmaster.inicls;
 using sisucan_form;

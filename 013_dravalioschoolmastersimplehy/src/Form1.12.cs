@@ -8,10 +8,10 @@ using System.Data.OleDb;
 
 using HWPCONTROLLib;
 using dravalio.schoolmaster.kjuclass;
-using kju_zip_class;
+using dravalio.kju_zip_class;
 using hmake_hamsu;
 using dravalio.schoolmaster.inicls;
-using smhamsu;
+using dravalio.schoolmaster.smhamsu;
 using web_hamsu;
 using db_out_in;
 using ss_mhangsa;

@@ -19,7 +19,7 @@ using g_siilsu_get;
 using hmake_hamsu;
 using ss_mhangsa;
 
-using kju_zip_class;
+using dravalio.kju_zip_class;
 
 using sj_jaegusung;
 using tukbulsil;

@@ -1,17 +1,10 @@
-using kjuc1.KjuClass;
-using kjuc1.Kju_zip;
-using kjuc1.InforH;
 using System.Collections.Generic;
 using System;
 using System.IO;
 using db_out_in;
 using ss_mhangsa;
-using QueryString_ex;
 using setting_ban;
 using dravalio.schoolmaster.tukbulsil;
-using dravalio.schoolmaster.ini;
-using dravalio.schoolmaster.Downloadn;
-using dravalio.schoolmaster.saveform;
 namespace dravalio.schoolmaster.simple_hy
 {
     public partial class Form1 : System.Windows.Forms.Form

@@ -11,10 +11,7 @@ using REG = Microsoft.Win32.Registry;
 using REGK = Microsoft.Win32.RegistryKey;
 using CH = dravalio.schoolmaster.smhamsu.Class1;
 using HA = dravalio.schoolmaster.hmake_hamsu.Class1;
-using GS = dravalio.schoolmaster.g_siilsu_get.Class1;
 using TT = dravalio.schoolmaster.tukbulsil.Class1;
-using IC = inicls;
-using HW = kjuclass.kjuhwp_control;
 using SS = dravalio.schoolmaster.ss_mhangsa.Class1;
 using SB = dravalio.schoolmaster.setting_ban.Class1;
 

@@ -6,7 +6,7 @@ using System.IO;
 
 using hmake_hamsu;
 using dravalio.schoolmaster.g_siilsu_get;
-using smhamsu;
+using dravalio.schoolmaster.smhamsu;
 using web_hamsu;
 using System.Data.OleDb;
 

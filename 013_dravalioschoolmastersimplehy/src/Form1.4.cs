@@ -5,7 +5,6 @@ using System.Linq;
 using System.IO;
 using HWPCONTROLLib;
 using System.Collections.Generic;
-using g_siilsu;
 
 using dravalio.schoolmaster.inicls;
 using dravalio.schoolmaster.kjuclass;

@@ -6,7 +6,6 @@ using System.IO;
 using System.Drawing;
 
 using dravalio.schoolmaster.kjuclass;
-using dravalio.schoolmaster.s890util;
 
 using System.Data.OleDb;
 

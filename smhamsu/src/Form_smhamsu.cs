@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Data.OleDb;
+using System.Drawing;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Windows.Forms;
+
+namespace dravalio.schoolmaster.smhamsu
+{
+    /// <summary>
+    /// 부르는 폼의 자리와 크기를 받아 두는 도우미 폼(띄우지 않는다).
+    /// </summary>
+    public class Form_smhamsu : Form
+    {
+        public Form_smhamsu(int mode)
+        {
+        }
+
+        public Form_smhamsu(int mode, Point location, Size size) : this(mode)
+        {
+            Location = location;
+            Size = size;
+        }
+
+        /// <summary>
+        /// 행사별 과목 배정(sm_md.mdb hangsasubj) 가운데 학사일정의 행사(huhangsa: 날짜, 차시, 학년)가 없어진 것을 지운다.
+        /// </summary>
+        public void check_hangsasunj_huhangsa()
+        {
+            OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sm_md.mdb");
+            con.Open();
+            new OleDbCommand("delete from hangsasubj where not exists (select huno from huhangsa where huhangsa.shmd = hangsasubj.ahmd " +
+                "and huhangsa.huchasi = hangsasubj.huchasi and huhangsa.huyear = hangsasubj.huyear)", con).ExecuteNonQuery();
+            con.Close();
+        }
+
+        /// <summary>
+        /// 개인 DB 암호 확인: "2"이면 전담 진도표를 만들 수 있다. 사용자 등록 서버의 답이라 쓸 수 없으므로(대역) 언제나 "0".
+        /// </summary>
+        public string gaedb_amho_search()
+        {
+            return "0";
+        }
+
+        /// <summary>
+        /// 이 컴퓨터의 MAC 주소("00-11-22-33-44-55"). first이면 첫 네트워크 장치만, 아니면 모두 ','로 잇는다. 없으면 "".
+        /// </summary>
+        public string GetMacAddress(bool first)
+        {
+            List<string> macs = NetworkInterface.GetAllNetworkInterfaces()
+                .Where(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                .Select(n => string.Join("-", n.GetPhysicalAddress().GetAddressBytes().Select(b => b.ToString("X2"))))
+                .Where(m => m != "").ToList();
+            if (first) return macs.FirstOrDefault() ?? "";
+            return string.Join(",", macs);
+        }
+    }
+}
