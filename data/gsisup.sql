@@ -1,5 +1,6 @@
--- gsisup.mdb: the school's curriculum hours per grade (gsisup1-6; gsisup7 and changche_d<n>b are the templates).
+-- gsisup.mdb: the school's curriculum hours per grade (gsisup1-6, or gsisup and changche_g shared by all grades; gsisup7 and changche_d<n>b are the templates).
 -- Numbers are "number" (compared as numbers); text compares without case, as in Jet.
+create table gsisup (gnum number, gsub text collate nocase, gyear text collate nocase, ghakgi text collate nocase, gsisuin number, gt text collate nocase, g16주 number, g17주 number, g18주 number);
 create table gsisup1 (gnum number, gsub text collate nocase, gyear text collate nocase, ghakgi text collate nocase, gsisuin number, gt text collate nocase, g16주 number, g17주 number, g18주 number);
 create table gsisup2 (gnum number, gsub text collate nocase, gyear text collate nocase, ghakgi text collate nocase, gsisuin number, gt text collate nocase, g16주 number, g17주 number, g18주 number);
 create table gsisup3 (gnum number, gsub text collate nocase, gyear text collate nocase, ghakgi text collate nocase, gsisuin number, gt text collate nocase, g16주 number, g17주 number, g18주 number);
@@ -19,6 +20,7 @@ create table changche_d3b (sno number, joung text collate nocase, y1 number, y2 
 create table changche_d4b (sno number, joung text collate nocase, y1 number, y2 number, y3 number, y4 number, gsisuin number, gt text collate nocase);
 create table changche_d5b (sno number, joung text collate nocase, y1 number, y2 number, y3 number, y4 number, gsisuin number, gt text collate nocase);
 create table changche_d6b (sno number, joung text collate nocase, y1 number, y2 number, y3 number, y4 number, gsisuin number, gt text collate nocase);
+create table changche_g (sno number, joung text collate nocase, y11 text collate nocase, y12 text collate nocase, y21 text collate nocase, y22 text collate nocase, y31 text collate nocase, y32 text collate nocase, y41 text collate nocase, y42 text collate nocase, y51 text collate nocase, y52 text collate nocase, y61 text collate nocase, y62 text collate nocase);
 create table hakja (jj text collate nocase, nn text collate nocase, sp1 text collate nocase);
 create table hakja0 (jj text collate nocase, nn text collate nocase, sp1 text collate nocase);
 create table hakja1 (jj text collate nocase, nn text collate nocase, sp1 text collate nocase);

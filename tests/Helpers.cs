@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -61,18 +62,19 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs act; every popup (kjuclass.Form1) it opens is answered with the given result.
-        /// Returns the popups' texts in order.
+        /// Runs act; every popup it opens (kjuclass.Form1, a message box, any other new form) is answered with the
+        /// given result. Returns the popups' texts in order.
         /// </summary>
         public static List<string> Answering(DialogResult answer, Action act)
         {
             List<string> seen = new List<string>();
+            List<Form> before = Application.OpenForms.Cast<Form>().ToList();
             Timer t = new Timer { Interval = 50 };
             t.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (f is dravalio.schoolmaster.kjuclass.Form1 && f.Visible && f.DialogResult == DialogResult.None)
+                    if (!before.Contains(f) && f.Visible && f.Modal && f.DialogResult == DialogResult.None)
                     {
                         seen.Add(string.Join(" ", f.Controls.OfType<Label>().Select(l => l.Text)));
                         f.DialogResult = answer;
@@ -83,6 +85,15 @@ namespace Tests
             try { act(); }
             finally { t.Stop(); t.Dispose(); }
             return seen;
+        }
+
+        /// <summary>Runs the statements against a database, as rows a user has put in.</summary>
+        public static void Sql(string db, params string[] statements)
+        {
+            OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + db);
+            con.Open();
+            foreach (string sql in statements) new OleDbCommand(sql, con).ExecuteNonQuery();
+            con.Close();
         }
 
         /// <summary>Closes a form as its close box does, answering its popups; returns their texts.</summary>

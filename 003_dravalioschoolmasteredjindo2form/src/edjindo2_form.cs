@@ -39,7 +39,6 @@ using dravalio.schoolmaster.sm_main;
 using dravalio.schoolmaster.sm_todaywork;
 using dravalio.schoolmaster.edit_hangsasubjform;
 using dravalio.schoolmaster.import_port_2;
-using dravalio.schoolmaster.setting_enb;
 using dravalio.schoolmaster.jindosp;
 using dravalio.schoolmaster.save_jindo_dong_hak;
 using dravalio.schoolmaster.vs_insa3;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using System.IO.Compression;
 using System.Runtime.InteropServices.ComTypes;
-using dravalio.schoolmaster.setting_enb;
 using dravalio.schoolmaster.subj_tong;
 using dravalio.schoolmaster.edjindo2_form2;
 using dravalio.schoolmaster.edjindo2_form3;

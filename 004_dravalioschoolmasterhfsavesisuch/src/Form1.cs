@@ -510,7 +510,7 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_s
 
             // Template pieces are read from this folder: 1pre, 2tablehead, 3row1 (first table
             // row), 3row2 (other rows) and 5tail.
-            string pathstrs = @".\prt_db\sisucheck\haksa_s\sisucheck_pfdb_";
+            string pathstrs = @"./prt_db/sisucheck/haksa_s/sisucheck_pfdb_";
             // 읽어오기
             string preadStr = siil.get_fromfile(pathstrs + "2tablehead");
             string tags31 = siil.get_fromfile(pathstrs + "3row1");
@@ -738,7 +738,7 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_s
 
             // The file is written with the .hwp name and opened with whatever program is
             // registered for that extension.
-            StreamWriter uu = new StreamWriter(@".\hwp\학사일정표_세로.hwp");
+            StreamWriter uu = new StreamWriter(@"./hwp/학사일정표_세로.hwp");
             uu.Write(strs);
             uu.Close();
             Process.Start(@".\hwp\학사일정표_세로.hwp");

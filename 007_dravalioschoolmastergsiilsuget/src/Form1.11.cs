@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using dravalio.schoolmaster.smhamsu;
-using dravalio.schoolmaster.setting_enb;
-using dravalio.schoolmaster.edjindo2_form;
 
 namespace dravalio.schoolmaster.g_siilsu_get
 {

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using dravalio.schoolmaster.inicls;
-using dravalio.schoolmaster.edjindo2_form;
 
 
 

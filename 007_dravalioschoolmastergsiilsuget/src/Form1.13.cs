@@ -1,10 +1,8 @@
-using setting_enb;
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using dravalio.schoolmaster.inicls;
-using edjindo2_form;
 using dravalio.schoolmaster;
 using dravalio.schoolmaster.smhamsu;
 

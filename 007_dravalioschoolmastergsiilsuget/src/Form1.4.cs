@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using dravalio.schoolmaster.setting_enb;
 using dravalio.schoolmaster.sm_main;
 
 namespace dravalio.schoolmaster.g_siilsu_get

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using edjindo2_form;
-using setting_enb;
 using dravalio.schoolmaster.inicls;
-using sm_main;
+using dravalio.schoolmaster.sm_main;
 
 namespace dravalio.schoolmaster.g_siilsu_get
 {

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using setting_enb;
 
 using System.Drawing.Printing;
-using edjindo2_form;
 
 using System.Data.OleDb;
 using System.Text.RegularExpressions;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 
 using dravalio.schoolmaster.inicls;
-using dravalio.schoolmaster.edjindo2_form;
 using dravalio.schoolmaster.sm_main;
 
 

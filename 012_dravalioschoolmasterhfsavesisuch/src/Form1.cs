@@ -83,6 +83,7 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_g
         private void button1_Click(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
+            save_sisucheck_haksa_g_hml_f("0");
         }
 
 
@@ -817,7 +818,7 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_g
 
             //**********************************  hml 만들기
 
-            string file_path = ".\\prt_db\\sisucheck\\haksa_g\\" + "sisucheck_pfdb_";
+            string file_path = "./prt_db/sisucheck/haksa_g/" + "sisucheck_pfdb_";
 
 
             // row1 is the table's first row, row2 starts each later month, and row3 is used for
@@ -1084,7 +1085,7 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_g
 
             //****** hml 끝 파일 쓰기
             rptTotal.Append(v1.get_fromfile(file_path + "5tail"));
-            string sfilename1 = ".\\hwp\\학사일정표_가로.hwp";
+            string sfilename1 = "./hwp/학사일정표_가로.hwp";
             // StreamWriter writes UTF-8 without a byte order mark.
             StreamWriter writer = new StreamWriter(sfilename1);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -28,6 +29,14 @@ namespace dravalio.schoolmaster.sm_main
                 f.ShowDialog();
                 print(f.Ee_changed, f.Ee_hwp);
             } },
+            { "hf_save_sisucheck_s", a => without_opener(() => {
+                if (a.Length > 0) new hf_save_sisucheck_s.Form1(a[0]);
+                else new hf_save_sisucheck_s.Form1().ShowDialog();
+            }) },
+            { "hf_save_sisucheck_g", a => without_opener(() => {
+                if (a.Length > 0) new hf_save_sisucheck_g.Form1(a[0]);
+                else new hf_save_sisucheck_g.Form1().ShowDialog();
+            }) },
         };
 
         [STAThread]
@@ -62,6 +71,22 @@ namespace dravalio.schoolmaster.sm_main
                     con.Open();
                     cmd.ExecuteNonQuery();
                 }
+            }
+        }
+
+        /// <summary>
+        /// 만든 문서를 여는 프로그램(워드프로세서)은 여기 없다. 문서를 연 데서 난 오류는 알리기만 한다.
+        /// </summary>
+        private static void without_opener(Action run)
+        {
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+            try
+            {
+                run();
+            }
+            catch (Win32Exception e)
+            {
+                Console.Error.WriteLine(e.Message);
             }
         }
 

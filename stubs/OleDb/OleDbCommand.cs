@@ -95,6 +95,8 @@ namespace System.Data.OleDb
 
         public bool HasRows => reader.HasRows;
 
+        public int FieldCount => reader.FieldCount;
+
         public object this[int ordinal] => JetSql.Value(reader.GetValue(ordinal));
 
         public bool Read()
