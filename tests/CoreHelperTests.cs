@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Data.OleDb;
 using System.IO;
 using System.Windows.Forms;
 using dravalio.kju_zip_class;
@@ -12,25 +11,6 @@ namespace Tests
 {
     public class CoreHelperTests : InScratch
     {
-        private static void run(string db, params string[] sqls)
-        {
-            OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + db);
-            con.Open();
-            foreach (string sql in sqls) new OleDbCommand(sql, con).ExecuteNonQuery();
-            con.Close();
-        }
-
-        private static List<string> rows(string db, string sql)
-        {
-            List<string> list = new List<string>();
-            OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + db);
-            con.Open();
-            OleDbDataReader r = new OleDbCommand(sql, con).ExecuteReader();
-            while (r.Read()) list.Add(r[0] + "/" + r[1]);
-            con.Close();
-            return list;
-        }
-
         [Fact]
         public void ContinuedLessonTopics()
         {
@@ -71,38 +51,38 @@ namespace Tests
         public void CopyDirectlyReplacesTheProgressTableFromTheMaster()
         {
             Program.make_db();
-            run("sjall1.mdb", "create table [5수B] (sno int, sdan varchar(50))", "insert into [5수B] values (1, '1. 분수')", "insert into [5수B] values (2, '2. 소수')");
-            run("sj1.mdb", "create table 수 (sno int, sdan varchar(50))", "insert into 수 values (9, '옛 진도')", "create table 수mm (sno int, sdan varchar(50))", "insert into 수mm values (1, 'memo')");
+            Ui.Sql("sjall1.mdb", "create table [5수B] (sno int, sdan varchar(50))", "insert into [5수B] values (1, '1. 분수')", "insert into [5수B] values (2, '2. 소수')");
+            Ui.Sql("sj1.mdb", "create table 수 (sno int, sdan varchar(50))", "insert into 수 values (9, '옛 진도')", "create table 수mm (sno int, sdan varchar(50))", "insert into 수mm values (1, 'memo')");
 
             Class1 c = new Class1 { Ee_dell_jindo_mmcc = true };
             Assert.True(c.copy_directly_jindo_table("sj", "5수B", "수", "1"));
-            Assert.Equal(new[] { "1/1. 분수", "2/2. 소수" }, rows("sj1.mdb", "select sno, sdan from 수 order by sno"));
-            Assert.Empty(rows("sj1.mdb", "select sno, sdan from 수mm"));
+            Assert.Equal(new[] { "1/1. 분수", "2/2. 소수" }, Ui.Rows("sj1.mdb", "select sno, sdan from 수 order by sno"));
+            Assert.Empty(Ui.Rows("sj1.mdb", "select sno, sdan from 수mm"));
 
             Assert.False(c.copy_directly_jindo_table("sj", "5수C", "수", "1"));
-            Assert.Equal(2, rows("sj1.mdb", "select sno, sdan from 수").Count);
+            Assert.Equal(2, Ui.Rows("sj1.mdb", "select sno, sdan from 수").Count);
         }
 
         [Fact]
         public void FixSjPageAddsTheEditorColumnsAndNumbersTheRows()
         {
             Program.make_db();
-            run("sj2.mdb", "create table 국 (sno int, sdan varchar(50), ssub varchar(240))", "insert into 국 values (1, 'a', 'b')", "insert into 국 values (2, 'c', 'd')");
+            Ui.Sql("sj2.mdb", "create table 국 (sno int, sdan varchar(50), ssub varchar(240))", "insert into 국 values (1, 'a', 'b')", "insert into 국 values (2, 'c', 'd')");
             new dravalio.schoolmaster.sm_gong_hamsu.sm_hamsu().fix_SjPage(false);
-            run("sj2.mdb", "update 국 set sp1 = 'g', h = '1' where sno2 = 2", "insert into 국 (sno, sdan) values (3, 'e')");
-            Assert.Equal(new[] { "1/a", "2/c", "3/e" }, rows("sj2.mdb", "select sno2, sdan from 국 order by sno2"));
-            Assert.Equal(new[] { "g/1" }, rows("sj2.mdb", "select sp1, h from 국 where sp1 <> ''"));
+            Ui.Sql("sj2.mdb", "update 국 set sp1 = 'g', h = '1' where sno2 = 2", "insert into 국 (sno, sdan) values (3, 'e')");
+            Assert.Equal(new[] { "1/a", "2/c", "3/e" }, Ui.Rows("sj2.mdb", "select sno2, sdan from 국 order by sno2"));
+            Assert.Equal(new[] { "g/1" }, Ui.Rows("sj2.mdb", "select sp1, h from 국 where sp1 <> ''"));
         }
 
         [Fact]
         public void EventSubjectsWithoutTheirEventAreRemoved()
         {
             Program.make_db();
-            run("sm_md.mdb", "insert into huhangsa (huno, shmd, huchasi, huyear) values (1, '03.02', '1', '3')",
+            Ui.Sql("sm_md.mdb", "insert into huhangsa (huno, shmd, huchasi, huyear) values (1, '03.02', '1', '3')",
                 "insert into hangsasubj (ano, ahmd, huchasi, huyear, ahsubj) values (1, '03.02', '1', '3', '국')",
                 "insert into hangsasubj (ano, ahmd, huchasi, huyear, ahsubj) values (2, '03.02', '2', '3', '수')");
             new Form_smhamsu(1).check_hangsasunj_huhangsa();
-            Assert.Equal(new[] { "1/국" }, rows("sm_md.mdb", "select ano, ahsubj from hangsasubj"));
+            Assert.Equal(new[] { "1/국" }, Ui.Rows("sm_md.mdb", "select ano, ahsubj from hangsasubj"));
         }
 
         [Fact]

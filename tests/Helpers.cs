@@ -96,6 +96,18 @@ namespace Tests
             con.Close();
         }
 
+        /// <summary>The first two columns of each row, as "a/b".</summary>
+        public static List<string> Rows(string db, string sql)
+        {
+            List<string> list = new List<string>();
+            OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + db);
+            con.Open();
+            OleDbDataReader r = new OleDbCommand(sql, con).ExecuteReader();
+            while (r.Read()) list.Add(r[0] + "/" + r[1]);
+            con.Close();
+            return list;
+        }
+
         /// <summary>Closes a form as its close box does, answering its popups; returns their texts.</summary>
         public static List<string> Close(Form form, DialogResult answer)
         {

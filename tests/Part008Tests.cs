@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Data.OleDb;
 using System.Windows.Forms;
 using dravalio.schoolmaster.sm_main;
 using dravalio.schoolmaster.gipillogin_jd;
@@ -62,17 +61,6 @@ namespace Tests
             return f;
         }
 
-        private static List<string> groups()
-        {
-            List<string> list = new List<string>();
-            OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=gipil.mdb");
-            con.Open();
-            OleDbDataReader r = new OleDbCommand("select nae, jj from nosameban", con).ExecuteReader();
-            while (r.Read()) list.Add(r[0] + "/" + r[1]);
-            con.Close();
-            return list;
-        }
-
         [Fact]
         public void NotSameBanStoresTheGroupAndAnEditReplacesIt()
         {
@@ -80,14 +68,14 @@ namespace Tests
             add_notsamban_list f = open_notsamban("", "2-5-Lee", "1-3-Kim");
             Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "button1_Click"));
             Assert.Equal(DialogResult.OK, f.DialogResult);
-            Assert.Equal(new[] { "2-5-Lee,1-3-Kim/1" }, groups());
+            Assert.Equal(new[] { "2-5-Lee,1-3-Kim/1" }, Ui.Rows("gipil.mdb", "select nae, jj from nosameban"));
             f.Dispose();
 
             f = open_notsamban("2-5-Lee,1-3-Kim");
             DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView2");
             grid[1, 0].Value = "6";
             Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "button1_Click"));
-            Assert.Equal(new[] { "2-6-Lee,1-3-Kim/1" }, groups());
+            Assert.Equal(new[] { "2-6-Lee,1-3-Kim/1" }, Ui.Rows("gipil.mdb", "select nae, jj from nosameban"));
             f.Dispose();
         }
 
@@ -101,7 +89,7 @@ namespace Tests
             Ui.Field<DataGridView>(f, "dataGridView2")[1, 1].Value = "4";
             Assert.Equal(new[] { "2번째 줄에 반명이 입력안되었습니다." }, Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "button1_Click")));
             Assert.Equal(DialogResult.None, f.DialogResult);
-            Assert.Empty(groups());
+            Assert.Empty(Ui.Rows("gipil.mdb", "select nae, jj from nosameban"));
             f.Dispose();
         }
     }

@@ -56,12 +56,20 @@ namespace dravalio.schoolmaster.g_siilsu_get
             return num.PadLeft(3, '0');
         }
 
+        /// <summary>
+        /// 첫 줄 첫 칸의 글, 줄이 없으면 "".
+        /// </summary>
+        private static string scalar_text(string sql, OleDbConnection Conn, params object[] values)
+        {
+            OleDbCommand cmd = new OleDbCommand(sql, Conn);
+            foreach (object v in values) cmd.Parameters.AddWithValue("?", v);
+            object r = cmd.ExecuteScalar();
+            return r == null ? "" : r.ToString();
+        }
+
         private static string get_base(string abase, OleDbConnection Conn)
         {
-            OleDbCommand cmd = new OleDbCommand("Select baseno From basesmmd Where abase = ?", Conn);
-            cmd.Parameters.AddWithValue("?", abase);
-            object v = cmd.ExecuteScalar();
-            return v == null ? "" : v.ToString();
+            return scalar_text("Select baseno From basesmmd Where abase = ?", Conn, abase);
         }
 
         /// <summary>
@@ -69,7 +77,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// </summary>
         private int get_hakgi2_mdno(OleDbConnection Conn)
         {
-            return int.Parse(get_base("4", Conn));
+            return int.Parse(get_st2_mdno(Conn));
         }
 
         private List<string[]> select_rows(string sql, OleDbConnection Conn, params object[] values)
@@ -100,10 +108,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// </summary>
         public string get_mmdd_by_mdno(string mdno, OleDbConnection Conn)
         {
-            OleDbCommand cmd = new OleDbCommand("Select amd From sm_md_haksa Where mdno = ?", Conn);
-            cmd.Parameters.AddWithValue("?", mdno);
-            object v = cmd.ExecuteScalar();
-            return v == null ? "" : v.ToString();
+            return scalar_text("Select amd From sm_md_haksa Where mdno = ?", Conn, mdno);
         }
 
         /// <summary>
@@ -113,10 +118,8 @@ namespace dravalio.schoolmaster.g_siilsu_get
         {
             string[] md = mmdd.Split('.');
             if (md.Length < 2) return mmdd;
-            OleDbCommand cmd = new OleDbCommand("Select ay From sm_md_haksa Where amd = ?", Conn);
-            cmd.Parameters.AddWithValue("?", mmdd);
-            object yuil = cmd.ExecuteScalar();
-            return md[0] + "월 " + md[1] + "일" + (yuil == null ? "" : "(" + yuil + ")");
+            string yuil = scalar_text("Select ay From sm_md_haksa Where amd = ?", Conn, mmdd);
+            return md[0] + "월 " + md[1] + "일" + (yuil == "" ? "" : "(" + yuil + ")");
         }
 
         /// <summary>
@@ -140,10 +143,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
 
         private string get_mdno_by_mmdd(string mmdd, OleDbConnection Conn)
         {
-            OleDbCommand cmd = new OleDbCommand("Select mdno From sm_md_haksa Where amd = ?", Conn);
-            cmd.Parameters.AddWithValue("?", mmdd);
-            object v = cmd.ExecuteScalar();
-            return v == null ? "" : v.ToString();
+            return scalar_text("Select mdno From sm_md_haksa Where amd = ?", Conn, mmdd);
         }
 
         /// <summary>
@@ -456,8 +456,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// </summary>
         private string get_gsisup_table(string ayear, OleDbConnection Conn_g)
         {
-            object gc = new OleDbCommand("Select gc From gmemo Where gg = '0' ", Conn_g).ExecuteScalar();
-            return gc != null && gc.ToString() == "1" ? "gsisup" : "gsisup" + ayear;
+            return scalar_text("Select gc From gmemo Where gg = '0' ", Conn_g) == "1" ? "gsisup" : "gsisup" + ayear;
         }
 
         public List<int>[] get_school_psisu_hakgi(string ayear)
