@@ -84,8 +84,8 @@ namespace dravalio.schoolmaster.apply_jindosisu
             // after use. Failures, such as a file still locked, are ignored.
             try
             {
-                System.IO.Directory.Delete(".\\bin" ,true);
-                System.IO.Directory.CreateDirectory(".\\bin");
+                System.IO.Directory.Delete("./bin" ,true);
+                System.IO.Directory.CreateDirectory("./bin");
             }
             catch
             {
@@ -385,9 +385,9 @@ namespace dravalio.schoolmaster.apply_jindosisu
             {
                 if (year == "3" && subj == "영")
                 {
-                    string dbarm3 = ".\\sjd\\sgj" + year + ".sjd";
+                    string dbarm3 = "./sjd/sgj" + year + ".sjd";
 
-                    copy_subj(dbarm3, ".\\bin");
+                    copy_subj(dbarm3, "./bin");
 
                     // 학년별 교과통합 교과군을 가져온다.
                     string[] subj_list = dravalio.schoolmaster.inicls.IniControl.getIni(".\\smm.ini", "gumjung", "subj").Split(new char[] { '_' });
@@ -405,9 +405,9 @@ namespace dravalio.schoolmaster.apply_jindosisu
                 }
                 else if (year == "4" && subj == "영")
                 {
-                    string dbarm3 = ".\\sjd\\sgj" + year + ".sjd";
+                    string dbarm3 = "./sjd/sgj" + year + ".sjd";
 
-                    copy_subj(dbarm3, ".\\bin");
+                    copy_subj(dbarm3, "./bin");
 
                     // 학년별 교과통합 교과군을 가져온다.
                     string[] subj_list = dravalio.schoolmaster.inicls.IniControl.getIni(".\\smm.ini", "gumjung", "subj").Split(new char[] { '_' });
@@ -425,9 +425,9 @@ namespace dravalio.schoolmaster.apply_jindosisu
                 }
                 else if (year == "5" && (subj == "실" || subj == "체" || subj == "음" || subj == "미"))
                 {
-                    string dbarm3 = ".\\sjd\\sgj" + year + ".sjd";
+                    string dbarm3 = "./sjd/sgj" + year + ".sjd";
 
-                    copy_subj(dbarm3, ".\\bin");
+                    copy_subj(dbarm3, "./bin");
 
                     // 관리자화면에서 설정한 통합교과군을 얻어옴.
                     string[] subj_list = dravalio.schoolmaster.inicls.IniControl.getIni(".\\smm.ini", "gumjung", "subj").Split(new char[] { '_' });
@@ -445,9 +445,9 @@ namespace dravalio.schoolmaster.apply_jindosisu
                 }
                 else if (year == "6" && (subj == "실" || subj == "체" || subj == "음" || subj == "미"))
                 {
-                    string dbarm3 = ".\\sjd\\sgj" + year + ".sjd";
+                    string dbarm3 = "./sjd/sgj" + year + ".sjd";
 
-                    copy_subj(dbarm3, ".\\bin");
+                    copy_subj(dbarm3, "./bin");
 
                     // 관리자화면에서 설정한 통합교과군을 얻어옴.
                     string[] subj_list = dravalio.schoolmaster.inicls.IniControl.getIni(".\\smm.ini", "gumjung", "subj").Split(new char[] { '_' });
@@ -479,9 +479,9 @@ namespace dravalio.schoolmaster.apply_jindosisu
         /// </summary>
         private void insert_jipjung_jindo_to_sj(string year, string subj, int hakgi, string jong)
         {
-            string sjjyb = ".\\sjd\\sjj" + year + ".sjd";
+            string sjjyb = "./sjd/sjj" + year + ".sjd";
 
-            copy_subj(sjjyb, ".\\bin");
+            copy_subj(sjjyb, "./bin");
 
             string[] js;
 
@@ -605,7 +605,7 @@ namespace dravalio.schoolmaster.apply_jindosisu
                 zip.Password = get_amfromfile("logdbarm.smp");
                 foreach (Ionic.Zip.ZipEntry e in zip)
                 {
-                    string tmp_filename = userdir + "\\" + e.FileName;
+                    string tmp_filename = userdir + "/" + e.FileName;
 
                     // DotNetZip's default extraction throws when the target file exists, so the
                     // old copy is removed first.

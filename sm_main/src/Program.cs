@@ -37,6 +37,7 @@ namespace dravalio.schoolmaster.sm_main
                 if (a.Length > 0) new hf_save_sisucheck_g.Form1(a[0]);
                 else new hf_save_sisucheck_g.Form1().ShowDialog();
             }) },
+            { "apply_jindosisu", a => new apply_jindosisu.Form1(1).stt(int.Parse(a[0])) },
         };
 
         [STAThread]
