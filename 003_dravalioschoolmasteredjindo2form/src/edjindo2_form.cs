@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using dravalio.schoolmaster.inicls;
-using dravalio.schoolmaster.web_hamsu;
 using dravalio.schoolmaster.jindojoung1;
 using dravalio.schoolmaster.jujeaedit1;
 using dravalio.schoolmaster.studentload;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using System.Data.OleDb;
 
-using dravalio.schoolmaster.web_hamsu;
 using dravalio.schoolmaster.kjuclass;
 using dravalio.schoolmaster.loading_form;
 using dravalio.schoolmaster.g_siilsu_get;

@@ -12,7 +12,6 @@ using dravalio.schoolmaster.db_out_in;
 using dravalio.schoolmaster.setting_ban;
 using dravalio.schoolmaster.ss_mhangsa;
 using dravalio.schoolmaster.tukbulsil;
-using dravalio.schoolmaster.web_hamsu;
 
 
 namespace dravalio.schoolmaster.simple_hy
