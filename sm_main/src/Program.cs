@@ -38,6 +38,11 @@ namespace dravalio.schoolmaster.sm_main
                 else new hf_save_sisucheck_g.Form1().ShowDialog();
             }) },
             { "apply_jindosisu", a => new apply_jindosisu.Form1(1).stt(int.Parse(a[0])) },
+            { "hf_save_sisucheck12", a => without_opener(() => {
+                if (a.Length > 1) new hf_save_sisucheck12.Form1(a[0], a[1] == "banh");
+                else if (a.Length > 0) new hf_save_sisucheck12.Form1(a[0]);
+                else new hf_save_sisucheck12.Form1().ShowDialog();
+            }) },
         };
 
         [STAThread]
