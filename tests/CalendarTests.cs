@@ -41,7 +41,7 @@ namespace Tests
         }
 
         /// <summary>The word processor that would open the written file is the host's; it is missing here.</summary>
-        private static string write(System.Action make, string file)
+        internal static string write(System.Action make, string file)
         {
             try { make(); }
             catch (Win32Exception) { }

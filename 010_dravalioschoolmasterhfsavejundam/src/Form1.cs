@@ -162,7 +162,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
             OleDbConnection ConnSM = new OleDbConnection(ConStr2);
             ConnSM.Open();
-            string filename = ".\\prt_db\\jindo_nal_jundam\\sisucheck_pfdb_";
+            string filename = "./prt_db/jindo_nal_jundam/sisucheck_pfdb_";
             string part2 = f1.get_fromfile(filename + "2tablehead");
             string part3row1 = f1.get_fromfile(filename + "3row1");
             string part3row2 = f1.get_fromfile(filename + "3row2");
@@ -199,18 +199,15 @@ namespace dravalio.schoolmaster.hf_save_jundam
             for (int jj = 0; jj < hak_ban_subj.Count; jj++)
             {
                 // Each entry has the form grade-class-subject. For "3-1-영어", aa is {"3","1","영어"},
-                // tt_try1 is "3", tt_try2 is "영", and the unit table read from sj1 or sj2 is "3영".
+                // tt_try1 is "3", tt_try2 is "영", and the unit table read from sj1 or sj2 is "3영_1".
                 // Only the first character is taken as the grade.
                 string[] aa = hak_ban_subj[jj].Split('-');
                 string hak_ban = hak_ban_subj[jj];
                 string tt_try1 = hak_ban.Substring(0, 1);
                 string tt_try2 = aa[2].Substring(0, 1);
-                string tt_try3 = tt_try1 + tt_try2;
-                // asubj in year_table is matched against this entry's position in the jundam list,
-                // as text. Because the ORDER BY in the jundam query fixes those positions, it has
-                // to match how asubj values were numbered. An entry missing from jundam gives
-                // "-1".
-                string hhh = (jundam_subj.IndexOf(hak_ban_subj[jj])).ToString();
+                string tt_try3 = tt_try1 + tt_try2 + "_" + aa[1];
+                // The class's slots in year_table hold "영-31" in asubj, as apply_alldata lays them out.
+                string hhh = tt_try2 + "-" + aa[0] + aa[1];
                 string title = aa[0] + "학년 " + aa[1] + "반";
                 string subj = aa[2];
                 string subj2 = conv_hangsubj(tt_try1, subj);
@@ -237,9 +234,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                 gong = 0;
                 stt = "Select aweekt, adate, aday, ailsu, achasi, ano From year_table " +
-                    "where ano < " + time2 + " and asubj = '" + hhh +
-                    "' and ailsu in ( '1', '5') order by ano";
+                    "where ano < " + time2 + " and asubj like ?" +
+                    " and ailsu in ( '1', '5') order by ano";
                 OleDbCommand Comm1 = new OleDbCommand(stt, Conn0);
+                Comm1.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
                 OleDbDataReader Reader1 = Comm1.ExecuteReader();
                 while (Reader1.Read())
                 {
@@ -607,9 +605,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
                 _4s.Clear();
                 _5s.Clear();
                 stt = "Select aweekt, adate, aday, ailsu, achasi From year_table " +
-                    "where ano >= " + time2 + " and asubj = '" + hhh +
-                    "' and ailsu in ( '1', '5') order by ano";
+                    "where ano >= " + time2 + " and asubj like ?" +
+                    " and ailsu in ( '1', '5') order by ano";
                 OleDbCommand Comm2 = new OleDbCommand(stt, Conn0);
+                Comm2.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
                 OleDbDataReader Reader2 = Comm2.ExecuteReader();
                 while (Reader2.Read())
                 {
@@ -891,7 +890,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
             // The output is rewritten in full on each run, and the file name depends only on
             // hakgi. hakgi 0 gets "1_2학기" in place of a number. StreamWriter writes UTF-8 by
             // default. Process.Start opens the file with the application registered for .hwp.
-            StreamWriter s4366 = new StreamWriter(".\\hwp\\전담교과지도계획_" + hakgi_s + ".hwp");
+            StreamWriter s4366 = new StreamWriter("./hwp/전담교과지도계획_" + hakgi_s + ".hwp");
             s4366.Write(sb);
             s4366.Close();
             System.Diagnostics.Process.Start(".\\hwp\\전담교과지도계획_" + hakgi_s + ".hwp");
@@ -974,7 +973,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
             OleDbConnection ConnSM = new OleDbConnection(ConStr2);
             ConnSM.Open();
 
-            string filename = ".\\prt_db\\sisucheck\\jindo_week\\sisucheck_pfdb_";
+            string filename = "./prt_db/sisucheck/jindo_week/sisucheck_pfdb_";
             string part2 = f1.get_fromfile(filename + "2tablehead");
             string part3row1 = f1.get_fromfile(filename + "3row1");
             string part3row2 = f1.get_fromfile(filename + "3row2");
@@ -1005,8 +1004,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                 string hak_ban = hak_ban_subj[jj];
                 string tt_try1 = hak_ban.Substring(0, 1);
                 string tt_try2 = aa[2].Substring(0, 1);
-                string tt_try3 = tt_try1 + tt_try2;
-                string hhh = (jundam_subj.IndexOf(hak_ban_subj[jj])).ToString();
+                string tt_try3 = tt_try1 + tt_try2 + "_" + aa[1];
+                string hhh = tt_try2 + "-" + aa[0] + aa[1];
                 string title = aa[0] + "학년 " + aa[1] + "반";
                 string subj = aa[2];
                 string subj2 = conv_hangsubj(tt_try1, subj);
@@ -1033,10 +1032,11 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                 gong = 0;
                 stt = "Select aweekt, adate, aday, ailsu, achasi, ano From year_table " +
-                    "where ano < " + time2 + " and asubj = '" + hhh +
-                    "' and ailsu in ( '1', '5') order by ano";
+                    "where ano < " + time2 + " and asubj like ?" +
+                    " and ailsu in ( '1', '5') order by ano";
 
                 OleDbCommand Comm1 = new OleDbCommand(stt, Conn0);
+                Comm1.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
                 OleDbDataReader Reader1 = Comm1.ExecuteReader();
                 while (Reader1.Read())
                 {
@@ -1353,9 +1353,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
                 _4s.Clear();
                 _5s.Clear();
                 stt = "Select aweekt, adate, aday, ailsu, achasi From year_table " +
-                    "where ano >= " + time2 + " and asubj = '" + hhh +
-                    "' and ailsu in ( '1', '5') order by ano";
+                    "where ano >= " + time2 + " and asubj like ?" +
+                    " and ailsu in ( '1', '5') order by ano";
                 OleDbCommand Comm2 = new OleDbCommand(stt, Conn0);
+                Comm2.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
                 OleDbDataReader Reader2 = Comm2.ExecuteReader();
                 while (Reader2.Read())
                 {
@@ -1651,7 +1652,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
             string hakgi_s = hakgi.ToString() + "학기";
             if (hakgi == 0) hakgi_s = "1_2학기";
-            StreamWriter s4366 = new StreamWriter(".\\hwp\\전담교과지도계획_" + hakgi_s + ".hwp");
+            StreamWriter s4366 = new StreamWriter("./hwp/전담교과지도계획_" + hakgi_s + ".hwp");
             s4366.Write(sb);
             s4366.Close();
             System.Diagnostics.Process.Start(".\\hwp\\전담교과지도계획_" + hakgi_s + ".hwp");
@@ -1738,8 +1739,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                 string hak_ban = hak_ban_subj[jj];
                 string tt_try1 = hak_ban.Substring(0, 1);
                 string tt_try2 = aa[2].Substring(0, 1);
-                string tt_try3 = tt_try1 + tt_try2;
-                string hhh = (jundam_subj.IndexOf(hak_ban_subj[jj])).ToString();
+                string tt_try3 = tt_try1 + tt_try2 + "_" + aa[1];
+                string hhh = tt_try2 + "-" + aa[0] + aa[1];
                 string subj2 = conv_hangsubj(tt_try1, tt_try2);
 
                 // Runs for hakgi 0 and 1.
@@ -1765,9 +1766,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     _5s.Clear();
 
                     stt = "Select aweekt, adate, aday, ailsu, achasi, ano From year_table " +
-                        "where ano < " + time2 + " and asubj = '" + hhh +
-                        "' and ailsu in ( '1', '5') order by ano";
+                        "where ano < " + time2 + " and asubj like ?" +
+                        " and ailsu in ( '1', '5') order by ano";
                     OleDbCommand Comm1 = new OleDbCommand(stt, Conn0);
+                    Comm1.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
                     OleDbDataReader Reader1 = Comm1.ExecuteReader();
                     while (Reader1.Read())
                     {
@@ -1907,9 +1909,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     _4s.Clear();
                     _5s.Clear();
                     stt = "Select aweekt, adate, aday, ailsu, achasi From year_table " +
-                        "where ano >= " + time2 + " and asubj = '" + hhh +
-                        "' and ailsu in ( '1', '5') order by ano";
+                        "where ano >= " + time2 + " and asubj like ?" +
+                        " and ailsu in ( '1', '5') order by ano";
                     OleDbCommand Comm2 = new OleDbCommand(stt, Conn0);
+                    Comm2.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
                     OleDbDataReader Reader2 = Comm2.ExecuteReader();
                     while (Reader2.Read())
                     {
@@ -2137,8 +2140,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     _8s.Clear();
                     _9s.Clear();
                     _cs.Clear();
-                    // Here asubj is matched by pattern, not by position in jundam, and ailsu '4'
-                    // rows are included as well.
+                    // Unlike the document exports, ailsu '4' rows are included here.
                     strt = "Select aweekt, adate, aday, ailsu, achasi, ano, anow, asubj, sp3 From year_table Where (asubj like ?) and (ano < " + time2 + ") and (ailsu in('1', '5', '4')) order by ano";
                     OleDbCommand Comm1 = new OleDbCommand(strt, Conn0);
                     Comm1.Parameters.AddWithValue("@asubj", "%" + tt_exel + "%");
@@ -2438,10 +2440,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
             else if (ok123 == "2")
                 view = "2";
 
-            string emptyf = @".\excel\sampexl.xlsx";
+            string emptyf = @"./excel/sampexl.xlsx";
             // Overwrites the previous export with the blank template, so each run starts from an
             // empty sheet.
-            System.IO.File.Copy(@".\prt_db\exc\sampexl.xlsx", emptyf, true);
+            System.IO.File.Copy(@"./prt_db/exc/sampexl.xlsx", emptyf, true);
 
             string dc = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=";
             string option = @";Extended Properties=""Excel 12.0 Xml;HDR=yes""";

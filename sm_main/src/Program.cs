@@ -43,6 +43,14 @@ namespace dravalio.schoolmaster.sm_main
                 else if (a.Length > 0) new hf_save_sisucheck12.Form1(a[0]);
                 else new hf_save_sisucheck12.Form1().ShowDialog();
             }) },
+            { "hf_save_jundam", a => without_opener(() => {
+                hf_save_jundam.Form1 f = new hf_save_jundam.Form1(1);
+                Dictionary<string, Action<List<string>, int>> jobs = new Dictionary<string, Action<List<string>, int>> {
+                    { "excel", f.save_jindo_excel_jundam }, { "excel12", f.save_jindo_excel_jundam12 },
+                    { "excel_old", f.save_jindo_excel_jundam_old }, { "week", f.save_jindo_week_hml_jundam } };
+                if (a.Length > 2) jobs[a[0]](a.Skip(1).Take(a.Length - 2).ToList(), int.Parse(a.Last()));
+                else new hf_save_jundam.Form1().ShowDialog();
+            }) },
         };
 
         [STAThread]

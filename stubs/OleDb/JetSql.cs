@@ -30,6 +30,8 @@ namespace System.Data.OleDb
         internal static List<string> Translate(string sql, SqliteConnection con, out int main)
         {
             string s = sql.Trim().TrimEnd(';').Trim();
+            // Jet takes a table name that starts with a digit (3과_2) as it stands; SQLite needs it in brackets
+            s = Regex.Replace(s, @"\b(from|into|update|table)(\s+)(\d\w*[^\W\d]\w*)", "$1$2[$3]", I);
             List<string> steps = new List<string>();
             Match m;
 

@@ -1,7 +1,9 @@
 // Stand-in for System.Data.OleDb's command, parameters and reader (see OleDbConnection.cs).
 // Parameters are bound by position to the "?" marks; their names are ignored, as Jet ignores them.
-// Integers come back as Int32 where they fit, as Jet's Long columns and count(...) do.
+// Integers come back as Int32 where they fit, as Jet's Long columns and count(...) do. On a workbook (ExcelBook.cs)
+// ExecuteNonQuery inserts a row and ExecuteReader reads a sheet.
 using System.Collections.Generic;
+using System.Data.Common;
 using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
@@ -26,6 +28,7 @@ namespace System.Data.OleDb
 
         public int ExecuteNonQuery()
         {
+            if (Connection?.excel != null) return Connection.excel.Insert(CommandText, Parameters.values);
             int n = 0;
             run(c => n = c.ExecuteNonQuery());
             return n;
@@ -40,6 +43,7 @@ namespace System.Data.OleDb
 
         public OleDbDataReader ExecuteReader()
         {
+            if (Connection?.excel != null) return new OleDbDataReader(Connection.excel.Select(CommandText).CreateDataReader());
             SqliteDataReader r = null;
             run(c => r = c.ExecuteReader());
             return new OleDbDataReader(r);
@@ -86,9 +90,9 @@ namespace System.Data.OleDb
 
     public sealed class OleDbDataReader : IDisposable
     {
-        private readonly SqliteDataReader reader;
+        private readonly DbDataReader reader;
 
-        internal OleDbDataReader(SqliteDataReader reader)
+        internal OleDbDataReader(DbDataReader reader)
         {
             this.reader = reader;
         }

@@ -1,6 +1,7 @@
 // Stand-in for System.Data.OleDb over the Jet engine (Microsoft.Jet.OLEDB.4.0), which Mono lacks: Mono's own
 // System.Data.OleDb throws NotImplementedException. A "Data Source=x.mdb" is a SQLite file of that name, and every
 // statement goes to SQLite through Debian's Mono.Data.Sqlite after JetSql has turned Jet-only SQL into SQLite's.
+// A connection string with "Extended Properties=Excel ..." opens the workbook it names instead (ExcelBook.cs).
 // Only the members that the program calls are here.
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +12,7 @@ namespace System.Data.OleDb
     public sealed class OleDbConnection : IDisposable
     {
         internal SqliteConnection sqlite;
+        internal ExcelBook excel;
 
         public OleDbConnection()
         {
@@ -28,6 +30,11 @@ namespace System.Data.OleDb
         {
             string path = JetSql.FilePath(DataSource);
             if (!File.Exists(path)) throw new FileNotFoundException("Could not find file '" + Path.GetFullPath(path) + "'.", path);
+            if (ExcelBook.IsExcel(ConnectionString))
+            {
+                excel = new ExcelBook(path);
+                return;
+            }
             sqlite = new SqliteConnection("Data Source=" + path + ";FailIfMissing=True");
             sqlite.Open();
             using (SqliteCommand pragma = new SqliteCommand("pragma synchronous = off; pragma busy_timeout = 5000", sqlite))
@@ -36,6 +43,8 @@ namespace System.Data.OleDb
 
         public void Close()
         {
+            excel?.Close();
+            excel = null;
             if (sqlite == null) return;
             sqlite.Close();
             sqlite.Dispose();
