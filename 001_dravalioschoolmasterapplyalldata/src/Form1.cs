@@ -9,9 +9,6 @@ using System.Diagnostics.Eventing.Reader;
 using System.Drawing.Imaging;
 using dravalio.schoolmaster.inicls;
 using dravalio.schoolmaster.g_siilsu_get;
-using dravalio.schoolmaster.login_com;
-using dravalio.schoolmaster.applytime_com;
-using dravalio.schoolmaster.subj_tong;
 
 namespace dravalio.schoolmaster.apply_alldata
 {

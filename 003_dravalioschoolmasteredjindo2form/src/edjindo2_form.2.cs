@@ -889,7 +889,7 @@ namespace dravalio.schoolmaster.edjindo2_form {
             Conn = new System.Data.OleDb.OleDbConnection(ConStr);
             Conn.Open();
 
-            new apply_alldata.Form1("1").set_jundam_jindo_fill(Conn, "", st, comboBox1.Text, Conn1);
+            new apply_alldata.Form1("1").set_jindo_sisu_jd(Conn, "", st, comboBox1.Text, Conn1);
 
             Conn.Close();
         }

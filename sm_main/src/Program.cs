@@ -51,6 +51,10 @@ namespace dravalio.schoolmaster.sm_main
                 if (a.Length > 2) jobs[a[0]](a.Skip(1).Take(a.Length - 2).ToList(), int.Parse(a.Last()));
                 else new hf_save_jundam.Form1().ShowDialog();
             }) },
+            { "apply_alldata", a => {
+                if (a.FirstOrDefault() == "jd") new apply_alldata.Form1("1").set_jindo_sisu_jd("");
+                else print(new apply_alldata.Form1(508).ShowDialog());
+            } },
         };
 
         [STAThread]

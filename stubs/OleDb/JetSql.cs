@@ -30,10 +30,12 @@ namespace System.Data.OleDb
         internal static List<string> Translate(string sql, SqliteConnection con, out int main)
         {
             string s = sql.Trim().TrimEnd(';').Trim();
-            // Jet takes a table name that starts with a digit (3과_2) as it stands; SQLite needs it in brackets
-            s = Regex.Replace(s, @"\b(from|into|update|table)(\s+)(\d\w*[^\W\d]\w*)", "$1$2[$3]", I);
             List<string> steps = new List<string>();
             Match m;
+
+            // a table name that starts with a digit (3과_2, 3국mm): Jet takes it bare, SQLite in brackets
+            s = Regex.Replace(s, @"'(?:[^']|'')*'|""[^""]*""|\[[^\]]*\]|(?<![\w.])\d+(?![eE][-+]?\d)[^\W\d]\w*",
+                x => "'\"[".IndexOf(x.Value[0]) >= 0 ? x.Value : "[" + x.Value + "]");
 
             // drop table a, b
             if ((m = Regex.Match(s, @"^drop\s+table\s+(.+,.+)$", I)).Success)
