@@ -2,7 +2,7 @@
 -- Numbers are "number" (compared as numbers); text compares without case, as in Jet.
 create table sm_md (mdno number, amd text collate nocase, atweek text collate nocase, ay text collate nocase);
 create table sm_md_haksa (mdno number, amd text collate nocase, ay text collate nocase, bcolor text collate nocase, atweek text collate nocase);
-create table basesmmd (abase text collate nocase, baseno number, basemd number);
+create table basesmmd (abase text collate nocase, baseno number, basemd text collate nocase);
 create table huhangsa (huno number, sno number, shmd text collate nocase, huchasi text collate nocase, huha text collate nocase, huyear text collate nocase, huweek text collate nocase, nayoung text collate nocase, yuil text collate nocase, husubj text collate nocase, y0 text collate nocase, y1 text collate nocase, y2 text collate nocase, y3 text collate nocase, y4 text collate nocase, y5 text collate nocase, y6 text collate nocase);
 create table ypone (pm text collate nocase, pw number, pd text collate nocase);
 create table yptwo (pm text collate nocase, pw number, pd text collate nocase);
