@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -31,9 +30,7 @@ namespace Tests
 
         private void cloud(string what)
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "stubs/cloud/cloud.sh"))) root = Path.GetDirectoryName(root);
-            Process.Start(new ProcessStartInfo("sh", Path.Combine(root, "stubs/cloud/cloud.sh") + " " + what + " " + dir + "/cloud") { UseShellExecute = false }).WaitForExit();
+            Ui.Cloud(dir, what);
         }
 
         [Fact]

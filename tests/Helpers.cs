@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -106,6 +107,14 @@ namespace Tests
             while (r.Read()) list.Add(r[0] + "/" + r[1]);
             con.Close();
             return list;
+        }
+
+        /// <summary>Starts or stops the cloud server stand-in (stubs/cloud) on the store dir/cloud/store.</summary>
+        public static void Cloud(string dir, string what)
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs/cloud/cloud.sh"))) root = Path.GetDirectoryName(root);
+            Process.Start(new ProcessStartInfo("sh", Path.Combine(root, "stubs/cloud/cloud.sh") + " " + what + " " + dir + "/cloud") { UseShellExecute = false }).WaitForExit();
         }
 
         /// <summary>Closes a form as its close box does, answering its popups; returns their texts.</summary>

@@ -80,10 +80,10 @@ namespace dravalio.schoolmaster.ss_mhangsa
 
         void set_image()
         {
-            삭제ToolStripMenuItem.Image = Image.FromFile(@"imag\Remove");
-            수정ToolStripMenuItem.Image = Image.FromFile(@"imag\EditInformationHS");
-            내용보기ToolStripMenuItem.Image = Image.FromFile(@"imag\ActualSizeHS");
-            button1.Image = Image.FromFile(@"imag\c_fadd");
+            삭제ToolStripMenuItem.Image = Image.FromFile(@"imag/Remove");
+            수정ToolStripMenuItem.Image = Image.FromFile(@"imag/EditInformationHS");
+            내용보기ToolStripMenuItem.Image = Image.FromFile(@"imag/ActualSizeHS");
+            button1.Image = Image.FromFile(@"imag/c_fadd");
 
             toolTip1.SetToolTip(button4, "교육과정 작성 시 설정된 행사를 추가할 수 있습니다.");
 

@@ -55,6 +55,7 @@ namespace dravalio.schoolmaster.sm_main
                 if (a.FirstOrDefault() == "jd") new apply_alldata.Form1("1").set_jindo_sisu_jd("");
                 else print(new apply_alldata.Form1(508).ShowDialog());
             } },
+            { "ss_mhangsa", a => without_opener(() => new ss_mhangsa.Form1().ShowDialog()) },
         };
 
         [STAThread]
