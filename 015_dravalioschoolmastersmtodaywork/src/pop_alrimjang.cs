@@ -313,8 +313,8 @@ namespace dravalio.schoolmaster.sm_todaywork
 				// a file import, even when the control reports no modification.
 				if((closeok==false || load_file==true) && (axHwpCtrl1.IsModified != 0 || load_file==true))
 				{
-					Form1 fm = new Form1 (3,true," 변경된 내용을 저장하시겠습니까?  ","예","아니오","취소",Form1.poptext_aligion.Center)
-						{kju_margin_x= 20, kju_image_view= true, kju_image_size = new Size(40,40), kju_image = Form1.image_selection.image6, kju_Parent_location = this.TopLevelControl.Location,kju_Parent_size= this.TopLevelControl.Size, kju_X_move= -10 };
+					kjuclass.Form1 fm = new kjuclass.Form1 (3,true," 변경된 내용을 저장하시겠습니까?  ","예","아니오","취소",kjuclass.Form1.poptext_aligion.Center)
+						{kju_margin_x= 20, kju_image_view= true, kju_image_size = new Size(40,40), kju_image = kjuclass.Form1.image_selection.image6, kju_Parent_location = this.TopLevelControl.Location,kju_Parent_size= this.TopLevelControl.Size, kju_X_move= -10 };
 					DialogResult dlg = fm.ShowDialog();
 					if(dlg ==  DialogResult.Yes)
 					{
@@ -391,8 +391,8 @@ namespace dravalio.schoolmaster.sm_todaywork
 		private void button2_Click(object sender, System.EventArgs e)
 		{
 			
-			Form1 fm = new Form1 (2,true,"알림장 원본을 기본값으로 되돌릴까요?","예","아니오","취소",Form1.poptext_aligion.Center)
-				{kju_margin_x= 20, kju_image_view= true, kju_image_size = new Size(40,40), kju_image = Form1.image_selection.image6, kju_Parent_location = this.TopLevelControl.Location,kju_Parent_size= this.TopLevelControl.Size, kju_X_move= -10 };
+			kjuclass.Form1 fm = new kjuclass.Form1 (2,true,"알림장 원본을 기본값으로 되돌릴까요?","예","아니오","취소",kjuclass.Form1.poptext_aligion.Center)
+				{kju_margin_x= 20, kju_image_view= true, kju_image_size = new Size(40,40), kju_image = kjuclass.Form1.image_selection.image6, kju_Parent_location = this.TopLevelControl.Location,kju_Parent_size= this.TopLevelControl.Size, kju_X_move= -10 };
 			DialogResult dlg = fm.ShowDialog();
 
 			switch(dlg)
