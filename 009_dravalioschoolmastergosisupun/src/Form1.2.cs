@@ -1,12 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using g_siilsu_get;
 using dravalio.schoolmaster.kjuclass;
 using dravalio.schoolmaster.smhamsu;
-using hmake_simple;
 using dravalio.schoolmaster.inicls;
-using sisucan_form;
 
 namespace dravalio.schoolmaster.gosisupun
 {

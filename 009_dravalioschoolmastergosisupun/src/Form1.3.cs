@@ -380,7 +380,7 @@ namespace dravalio.schoolmaster.gosisupun
                         set_data_whenclose();
                         // Yes writes the pending values into the working database, then copies it
                         // over the user's copy.
-                        File.Copy(@".\gsisup.mdb", @".\" + userdir + @"\gsisup.mdb", true);
+                        File.Copy(@"./gsisup.mdb", @"./" + userdir + @"/gsisup.mdb", true);
                         apply_changed = true;
                         // These flags and the tempset marker are set by this save and by button6,
                         // but not by button1 or button2.
@@ -392,7 +392,7 @@ namespace dravalio.schoolmaster.gosisupun
                     {
                         // No copies the user's copy back over the working database, which discards
                         // the unsaved edits.
-                        File.Copy(@".\" + userdir + @"\gsisup.mdb", @".\gsisup.mdb", true);
+                        File.Copy(@"./" + userdir + @"/gsisup.mdb", @"./gsisup.mdb", true);
                     }
                     else
                     {
@@ -420,8 +420,8 @@ namespace dravalio.schoolmaster.gosisupun
             }
             // Snapshots written to bin_hdb are removed on every close, so undo and redo history
             // kept there does not outlast the window.
-            Directory.Delete(@".\bin_hdb", true);
-            Directory.CreateDirectory(@".\bin_hdb");
+            Directory.Delete(@"./bin_hdb", true);
+            Directory.CreateDirectory(@"./bin_hdb");
         }
 
         private void set_data_whenclose()
@@ -743,7 +743,7 @@ namespace dravalio.schoolmaster.gosisupun
         private void copy_db_to_user(string dbname)
         {
             string sourceFileName = dbname;
-            string destFileName = IniControl.getIni(@".\usd.ini", "login", "user") + @"\" + dbname;
+            string destFileName = IniControl.getIni(@".\usd.ini", "login", "user") + @"/" + dbname;
             File.Copy(sourceFileName, destFileName, true);
         }
 
@@ -976,7 +976,7 @@ namespace dravalio.schoolmaster.gosisupun
         private void backup_first_db()
         {
             // Serial 0 holds the state at open and is the first undo entry.
-            File.Copy(maindb, @".\bin_hdb\0", true);
+            File.Copy(maindb, @"./bin_hdb/0", true);
             push_undo(0);
             this.toolTip1.SetToolTip(this.pictureBox30, "다시실행(Ctrl+Y)");
             this.toolTip1.SetToolTip(this.pictureBox29, "되돌리기(Ctrl+Z)");
@@ -1007,7 +1007,7 @@ namespace dravalio.schoolmaster.gosisupun
             {
                 // The state being left is saved under a new serial and pushed onto the redo stack
                 // before the undo snapshot is copied back.
-                File.Copy(@".\" + maindb, back_dir + redo_current.ToString(), true);
+                File.Copy(@"./" + maindb, back_dir + redo_current.ToString(), true);
                 push_redo(redo_current);
                 int num = this.pop_undo();
                 // After backup_db the top undo entry is a copy of the current state. It is popped
@@ -1019,7 +1019,7 @@ namespace dravalio.schoolmaster.gosisupun
                 string sourceFileName = back_dir + num.ToString();
                 if (File.Exists(sourceFileName))
                 {
-                    File.Copy(sourceFileName, @".\" + maindb, true);
+                    File.Copy(sourceFileName, @"./" + maindb, true);
                     this.load_f_data();
                     redo_current++;
                     // After a restore the current state has no entry on the undo stack, so the
@@ -1030,7 +1030,7 @@ namespace dravalio.schoolmaster.gosisupun
                     // as the current state.
                     if (undo_db.Count == 0)
                     {
-                        File.Copy(maindb, @".\bin_hdb\" + redo_current.ToString(), true);
+                        File.Copy(maindb, @"./bin_hdb/" + redo_current.ToString(), true);
                         push_undo(redo_current);
                         redo_current++;
                         undo2time = true;

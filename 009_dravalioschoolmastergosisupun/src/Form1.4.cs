@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Security.Principal;
 using System.Data.OleDb;
 using dravalio.schoolmaster.smhamsu;
-using dravalio.schoolmaster.sisu_form;
 
 namespace dravalio.schoolmaster.gosisupun
 {

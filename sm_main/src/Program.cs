@@ -56,6 +56,7 @@ namespace dravalio.schoolmaster.sm_main
                 else print(new apply_alldata.Form1(508).ShowDialog());
             } },
             { "ss_mhangsa", a => without_opener(() => new ss_mhangsa.Form1().ShowDialog()) },
+            { "gosisupun", a => new gosisupun.Form1(a.FirstOrDefault() ?? "1").ShowDialog() },
         };
 
         [STAThread]

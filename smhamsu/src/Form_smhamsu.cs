@@ -43,6 +43,16 @@ namespace dravalio.schoolmaster.smhamsu
         }
 
         /// <summary>
+        /// 작년 시수 파일(gsisup.mdb)을 서버에서 lastyear 폴더로 내려받으면 true. 서버 일은 로그인한 뒤에만 한다.
+        /// 로그인 서버는 쓸 수 없으므로(대역) 로그인 확인에서 멈추고 언제나 false다. 내려받기는 클라우드 쪽(web_hamsu)의 일이다.
+        /// </summary>
+        public bool download_lastyear_file_sisu(bool show)
+        {
+            new Class1().loginuserok();
+            return false;
+        }
+
+        /// <summary>
         /// 이 컴퓨터의 MAC 주소("00-11-22-33-44-55"). first이면 첫 네트워크 장치만, 아니면 모두 ','로 잇는다. 없으면 "".
         /// </summary>
         public string GetMacAddress(bool first)

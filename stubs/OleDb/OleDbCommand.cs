@@ -90,37 +90,45 @@ namespace System.Data.OleDb
 
     public sealed class OleDbDataReader : IDisposable
     {
-        private readonly DbDataReader reader;
+        // Jet lets another connection write while a reader is open; an open SQLite reader would keep the file locked,
+        // so the rows are read at once.
+        private readonly List<object[]> rows = new List<object[]>();
+        private int at = -1;
 
         internal OleDbDataReader(DbDataReader reader)
         {
-            this.reader = reader;
+            FieldCount = reader.FieldCount;
+            while (reader.Read())
+            {
+                object[] row = new object[FieldCount];
+                reader.GetValues(row);
+                rows.Add(row);
+            }
+            reader.Close();
         }
 
-        public bool HasRows => reader.HasRows;
+        public bool HasRows => rows.Count > 0;
 
-        public int FieldCount => reader.FieldCount;
+        public int FieldCount { get; }
 
-        public object this[int ordinal] => JetSql.Value(reader.GetValue(ordinal));
+        public object this[int ordinal] => JetSql.Value(rows[at][ordinal]);
 
         public bool Read()
         {
-            return reader.Read();
+            return ++at < rows.Count;
         }
 
         public int GetInt32(int ordinal)
         {
-            return Convert.ToInt32(reader.GetValue(ordinal));
+            return Convert.ToInt32(rows[at][ordinal]);
         }
 
         public void Close()
         {
-            reader.Close();
         }
 
         public void Dispose()
         {
-            reader.Dispose();
         }
     }
 }
