@@ -70,7 +70,7 @@ namespace dravalio.schoolmaster.db_out_in
         public void load_user_db_progressbar()
         {
             if (!System.IO.Directory.Exists("temp")) { System.IO.Directory.CreateDirectory("temp"); }
-            System.IO.File.Copy("usd.ini", "temp\\usd.ini", true);
+            System.IO.File.Copy("usd.ini", "temp/usd.ini", true);
             string ayear = inicls.IniControl.getIni(".\\inis.ini", "ayear", "ayear");
             string orginayear = inicls.IniControl.getIni(".\\usd.ini", "login", "ayear");
             string orginjiyuk = inicls.IniControl.getIni(".\\usd.ini", "login", "jiyuk");
@@ -84,7 +84,7 @@ namespace dravalio.schoolmaster.db_out_in
             {
                 string curentuser = inicls.IniControl.getIni(".\\usd.ini", "login", "user");
                 string chdrusd = System.IO.Directory.GetCurrentDirectory() + "\\" + curentuser;
-                string bindir = System.IO.Directory.GetCurrentDirectory() + "\\bin";
+                string bindir = System.IO.Directory.GetCurrentDirectory() + "/bin";
                 string tempdir = System.IO.Directory.GetCurrentDirectory() + "\\temp";
 
                 System.Windows.Forms.OpenFileDialog ofile = new System.Windows.Forms.OpenFileDialog();
@@ -221,8 +221,8 @@ namespace dravalio.schoolmaster.db_out_in
 
                             if (System.IO.Path.GetExtension(tobackup_file) == ".smst")
                             {
-                                System.IO.File.Copy(bindir + "\\bname.mdb", "bname.mdb", true);
-                                System.IO.File.Copy(bindir + "\\bname.mdb", curentuser + "\\bname.mdb", true);
+                                System.IO.File.Copy(bindir + "/bname.mdb", "bname.mdb", true);
+                                System.IO.File.Copy(bindir + "/bname.mdb", curentuser + "/bname.mdb", true);
 
                                 if (!setsize)
                                 { System.Windows.Forms.MessageBox.Show(" 성적 파일을 불러왔습니다. "); }
@@ -241,7 +241,7 @@ namespace dravalio.schoolmaster.db_out_in
                                 p12.ShowDialog();
                             }
 
-                            if (am_is_diff_user) { System.IO.File.Copy("temp\\usd.ini", "usd.ini", true); }
+                            if (am_is_diff_user) { System.IO.File.Copy("temp/usd.ini", "usd.ini", true); }
 
                         }
                         else
@@ -296,9 +296,9 @@ namespace dravalio.schoolmaster.db_out_in
         public void load_user_db_progressbar_no_compare()
         {
             string current_dir = System.Environment.CurrentDirectory;
-            string to_dir = System.IO.Directory.GetCurrentDirectory() + "\\";
+            string to_dir = System.IO.Directory.GetCurrentDirectory() + "/";
             string curentuser = inicls.IniControl.getIni(".\\usd.ini", "login", "user");
-            string chdrusd = System.IO.Directory.GetCurrentDirectory() + "\\" + curentuser;
+            string chdrusd = System.IO.Directory.GetCurrentDirectory() + "/" + curentuser;
             try
             {
                 System.Windows.Forms.OpenFileDialog ofile = new System.Windows.Forms.OpenFileDialog();
@@ -615,7 +615,7 @@ namespace dravalio.schoolmaster.db_out_in
                             string tname = userTable.Rows[i].ItemArray[2].ToString();
                             if (tname.Contains("TMPCLP") | tname == "ttemp") { continue; }
                             sjsbb.Clear();
-                            System.Data.OleDb.OleDbCommand OleDbCommand100 = new System.Data.OleDb.OleDbCommand("insert into " + tname + " select sdan, snae, snaea, snaeb, snaec  from  " + tname + " in '" + curent_dir + ".\\bin\\subsammy.mdb'", Conn);
+                            System.Data.OleDb.OleDbCommand OleDbCommand100 = new System.Data.OleDb.OleDbCommand("insert into " + tname + " select sdan, snae, snaea, snaeb, snaec  from  " + tname + " in '" + curent_dir + "\\bin\\subsammy.mdb'", Conn);
                             OleDbCommand100.ExecuteNonQuery();
 
 
@@ -1756,7 +1756,7 @@ namespace dravalio.schoolmaster.db_out_in
             string usddd = usdir;
             if (usdir == "") { usddd = inicls.IniControl.getIni(".\\usd.ini", "login", "user"); }
 
-            string backup_dir = "backup_db\\" + usddd;
+            string backup_dir = "backup_db/" + usddd;
             if (!System.IO.Directory.Exists(backup_dir)) { System.IO.Directory.CreateDirectory(backup_dir); }
 
             System.DateTime sysdate = System.DateTime.Now;
@@ -1782,7 +1782,7 @@ namespace dravalio.schoolmaster.db_out_in
                 {
                     for (int jj = 0; jj < delnum; jj++)
                     {
-                        System.IO.File.Delete(backup_dir + "\\" + naems1[jj]);
+                        System.IO.File.Delete(backup_dir + "/" + naems1[jj]);
                     }
                 }
             }
@@ -1797,7 +1797,7 @@ namespace dravalio.schoolmaster.db_out_in
 
             if (copy_userdir)
             {
-                System.IO.File.Copy("bname.mdb", usddd + "\\bname.mdb", true);
+                System.IO.File.Copy("bname.mdb", usddd + "/bname.mdb", true);
             }
         }
         private string two_out(int aa)

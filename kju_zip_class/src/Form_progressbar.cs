@@ -49,7 +49,7 @@ namespace dravalio.kju_zip_class
             base.OnShown(e);
             Refresh();
             zipok = job();
-            Close();
+            DialogResult = DialogResult.OK; // Mono: Close() here would not end a dialog opened from another dialog
         }
     }
 }

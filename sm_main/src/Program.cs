@@ -57,6 +57,27 @@ namespace dravalio.schoolmaster.sm_main
             } },
             { "ss_mhangsa", a => without_opener(() => new ss_mhangsa.Form1().ShowDialog()) },
             { "gosisupun", a => new gosisupun.Form1(a.FirstOrDefault() ?? "1").ShowDialog() },
+            { "db_out_in", a => {
+                db_out_in.Form1 f = new db_out_in.Form1(1);
+                switch (a.FirstOrDefault())
+                {
+                    case "subjmal-save": f.out_user_db_subjmal(); break;
+                    case "subjmal-load": print(f.load_user_db_subjmal()); break;
+                    case "subjmal-sort": f.load_user_db_subjmal_sort(true); break;
+                    case "grades-save": f.out_user_total_subj(a.Contains("jundam")); break;
+                    case "grades-load": print(f.load_user_total_subj(a[1], a[2])); break;
+                    case "grades-load12": print(f.load_user_total_subj_12hak(a[1], true)); break;
+                    case "grades-backup": f.auto_backup_totalsibj(); break;
+                    case "load-nocompare": f.load_user_db_progressbar_no_compare(); break;
+                    case "reset": f.load_user_inidb_progressbar(); break;
+                    case "zip-save": print(f.savefile_progressbar_zip(a.Skip(4).ToList(), a[1], a[2], a[3], true)); break;
+                    case "zip-load": print(f.loadfile_progressbar_unzip(a[1], a[2], a[3], a[4], true)); break;
+                    case "db-save": print(f.save_db_to_file(a.Skip(4).ToList(), "", a[1], a[2], a[3], true, "", "")); break;
+                    case "db-load": print(f.load_db_from_file(a[1], a[2], a[3], a[4], true)); break;
+                    case "save-file": print(f.save_file_dialoguebox_fix_64hangul(a.ElementAtOrDefault(1) ?? "", a.ElementAtOrDefault(2) ?? "", a.ElementAtOrDefault(3) ?? "")); break;
+                    default: new db_out_in.Form1().ShowDialog(); break;
+                }
+            } },
         };
 
         [STAThread]

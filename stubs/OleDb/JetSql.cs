@@ -88,6 +88,10 @@ namespace System.Data.OleDb
             else if ((m = Regex.Match(s, @"^select\s+(.+?)\s+into\s+(\S+)\s+from\s+(.+)$", I)).Success)
                 s = "create table " + m.Groups[2].Value + " as select " + m.Groups[1].Value + " from " + m.Groups[3].Value;
 
+            // insert into t select a, b from ...: Jet appends each selected column to t's column of that name
+            else if ((m = Regex.Match(s, @"^insert\s+into\s+(\S+)\s+(select\s+((?:[\w\[\]]+\s*,\s*)*[\w\[\]]+)\s+from\s.*)$", I)).Success)
+                s = "insert into " + m.Groups[1].Value + " (" + m.Groups[3].Value + ") " + m.Groups[2].Value;
+
             // ... from t in 'file.mdb': the file is attached for this statement
             List<string> after = new List<string>();
             s = Regex.Replace(s, @"\bfrom\s+(\[[^\]]*\]|[^\s,()\[]+)\s+in\s+'((?:[^']|'')*)'", x =>
