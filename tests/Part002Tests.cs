@@ -29,7 +29,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs act; a file dialog it opens gets the path file, the progress bar runs by itself, and every other new
+        /// Runs act; a file dialog it opens gets the path file (null: cancelled), the progress bar runs by itself, and every other new
         /// dialog is answered with the next answer (the last one repeats), after the tick, since closing a dialog may open
         /// the next. Returns the answered dialogs' texts.
         /// </summary>
@@ -45,6 +45,7 @@ namespace Tests
                 {
                     done.Add(f);
                     ComboBox name = f.Controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                    if (name != null && file == null) { f.BeginInvoke((Action)(() => f.DialogResult = DialogResult.Cancel)); continue; }
                     if (name != null) { name.Text = file; f.BeginInvoke((Action)f.AcceptButton.PerformClick); continue; }
                     FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     seen.Add(text != null ? ((string)text.GetValue(f)).Trim() : string.Join(" ", f.Controls.OfType<Label>().Select(l => l.Text)));
@@ -133,6 +134,33 @@ namespace Tests
             List<string> seen = Dialogs(() => f.load_user_total_subj("3-2_국어1", "1"), file, DialogResult.Yes);
             Assert.Equal(new[] { "1/읽기를 잘함" }, Ui.Rows("bname.mdb", "select bno, 국어1 from ban"));
             Assert.StartsWith("지정한 파일에서 1학기 교과, 창체, 종합의견 자료를 불러왔습니다.", seen.Last());
+        }
+
+        [Fact]
+        public void FilesGoToAZipAndBackWithTheSharedPassword()
+        {
+            Form1 f = new Form1(1);
+            string file = Path.Combine(dir, "a.smsh");
+            Dialogs(() => f.save_db_to_file(new List<string> { "bname.mdb" }, "", "자료 저장", "*.smsh|*.smsh", "a", false, "", ""), file, DialogResult.OK);
+            string got = null;
+
+            Dialogs(() => got = f.load_db_from_file("back", "*.smsh|*.smsh", "자료 불러오기", "a", false), file, DialogResult.OK);
+            Assert.Equal("back", got);
+            Assert.Equal(new[] { "1/김하나" }, Ui.Rows("back/bname.mdb", "select bno, bname from ban"));
+
+            Dialogs(() => got = f.load_db_from_file("back", "*.smsh|*.smsh", "자료 불러오기", "a", false), null, DialogResult.OK);
+            Assert.Equal("ロ", got);
+        }
+
+        [Fact]
+        public void SaveDialogGivesThePathOrNothing()
+        {
+            Form1 f = new Form1(1);
+            string got = null;
+            Dialogs(() => got = f.save_file_dialoguebox_fix_64hangul("시간표", "*.hwp|*.hwp", "저장"), Path.Combine(dir, "a.hwp"), DialogResult.OK);
+            Assert.Equal(Path.Combine(dir, "a.hwp"), got);
+            Dialogs(() => got = f.save_file_dialoguebox_fix_64hangul("", "", ""), null, DialogResult.OK);
+            Assert.Equal("", got);
         }
     }
 }
