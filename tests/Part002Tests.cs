@@ -35,6 +35,8 @@ namespace Tests
         /// </summary>
         private static List<string> Dialogs(Action act, string file, params DialogResult[] answers)
         {
+            // Mono's file dialog opens in the desktop folder and stops at a message when it is missing (a fresh machine)
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             List<string> seen = new List<string>();
             Queue<DialogResult> queue = new Queue<DialogResult>(answers);
             List<Form> done = Application.OpenForms.Cast<Form>().ToList();
