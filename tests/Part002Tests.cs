@@ -33,7 +33,7 @@ namespace Tests
         /// dialog is answered with the next answer (the last one repeats), after the tick, since closing a dialog may open
         /// the next. Returns the answered dialogs' texts.
         /// </summary>
-        private static List<string> Dialogs(Action act, string file, params DialogResult[] answers)
+        internal static List<string> Dialogs(Action act, string file, params DialogResult[] answers)
         {
             // Mono's file dialog opens in the desktop folder and stops at a message when it is missing (a fresh machine)
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));

@@ -2253,7 +2253,7 @@ namespace dravalio.schoolmaster.db_out_in
             }
 
             dravalio.web_hamsu.Form1 ff = new dravalio.web_hamsu.Form1(1);
-            return ff.del_file("ban/", filename);
+            return ff.del_file("ban/" + ayear + "/", filename);
 
         }
 
@@ -2365,7 +2365,7 @@ namespace dravalio.schoolmaster.db_out_in
                     string h3 = System.IO.Path.GetFileName(h1);
 
                     System.IO.File.Copy(h1, h3, true);
-                    System.IO.File.Copy(h1, curentuser + "\\" + h3, true);
+                    System.IO.File.Copy(h1, curentuser + "/" + h3, true);
                 }
                 System.IO.File.Delete(filename2);
 
@@ -2445,8 +2445,8 @@ namespace dravalio.schoolmaster.db_out_in
             bool return_ok = true;
             try
             {
-                string to_dir = System.IO.Directory.GetCurrentDirectory() + "\\";
-                string[] names = System.IO.Directory.GetFiles(System.IO.Directory.GetCurrentDirectory() + "\\" + inicls.IniControl.getIni(".\\usd.ini", "login", "user"));
+                string to_dir = System.IO.Directory.GetCurrentDirectory() + "/";
+                string[] names = System.IO.Directory.GetFiles(System.IO.Directory.GetCurrentDirectory() + "/" + inicls.IniControl.getIni(".\\usd.ini", "login", "user"));
                 foreach (string a in names)
                 {
                     System.IO.File.Copy(a, to_dir + System.IO.Path.GetFileName(a), true);
@@ -2461,7 +2461,7 @@ namespace dravalio.schoolmaster.db_out_in
 
         private void button4_Click(object sender, System.EventArgs e)
         {
-            out_user_db_progressbar();
+            backupdb_cloud(true);
         }
 
         public bool backupdb_cloud()

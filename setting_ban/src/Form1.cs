@@ -1,5 +1,5 @@
-// TEMPORARY: replaced by the cloud issue's class. get_baninfo is the school-registration lookup: the service can't be
-// had, so it answers null ("not registered") every time.
+// Stand-in for the school-registration lookup (the service can't be had): get_baninfo, the classes registered for
+// the school, answers null every time, as on a failed lookup; no setting changes that.
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -9,6 +9,9 @@ namespace dravalio.schoolmaster.setting_ban
     {
         public Form1(int mode) { }
 
+        /// <summary>
+        /// 학교에 등록된 반들: 0은 전담, 1~6은 학년. 등록 서버에 물어야 하는데 쓸 수 없으므로 언제나 null(가져오지 못함).
+        /// </summary>
         public List<string>[] get_baninfo(bool a, bool b) { return null; }
     }
 }

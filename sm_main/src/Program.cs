@@ -75,6 +75,26 @@ namespace dravalio.schoolmaster.sm_main
                     case "db-save": print(f.save_db_to_file(a.Skip(4).ToList(), "", a[1], a[2], a[3], true, "", "")); break;
                     case "db-load": print(f.load_db_from_file(a[1], a[2], a[3], a[4], true)); break;
                     case "save-file": print(f.save_file_dialoguebox_fix_64hangul(a.ElementAtOrDefault(1) ?? "", a.ElementAtOrDefault(2) ?? "", a.ElementAtOrDefault(3) ?? "")); break;
+                    case "cloud-save": print(f.backupdb_cloud(true)); break;
+                    case "cloud-save-login": print(f.backupdb_cloud_login(a[1], a[2], a[3])); break;
+                    case "cloud-mybackup": f.backupdb_cloud_mybackup(); break;
+                    case "cloud-mybackup-login": print(f.backupdb_cloud_login_mybackup(a[1], a[2], a[3])); break;
+                    case "cloud-auto": f.auto_backupdb_cloud(true); break;
+                    case "cloud-auto-load": f.auto_load_cloudbackdb_loging(); break;
+                    case "cloud-load": if (a.Length > 1) f.load_cloudbackdb_copy_ornot(true, a[1]); else f.load_cloudbackdb_copy_ornot(false); break;
+                    case "cloud-load-checked": print(f.load_cloudbackdb_copy_ornot_as1()); break;
+                    case "cloud-load-auto": f.auto_load_cloudbackdb_copy_ornot(true); break;
+                    case "cloud-load-login": print(a.Length > 4 ? f.load_cloudbackdb_login(a[1], a[2], a[3], a[4]) : f.load_cloudbackdb_login(a[1], a[2], a[3])); break;
+                    case "cloud-load-login-as3": print(f.load_cloudbackdb_login_as3(a[1], a[2], a[3])); break;
+                    case "cloud-load-mybackup": f.load_cloudbackdb_mybackup(); break;
+                    case "cloud-load-mybackup-login": print(f.load_cloudbackdb_login_mybackup(a[1], a[2], a[3])); break;
+                    case "copy-userdir": print(f.copydb_fromuser_toworkdir()); break;
+                    case "cloud-prune": print(f.arragng_user_backup_db2(a[1], a[2], int.Parse(a[3]))); break;
+                    case "all-classes": { List<string> files; print(f.download_bandb(a[1], out files, "allban2", a.Contains("jundam"), true), files); } break;
+                    case "class-list": print(f.download_bandb_fromlist(a[1].Split(',').ToList(), a.Contains("jundam"), a.Contains("auto"))); break;
+                    case "week-classes": { List<string> ok; print(f.download_bandb_for_weekhwp(a[1].Split(',').ToList(), false, true, a[2], a[3], out ok, a.Contains("gajungtong")), ok); } break;
+                    case "week-hwp": print(f.download_hwp_gajungtong_for_weekhwp(a[1], a[2], a[3], a[4].Split(',').ToList(), true, a.Contains("gajungtong"))); break;
+                    case "week-files": print(f.get_webweekhwp_filelist(a[1])); break;
                     default: new db_out_in.Form1().ShowDialog(); break;
                 }
             } },

@@ -3,7 +3,9 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using dravalio.schoolmaster.inicls;
 
 namespace dravalio.schoolmaster.smhamsu
 {
@@ -50,6 +52,21 @@ namespace dravalio.schoolmaster.smhamsu
         {
             new Class1().loginuserok();
             return false;
+        }
+
+        /// <summary>
+        /// 작년 반 자료: 클라우드의 ayear학년 폴더(ban/학년/)에 있는 반 백업(b_반) 가운데 올해 학년도(inis.ini [ayear] ayear,
+        /// 3월 1일에 시작) 전에 올린 것들의 "이름^올린 시각(yyyy-MM-dd HH:mm:ss)". 없으면 빈 목록, 서버에 접속하지 못하면 null.
+        /// kind는 1(반 자료)이다.
+        /// </summary>
+        public List<string> lastyear_bandb(string ayear, int kind)
+        {
+            dravalio.web_hamsu.Form1 web = new dravalio.web_hamsu.Form1(1);
+            List<string> files = web.load_filename_time_from_web("ban/" + ayear + "/");
+            web.Dispose();
+            if (files.Count == 1 && files[0] == "ロ") return null;
+            string start = IniControl.getIni(".\\inis.ini", "ayear", "ayear") + "-03-01";
+            return files.Where(f => Regex.IsMatch(f, "^b_[^_^]+\\^") && string.CompareOrdinal(f.Split('^')[1], start) < 0).ToList();
         }
 
         /// <summary>
