@@ -76,7 +76,7 @@ namespace dravalio.schoolmaster.subj_tong
 
         private void load_image()
         {
-            button3.Image = button4.Image = System.Drawing.Image.FromFile("imag\\hwp0");
+            button3.Image = button4.Image = System.Drawing.Image.FromFile("imag/hwp0");
         }
 
         /// <summary>
@@ -311,13 +311,13 @@ namespace dravalio.schoolmaster.subj_tong
         /// </summary>
         private void open_file()
         {
-            string templatepath = "hdb22\\sjt";
+            string templatepath = "hdb22/sjt";
             string templatename = "sjt";
             axHwpCtrl1.RegisterModule("FilePathCheckDLL", modulename);
             System.DateTime now = System.DateTime.Now;
             // The name uses day, hour, minute and second only, for example "bin2\\5_14_3_9_sjt". A
             // second open within the same second overwrites the earlier copy.
-            string workpath = "bin2\\" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_" + templatename;
+            string workpath = "bin2/" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_" + templatename;
             System.IO.File.Copy(templatepath, workpath, true);
             axHwpCtrl1.Open(workpath);
         }
@@ -347,7 +347,7 @@ namespace dravalio.schoolmaster.subj_tong
             {
                 axHwpCtrl1.Run("TableColBegin");
                 axHwpCtrl1.Run("TableLowerCell");
-                string[] cells = nae[0][row].Split('も');
+                string[] cells = nae[0][row].Split('レ');
                 string fieldname = "1_" + row.ToString() + "_s";
                 axHwpCtrl1.SetCurFieldName(fieldname);
                 axHwpCtrl1.PutFieldText(fieldname, rowno.ToString());
@@ -397,7 +397,7 @@ namespace dravalio.schoolmaster.subj_tong
                 list_title.Add(myreader1[1].ToString());
             }
             myreader1.Close();
-            System.Data.OleDb.OleDbCommand myData1 = new System.Data.OleDb.OleDbCommand("Select sgno, mmdd, gyosi, subj, so_title, sadn, ssub, sgs, sgt, sjun, stjun, sp_t, sp3 From tongnae Where ano = ?", jconnection);
+            System.Data.OleDb.OleDbCommand myData1 = new System.Data.OleDb.OleDbCommand("Select sgno, mmdd, gyosi, subj, so_title, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3 From tongnae Where ano = ?", jconnection);
             myData1.Parameters.AddWithValue("?", ano_value);
             myreader1 = myData1.ExecuteReader();
             while (myreader1.Read())
@@ -405,7 +405,7 @@ namespace dravalio.schoolmaster.subj_tong
                 listt.Add(myreader1[0].ToString() + "レ" + myreader1[1].ToString() + "レ" + myreader1[2].ToString() + "レ" + myreader1[3].ToString() + "レ" + myreader1[4].ToString() + "レ" + myreader1[5].ToString() + "レ" + myreader1[6].ToString() + "レ" + myreader1[7].ToString() + "レ" + myreader1[8].ToString() + "レ" + myreader1[9].ToString() + "レ" + myreader1[10].ToString() + "レ" + myreader1[11].ToString() + "レ" + myreader1[12].ToString());
             }
             myreader1.Close();
-            System.Data.OleDb.OleDbCommand myData2 = new System.Data.OleDb.OleDbCommand("Select sgno, mmdd, gyosi, subj, so_title, sadn, ssub, sgs, sgt, sjun, stjun, sp_t, sp3 From tong_h Where ano = ?", jconnection);
+            System.Data.OleDb.OleDbCommand myData2 = new System.Data.OleDb.OleDbCommand("Select sgno, mmdd, gyosi, subj, so_title, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3 From tong_h Where ano = ?", jconnection);
             myData2.Parameters.AddWithValue("?", ano_value);
             myreader1 = myData2.ExecuteReader();
             while (myreader1.Read())
@@ -685,8 +685,8 @@ namespace dravalio.schoolmaster.subj_tong
             System.DateTime now = System.DateTime.Now;
             // The output database is a timestamped copy of the empty sj1.mdb; a save within the
             // same second overwrites it.
-            dbpath = "bin2\\" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_sj.mdb";
-            System.IO.File.Copy("sdb\\test\\sj1.mdb", dbpath, true);
+            dbpath = "bin2/" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_sj.mdb";
+            System.IO.File.Copy("sdb/test/sj1.mdb", dbpath, true);
             System.Data.OleDb.OleDbConnection outconnection = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + dbpath);
             outconnection.Open();
             System.Data.OleDb.OleDbConnection yearconnection = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=year_table.mdb");
@@ -1019,14 +1019,14 @@ namespace dravalio.schoolmaster.subj_tong
             string basicpath = System.Environment.CurrentDirectory;
             try
             {
-                string binpath = System.IO.Directory.GetCurrentDirectory() + "\\bin2";
+                string binpath = System.IO.Directory.GetCurrentDirectory() + "/bin2";
                 System.Windows.Forms.OpenFileDialog filedig = new System.Windows.Forms.OpenFileDialog();
                 filedig.Filter = "*.hwp|*.hwp";
                 filedig.Title = "교과주제통합 한글 파일 불러오기";
                 if (filedig.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // Works on a copy in bin2, so the chosen file is never edited in place.
-                    System.IO.File.Copy(filedig.FileName, binpath + "\\" + filename_02, true);
+                    System.IO.File.Copy(filedig.FileName, binpath + "/" + filename_02, true);
                 }
                 else
                 { filename_02 = ""; }

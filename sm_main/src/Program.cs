@@ -29,6 +29,12 @@ namespace dravalio.schoolmaster.sm_main
                 f.ShowDialog();
                 print(f.Ee_changed, f.Ee_hwp);
             } },
+            { "pop_edit_hwp", a => {
+                subj_tong.pop_edit_hwp f = new subj_tong.pop_edit_hwp { Ee_ano = a.ElementAtOrDefault(0) ?? "", Ee_ayear = a.ElementAtOrDefault(1) ?? "", Ee_hakgi = a.ElementAtOrDefault(2) ?? "" };
+                DialogResult r = f.ShowDialog();
+                print(r);
+                if (r == DialogResult.OK) print(f.Ee_nn, f.Ee_info);
+            } },
             { "hf_save_sisucheck_s", a => without_opener(() => {
                 if (a.Length > 0) new hf_save_sisucheck_s.Form1(a[0]);
                 else new hf_save_sisucheck_s.Form1().ShowDialog();
@@ -118,11 +124,11 @@ namespace dravalio.schoolmaster.sm_main
         }
 
         /// <summary>
-        /// 현재 폴더에 없는 데이터베이스(이름.mdb)를 같은 이름의 스키마(이름.sql)로 만든다.
+        /// 현재 폴더와 그 하위 폴더에 없는 데이터베이스(이름.mdb)를 같은 이름의 스키마(이름.sql)로 만든다.
         /// </summary>
         public static void make_db()
         {
-            foreach (string sql in Directory.GetFiles(".", "*.sql"))
+            foreach (string sql in Directory.GetFiles(".", "*.sql", SearchOption.AllDirectories))
             {
                 string mdb = Path.ChangeExtension(sql, ".mdb");
                 if (File.Exists(mdb)) continue;

@@ -1,0 +1,4 @@
+-- sdb/test/sj1.mdb: the empty database that pop_edit_hwp (016) copies to hand over one integrated theme: its row in tong
+-- (ano counts from 1, the number its lessons in tongnae refer to) and its lessons.
+create table tong (ano integer primary key autoincrement, big_title text collate nocase, bigo text collate nocase, hakgi text collate nocase, sigi text collate nocase);
+create table tongnae (ano number, sgno text collate nocase, mmdd text collate nocase, yuil text collate nocase, gyosi text collate nocase, w_ssub text collate nocase, subj text collate nocase, w_nae text collate nocase, so_title text collate nocase, sno number, sdan text collate nocase, ssub text collate nocase, sgs text collate nocase, sgt text collate nocase, stjun text collate nocase, sjun text collate nocase, sp_t text collate nocase, sp3 text collate nocase, seno number);
