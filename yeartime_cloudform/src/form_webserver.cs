@@ -130,9 +130,11 @@ namespace dravalio.schoolmaster.yeartime_cloudform
                 {
                     string[] p = name.Split('-');
                     List<string> tables = local_tables(p[1], p[2][0].ToString());
+                    if (tables.Count == 0) continue;
+                    // 빈 파일이 빈 진도표 파일이다.
                     Directory.CreateDirectory("webup");
                     File.WriteAllBytes("webup/" + name, new byte[0]);
-                    if (tables.Count > 0 && copy_table("sj" + p[0][0] + ".mdb", tables[0], "webup/" + name, p[2][0].ToString())
+                    if (copy_table("sj" + p[0][0] + ".mdb", tables[0], "webup/" + name, p[2][0].ToString())
                         && web.up_file_zip_from_webdup(gong, one, "0", one, true, "클라우드에 진도표를 올리는 중입니다.", "")) done++;
                 }
                 else if (web.down_file_fromweb(gong, ".\\webdown\\", one, one, true, "0") && apply_webdown_time(one))
