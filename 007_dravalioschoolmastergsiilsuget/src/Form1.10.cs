@@ -594,7 +594,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
             ret.Add(sjm_l);
             return ret;
         }
-        private string conv_mmddlong_mmdd(string mmdd)
+        public string conv_mmddlong_mmdd(string mmdd)
         {
             // "3월 2일" becomes "3.2": text after '일' is dropped and "월 " becomes a dot.
             return mmdd.Split(new char[] { '일' })[0].Replace("월 ", ".");
@@ -620,7 +620,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
                 return conv_mmddlong_mmdd(l2[0]) + "~" + conv_mmddlong_mmdd(l2[1]);
             }
         }
-        private string conv_dangi_mmdd2(string mmdd)
+        public string conv_dangi_mmdd2(string mmdd)
         {
             string[] l3 = mmdd.Split(new char[] { '^' });
             if (l3.Length > 1)
@@ -640,7 +640,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// "30,31,32,33,34,35" gives "64,65,66,67,68,69". A list shorter than the other side throws
         /// when indexed, and a longer second list is cut to the first one's length.
         /// </summary>
-        private string get_yungansuupsisu(string h1, string h2)
+        public string get_yungansuupsisu(string h1, string h2)
         {
             string[] a1 = h1.Split(',');
             string[] a2 = h2.Split(',');
@@ -973,7 +973,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
             suhs.Sort();
             return suhs;
         }
-        private string conv_2num(string a)
+        public string conv_2num(string a)
         {
             if (a.Length == 1)
             {

@@ -859,7 +859,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// Left-pads with zeros to three characters. Strings longer than three pass through
         /// unchanged, for example "7" becomes "007".
         /// </summary>
-        private string conv_3num(string n)
+        public string conv_3num(string n)
         {
             if (n == "") return "000";
             if (n.Length == 1) return "00" + n;

@@ -9,15 +9,15 @@ using System.Data.OleDb;
 using HWPCONTROLLib;
 using dravalio.schoolmaster.kjuclass;
 using dravalio.kju_zip_class;
-using hmake_hamsu;
+using dravalio.schoolmaster.hmake_hamsu;
 using dravalio.schoolmaster.inicls;
 using dravalio.schoolmaster.smhamsu;
-using web_hamsu;
-using db_out_in;
-using ss_mhangsa;
-using setting_ban;
-using sj_jaegusung;
-using tukbulsil;
+using dravalio.web_hamsu;
+using dravalio.schoolmaster.db_out_in;
+using dravalio.schoolmaster.ss_mhangsa;
+using dravalio.schoolmaster.setting_ban;
+using dravalio.schoolmaster.sj_jaegusung;
+using dravalio.schoolmaster.tukbulsil;
 
 namespace dravalio.schoolmaster.simple_hy
 {

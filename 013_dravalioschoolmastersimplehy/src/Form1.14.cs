@@ -14,15 +14,15 @@ using HWPCONTROLLib;
 using dravalio.schoolmaster.kjuclass;
 using dravalio.schoolmaster.inicls;
 
-using setting_ban;
-using g_siilsu_get;
-using hmake_hamsu;
-using ss_mhangsa;
+using dravalio.schoolmaster.setting_ban;
+using dravalio.schoolmaster.g_siilsu_get;
+using dravalio.schoolmaster.hmake_hamsu;
+using dravalio.schoolmaster.ss_mhangsa;
 
 using dravalio.kju_zip_class;
 
-using sj_jaegusung;
-using tukbulsil;
+using dravalio.schoolmaster.sj_jaegusung;
+using dravalio.schoolmaster.tukbulsil;
 
 namespace dravalio.schoolmaster.simple_hy
 {

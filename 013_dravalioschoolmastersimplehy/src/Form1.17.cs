@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System;
 using System.IO;
-using db_out_in;
-using ss_mhangsa;
-using setting_ban;
+using dravalio.schoolmaster.db_out_in;
+using dravalio.schoolmaster.ss_mhangsa;
+using dravalio.schoolmaster.setting_ban;
 using dravalio.schoolmaster.tukbulsil;
 namespace dravalio.schoolmaster.simple_hy
 {

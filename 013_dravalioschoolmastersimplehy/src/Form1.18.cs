@@ -10,10 +10,6 @@ using System.Data.OleDb;
 using REG = Microsoft.Win32.Registry;
 using REGK = Microsoft.Win32.RegistryKey;
 using CH = dravalio.schoolmaster.smhamsu.Class1;
-using HA = dravalio.schoolmaster.hmake_hamsu.Class1;
-using TT = dravalio.schoolmaster.tukbulsil.Class1;
-using SS = dravalio.schoolmaster.ss_mhangsa.Class1;
-using SB = dravalio.schoolmaster.setting_ban.Class1;
 
 
 namespace dravalio.schoolmaster.simple_hy

@@ -4,10 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 
-using hmake_hamsu;
+using dravalio.schoolmaster.hmake_hamsu;
 using dravalio.schoolmaster.g_siilsu_get;
 using dravalio.schoolmaster.smhamsu;
-using web_hamsu;
+using dravalio.web_hamsu;
 using System.Data.OleDb;
 
 namespace dravalio.schoolmaster.simple_hy

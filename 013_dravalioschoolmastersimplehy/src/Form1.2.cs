@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using dravalio.schoolmaster.kjuclass;
-using dravalio.schoolmaster.hangsa;
-using dravalio.schoolmaster.simple;
 using System.Xml;
 using dravalio.schoolmaster.db_out_in;
 using dravalio.schoolmaster.setting_ban;

@@ -4,15 +4,15 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using dravalio.schoolmaster.kjuclass;
-using web_hamsu;
+using dravalio.web_hamsu;
 using dravalio.kju_zip_class;
 using dravalio.schoolmaster.inicls;
-using hmake_hamsu;
-using g_siilsu_get;
+using dravalio.schoolmaster.hmake_hamsu;
+using dravalio.schoolmaster.g_siilsu_get;
 using dravalio.schoolmaster.smhamsu;
-using db_out_in;
-using ss_mhangsa;
-using setting_ban;
+using dravalio.schoolmaster.db_out_in;
+using dravalio.schoolmaster.ss_mhangsa;
+using dravalio.schoolmaster.setting_ban;
 
 namespace dravalio.schoolmaster.simple_hy
 {

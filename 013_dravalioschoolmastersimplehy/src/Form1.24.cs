@@ -36,8 +36,6 @@ namespace dravalio.schoolmaster.simple_hy
 			b_page
 		}
 
-		public delegate void FormSendDataHandler(int pro);
-		public delegate void FormSendDataHandler_max(int pro);
 
 		/// <summary>
 		/// Returns false on empty input or on any exception. true means the document was filled,

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 using dravalio.schoolmaster.inicls;
 using dravalio.schoolmaster.kjuclass;
-using setting_ban;
+using dravalio.schoolmaster.setting_ban;
 
 namespace dravalio.schoolmaster.simple_hy
 {

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using HWPCONTROLLib;
 using System.Media;
 using dravalio.schoolmaster.g_siilsu_get;
-using ss_mhangsa;
+using dravalio.schoolmaster.ss_mhangsa;
 
 namespace dravalio.schoolmaster.simple_hy
 {

@@ -5,20 +5,20 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using dravalio.schoolmaster.kjuclass;
-using hmake_hamsu;
-using g_siilsu_get;
+using dravalio.schoolmaster.hmake_hamsu;
+using dravalio.schoolmaster.g_siilsu_get;
 using dravalio.schoolmaster.smhamsu;
-using web_hamsu;
+using dravalio.web_hamsu;
 using System.Drawing;
 using dravalio.schoolmaster.inicls;
 using dravalio.kju_zip_class;
 using System.Data.OleDb;
 using AxHWPCONTROLLib;
-using db_out_in;
-using ss_mhangsa;
-using setting_ban;
-using sj_jaegusung;
-using tukbulsil;
+using dravalio.schoolmaster.db_out_in;
+using dravalio.schoolmaster.ss_mhangsa;
+using dravalio.schoolmaster.setting_ban;
+using dravalio.schoolmaster.sj_jaegusung;
+using dravalio.schoolmaster.tukbulsil;
 
 
 namespace dravalio.schoolmaster.simple_hy

@@ -7,7 +7,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using dravalio.schoolmaster.kjuclass;
-using web_hamsu;
+using dravalio.web_hamsu;
 
 namespace dravalio.schoolmaster.simple_hy {
     public sealed partial class Form1 : Form {

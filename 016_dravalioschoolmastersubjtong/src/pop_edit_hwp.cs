@@ -420,20 +420,20 @@ namespace dravalio.schoolmaster.subj_tong
             return new System.Collections.Generic.List<string>[] { listt, list_title };
         }
 
-        private void set_field_backcolor(string fieldname, System.Drawing.Color c, int alpha, AxHWPCONTROLLib.AxHwpCtrl hwpctrl)
+        internal static void set_field_backcolor(string fieldname, System.Drawing.Color c, int alpha, AxHWPCONTROLLib.AxHwpCtrl hwpctrl)
         {
             // ToWin32 yields the 0x00BBGGRR layout the fill items expect, hence the bbrrgg
             // parameter name.
             set_field_backcolor(fieldname, System.Drawing.ColorTranslator.ToWin32(c), alpha, hwpctrl);
         }
 
-        private void set_field_backcolor(string fieldname, int bbrrgg, AxHWPCONTROLLib.AxHwpCtrl hwpctrl)
+        internal static void set_field_backcolor(string fieldname, int bbrrgg, AxHWPCONTROLLib.AxHwpCtrl hwpctrl)
         {
             // An alpha of -1 leaves WinBrushAlpha unset.
             set_field_backcolor(fieldname, bbrrgg, -1, hwpctrl);
         }
 
-        private void set_field_backcolor(string fieldname, int bbrrgg, int alpha, AxHWPCONTROLLib.AxHwpCtrl hwpctrl)
+        internal static void set_field_backcolor(string fieldname, int bbrrgg, int alpha, AxHWPCONTROLLib.AxHwpCtrl hwpctrl)
         {
             // An empty field name fills the cell the cursor is already in.
             if (fieldname != "")

@@ -1,0 +1,97 @@
+// TEMPORARY: the builders of issues 19 and 20; each is written there and removed from here
+using System.Collections.Generic;
+using System.Data.OleDb;
+using System.Windows.Forms;
+
+namespace dravalio.schoolmaster.simple_hy
+{
+    public sealed partial class Form1 : Form
+    {
+        // issue 19: hours checks
+        public void p_sisucheck(string syear, int hakgi, string joung, string savefilename) { }
+        public void p_sisucheck(string syear, int hakgi, string joung, bool showbanh, bool show_hangsasubj, bool showyear, bool view_banhak, bool except_banghakweek, bool start_2hak1, string savefilename) { }
+
+        // issue 19: calendars and events
+        public void p_hs_jhaksa(string syear, string savefilename) { }
+        public void p_hangsa3_allyear(string savefilename, string syear, int hakgi) { }
+        public void p_haksa_g(string syear, string hakgi, bool gg, string savefilename) { }
+
+        // issue 19: timetables and hours
+        public bool p_year_time(string syear, string hakgi, string savefilename) { return true; }
+        public bool print_year_time_table(string syear, string hakgi, string savefilename) { return true; }
+        public void p_btime(string syear, string hakgi, string savefilename) { }
+        public void p_dong_year_table(string syear, string hakgi, string savefilename) { }
+        public void p_year_table_t(string syear, string hakgi, string savefilename) { }
+        public void p_year_table_t(string syear, string hakgi, string savefilename, string mmbname, string subj_only, OleDbConnection Conn_smmd, OleDbConnection Conn_y) { }
+        public void p_year_table_selectban(string syear, string hakgi, string subj_only, string savefilename) { }
+        public void p_year_table_jdnew_12hak(string savefilename, string subj, string dbdir) { }
+        public void print_jttime(string savefilename) { }
+        public void print_jundam_time_hyunghang(string savefilename) { }
+        public void p_subj_sisu_nu(string syear, string hakgi, string savefilename) { }
+        public void p_subj_sisu_nu(string syear, string hakgi, string savefilename, OleDbConnection Conn_smmd, OleDbConnection Conn_y) { }
+        public void p_subj_sisu2_12hak(string syear, string savefilename) { }
+        public void p_yuil_sisu_12hak(string syear, string savefilename) { }
+        public void p_subj_sisu_jd(string dbpath, string hakgi, string savefilename, OleDbConnection Conn_smmd, OleDbConnection Conn_y) { }
+        public void p_gsisup(string syear, string joung, bool on_hak, bool on_hak2, List<int>[][] hakgun_sisu, OleDbConnection Conng) { }
+        public void p_dan(string syear, string savefilename) { }
+        public void p_ygsisu(string savefilename) { }
+        public void p_milsu(string syear, string savefilename) { }
+
+        // issue 19: classes
+        public void p_banp_tonggae2(string savefilename) { }
+        public void p_banp(string savefilename) { }
+        public void p_banp1(string savefilename) { }
+        public void make_hwp_jundam_gipil(string arg1, string savefilename) { }
+
+        // issue 20: progress tables
+        public void p_sjjindo(string syear_hakgi_sub, string savefilename) { }
+        public void p_sjjindo(List<string> syear_hakgi_sub, string savefilename) { }
+        public void p_sjjindo2_12hak(string syear, string hakgi, string sub, string savefilename) { }
+        public void p_sjjindo_allone_g(string syear, string hakgi, string savefilename) { }
+        public void p_sjjindo_allone_s(string syear, string hakgi, string savefilename) { }
+        public void p_sjjindo_allsubj_sjj1(string syear, string hakgi, string savefilename) { }
+        public void p_sjjindo_allsubj_sjj2(string syear, string hakgi, string savefilename) { }
+        public void p_sjjindo_allsubj_sjj3(string syear, string hakgi, string savefilename) { }
+        public void p_sjjindo_allsubj_sjj4(string syear, string hakgi, string savefilename) { }
+        public void p_sjjindo_allsubj_sjj5(string syear, string hakgi, string savefilename) { }
+        public void p_sjjindo_allsubj_sjj6(string syear, string hakgi, string savefilename) { }
+        public void p_sjjindo_allsubj_g_make(string hakgi) { }
+        public void p_sjjindo_allsubj_g_make2(string hakgi) { }
+        public void sj_jaegusung2(string syear, string hakgi, string sub, string savefilename) { }
+
+        // issue 20: themes
+        public void p_jujaea_all(string syear, string hakgi, string savefilename) { }
+        public void p_jujaea_dokdo(string syear, string hakgi, string savefilename) { }
+        public void p_jujaea_hanja(string syear, string hakgi, string savefilename) { }
+        public void p_jujaea_bogun(string syear, string hakgi, string savefilename) { }
+        public void p_jujaea_sex(string syear, string hakgi, string savefilename) { }
+        public void p_jujaea_einfo(string syear, string hakgi, string savefilename) { }
+        public void p_jujaea(string syear, string hakgi, string jj, string savefilename) { }
+        public void p_jujaea_youngyuk(string syear, string hakgi, string jj, string savefilename) { }
+        public void p_jujaea_an(string syear, string hakgi, string savefilename) { }
+        public void p_jujaea_bum(string syear, string hakgi, string savefilename) { }
+        public void p_jujaea_buman(string syear, string hakgi, string savefilename) { }
+
+        // issue 20: creative activities
+        public void p_changche_hakgong(string syear, string savefilename) { }
+        public void p_chang_hsy2(string syear, string savefilename) { }
+        public void p_chang_hsj(string savefilename) { }
+        public void p_chang_hsy(string syear, string savefilename) { }
+        public void p_chang_hs(string savefilename) { }
+
+        // issue 20: assessment plans
+        public void p_suh_all(string syear, string hakgi, List<string> subjlist, string arg1, string savefilename) { }
+        public void p_suh_plan(string syear, string hakgi, List<string> subjlist, string savefilename) { }
+        public void p_suh_plan1(string syear, string hakgi, List<string> subjlist, string savefilename) { }
+        public void p_suh_plan2(string syear, string hakgi, List<string> subjlist, string savefilename) { }
+        public void p_suh_plan2s(string syear, string hakgi, List<string> subjlist, string savefilename) { }
+        public void p_suh_plan_a(string syear, string hakgi, List<string> subjlist, string savefilename) { }
+        public void p_suh_plan6(string syear, string hakgi, List<string> subjlist, string savefilename) { }
+        public void p_suh_plan7(string syear, string hakgi, List<string> subjlist, string savefilename) { }
+
+        // this issue's own missing workers, written before this issue ends
+        public void p_subj_sisu2(string syear, string hakgi, string savefilename, string mmbname, OleDbConnection Conn_smmd, OleDbConnection Conn_y) { }
+        public void p_yuil_sisu(string syear, string hakgi, string savefilename, string mmbname, OleDbConnection Conn_smmd, OleDbConnection Conn_y) { }
+        public void p_sjjindo_allone(string syear, string hakgi, string savefilename, bool nusisu, bool sero, bool onepage, OleDbConnection Conn_sm, OleDbConnection Conn_sj) { }
+    }
+}
