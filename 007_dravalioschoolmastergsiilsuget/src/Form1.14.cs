@@ -620,7 +620,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
         }
 
         /// <summary>
-        /// 교시 수업 중 행사(huha '4')를 한 줄씩 'も'로: 번호, 교시, 행사, 달, 날짜, 과목, 학습주제, 지도교사, 비고.
+        /// 교시 수업 중 행사(huha '4')를 한 줄씩 'も'로: 번호, 교시, 행사, 달, 날짜("3.2(월)"), 과목, 학습주제, 지도교사, 비고.
         /// hakgi 0은 두 학기 모두. subj4는 orid.ini [subj] 과목(창체는 영역과 A, B로 풀고 끝에 합계)마다 행사 시수.
         /// </summary>
         public List<string> get_hangsa4_info(string syear, int hakgi, out List<string> subj4, OleDbConnection Conn)
@@ -632,10 +632,10 @@ namespace dravalio.schoolmaster.g_siilsu_get
             List<string> subjs = IniControl.getIni(".\\orid.ini", "subj", syear).Replace("창", low ? "자,동,진,A,B" : "자,동,봉,진,A,B").Split(',').ToList();
             int[] count = new int[subjs.Count + 1];
             List<string> ret = new List<string>();
-            foreach (string[] r in select_rows("Select huno, huchasi, nayoung, shmd, husubj, huyear From huhangsa Where huha = '4'" + half + grade + " order by huno, huchasi", Conn))
+            foreach (string[] r in select_rows("Select huno, huchasi, nayoung, shmd, husubj, huyear, yuil From huhangsa Where huha = '4'" + half + grade + " order by huno, huchasi", Conn))
             {
                 List<string[]> sub = select_rows("Select w_nae, sp_t, ahsubjcon From hangsasubj Where ahmd = ? and huchasi = ? and huyear = ? order by ano", Conn, r[3], r[1], r[5]);
-                ret.Add(conv_3_int(r[0]) + "も" + r[1] + "も" + r[2] + "も" + r[3].Split('.')[0] + "も" + r[3] + "も" + r[4] + "も"
+                ret.Add(conv_3_int(r[0]) + "も" + r[1] + "も" + r[2] + "も" + r[3].Split('.')[0] + "も" + r[3] + "(" + r[6] + ")も" + r[4] + "も"
                     + string.Join(", ", sub.Select(x => x[0]).Where(x => x != "").Distinct()) + "も"
                     + string.Join(", ", sub.Select(x => x[1]).Where(x => x != "").Distinct()) + "も"
                     + string.Join(", ", sub.Select(x => x[2]).Where(x => x != "").Distinct()));

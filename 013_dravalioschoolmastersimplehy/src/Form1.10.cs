@@ -86,10 +86,10 @@ namespace dravalio.schoolmaster.simple_hy {
                 s6 += "\r\n" + bannh;
             }
 
-            string ssgetfile = "hdb\\" + hmfile;
+            string ssgetfile = "hdb/" + hmfile;
             // A missing working template under hdb is restored from hdb2.
             if (!File.Exists(ssgetfile))
-                File.Copy("hdb2\\" + hmfile, ssgetfile, true);
+                File.Copy("hdb2/" + hmfile, ssgetfile, true);
 
             List<string> fstrarr = new List<string>();
             List<string> fstrarr_new = new List<string>();
@@ -201,10 +201,10 @@ namespace dravalio.schoolmaster.simple_hy {
                                 // A bare file name is looked up under hdb; a name with a directory
                                 // is used as given.
                                 if (opf == hwpfile) {
-                                    opdir = "hdb\\";
+                                    opdir = "hdb/";
                                 }
 
-                                string hangeulfile = "bin2\\";
+                                string hangeulfile = "bin2/";
                                 // The template is copied to the first free numbered name in bin2
                                 // (name0 to name199), so an open copy is never overwritten. If all
                                 // 200 names exist, filepath keeps the last name without copying.
@@ -869,9 +869,9 @@ namespace dravalio.schoolmaster.simple_hy {
                 strarr.Add(jinba2[i] + "も" + n[i] + "も" + p[i] + "も" + sum1[i] + "も" + a1[i] + "も" + a2[i] + "も" + a3[i] + "も" + a4[i] + "も" + a5[i] + "も" + a6[i]);
             }
 
-            string newfile = "hdb\\" + dbfile6;
+            string newfile = "hdb/" + dbfile6;
             if (!File.Exists(newfile))
-                File.Copy("hdb2\\" + dbfile6, newfile, true);
+                File.Copy("hdb2/" + dbfile6, newfile, true);
 
             int mex = this.progressBar1.Maximum - this.progressBar1.Value;
             // A tenth of the remaining progress range is added per step, using integer division.

@@ -55,10 +55,10 @@ namespace dravalio.schoolmaster.simple_hy
                             // with a path is used as given.
                             if (onlyhwpfile == hwpfile)
                             {
-                                hwpsource = "hdb\\";
+                                hwpsource = "hdb/";
                             }
 
-                            string workdir = "bin2\\";
+                            string workdir = "bin2/";
                             // The template is copied to the first unused numbered name under bin2
                             // (suffix 0 to 199), so earlier work copies are left in place.
                             for (int i = 0; i < 200; i++)
@@ -1116,12 +1116,12 @@ namespace dravalio.schoolmaster.simple_hy
             }
 
             //수업시수 핵심데이터베이스파일명 복사 하기
-            string hdbfilename = "hdb\\" + hdbname;
+            string hdbfilename = "hdb/" + hdbname;
             // The working template under hdb is seeded from hdb2 only when it is missing, so an
             // existing copy is never overwritten.
             if (edit_savefilename == "" && File.Exists(hdbfilename) == false)
             {
-                File.Copy("hdb2\\" + hdbname, hdbfilename, true);
+                File.Copy("hdb2/" + hdbname, hdbfilename, true);
             }
 
 

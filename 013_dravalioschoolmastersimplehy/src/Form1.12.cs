@@ -333,13 +333,13 @@ namespace dravalio.schoolmaster.simple_hy
 
 
                     
-            s2 = @"hdb\" + copyfilename;
+            s2 = @"hdb/" + copyfilename;
             if (edit_savefilename == "")
             {
                 // The working template is copied from hdb2 only when it is missing, so an edited
                 // copy that already sits in hdb is kept.
                 if (!File.Exists(s2))
-                    File.Copy(@"hdb2\"+copyfilename, s2, true);
+                    File.Copy(@"hdb2/"+copyfilename, s2, true);
             }
                     
             List<string> earr = new List<string>();
@@ -398,8 +398,8 @@ namespace dravalio.schoolmaster.simple_hy
                         {
                             string nonefilename = Path.GetFileName(hwpfile);
                             string criad = "";
-                            if (nonefilename == hwpfile) criad = @"hdb\";
-                            string out_dir = @"bin2\";
+                            if (nonefilename == hwpfile) criad = @"hdb/";
+                            string out_dir = @"bin2/";
                             // The template is copied to the first free numbered name in bin2, with
                             // up to 200 tries. If all 200 names exist, hwpf keeps the last name
                             // tried and that existing file is opened.

@@ -738,7 +738,7 @@ namespace dravalio.schoolmaster.simple_hy
             foreach (string il in path)
             {
                 cntten2++;
-                string ilstr = ("allban\\" + il);
+                string ilstr = ("allban/" + il);
                 if ((System.IO.File.Exists(ilstr) == true))
                 {
                     string[] nametmp = il.Split('_');
@@ -766,7 +766,7 @@ namespace dravalio.schoolmaster.simple_hy
                         {
                             // Each class is unpacked into its own numbered folder under bin2, so
                             // one class's databases are never read as another's.
-                            string BinFolder = ("bin2\\" + cntten);
+                            string BinFolder = ("bin2/" + cntten);
                             try
                             {
                                 System.IO.Directory.CreateDirectory(BinFolder);
@@ -953,7 +953,7 @@ namespace dravalio.schoolmaster.simple_hy
             foreach (string il in path)
             {
                 cntten2++;
-                string ilstr = ("allban\\" + il);
+                string ilstr = ("allban/" + il);
                 if ((System.IO.File.Exists(ilstr) == true))
                 {
                     string[] nametmp = il.Split('_');
@@ -963,7 +963,7 @@ namespace dravalio.schoolmaster.simple_hy
                         string bann = conv_isnum_string(nametmp[1]);
                         if ((nametmp.Length >= 2))
                         {
-                            string BinFolder = ("bin2\\" + cntten);
+                            string BinFolder = ("bin2/" + cntten);
                             try
                             {
                                 System.IO.Directory.CreateDirectory(BinFolder);
@@ -1062,12 +1062,12 @@ namespace dravalio.schoolmaster.simple_hy
             string il = "anjuns";
             if ((System.IO.File.Exists(il) == true))
             {
-                System.IO.File.Copy(il, "binn\\anjuns", true);
+                System.IO.File.Copy(il, "binn/anjuns", true);
             }
             il = "jujaea";
             if ((System.IO.File.Exists(il) == true))
             {
-                System.IO.File.Copy(il, "binn\\jujaea", true);
+                System.IO.File.Copy(il, "binn/jujaea", true);
             }
 
             string hapbinDir = make_hap_dir();
@@ -1094,7 +1094,7 @@ namespace dravalio.schoolmaster.simple_hy
             foreach (string il2 in path)
             {
                 cntten2++;
-                string ilstr = ("allban\\" + il2);
+                string ilstr = ("allban/" + il2);
                 if ((System.IO.File.Exists(ilstr) == true))
                 {
                     string[] nametmp = il2.Split('_');
@@ -1104,7 +1104,7 @@ namespace dravalio.schoolmaster.simple_hy
                         string bann = conv_isnum_string(nametmp[1]);
                         if ((nametmp.Length >= 2))
                         {
-                            string BinFolder = ("bin2\\" + cntten);
+                            string BinFolder = ("bin2/" + cntten);
                             try
                             {
                                 System.IO.Directory.CreateDirectory(BinFolder);
@@ -1160,12 +1160,12 @@ namespace dravalio.schoolmaster.simple_hy
                 }
             }
             // Puts back the copies saved before the loop.
-            il = "binn\\anjuns";
+            il = "binn/anjuns";
             if ((System.IO.File.Exists(il) == true))
             {
                 System.IO.File.Copy(il, "anjuns", true);
             }
-            il = "binn\\jujaea";
+            il = "binn/jujaea";
             if ((System.IO.File.Exists(il) == true))
             {
                 System.IO.File.Copy(il, "jujaea", true);

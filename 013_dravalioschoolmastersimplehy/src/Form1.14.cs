@@ -84,10 +84,10 @@ namespace dravalio.schoolmaster.simple_hy
 
                             if (p_hwpfile_only == hwpfile)
                             {
-                                p_hwpfile_df_dir = @"hdb\";
+                                p_hwpfile_df_dir = @"hdb/";
                             }
 
-                            string p_hwpfile_save_dir = @"bin2\";
+                            string p_hwpfile_save_dir = @"bin2/";
 
                             // Picks the first free copy name under bin2\ from file0 to file199, so
                             // earlier copies are never overwritten. If all 200 names exist, thwp

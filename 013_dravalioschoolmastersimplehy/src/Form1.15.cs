@@ -49,9 +49,9 @@ namespace dravalio.schoolmaster.simple_hy
                             // folder. A path is used as given.
                             if (file1 == hwpfile)
                             {
-                                qq = @"hdb\";
+                                qq = @"hdb/";
                             }
-                            string qq2 = @"bin2\";
+                            string qq2 = @"bin2/";
 
 
                             // Looks for the first free numbered copy, "bin2\name0" up to
@@ -1054,12 +1054,12 @@ namespace dravalio.schoolmaster.simple_hy
                 maxperiod = 6;
             }
 
-            string dbfiledd = "hdb\\" + dbfile;
+            string dbfiledd = "hdb/" + dbfile;
             // The template is copied into "hdb" only when it is missing there and no save name is
             // being edited, so an existing copy is kept.
             if (this.edit_savefilename == "" && File.Exists(dbfiledd) == false)
             {
-                File.Copy("hdb2\\" + dbfile, dbfiledd, true);
+                File.Copy("hdb2/" + dbfile, dbfiledd, true);
             }
             List<string> dbarrs = new List<string>();
 

@@ -53,9 +53,9 @@ namespace dravalio.schoolmaster.simple_hy
                             string dirname = "";
                             if (shortfilename == hwpfile)
                             {
-                                dirname = @"hdb\";
+                                dirname = @"hdb/";
                             }
-                            string newpath = "bin2\\";
+                            string newpath = "bin2/";
                             // The template is copied to the first unused name, the file name plus
                             // a suffix from 0 to 199, so the source template in hdb is never
                             // edited in place. Only a bare file name gets the hdb directory
@@ -1069,12 +1069,12 @@ namespace dravalio.schoolmaster.simple_hy
             }
 
             //파일이 없으면 만든다.
-            string yspgmf = "hdb\\" + dbname;
+            string yspgmf = "hdb/" + dbname;
             // Copies the blank form from hdb2 the first time, so the working copy in hdb is
             // created only once.
             if (!File.Exists(yspgmf))
             {
-                File.Copy("hdb2\\" + dbname, yspgmf, true);
+                File.Copy("hdb2/" + dbname, yspgmf, true);
             }
 
             //DB에서 데이터 가져오기

@@ -290,10 +290,10 @@ namespace dravalio.schoolmaster.simple_hy
             // selects the room variant, whatever the lookup above returned.
             if (title.Contains("전담")) templatefile = "$#gt_xbtimej"; else templatefile = "$#gt_xbtimet";
 
-            string dbpath = "hdb\\" + templatefile_file;
+            string dbpath = "hdb/" + templatefile_file;
             // The working copy in hdb is seeded from hdb2 only once, so later edits to the hdb
             // copy persist.
-            if (File.Exists(dbpath) == false) File.Copy("hdb2\\" + templatefile_file, dbpath, true);
+            if (File.Exists(dbpath) == false) File.Copy("hdb2/" + templatefile_file, dbpath, true);
 
             List<string> charss = new List<string>();
             List<string> text_x = new List<string>();

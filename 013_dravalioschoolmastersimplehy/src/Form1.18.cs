@@ -89,9 +89,9 @@ namespace dravalio.schoolmaster.simple_hy
                                 // A bare file name with no folder part is looked up under "hdb\".
                                 if (filename == hwpfile)
                                 {
-                                    pre = "hdb\\";
+                                    pre = "hdb/";
                                 }
-                                string pre2 = "bin2\\";
+                                string pre2 = "bin2/";
 
                                 // Looks for the first free name among the 200 numbered copies
                                 // ("bin2\name0" up to "bin2\name199"), so the template itself is
@@ -983,15 +983,15 @@ namespace dravalio.schoolmaster.simple_hy
 
                 if (subj == "창체")
                 {
-                    hwpfile = @"hdb22\lastsj_ch";
+                    hwpfile = @"hdb22/lastsj_ch";
                 }
                 else if (subj == "통합")
                 {
-                    hwpfile = @"hdb22\lastsj_tong";
+                    hwpfile = @"hdb22/lastsj_tong";
                 }
                 else
                 {
-                    hwpfile = @"hdb22\lastsj_other";
+                    hwpfile = @"hdb22/lastsj_other";
                 }
 
                 yname = savefilenameonly = "미리보기-" + subj + "-진도표";
@@ -1093,7 +1093,7 @@ namespace dravalio.schoolmaster.simple_hy
             {
                 filenoo = "$ggg";
 
-                hwpfile = @"hdb22\lastsj_chh";
+                hwpfile = @"hdb22/lastsj_chh";
 
 
                 yname = savefilenameonly = "작년자료-창체진도표-학교공유";
@@ -1300,7 +1300,7 @@ namespace dravalio.schoolmaster.simple_hy
             {
                 filenoo = "$ggg";
 
-                hwpfile = @"hdb22\pre_sj";
+                hwpfile = @"hdb22/pre_sj";
 
                 yname = savefilenameonly = subjname;
 

@@ -48,12 +48,12 @@ namespace dravalio.schoolmaster.simple_hy
 
             }
             //hdb2의 원본디비에서 hdb내 새로운 디비로 복사한다.
-            string filename2 = "hdb\\" + filename1;
+            string filename2 = "hdb/" + filename1;
             // The working copy under hdb is made from hdb2 only when it is missing, so an existing
             // working file is never overwritten here.
             if (!File.Exists(filename2))
             {
-                File.Copy("hdb2\\" + filename1, filename2, true);
+                File.Copy("hdb2/" + filename1, filename2, true);
             }
 
 
@@ -158,10 +158,10 @@ namespace dravalio.schoolmaster.simple_hy
 
             }
             //hdb2의 원본디비에서 hdb내 새로운 디비로 복사한다.
-            string filename2 = "hdb\\" + filename1;
+            string filename2 = "hdb/" + filename1;
             if (!File.Exists(filename2))
             {
-                File.Copy("hdb2\\" + filename1, filename2, true);
+                File.Copy("hdb2/" + filename1, filename2, true);
             }
 
 
@@ -272,10 +272,10 @@ namespace dravalio.schoolmaster.simple_hy
 
             }
             //hdb2의 원본디비에서 hdb내 새로운 디비로 복사한다.
-            string filename2 = "hdb\\" + filename1;
+            string filename2 = "hdb/" + filename1;
             if (!File.Exists(filename2))
             {
-                File.Copy("hdb2\\" + filename1, filename2, true);
+                File.Copy("hdb2/" + filename1, filename2, true);
             }
 
 
@@ -630,10 +630,10 @@ namespace dravalio.schoolmaster.simple_hy
 
             }
             //hdb2의 원본디비에서 hdb내 새로운 디비로 복사한다.
-            string filename2 = "hdb\\" + filename1;
+            string filename2 = "hdb/" + filename1;
             if (!File.Exists(filename2))
             {
-                File.Copy("hdb2\\" + filename1, filename2, true);
+                File.Copy("hdb2/" + filename1, filename2, true);
             }
 
 

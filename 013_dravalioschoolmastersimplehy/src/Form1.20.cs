@@ -65,13 +65,13 @@ namespace dravalio.schoolmaster.simple_hy
 			{
 				savefilenameonly = text2;
 			}
-			string tdb4m = "hdb\\" + text;
+			string tdb4m = "hdb/" + text;
 			// The working copy under hdb is made from hdb2 only when it is missing, so edits
 			// already made in hdb survive later runs.
 			bool flag5 = !File.Exists(tdb4m);
 			if (flag5)
 			{
-				File.Copy("hdb2\\" + text, tdb4m, true);
+				File.Copy("hdb2/" + text, tdb4m, true);
 			}
 			List<string> all_alist = new List<string>();
 			// The header row uses "も" as the column separator, the same separator every data row
@@ -563,7 +563,7 @@ namespace dravalio.schoolmaster.simple_hy
 			if (flag)
 			{
 				text = "$0_subjmal2_" + hakgi;
-				pjj = "hdb\\subjmal2";
+				pjj = "hdb/subjmal2";
 				filename = (savefilenameonly = title);
 				this.progressBar1.Value = 0;
 				this.panel_progress.Visible = true;
@@ -750,7 +750,7 @@ namespace dravalio.schoolmaster.simple_hy
 			if (flag2)
 			{
 				text = "$0_subjmal3_" + hakgi;
-				pjj = "hdb\\subjmal3";
+				pjj = "hdb/subjmal3";
 				filename = (savefilenameonly = title);
 				this.progressBar1.Value = 0;
 				this.panel_progress.Visible = true;

@@ -32,11 +32,11 @@ namespace dravalio.schoolmaster.simple_hy {
                 panel_progress.Visible = true;
                 prefilename = "《 " + prefilename + " 》양식을 작성하고 있습니다."; if (g != null) { g.DrawString(prefilename, this.Font, Brushes.Black, 5f, 8f); }
             }
-            string prefile = "hdb\\" + filenamecode;
+            string prefile = "hdb/" + filenamecode;
             // The working template under hdb is restored from hdb2 when it is missing, so a
             // deleted template is recreated before it is opened.
             if (!File.Exists(prefile)) {
-                File.Copy("hdb2\\" + filenamecode, prefile, true);
+                File.Copy("hdb2/" + filenamecode, prefile, true);
             }
             List<string> field_list = new List<string>();
             List<string> suhsubj_okque;
@@ -166,9 +166,9 @@ namespace dravalio.schoolmaster.simple_hy {
             }
             // A and B are added to the query list so the fetch also returns their rows and counts.
             subjlist.Add("A"); subjlist.Add("B");
-            string prefile = "hdb\\" + filenamecode;
+            string prefile = "hdb/" + filenamecode;
             if (!File.Exists(prefile)) {
-                File.Copy("hdb2\\" + filenamecode, prefile, true);
+                File.Copy("hdb2/" + filenamecode, prefile, true);
             }
             List<string> schoolweek_list = new List<string>();
             List<string> allsubj_split = new List<string>();

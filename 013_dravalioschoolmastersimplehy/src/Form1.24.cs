@@ -74,10 +74,10 @@ namespace dravalio.schoolmaster.simple_hy
 							// A bare file name with no directory means the template is read from
 							// the hdb folder.
 							if (orgFilename == hwpfile) {
-								folder = "hdb\\";
+								folder = "hdb/";
 							}
 
-							string folder_bin = "bin2\\";
+							string folder_bin = "bin2/";
 
 							// Copies the template to the first unused name in bin2, trying
 							// suffixes 0 to 199, so earlier working copies are not overwritten.

@@ -28,8 +28,6 @@ namespace dravalio.schoolmaster.simple_hy
             { "xhaks", new[] { "a", "haksa_s", "학사일정표-세로형" } },
             { "xhakg", new[] { "a", "haksa_g", "학사일정표-가로형" } },
             { "xh0", new[] { "a", "xh0", "월간학사일정" } },
-            { "vh1", new[] { "a", "hangsa1", "행사현황" } },
-            { "vh1a", new[] { "a", "hangsa1a", "행사현황(전체)" } },
             { "vh2", new[] { "a", "hangsa2", "행사현황2" } },
             { "vh3", new[] { "a", "hangsa3", "행사현황3" } },
             { "vh4", new[] { "a", "hangsa4", "행사현황4" } },

@@ -206,13 +206,13 @@ namespace dravalio.schoolmaster.simple_hy
             if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
             // The counter is appended after the full name, extension included, for example
             // ttablefixfile2.hml0. An empty string is returned once 9000 names are taken.
-            if (!File.Exists(dir + "\\" + fromfile))
-                return dir + "\\" + fromfile;
+            if (!File.Exists(dir + "/" + fromfile))
+                return dir + "/" + fromfile;
 
             string topath = fromfile;
             for (int n = 0; n < 9000; n++)
             {
-                topath = dir + "\\" + fromfile + n.ToString();
+                topath = dir + "/" + fromfile + n.ToString();
                 if (!File.Exists(topath)) return topath;
             }
             return "";
@@ -224,15 +224,15 @@ namespace dravalio.schoolmaster.simple_hy
         private string get_copyfilename2(string fromfile, string dir)
         {
             if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
-            if (!File.Exists(dir + "\\" + fromfile))
-                return dir + "\\" + fromfile;
+            if (!File.Exists(dir + "/" + fromfile))
+                return dir + "/" + fromfile;
 
             string drt = System.IO.Path.GetFileNameWithoutExtension(fromfile);
             string fjan = System.IO.Path.GetExtension(fromfile);
             string topath = drt;
             for (int n = 0; n < 9000; n++)
             {
-                topath = dir + "\\" + drt + n.ToString() + "." + fjan;
+                topath = dir + "/" + drt + n.ToString() + "." + fjan;
                 if (!File.Exists(topath)) return topath;
             }
             return "";

@@ -305,9 +305,9 @@ namespace dravalio.schoolmaster.simple_hy
                                 string root_path = "";
                                 if (file_to_make_hwp == hwpfile)
                                 {
-                                    root_path = @"hdb\";
+                                    root_path = @"hdb/";
                                 }
-                                string temp_path = @"bin2\";
+                                string temp_path = @"bin2/";
                                 for (int i = 0; i < 200; i++)
                                 {
                                     file_to_open = temp_path + file_to_make_hwp + i.ToString();

@@ -176,7 +176,7 @@ namespace dravalio.schoolmaster.simple_hy
                 // Only the file name of hwpfile is used, and the copy is always taken from the hdb
                 // folder. The first unused suffix wins: "a.hwp" gives "bin2\a.hwp0", then
                 // "bin2\a.hwp1".
-                for (int i = 0; i < 200; i++) { to_dir = @"bin2\" + s_new + i.ToString(); if (!File.Exists(to_dir)) { File.Copy(@"hdb\" + s_new, to_dir, true); break; } }
+                for (int i = 0; i < 200; i++) { to_dir = @"bin2/" + s_new + i.ToString(); if (!File.Exists(to_dir)) { File.Copy(@"hdb/" + s_new, to_dir, true); break; } }
                 if (to_dir == "") { return ""; }
                 set_page_margine_usersetting(to_dir);
                 axHwpCtrl.RegisterModule("FilePathCheckDLL", this.modulename);
@@ -203,7 +203,7 @@ namespace dravalio.schoolmaster.simple_hy
                 string s_new = Path.GetFileName(hwpfile);
                 string to_dir = "";
                 // Same naming as open_hfilecopy, but here the source is the full hwpfile path.
-                for (int i = 0; i < 200; i++) { to_dir = todir + @"\" + s_new + i.ToString(); if (!File.Exists(to_dir)) { File.Copy(hwpfile, to_dir, true); break; } }
+                for (int i = 0; i < 200; i++) { to_dir = todir + "/" + s_new + i.ToString(); if (!File.Exists(to_dir)) { File.Copy(hwpfile, to_dir, true); break; } }
                 if (to_dir == "") { return ""; }
                 set_page_margine_usersetting(to_dir);
                 axHwpCtrl.RegisterModule("FilePathCheckDLL", this.modulename);
@@ -236,7 +236,7 @@ namespace dravalio.schoolmaster.simple_hy
             string dirr = "hdbbook";
             if (bdir != "") { dirr = bdir; }
             if (!Directory.Exists(dirr)) { return false; }
-            dirr += @"\";
+            dirr += "/";
 
             bool call_from = false;
             // After each insert the control chain is walked again from the head, because the
@@ -297,7 +297,7 @@ namespace dravalio.schoolmaster.simple_hy
             string dirr = "hdbbook";
             if (bdir != "") { dirr = bdir; }
             if (!Directory.Exists(dirr)) { return false; }
-            dirr += @"\";
+            dirr += "/";
             try
             {
                 for (DHwpCtrlCode ctrl = (DHwpCtrlCode)axHwpCtrl.HeadCtrl; ctrl != null; ctrl = (DHwpCtrlCode)ctrl.Next)

@@ -47,10 +47,10 @@ namespace dravalio.schoolmaster.simple_hy
 
             // The template is copied from hdb2 only when hdb lacks it, so an existing hdb copy
             // (possibly edited) is never overwritten.
-            string copy_dest_file = "hdb" + '\\' + dbfile;
+            string copy_dest_file = "hdb" + '/' + dbfile;
             if (!System.IO.File.Exists(copy_dest_file))
             {
-                System.IO.File.Copy("hdb2" + '\\' + dbfile, copy_dest_file, true);
+                System.IO.File.Copy("hdb2" + '/' + dbfile, copy_dest_file, true);
             }
 
             List<string> valuelist = new List<string>();
@@ -131,10 +131,10 @@ namespace dravalio.schoolmaster.simple_hy
                     // copied from that path.
                     if (shortname == hwpfile)
                     {
-                        origin_path = "hdb\\";
+                        origin_path = "hdb/";
                     }
 
-                    string working_dright = "bin2\\";
+                    string working_dright = "bin2/";
                     // Pick the first free numbered working copy, from shortname0 to shortname199,
                     // so each open uses a fresh file. If all 200 names already exist, srcfile_real
                     // keeps the last name tried and that file is opened without a new copy being
@@ -248,9 +248,9 @@ namespace dravalio.schoolmaster.simple_hy
 
             // The working copy of sm_md.mdb under bin is made only once and reused after that.
             // Later changes to the root copy do not reach it.
-            if (!System.IO.File.Exists("bin\\sm_md.mdb"))
+            if (!System.IO.File.Exists("bin/sm_md.mdb"))
             { 
-                System.IO.File.Copy("sm_md.mdb", "bin\\sm_md.mdb", true);
+                System.IO.File.Copy("sm_md.mdb", "bin/sm_md.mdb", true);
             }
 
             string yid;
@@ -653,7 +653,7 @@ namespace dravalio.schoolmaster.simple_hy
         string constr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sm_md.mdb";
         if (gg)
         {
-            string dbfilepath = "bin\\sm_md.mdb";
+            string dbfilepath = "bin/sm_md.mdb";
             if (!System.IO.File.Exists(dbfilepath))
             {
                 System.IO.File.Copy("sm_md.mdb", dbfilepath, true);
@@ -704,10 +704,10 @@ namespace dravalio.schoolmaster.simple_hy
 
             }
 
-            string copy_dest_file = "hdb" + '\\' + dbfile;
+            string copy_dest_file = "hdb" + '/' + dbfile;
             if (!System.IO.File.Exists(copy_dest_file))
             {
-                System.IO.File.Copy("hdb2" + '\\' + dbfile, copy_dest_file, true);
+                System.IO.File.Copy("hdb2" + '/' + dbfile, copy_dest_file, true);
             }
 
             List<string> dbns = new List<string>();
@@ -908,7 +908,7 @@ namespace dravalio.schoolmaster.simple_hy
             string constr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sm_md.mdb";
             if (gg)
             {
-                string dbfilepath = "bin\\sm_md.mdb";
+                string dbfilepath = "bin/sm_md.mdb";
                 if (!System.IO.File.Exists(dbfilepath))
                 {
                     System.IO.File.Copy("sm_md.mdb", dbfilepath, true);

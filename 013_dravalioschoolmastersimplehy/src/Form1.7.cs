@@ -995,10 +995,10 @@ namespace dravalio.schoolmaster.simple_hy
 				}
 			}
 			// The template is copied from hdb2 when it is missing in hdb.
-			string text4 = "hdb\\" + text2;
+			string text4 = "hdb/" + text2;
 			if (!File.Exists(text4))
 			{
-				File.Copy("hdb2\\" + text2, text4, true);
+				File.Copy("hdb2/" + text2, text4, true);
 			}
 			if (IniControl.getIni(".\\printhml.ini", "printform", "monh1") == "1")
 			{

@@ -183,12 +183,12 @@ namespace dravalio.schoolmaster.simple_hy
             ff.Dispose();
             banhnaeyong_dbconn.Close();
 
-            string path = @"hdb\" + dbfile;
+            string path = @"hdb/" + dbfile;
             // The working database is seeded from the hdb2 copy only when missing, so an existing
             // file and its edits are kept.
             if (!File.Exists(path))
             {
-                File.Copy(@"hdb2\" + dbfile, path, true);
+                File.Copy(@"hdb2/" + dbfile, path, true);
             }
 
             // ---------- 부가입력사항

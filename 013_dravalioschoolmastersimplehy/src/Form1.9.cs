@@ -67,9 +67,9 @@ namespace dravalio.schoolmaster.simple_hy
                             // carries a path is copied from that path.
                             if (fpe == hwpfile)
                             {
-                                first_path = "hdb\\";
+                                first_path = "hdb/";
                             }
-                            string post_path = "bin2\\";
+                            string post_path = "bin2/";
                             // The template is copied to the first free name from bin2\<name>0 to
                             // bin2\<name>199, so the template itself is never edited. If all 200
                             // exist, no copy is made and old_filename is left as the name ending

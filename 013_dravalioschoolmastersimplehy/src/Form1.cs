@@ -558,8 +558,8 @@ namespace dravalio.schoolmaster.simple_hy {
             #endregion
 
             // Images are loaded from relative paths, and Load throws if either file is missing.
-            button_save.Image = Image.FromFile("imag\\hwp0");
-            button_pdf.Image = Image.FromFile("imag\\pdf");
+            button_save.Image = Image.FromFile("imag/hwp0");
+            button_pdf.Image = Image.FromFile("imag/pdf");
 
 
             // bin and hwp are created only when absent and are not cleared, unlike bin2 in the

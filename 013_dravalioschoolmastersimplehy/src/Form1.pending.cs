@@ -88,10 +88,5 @@ namespace dravalio.schoolmaster.simple_hy
         public void p_suh_plan_a(string syear, string hakgi, List<string> subjlist, string savefilename) { }
         public void p_suh_plan6(string syear, string hakgi, List<string> subjlist, string savefilename) { }
         public void p_suh_plan7(string syear, string hakgi, List<string> subjlist, string savefilename) { }
-
-        // this issue's own missing workers, written before this issue ends
-        public void p_subj_sisu2(string syear, string hakgi, string savefilename, string mmbname, OleDbConnection Conn_smmd, OleDbConnection Conn_y) { }
-        public void p_yuil_sisu(string syear, string hakgi, string savefilename, string mmbname, OleDbConnection Conn_smmd, OleDbConnection Conn_y) { }
-        public void p_sjjindo_allone(string syear, string hakgi, string savefilename, bool nusisu, bool sero, bool onepage, OleDbConnection Conn_sm, OleDbConnection Conn_sj) { }
     }
 }

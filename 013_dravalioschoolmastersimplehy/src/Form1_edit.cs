@@ -195,7 +195,7 @@ namespace dravalio.schoolmaster.simple_hy
 
                 // File names are expected as "<year>_<class>_...". The progress text below reads
                 // openfiles[1] before the length check, so a name with no underscore throws there.
-                string filepath = "allban" + "\\" + onefilename;
+                string filepath = "allban" + "/" + onefilename;
 
                 if (!File.Exists(filepath))
                 {
@@ -229,7 +229,7 @@ namespace dravalio.schoolmaster.simple_hy
 
                     if (openfiles.Length >= 2)
                     {
-                        string dbfilefolderpath = "bin2" + "\\" + openindex.ToString();
+                        string dbfilefolderpath = "bin2" + "/" + openindex.ToString();
                         // The folder may already exist from an earlier run; any failure shows up
                         // later when the unzip fails.
                         try
@@ -349,12 +349,12 @@ namespace dravalio.schoolmaster.simple_hy
 
             List<string>[] result = get_datagridview_list_errortext(dg, false, true, subj_only, tchmode, gysi);
 
-            string file1 = "hdb" + "\\" + dbfilename;
+            string file1 = "hdb" + "/" + dbfilename;
             // The template is seeded from hdb2 only when it is missing, so an edited copy in hdb
             // is never overwritten.
             if (edit_savefilename == "" && !File.Exists(file1))
             {
-                File.Copy("hdb2" + "\\" + dbfilename, file1, true);
+                File.Copy("hdb2" + "/" + dbfilename, file1, true);
             }
 
             List<string> m3m = new List<string>();

@@ -88,10 +88,10 @@ namespace dravalio.schoolmaster.simple_hy
 
             // The working template copy under hdb is made from hdb2 only when it does not exist
             // yet, so edits to an existing copy are kept.
-            string dbfilepath = "hdb" + "\\" + Eestr_svrdbname;
+            string dbfilepath = "hdb" + "/" + Eestr_svrdbname;
             if (!File.Exists(dbfilepath))
             {
-                File.Copy("hdb2" + "\\" + Eestr_svrdbname, dbfilepath, true); 
+                File.Copy("hdb2" + "/" + Eestr_svrdbname, dbfilepath, true); 
             }
 
             List<string> ssigap = new List<string>();
@@ -972,14 +972,14 @@ namespace dravalio.schoolmaster.simple_hy
 
             
 
-            string file1 = "hdb" + "\\" + Eestr_svrdbname;
+            string file1 = "hdb" + "/" + Eestr_svrdbname;
 
             // The template copy is made only when edit_savefilename is empty.
             if (edit_savefilename == "")
             {
                 if (!File.Exists(file1))
                 {
-                    File.Copy("hdb2" + "\\" + Eestr_svrdbname, file1, true);
+                    File.Copy("hdb2" + "/" + Eestr_svrdbname, file1, true);
                 }
             }
 

@@ -39,10 +39,10 @@ namespace dravalio.schoolmaster.simple_hy
                                 // A bare file name means the form is taken from the hdb folder.
                                 if (nonamehwp == hwpfile)
                                 {
-                                    formpath = "hdb\\";
+                                    formpath = "hdb/";
                                 }
 
-                                String tofilepath2 = @"bin2\";
+                                String tofilepath2 = @"bin2/";
                                 // This copies the form to the first unused name in bin2, made from
                                 // the file name plus 0..199. If all 200 names exist, filename
                                 // keeps the last candidate.

@@ -63,6 +63,14 @@ namespace dravalio.schoolmaster.sm_main
             } },
             { "ss_mhangsa", a => without_opener(() => new ss_mhangsa.Form1().ShowDialog()) },
             { "gosisupun", a => new gosisupun.Form1(a.FirstOrDefault() ?? "1").ShowDialog() },
+            { "simple_hy", a => {
+                simple_hy.Form1 f = a.Length > 1 ? new simple_hy.Form1(a[0], a[1]) : new simple_hy.Form1(a[0]);
+                f.Pjj_arg_hakgi = a.ElementAtOrDefault(2) ?? "1";
+                f.Pjj_arg1 = a.ElementAtOrDefault(3) ?? "";
+                f.Pjj_list_arg1 = a.Skip(4).ToList();
+                f.Edit_savefilename = "hwp/" + a[0] + ".hwp";
+                f.ShowDialog();
+            } },
             { "db_out_in", a => {
                 db_out_in.Form1 f = new db_out_in.Form1(1);
                 switch (a.FirstOrDefault())

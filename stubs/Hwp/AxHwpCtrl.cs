@@ -3,6 +3,9 @@
 // (and the text given to SetTextFile). Every field the code moves to exists; actions, parameter sets, toolbars and
 // printing are accepted and do nothing else. SaveAs writes what the document holds as "field<TAB>text" lines (then
 // the SetTextFile text), so a run's result can be read; Open loads such a file, or an empty document from any other.
+// A field whose name is removed keeps its text, unnamed; Insert adds another such file's fields at the end. A table
+// is as wide as the cells named "<column>_0" that the document holds: TableRightCell goes to the next column, back
+// to 0 after the last, and GetTableCellAddr gives that column.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -20,6 +23,7 @@ namespace AxHWPCONTROLLib
         private readonly List<string[]> fields = new List<string[]>();
         private string text = "";
         private string curfield = "";
+        private int curcol;
         private bool modified;
 
         public AxHost.State OcxState { get; set; }
@@ -57,7 +61,7 @@ namespace AxHWPCONTROLLib
 
         private string[] field(string name)
         {
-            string[] f = fields.FirstOrDefault(x => x[0] == name);
+            string[] f = fields.FirstOrDefault(x => x[0] == name && name != "");
             if (f == null) fields.Add(f = new[] { name, "" });
             return f;
         }
@@ -77,12 +81,13 @@ namespace AxHWPCONTROLLib
 
         public string GetFieldList()
         {
-            return string.Join(sep.ToString(), fields.Select(f => f[0]));
+            return string.Join(sep.ToString(), fields.Where(f => f[0] != "").Select(f => f[0]));
         }
 
         public bool SetCurFieldName(string name, object option = null, object direction = null, object memo = null)
         {
             curfield = name;
+            curcol = column(name);
             field(name);
             modified = true;
             return true;
@@ -99,10 +104,8 @@ namespace AxHWPCONTROLLib
             string[] news = newlist.Split(sep);
             for (int i = 0; i < olds.Length; i++)
             {
-                string[] f = fields.FirstOrDefault(x => x[0] == olds[i]);
-                if (f == null) continue;
-                if (i < news.Length && news[i] != "") f[0] = news[i];
-                else fields.Remove(f);
+                string[] f = fields.FirstOrDefault(x => x[0] == olds[i] && olds[i] != "");
+                if (f != null) f[0] = i < news.Length ? news[i] : "";
             }
             modified = true;
             return true;
@@ -111,6 +114,7 @@ namespace AxHWPCONTROLLib
         public bool MoveToField(string name, bool text = true, bool start = true, bool select = false)
         {
             curfield = name;
+            curcol = column(name);
             field(name);
             return true;
         }
@@ -156,6 +160,13 @@ namespace AxHWPCONTROLLib
             string file = path.Replace('\\', '/');
             if (!File.Exists(file)) return false;
             Clear(1);
+            load(file);
+            modified = false;
+            return true;
+        }
+
+        private void load(string file)
+        {
             string all = File.ReadAllText(file, Encoding.UTF8);
             string[] lines = all.Split('\n');
             int i = 0;
@@ -164,15 +175,16 @@ namespace AxHWPCONTROLLib
                 string[] ft = lines[i].Split(new[] { '\t' }, 2);
                 fields.Add(new[] { ft[0], ft[1] });
             }
-            text = all.Contains("\0") ? "" : string.Join("\n", lines.Skip(i));
-            modified = false;
-            return true;
+            text += all.Contains("\0") ? "" : string.Join("\n", lines.Skip(i));
         }
 
         public bool Insert(string path, object format = null, object arg = null)
         {
+            string file = path.Replace('\\', '/');
+            if (!File.Exists(file)) return false;
+            load(file);
             modified = true;
-            return File.Exists(path.Replace('\\', '/'));
+            return true;
         }
 
         public void Clear(object option = null)
@@ -180,12 +192,25 @@ namespace AxHWPCONTROLLib
             fields.Clear();
             text = "";
             curfield = "";
+            curcol = 0;
             modified = false;
         }
 
         public bool Run(string action)
         {
+            if (action == "TableRightCell" && !fields.Any(f => f[0] == curcol + 1 + "_0")) curcol = 0;
+            else if (action == "TableRightCell") curcol++;
             return true;
+        }
+
+        /// <summary>
+        /// The column of a cell named "column_row", else 0.
+        /// </summary>
+        private static int column(string name)
+        {
+            string[] cr = name.Split('_');
+            int c, r;
+            return cr.Length == 2 && int.TryParse(cr[0], out c) && int.TryParse(cr[1], out r) ? c : 0;
         }
 
         public object CreateAction(string actionid)
@@ -215,7 +240,7 @@ namespace AxHWPCONTROLLib
 
         public int GetTableCellAddr(int type)
         {
-            return 0;
+            return curcol;
         }
 
         public bool DeleteCtrl(DHwpCtrlCode ctrl)
