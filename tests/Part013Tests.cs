@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using AxHWPCONTROLLib;
+using HWPCONTROLLib;
+using dravalio.schoolmaster.sm_main;
+using Xunit;
+using printer = dravalio.schoolmaster.simple_hy.Form1;
+
+namespace Tests
+{
+    /// <summary>Part 013: the document printer's builders, run through do_print as the form's Shown does.</summary>
+    public class Part013Tests : InScratch
+    {
+        public Part013Tests()
+        {
+            Program.make_db();
+            File.WriteAllText("usd.ini", "[login]\nayear=3\naban=2\n");
+            File.WriteAllText("orid.ini", "[subj]\n3=국,수,창\n[subjlong]\n3=국어,수학,창체\n");
+            Ui.Sql("sm_md.mdb",
+                "insert into basesmmd (abase, baseno, basemd) values ('1', 2, '3.2'), ('4', 185, '9.1'), ('7', 185, '9.1')",
+                "insert into ypone (pm, pw, pd) values ('3', 1, '3.2~3.3')", "insert into yptwo (pm, pw, pd) values ('9', 25, '9.1~9.1')",
+                "insert into sm_md_haksa (mdno, amd, ay, bcolor, atweek) values (2, '3.2', '월', '1', '1'), (3, '3.3', '화', '1', '1'), (185, '9.1', '화', '1', '25')",
+                "insert into huhangsa (huno, sno, shmd, huchasi, huha, huyear, huweek, nayoung, yuil, husubj, y3) values (2, 1, '3.2', '0', '4', '3', '1', '입학식', '월', '국', '1'), " +
+                "(3, 2, '3.3', '', '6', '3', '1', '학부모총회', '화', '', '1')");
+            Ui.Sql("year_table.mdb", "insert into time_table (u1, st2) values ('2', 21)");
+            int ano = 1;
+            foreach (string day in new[] { "3.2/월/1", "3.3/화/1", "9.1/화/25" })
+            {
+                string[] d = day.Split('/');
+                for (int p = 0; p < 10; p++, ano++)
+                    Ui.Sql("year_table.mdb", "insert into year_table (ano, adate, aday, achasi, ailsu, asubj, aweekt, anow) values (" + ano + ", '" + d[0] + "', '" + d[1] + "', '" + p + "', '" +
+                        (p < 2 ? "1', '" + (p == 0 ? "국" : "수") : "9', '") + "', '" + d[2] + "', '" + ano + "')");
+            }
+        }
+
+        /// <summary>Builds the code's document as the start does and returns the written file's lines.</summary>
+        private static string[] print(string code, string term, string arg1 = "", params string[] rows)
+        {
+            printer f = new printer(code, "3") { Pjj_arg_hakgi = term, Pjj_arg1 = arg1, Pjj_list_arg1 = new List<string>(rows), Edit_savefilename = "hwp/" + code + ".hwp" };
+            f.do_print();
+            return File.ReadAllLines("hwp/" + code + ".hwp");
+        }
+
+        [Fact]
+        public void CalendarsHoldTheMonthsEventsAndTheDays()
+        {
+            Assert.Contains("#$13b\t∎2(월) 입학식 ∎3(화) 학부모총회", print("xhakc1", "1"));
+            string[] days = print("xhaks", "1");
+            Assert.Contains("\t 2(월)", days);
+            Assert.Contains("1_1\t∎입학식", days);
+        }
+
+        [Fact]
+        public void EventListsHoldEachEventWithItsDateAndSubject()
+        {
+            string[] rows = print("vh4", "1");
+            Assert.Contains("1_0\t3.2(월)", rows);
+            Assert.Contains("4_0\t국", rows);
+            Assert.Contains("0_0\t입학식", print("vh1", "1"));
+        }
+
+        [Fact]
+        public void HoursSheetsCountTheWeeksLessonsAndTheAllClassesJobStopsAtRegistration()
+        {
+            string[] week = print("ssiy", "1");
+            Assert.Contains("2_0\t3.2~3.3", week);
+            Assert.Contains("3_0\t2", week);
+            Assert.Contains("9_0\t4", week);
+            Assert.Contains("2_0\t3.2~3.3", print("ssi", "1"));
+            List<string> shown = Part002Tests.Dialogs(() => new printer("ssiall", "3").do_print(), null, DialogResult.OK);
+            Assert.Equal(new[] { "본 양식은 학교로 등록한 선생님만 이용가능합니다." }, shown);
+        }
+
+        [Fact]
+        public void TimetablesPutEachPeriodInItsDayAndEachRoomInItsSlot()
+        {
+            string[] year = print("ytime", "1");
+            Assert.Contains("3_0\t국", year);
+            Assert.Contains("4_0\t수", year);
+            Assert.Contains("9_0\t국", year);
+            File.WriteAllText("tukbulsil", "과학실ヲ화_2_3_1ヲ1ム", System.Text.Encoding.Unicode);
+            Assert.Contains("2_1\t과학실(3-1)", print("xbtimet", "1"));
+        }
+
+        [Fact]
+        public void ClassListCountsStudentsOfEachFormerClass()
+        {
+            Ui.Sql("gipil.mdb", "insert into ban (bpre, bpri, bsex, bbigo) values ('1', '1', '남', '기초수급'), ('1', '2', '여', ''), ('2', '1', '여', '학습부진')");
+            string[] rows = print("xbpt", "1");
+            Assert.Contains("1_0\t1", rows);
+            Assert.Contains("3_0\t2", rows);
+            Assert.Contains("4_0\t1", rows);
+            Assert.Contains("6_1\t1", rows);
+        }
+
+        [Fact]
+        public void SaveAndPdfWriteTheDocumentThroughTheSaveDialog()
+        {
+            printer f = new printer("vh1", "3");
+            f.do_print();
+            Part002Tests.Dialogs(() => Ui.Click(f, "button_save_Click"), Path.Combine(dir, "a.hwp"), DialogResult.OK);
+            Assert.Contains("0_0\t입학식", File.ReadAllLines("a.hwp"));
+            Part002Tests.Dialogs(() => Ui.Click(f, "button_pdf_Click"), Path.Combine(dir, "a.pdf"), DialogResult.OK);
+            Assert.True(File.Exists("a.pdf"));
+        }
+
+        [Fact]
+        public void EachCodeNamesItsFormFileAndTitle()
+        {
+            printer f = new printer(1) { Pjj = "ytime" };
+            object[] args = { "3", "1", false, null, null, null, null };
+            Ui.Call(f, "get_yid_dbfile_name_by_pjj", args);
+            Assert.Equal(new object[] { "$#gt_ytime^1", "ytime", "연간시간표_1학기" }, new[] { args[4], args[5], args[6] });
+            Assert.True(File.Exists("hdb/ytime"));
+            Assert.Equal("연간시간표_1학기", f.Savefilename_come);
+            f.Pjj = "xsp8c";
+            Ui.Call(f, "get_yid_dbfile_name_by_pjj", args);
+            Assert.Equal(new object[] { "", "", "" }, new[] { args[4], args[5], args[6] });
+        }
+
+        [Fact]
+        public void DefaultFontsComeFromPrinthmlIniUnlessTurnedOff()
+        {
+            File.WriteAllText("printhml.ini", "[gyangsic]\ngfont=가ロ나ロ다ロ라ロ마ロ0ロ0\ngheight=10ロ10ロ10ロ10ロ10ロ0\n");
+            AxHwpCtrl hwp = new AxHwpCtrl();
+            Ui.Call(new printer(1), "set_printhml_font", true, false, true, false, hwp);
+            Assert.Equal("라", ((DHwpParameterSet)hwp.CharShape).Item("FaceNameHangul"));
+
+            File.AppendAllText("printhml.ini", "[set]\nnotgibon=1\n");
+            hwp = new AxHwpCtrl();
+            Ui.Call(new printer(1), "set_printhml_font", true, false, true, false, hwp);
+            Assert.Null(((DHwpParameterSet)hwp.CharShape).Item("FaceNameHangul"));
+        }
+    }
+}
