@@ -886,7 +886,8 @@ namespace dravalio.schoolmaster.g_siilsu_get
         }
 
         /// <summary>
-        /// 주제통합 차시를 한 줄씩 'も'로: 정렬 열쇠, 대주제, 소주제, 날짜(요일), 과목, 단원, 내용, 차시, 쪽수, 성취기준, 비고.
+        /// 주제통합 차시를 한 줄씩 'も'로: 정렬 열쇠, 대주제, 소주제, 날짜(요일), 과목, 단원, 내용(w_ssub), 과목 차시(sno), 주제 차시(seno),
+        /// 쪽수, 성취기준, 재구성 전(ssub), 재구성 후(w_ssub), 비고(stjun).
         /// ano가 ""이 아니면 그 주제만. chasidic_sum은 대주제마다, chasi_sum은 모든 차시 수. jj(양식)는 고르는 줄에 상관없다.
         /// </summary>
         public List<string> jujaetong_nae(string hakgi, string jj, out Dictionary<string, int> chasidic_sum, out int chasi_sum, string ano, OleDbConnection Connsj)
@@ -895,12 +896,13 @@ namespace dravalio.schoolmaster.g_siilsu_get
             chasi_sum = 0;
             List<string> ret = new List<string>();
             string sql = "Select tongnae.ano, tongnae.seno, tong.big_title, tongnae.so_title, tongnae.mmdd, tongnae.yuil, tongnae.subj, tongnae.sdan, tongnae.ssub, "
-                + "tongnae.sgs, tongnae.sjun, tongnae.stjun, tongnae.sp3 From tongnae, tong Where tongnae.ano = tong.ano";
+                + "tongnae.sgs, tongnae.sjun, tongnae.stjun, tongnae.sp3, tongnae.sno, tongnae.w_ssub From tongnae, tong Where tongnae.ano = tong.ano";
             List<string[]> rows = ano == "" ? select_rows(sql + " order by tongnae.ano, tongnae.seno", Connsj)
                 : select_rows(sql + " and tongnae.ano = ? order by tongnae.seno", Connsj, ano);
             foreach (string[] r in rows)
             {
-                ret.Add(conv_3_int(r[0]) + conv_3_int(r[1]) + "も" + r[2] + "も" + r[3] + "も" + r[4] + "(" + r[5] + ")も" + r[6] + "も" + r[7] + "も" + r[8] + "も" + r[9] + "も" + r[10] + "も" + r[11] + "も" + r[12]);
+                ret.Add(conv_3_int(r[0]) + conv_3_int(r[1]) + "も" + r[2] + "も" + r[3] + "も" + r[4] + "(" + r[5] + ")も" + r[6] + "も" + r[7] + "も" + r[14] + "も" + r[13] + "も" + r[1]
+                    + "も" + r[9] + "も" + r[12] + "も" + r[8] + "も" + r[14] + "も" + r[11]);
                 chasidic_sum[r[2]] = (chasidic_sum.ContainsKey(r[2]) ? chasidic_sum[r[2]] : 0) + 1;
                 chasi_sum++;
             }

@@ -425,13 +425,13 @@ namespace dravalio.schoolmaster.simple_hy
         }
 
         /// <summary>
-        /// 학생별 과목 발달 상황(3): 학생 이름(student)을 대문에 넣고 표를 채운다.
+        /// 학생 한 명의 교과별 성취 수준(표)과 그 밑의 학기말 종합 의견(누름틀 $$0, jonghap).
         /// </summary>
-        private bool make_line_set_field_load_db3m_subjmal3(List<string> dbarr, string hwpfile, string open_file, List<string> st_old, List<string> st_new, bool adjust_height, int downnum, string hap_colume, string thickline, string adjcolnumidx, string savefilename, List<string> insertfile_inbookmark, List<string> dellbookmark, bool past_clipboard, bool delet_pasted, string adjust_paperblank, bool adjust_tablewidth, string jgiho, string bookmarkfiledir, List<string> st_old2, List<string> st_new2, int maxpage, AxHwpCtrl axHwpCtrl, string yname, Graphics g, List<string> dellfield, bool is_hapsell, string student)
+        private bool make_line_set_field_load_db3m_subjmal3(List<string> dbarr, string hwpfile, string open_file, List<string> st_old, List<string> st_new, bool adjust_height, int downnum, string hap_colume, string thickline, string adjcolnumidx, string savefilename, List<string> insertfile_inbookmark, List<string> dellbookmark, bool past_clipboard, bool delet_pasted, string adjust_paperblank, bool adjust_tablewidth, string jgiho, string bookmarkfiledir, List<string> st_old2, List<string> st_new2, int maxpage, AxHwpCtrl axHwpCtrl, string yname, Graphics g, List<string> dellfield, bool is_hapsell, string jonghap)
         {
-            List<string> olds = new List<string>(st_old) { "○○○" };
-            List<string> news = new List<string>(st_new) { student };
-            return make_line_set_field_load_db3m(dbarr, hwpfile, open_file, olds, news, adjust_height, downnum, hap_colume, thickline, adjcolnumidx, savefilename, insertfile_inbookmark, dellbookmark, past_clipboard, delet_pasted, adjust_paperblank, adjust_tablewidth, jgiho, bookmarkfiledir, st_old2, st_new2, maxpage, axHwpCtrl, yname, g, dellfield, is_hapsell);
+            bool ok = make_line_set_field_load_db3m(dbarr, hwpfile, open_file, st_old, st_new, adjust_height, downnum, hap_colume, thickline, adjcolnumidx, "", insertfile_inbookmark, dellbookmark, past_clipboard, delet_pasted, adjust_paperblank, adjust_tablewidth, jgiho, bookmarkfiledir, st_old2, st_new2, maxpage, axHwpCtrl, yname, g, dellfield, is_hapsell);
+            axHwpCtrl.PutFieldText("$$0", jonghap);
+            return ok && finish_filled("", savefilename, axHwpCtrl);
         }
 
         /// <summary>
