@@ -71,11 +71,9 @@ namespace dravalio.schoolmaster.g_siilsu_get
             List<string> retary = new List<string>();
             for (int n = 0; n < tempary.Count; n++)
             {
-                // Dropping the first two characters strips the sno prefix that only served as the
-                // sort key. This assumes every sno has exactly two characters; a one-digit sno
-                // would eat the first letter of dae_y1, and a three-digit one would leave a digit
-                // behind.
-                retary.Add(tempary[n].Substring(2));
+                // Dropping everything up to the first 'も' strips the sno prefix that only served
+                // as the sort key.
+                retary.Add(tempary[n].Substring(tempary[n].IndexOf('も') + 1));
             }
 
             return retary;
@@ -821,7 +819,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// becoming "1,3". When no year_table row matches sgno, it gives an empty string. Only the
         /// first matching row is used.
         /// </summary>
-        private string get_mmdd_fromsgno(string jj, string sgno, System.Data.OleDb.OleDbConnection Conny)
+        public string get_mmdd_fromsgno(string jj, string sgno, System.Data.OleDb.OleDbConnection Conny)
         {
             if (jj == "1")
             {

@@ -59,34 +59,5 @@ namespace dravalio.schoolmaster.simple_hy
         public void p_sjjindo_allsubj_g_make2(string hakgi) { }
         public void sj_jaegusung2(string syear, string hakgi, string sub, string savefilename) { }
 
-        // issue 20: themes
-        public void p_jujaea_all(string syear, string hakgi, string savefilename) { }
-        public void p_jujaea_dokdo(string syear, string hakgi, string savefilename) { }
-        public void p_jujaea_hanja(string syear, string hakgi, string savefilename) { }
-        public void p_jujaea_bogun(string syear, string hakgi, string savefilename) { }
-        public void p_jujaea_sex(string syear, string hakgi, string savefilename) { }
-        public void p_jujaea_einfo(string syear, string hakgi, string savefilename) { }
-        public void p_jujaea(string syear, string hakgi, string jj, string savefilename) { }
-        public void p_jujaea_youngyuk(string syear, string hakgi, string jj, string savefilename) { }
-        public void p_jujaea_an(string syear, string hakgi, string savefilename) { }
-        public void p_jujaea_bum(string syear, string hakgi, string savefilename) { }
-        public void p_jujaea_buman(string syear, string hakgi, string savefilename) { }
-
-        // issue 20: creative activities
-        public void p_changche_hakgong(string syear, string savefilename) { }
-        public void p_chang_hsy2(string syear, string savefilename) { }
-        public void p_chang_hsj(string savefilename) { }
-        public void p_chang_hsy(string syear, string savefilename) { }
-        public void p_chang_hs(string savefilename) { }
-
-        // issue 20: assessment plans
-        public void p_suh_all(string syear, string hakgi, List<string> subjlist, string arg1, string savefilename) { }
-        public void p_suh_plan(string syear, string hakgi, List<string> subjlist, string savefilename) { }
-        public void p_suh_plan1(string syear, string hakgi, List<string> subjlist, string savefilename) { }
-        public void p_suh_plan2(string syear, string hakgi, List<string> subjlist, string savefilename) { }
-        public void p_suh_plan2s(string syear, string hakgi, List<string> subjlist, string savefilename) { }
-        public void p_suh_plan_a(string syear, string hakgi, List<string> subjlist, string savefilename) { }
-        public void p_suh_plan6(string syear, string hakgi, List<string> subjlist, string savefilename) { }
-        public void p_suh_plan7(string syear, string hakgi, List<string> subjlist, string savefilename) { }
     }
 }

@@ -100,130 +100,12 @@ namespace dravalio.schoolmaster.simple_hy
             bool edit_conv_month_hide = (inicls.IniControl.getIni(".\\printhml.ini", "printjj", "jujaemmdd") == "1");
 
 
-            string printConnstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sj1.mdb";	//printConnstr
-            string printConnstr2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sj2.mdb";	//printConnstr2
-            string printConnstr_year = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=year_table.mdb";	//printConnstr_year
-
-            // When sj_dbpath is set, all three databases are read from that folder, and the anjuns
-            // and jujaea files are copied into the working directory, overwriting local ones.
-            if (sj_dbpath != "")
-            {
-                printConnstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sj_dbpath + "\\sj1.mdb";	//printConnstr
-                printConnstr2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sj_dbpath + "\\sj2.mdb";	//printConnstr2
-                printConnstr_year = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sj_dbpath + "\\year_table.mdb";	//printConnstr_year
-
-
-                string file_path;
-                file_path = sj_dbpath + "\\anjuns";
-                if (File.Exists(file_path))
-                {
-                    File.Copy(file_path, "anjuns", true);
-                }
-
-                file_path = sj_dbpath + "\\jujaea";
-                if (File.Exists(file_path))
-                {
-                    File.Copy(file_path, "jujaea", true);
-                }
-            }
-
-            OleDbConnection Conn = new OleDbConnection(printConnstr);
-            Conn.Open();
-            OleDbConnection Conn2 = new OleDbConnection(printConnstr2);
-            Conn2.Open();
-            OleDbConnection Conn_year = new OleDbConnection(printConnstr_year);
-            Conn_year.Open();
-
-            int jujaemaxsisu = 0;
-            List<string> jj3 = null;
-
-            if (jong == "1")
-            {
-                jj3 = rpFm.get_jujaea_bum(syear, subjarr, out jujaemaxsisu, Conn, Conn2, Conn_year);
-
-            }
-            else if (jong == "2")
-            {
-                jj3 = rpFm.get_jujaea_an(syear, subjarr, out jujaemaxsisu , Conn, Conn2, Conn_year);
-            }
-            else if (jong == "3")
-            {
-                int jujaemaxsisu_an = 0;
-                int jujaemaxsisu_bum = 0;
-
-                List<string> jj1 = rpFm.get_jujaea_an(syear, subjarr, out jujaemaxsisu_an , Conn, Conn2, Conn_year);
-
-                List<string> jj2 = rpFm.get_jujaea_bum(syear, subjarr, out jujaemaxsisu_bum , Conn, Conn2, Conn_year);
-
-                jj3 = new List<string>(200);
-
-                string angunggang_youngyukname = "";
-                bool is_yy3 = false;
-
-                foreach (string s in jj2)
-                {
-                    // Rows are 'も'-separated fields; field 0 holds the area name, which may carry
-                    // a "(count)" suffix and a line break.
-                    string[] ss = s.Split(new char[] { 'も' }); 
-                    string s2 = ss[0].Split(new char[] { '(' })[0].TrimEnd('\n').TrimEnd('\r');
-                    // Each of the four spellings, which differ only in the middle dot, marks the
-                    // safety-health area; it is matched by the name before the first '('.
-                    if (s2 == "안전건강교육" || s2 == "안전･건강교육" || s2 == "안전·건강교육" || s2 == "안전․건강교육")
-                    {
-                        // The combined area name adds the safety-session maximum to the count in
-                        // the name, so that area's heading shows both kinds of session together.
-                        angunggang_youngyukname = get_angunggang_youngyukname(ss[0], jujaemaxsisu_an);
-
-                        // The safety rows are inserted only once, just before the first
-                        // safety-health row, so they sit next to that area in the output.
-                        if (is_yy3 == false)
-                        {
-                            foreach (string s3 in jj1)
-                            {
-                                jj3.Add(fix_angunggang_youngyukname(angunggang_youngyukname, s3));
-                            }
-                            is_yy3 = true;
-                        }
-
-
-                        jj3.Add(fix_bum_anyoungyukname(angunggang_youngyukname, s));
-                    }
-                    else
-                    {
-                        jj3.Add(s);
-                    }
-                }
-
-                // If no safety-health row turned up in the cross-curricular list, the safety rows
-                // still go in, at the end, under a name that starts from zero.
-                if (is_yy3 == false)
-                {
-                    angunggang_youngyukname = get_angunggang_youngyukname("안전･건강교육(0)", jujaemaxsisu_an);
-                    foreach (string s3 in jj1)
-                    {
-                        jj3.Add(fix_angunggang_youngyukname(angunggang_youngyukname, s3));
-                    }
-                    is_yy3 = true;
-                }
-
-
-                // The combined report's total session count is the sum of both maxima.
-                jujaemaxsisu = jujaemaxsisu_an + jujaemaxsisu_bum;
-            }
-
-            
-
-            foreach (string mp in jj3)
+            int jujaemaxsisu;
+            string st2_sgno;
+            foreach (string mp in get_jujaea_jong(rpFm, syear, subjarr, jong, out jujaemaxsisu, out st2_sgno))
             {
                 ssigap.Add(mp);
             }
-
-             // This must run before Conn_year is closed on the next lines.
-             string st2_sgno = get_st2_sgno( Conn_year);
-
-            Conn.Close();	//printConnstr
-            Conn2.Close();	//printConnstr2
-            Conn_year.Close();
 
             List<string> rssigap = get_conv_jujae_hakgi_sisu(ssigap, st2_sgno);
             
@@ -332,6 +214,135 @@ namespace dravalio.schoolmaster.simple_hy
             panel_progress.Visible = false;
          
             Cursor.Current = System.Windows.Forms.Cursors.Default;
+        }
+
+        /// <summary>
+        /// 범교과(jong "1"), 7대 안전("2"), 둘을 합친("3") 주제의 수업들(get_jujaea의 줄)과 그 시수, 2학기가 시작하는 수업 번호(st2_sgno).
+        /// sj_dbpath가 있으면 그 폴더의 디비를 읽는다.
+        /// </summary>
+        private List<string> get_jujaea_jong(g_siilsu_get.Form1 rpFm, string syear, string subjarr, string jong, out int jujaemaxsisu, out string st2_sgno)
+        {
+            string printConnstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sj1.mdb";	//printConnstr
+            string printConnstr2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sj2.mdb";	//printConnstr2
+            string printConnstr_year = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=year_table.mdb";	//printConnstr_year
+
+            // When sj_dbpath is set, all three databases are read from that folder, and the anjuns
+            // and jujaea files are copied into the working directory, overwriting local ones.
+            if (sj_dbpath != "")
+            {
+                printConnstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sj_dbpath + "\\sj1.mdb";	//printConnstr
+                printConnstr2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sj_dbpath + "\\sj2.mdb";	//printConnstr2
+                printConnstr_year = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sj_dbpath + "\\year_table.mdb";	//printConnstr_year
+
+
+                string file_path;
+                file_path = sj_dbpath + "\\anjuns";
+                if (File.Exists(file_path))
+                {
+                    File.Copy(file_path, "anjuns", true);
+                }
+
+                file_path = sj_dbpath + "\\jujaea";
+                if (File.Exists(file_path))
+                {
+                    File.Copy(file_path, "jujaea", true);
+                }
+            }
+
+            OleDbConnection Conn = new OleDbConnection(printConnstr);
+            Conn.Open();
+            OleDbConnection Conn2 = new OleDbConnection(printConnstr2);
+            Conn2.Open();
+            OleDbConnection Conn_year = new OleDbConnection(printConnstr_year);
+            Conn_year.Open();
+
+            jujaemaxsisu = 0;
+            List<string> jj3 = null;
+
+            if (jong == "1")
+            {
+                jj3 = rpFm.get_jujaea_bum(syear, subjarr, out jujaemaxsisu, Conn, Conn2, Conn_year);
+
+            }
+            else if (jong == "2")
+            {
+                jj3 = rpFm.get_jujaea_an(syear, subjarr, out jujaemaxsisu , Conn, Conn2, Conn_year);
+            }
+            else if (jong == "3")
+            {
+                int jujaemaxsisu_an = 0;
+                int jujaemaxsisu_bum = 0;
+
+                List<string> jj1 = rpFm.get_jujaea_an(syear, subjarr, out jujaemaxsisu_an , Conn, Conn2, Conn_year);
+
+                List<string> jj2 = rpFm.get_jujaea_bum(syear, subjarr, out jujaemaxsisu_bum , Conn, Conn2, Conn_year);
+
+                jj3 = new List<string>(200);
+
+                string angunggang_youngyukname = "";
+                bool is_yy3 = false;
+
+                foreach (string s in jj2)
+                {
+                    // Rows are 'も'-separated fields; field 0 holds the area name, which may carry
+                    // a "(count)" suffix and a line break.
+                    string[] ss = s.Split(new char[] { 'も' }); 
+                    string s2 = ss[0].Split(new char[] { '(' })[0].TrimEnd('\n').TrimEnd('\r');
+                    // Each of the four spellings, which differ only in the middle dot, marks the
+                    // safety-health area; it is matched by the name before the first '('.
+                    if (s2 == "안전건강교육" || s2 == "안전･건강교육" || s2 == "안전·건강교육" || s2 == "안전․건강교육")
+                    {
+                        // The combined area name adds the safety-session maximum to the count in
+                        // the name, so that area's heading shows both kinds of session together.
+                        angunggang_youngyukname = get_angunggang_youngyukname(ss[0], jujaemaxsisu_an);
+
+                        // The safety rows are inserted only once, just before the first
+                        // safety-health row, so they sit next to that area in the output.
+                        if (is_yy3 == false)
+                        {
+                            foreach (string s3 in jj1)
+                            {
+                                jj3.Add(fix_angunggang_youngyukname(angunggang_youngyukname, s3));
+                            }
+                            is_yy3 = true;
+                        }
+
+
+                        jj3.Add(fix_bum_anyoungyukname(angunggang_youngyukname, s));
+                    }
+                    else
+                    {
+                        jj3.Add(s);
+                    }
+                }
+
+                // If no safety-health row turned up in the cross-curricular list, the safety rows
+                // still go in, at the end, under a name that starts from zero.
+                if (is_yy3 == false)
+                {
+                    angunggang_youngyukname = get_angunggang_youngyukname("안전･건강교육(0)", jujaemaxsisu_an);
+                    foreach (string s3 in jj1)
+                    {
+                        jj3.Add(fix_angunggang_youngyukname(angunggang_youngyukname, s3));
+                    }
+                    is_yy3 = true;
+                }
+
+
+                // The combined report's total session count is the sum of both maxima.
+                jujaemaxsisu = jujaemaxsisu_an + jujaemaxsisu_bum;
+            }
+
+            
+
+
+             // This must run before Conn_year is closed on the next lines.
+             st2_sgno = get_st2_sgno( Conn_year);
+
+            Conn.Close();	//printConnstr
+            Conn2.Close();	//printConnstr2
+            Conn_year.Close();
+            return jj3;
         }
 
         /// <summary>
