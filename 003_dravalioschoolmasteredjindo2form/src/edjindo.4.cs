@@ -27,7 +27,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             if (comboBox1.Text.Contains("창체"))
             {
                 // 창체
-                show_popup_message("전담교사의 창체는 엑셀파일 저장이 지원되지 않습니다.", Form1.image_selection.information);
+                show_popup_message("전담교사의 창체는 엑셀파일 저장이 지원되지 않습니다.", kjuclass.Form1.image_selection.information);
                 return;
             }
             
@@ -87,8 +87,8 @@ namespace dravalio.schoolmaster.edjindo2_form
                 // The working directory is restored because the save dialog can change it. Later
                 // calls use relative paths such as ".\\printhml.ini" and "sj1.mdb".
                 Environment.CurrentDirectory = cdiv;
-                Form1 yu = new Form1(2, true, "진도표를 엑셀파일로 저장했습니다.", "닫기", "폴더열기", "취소", Form1.poptext_aligion.center);
-                yu.kju_margin_x = 20; yu.kju_image_view = true; yu.kju_image_size = new System.Drawing.Size(40, 40); yu.kju_image = Form1.image_selection.save_floppy_64;
+                kjuclass.Form1 yu = new kjuclass.Form1(2, true, "진도표를 엑셀파일로 저장했습니다.", "닫기", "폴더열기", "취소", kjuclass.Form1.poptext_aligion.center);
+                yu.kju_margin_x = 20; yu.kju_image_view = true; yu.kju_image_size = new System.Drawing.Size(40, 40); yu.kju_image = kjuclass.Form1.image_selection.save_floppy_64;
                 yu.kju_Parent_location = this.TopLevelControl.Location; yu.kju_Parent_size = this.TopLevelControl.Size; yu.kju_X_move = -10;
                 DialogResult gbv = yu.ShowDialog();
                 if (gbv == DialogResult.Yes)
@@ -202,8 +202,8 @@ namespace dravalio.schoolmaster.edjindo2_form
                 string ufw = System.IO.Path.GetDirectoryName(dialog.FileName);
 
                 Environment.CurrentDirectory = save_currentdir;
-                Form1 yu = new Form1(2, true, "진도표를 엑셀파일로 저장했습니다.", "닫기", "폴더열기", "취소", Form1.poptext_aligion.center);
-                yu.kju_margin_x = 20; yu.kju_image_view = true; yu.kju_image_size = new System.Drawing.Size(40, 40); yu.kju_image = Form1.image_selection.save_floppy_64;
+                kjuclass.Form1 yu = new kjuclass.Form1(2, true, "진도표를 엑셀파일로 저장했습니다.", "닫기", "폴더열기", "취소", kjuclass.Form1.poptext_aligion.center);
+                yu.kju_margin_x = 20; yu.kju_image_view = true; yu.kju_image_size = new System.Drawing.Size(40, 40); yu.kju_image = kjuclass.Form1.image_selection.save_floppy_64;
                 yu.kju_Parent_location = this.TopLevelControl.Location; yu.kju_Parent_size = this.TopLevelControl.Size; yu.kju_X_move = -10;
                 DialogResult gbv = yu.ShowDialog();
                 if (gbv == DialogResult.Yes)
@@ -319,8 +319,8 @@ namespace dravalio.schoolmaster.edjindo2_form
                     System.IO.File.Move(excelfile, dialog.FileName);
                     string ufw = System.IO.Path.GetDirectoryName(dialog.FileName);
                     Environment.CurrentDirectory = currentdir;
-                    Form1 yu = new Form1(2, true, "진도표를 엑셀파일로 저장했습니다.", "닫기", "폴더열기", "취소", Form1.poptext_aligion.center);
-                    yu.kju_margin_x = 20; yu.kju_image_view = true; yu.kju_image_size = new System.Drawing.Size(40, 40); yu.kju_image = Form1.image_selection.save_floppy_64;
+                    kjuclass.Form1 yu = new kjuclass.Form1(2, true, "진도표를 엑셀파일로 저장했습니다.", "닫기", "폴더열기", "취소", kjuclass.Form1.poptext_aligion.center);
+                    yu.kju_margin_x = 20; yu.kju_image_view = true; yu.kju_image_size = new System.Drawing.Size(40, 40); yu.kju_image = kjuclass.Form1.image_selection.save_floppy_64;
                     yu.kju_Parent_location = this.TopLevelControl.Location; yu.kju_Parent_size = this.TopLevelControl.Size; yu.kju_X_move = -10;
                     DialogResult gbv = yu.ShowDialog();
                     if (gbv == DialogResult.Yes)
@@ -446,13 +446,13 @@ namespace dravalio.schoolmaster.edjindo2_form
             if (tac.Count == 0)
             {
                 // 동학년 같은 과목이 없음
-                show_popup_message(qasa[0] + " 진도표를 적용할 동학년 " + qasa[0] + " 과목이 존재하지 않습니다.", Form1.image_selection.warning);
+                show_popup_message(qasa[0] + " 진도표를 적용할 동학년 " + qasa[0] + " 과목이 존재하지 않습니다.", kjuclass.Form1.image_selection.warning);
                 return;
             }
 
-            Form1 sto = new Form1(2, true, "《 " + comboBox1.Text + " 》 " + get_hakgi() + "학기 진도표를 " + 
-                qasa[1] + "학년의 모든 반 " + qasa[0] + " 진도표에 적용할까요?", "예", "아니오", "취소", Form1.poptext_aligion.center);
-            sto.kju_margin_x = 20; sto.kju_image_view = true; sto.kju_image_size = new System.Drawing.Size(40, 40); sto.kju_image = Form1.image_selection.save_floppy_64;
+            kjuclass.Form1 sto = new kjuclass.Form1(2, true, "《 " + comboBox1.Text + " 》 " + get_hakgi() + "학기 진도표를 " + 
+                qasa[1] + "학년의 모든 반 " + qasa[0] + " 진도표에 적용할까요?", "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center);
+            sto.kju_margin_x = 20; sto.kju_image_view = true; sto.kju_image_size = new System.Drawing.Size(40, 40); sto.kju_image = kjuclass.Form1.image_selection.save_floppy_64;
             sto.kju_Parent_location = this.Location; sto.kju_Parent_size = this.Size; sto.kju_X_move = -10;
             DialogResult hxh = sto.ShowDialog();
             // Only Yes goes on. On No or Cancel the method returns before sto.Dispose runs.
@@ -518,12 +518,12 @@ namespace dravalio.schoolmaster.edjindo2_form
             if (kl)
             {
                 // 성공적으로 진도표를 추가시키였습니다.
-                show_popup_message("성공적으로 진도표를 적용시켰습니다.", Form1.image_selection.information);
+                show_popup_message("성공적으로 진도표를 적용시켰습니다.", kjuclass.Form1.image_selection.information);
             }
             else
             {
                 // 진도표를 추가시키는 데 실패했습니다.
-                show_popup_message("진도표를 적용시키는 데 실패했습니다.", Form1.image_selection.error);
+                show_popup_message("진도표를 적용시키는 데 실패했습니다.", kjuclass.Form1.image_selection.error);
             }
         }
         #endregion
@@ -541,7 +541,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                     )
                 {
                     // 창체의 진도비율 경우 특활부서가 없으므로 해당사항없다
-                    show_popup_message("창체는 진도자동조절 기능이 지원되지 않습니다.", Form1.image_selection.information);
+                    show_popup_message("창체는 진도자동조절 기능이 지원되지 않습니다.", kjuclass.Form1.image_selection.information);
                     return;
                 }
             }
@@ -635,9 +635,9 @@ namespace dravalio.schoolmaster.edjindo2_form
         {
             toolStripStatusLabel3.BorderStyle = Border3DStyle.Raised;
 
-            Form1 po = new Form1(2, true, " 통합교과의 편성 시수에 맞춰 통합교과 진도표를 자동으로 조절하시겠습니까?  ",
-                    "예", "아니오", "취소", Form1.poptext_aligion.center);
-            po.kju_margin_x = 20; po.kju_image_view = true; po.kju_image_size = new System.Drawing.Size(40, 40); po.kju_image = Form1.image_selection.information;
+            kjuclass.Form1 po = new kjuclass.Form1(2, true, " 통합교과의 편성 시수에 맞춰 통합교과 진도표를 자동으로 조절하시겠습니까?  ",
+                    "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center);
+            po.kju_margin_x = 20; po.kju_image_view = true; po.kju_image_size = new System.Drawing.Size(40, 40); po.kju_image = kjuclass.Form1.image_selection.information;
             po.kju_Parent_location = this.Location; po.kju_Parent_size = this.Size; po.kju_X_move = -10;
             DialogResult sads = po.ShowDialog();
             if (sads == DialogResult.Yes)
@@ -696,7 +696,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 acv.ShowDialog();
                 Cursor.Current = Cursors.Default;
 
-                show_popup_message("통합교과 진도표를 시수에 맞게 수정하였습니다.", Form1.image_selection.information);
+                show_popup_message("통합교과 진도표를 시수에 맞게 수정하였습니다.", kjuclass.Form1.image_selection.information);
 
                 if (set_ldb_fix(false))
                 {
@@ -780,7 +780,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 apply_alldata.Form1 acv = new apply_alldata.Form1(508);
                 acv.ShowDialog();
                 Cursor.Current = Cursors.Default;
-                show_popup_message("시수늘리기성공.", Form1.image_selection.information);
+                show_popup_message("시수늘리기성공.", kjuclass.Form1.image_selection.information);
 
                 // 문제없이 작동됨, 데이터 보존
                 copy_db_to_user("sj1.mdb"); copy_db_to_user("sj2.mdb"); 

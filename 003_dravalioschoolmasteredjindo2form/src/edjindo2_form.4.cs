@@ -6,7 +6,6 @@ using System.Data.OleDb ;
 using System.Drawing;
 using System.Windows.Forms ;
 using dravalio;
-using dravalio.edjindo2_form2;
 using dravalio.get_clipboard_html;
 
 namespace dravalio.schoolmaster.edjindo2_form

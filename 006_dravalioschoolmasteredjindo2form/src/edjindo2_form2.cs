@@ -11,15 +11,12 @@ using dravalio.schoolmaster.kjuclass;
 using dravalio.schoolmaster.loading_form;
 using dravalio.schoolmaster.g_siilsu_get;
 using dravalio.schoolmaster.apply_alldata;
-using dravalio.schoolmaster.hf_save_sisucheck_jindo_nal;
 using dravalio.schoolmaster.exc_jindo;
 using dravalio.schoolmaster.edjindo2_form;
-using dravalio.schoolmaster.hmake_simple;
 using dravalio.schoolmaster.subj_tong;
 using dravalio.schoolmaster.inicls;
 using dravalio.schoolmaster.smhamsu;
 using dravalio.schoolmaster.cloud_sisuhak_form;
-using dravalio.schoolmaster.get_clipboard_html;
 using dravalio.schoolmaster.prt_jujaea;
 using dravalio.schoolmaster.hmake_hamsu;
 using dravalio.schoolmaster.set_jucha_aweekt2;
@@ -267,7 +264,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             g_siilsu_get.Form1 sl = new g_siilsu_get.Form1(1);
             List<int>[] gijunsisu_changse = sl.get_school_psisu_changche_yung(ayear);
 
-            int[][] changche_one = sl.changche_subjhangsasisu_hak_year;
+            int[][] changche_one = sl.get_changche_subjhangsasisu_hak_year();
 
             int same_c = 0;
             int same_c2 = 0;
