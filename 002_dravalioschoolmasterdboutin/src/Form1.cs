@@ -10,7 +10,7 @@ namespace dravalio.schoolmaster.db_out_in
         private static extern uint keybd_event(byte bVk, byte bScan, int dwFlags, int dwExtraInfo);
 
         private const string data_zip_password = "DATA_ZIP_PASSWORD";
-        private const string cloud_zip_password = "CLOUD_ZIP_PASSWORD";
+        internal const string cloud_zip_password = "CLOUD_ZIP_PASSWORD";
         private const string shared_zip_password = "SHARED_ZIP_PASSWORD";
 
         private System.Drawing.Point pr_point;

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Collections.Generic;
 using System.IO;
-using dravalio.schoolmaster.edjindo2_form2.Properties;
+using Properties = dravalio.schoolmaster.edjindo2_form.Properties;
 using System.Data.OleDb;
 using System.Text;
 
@@ -410,7 +410,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 return;
             }
             isnotloading = false;
-            popup_contex_chaugi sishyak = new popup_contex_chaugi();
+            edjindo2_form.popup_contex_chaugi sishyak = new edjindo2_form.popup_contex_chaugi();
             if (sishyak.ShowDialog() == DialogResult.Yes)
             {
                 re_select_cells(true);
