@@ -284,7 +284,7 @@ namespace dravalio.schoolmaster.edjindo2_form
 			xcount = xcount + 1;
 			if (xcount > 500) { return -1; } //무한반복 예방장치.
 			int next_cha = 1;
-			bool found = false;
+			bool found = false; int found_idx = 0;
 			string continuetopic = "";
 			string continuetopic2 = "";
 			string continuetopic3 = "";
@@ -309,7 +309,7 @@ namespace dravalio.schoolmaster.edjindo2_form
 								string hundred_compare = smhamsu.Class1.get_continue_nae_chasi(jindo_list_n[i - 1]);
 								if (targethundred == hundred_compare)
 								{										
-									found = true;
+									found = true; found_idx = i;
 									next_cha = xx1;
 									continuetopic2 = jindo_list_n[i];
 									continuetopic3 = mmm1split[0];
@@ -354,7 +354,7 @@ namespace dravalio.schoolmaster.edjindo2_form
 				continuetopic = continuetopic3 + " -" + (next_cha - 1).ToString() + "-";
 			}
 
-			if (reduce_selected_jindo(jindo_list_n, jindo_list_a, jindo_list_y, continuetopic, next_cha - 1, isyoungyuk, subjj, ahakgi))
+			if (reduce_selected_jindo(jindo_list_n, jindo_list_a, jindo_list_y, continuetopic, found_idx - 1, isyoungyuk, subjj, ahakgi))
 			{
 				return next_cha - 1;
 			}
