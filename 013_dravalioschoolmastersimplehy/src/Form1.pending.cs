@@ -43,21 +43,5 @@ namespace dravalio.schoolmaster.simple_hy
         public void p_banp1(string savefilename) { }
         public void make_hwp_jundam_gipil(string arg1, string savefilename) { }
 
-        // issue 20: progress tables
-        public void p_sjjindo(string syear_hakgi_sub, string savefilename) { }
-        public void p_sjjindo(List<string> syear_hakgi_sub, string savefilename) { }
-        public void p_sjjindo2_12hak(string syear, string hakgi, string sub, string savefilename) { }
-        public void p_sjjindo_allone_g(string syear, string hakgi, string savefilename) { }
-        public void p_sjjindo_allone_s(string syear, string hakgi, string savefilename) { }
-        public void p_sjjindo_allsubj_sjj1(string syear, string hakgi, string savefilename) { }
-        public void p_sjjindo_allsubj_sjj2(string syear, string hakgi, string savefilename) { }
-        public void p_sjjindo_allsubj_sjj3(string syear, string hakgi, string savefilename) { }
-        public void p_sjjindo_allsubj_sjj4(string syear, string hakgi, string savefilename) { }
-        public void p_sjjindo_allsubj_sjj5(string syear, string hakgi, string savefilename) { }
-        public void p_sjjindo_allsubj_sjj6(string syear, string hakgi, string savefilename) { }
-        public void p_sjjindo_allsubj_g_make(string hakgi) { }
-        public void p_sjjindo_allsubj_g_make2(string hakgi) { }
-        public void sj_jaegusung2(string syear, string hakgi, string sub, string savefilename) { }
-
     }
 }

@@ -67,7 +67,7 @@ namespace dravalio.schoolmaster.sm_main
                 simple_hy.Form1 f = a.Length > 1 ? new simple_hy.Form1(a[0], a[1]) : new simple_hy.Form1(a[0]);
                 f.Pjj_arg_hakgi = a.ElementAtOrDefault(2) ?? "1";
                 f.Pjj_arg1 = a.ElementAtOrDefault(3) ?? "";
-                f.Pjj_list_arg1 = a.Skip(4).ToList();
+                f.Pjj_list_nae = f.Pjj_list_arg1 = a.Skip(4).ToList();
                 f.Edit_savefilename = "hwp/" + a[0] + ".hwp";
                 f.ShowDialog();
             } },
