@@ -1,8 +1,9 @@
 // Stand-in for the HWP word-processor ActiveX control (AxHWPCONTROLLib.AxHwpCtrl), a whole word processor that
 // these machines lack. It is not rebuilt: the document is only the list of fields and texts that the code puts in
-// (and the text given to SetTextFile). Every field the code moves to exists; actions, parameter sets, toolbars and
-// printing are accepted and do nothing else. SaveAs writes what the document holds as "field<TAB>text" lines (then
-// the SetTextFile text), so a run's result can be read; Open loads such a file, or an empty document from any other.
+// (and the text given to SetTextFile). Every field the code moves to exists; AllReplace replaces its FindString in
+// every field's text and in the text; other actions, parameter sets, toolbars and printing are accepted and do
+// nothing else. SaveAs writes what the document holds as "field<TAB>text" lines, a line break in a text as a space
+// (then the SetTextFile text), so a run's result can be read; Open loads such a file, or an empty document from any other.
 // A field whose name is removed keeps its text, unnamed; Insert adds another such file's fields at the end. A table
 // is as wide as the cells named "<column>_0" that the document holds: TableRightCell goes to the next column, back
 // to 0 after the last, and GetTableCellAddr gives that column.
@@ -142,7 +143,7 @@ namespace AxHWPCONTROLLib
             string dir = Path.GetDirectoryName(file);
             if (dir != "" && !Directory.Exists(dir)) return false;
             StringBuilder sb = new StringBuilder();
-            foreach (string[] f in fields) sb.Append(f[0] + "\t" + f[1].Replace("\r", "").Replace("\n", " ") + "\n");
+            foreach (string[] f in fields) sb.Append(f[0] + "\t" + f[1].Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ') + "\n");
             sb.Append(text);
             File.WriteAllText(file, sb.ToString(), new UTF8Encoding(false));
             modified = false;
@@ -215,7 +216,17 @@ namespace AxHWPCONTROLLib
 
         public object CreateAction(string actionid)
         {
-            return new DHwpAction();
+            return new DHwpAction(actionid == "AllReplace" ? replace_all : (Action<DHwpParameterSet>)null);
+        }
+
+        private void replace_all(DHwpParameterSet set)
+        {
+            string find = set?.Item("FindString") as string;
+            if (string.IsNullOrEmpty(find)) return;
+            string to = (set.Item("ReplaceString") ?? "").ToString();
+            foreach (string[] f in fields) f[1] = f[1].Replace(find, to);
+            text = text.Replace(find, to);
+            modified = true;
         }
 
         public object CreateSet(string setid)

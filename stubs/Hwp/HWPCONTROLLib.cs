@@ -1,11 +1,19 @@
 // Stand-in for the HWP control's automation types (HWPCONTROLLib), part of the AxHwpCtrl stand-in: actions and
-// parameter sets are accepted; a set keeps the items put in it and gives them back; nothing else happens.
+// parameter sets are accepted; a set keeps the items put in it and gives them back; an action runs what the control
+// handed it (AllReplace), nothing else happens.
 using System.Collections.Generic;
 
 namespace HWPCONTROLLib
 {
     public class DHwpAction
     {
+        private readonly System.Action<DHwpParameterSet> run;
+
+        public DHwpAction(System.Action<DHwpParameterSet> run = null)
+        {
+            this.run = run;
+        }
+
         public object CreateSet()
         {
             return new DHwpParameterSet();
@@ -18,6 +26,7 @@ namespace HWPCONTROLLib
 
         public bool Execute(object parameterset)
         {
+            run?.Invoke(parameterset as DHwpParameterSet);
             return true;
         }
     }
