@@ -7,15 +7,6 @@ namespace dravalio.schoolmaster.simple_hy
 {
     public sealed partial class Form1 : Form
     {
-        // issue 19: hours checks
-        public void p_sisucheck(string syear, int hakgi, string joung, string savefilename) { }
-        public void p_sisucheck(string syear, int hakgi, string joung, bool showbanh, bool show_hangsasubj, bool showyear, bool view_banhak, bool except_banghakweek, bool start_2hak1, string savefilename) { }
-
-        // issue 19: calendars and events
-        public void p_hs_jhaksa(string syear, string savefilename) { }
-        public void p_hangsa3_allyear(string savefilename, string syear, int hakgi) { }
-        public void p_haksa_g(string syear, string hakgi, bool gg, string savefilename) { }
-
         // issue 19: timetables and hours
         public bool p_year_time(string syear, string hakgi, string savefilename) { return true; }
         public bool print_year_time_table(string syear, string hakgi, string savefilename) { return true; }
@@ -36,12 +27,6 @@ namespace dravalio.schoolmaster.simple_hy
         public void p_dan(string syear, string savefilename) { }
         public void p_ygsisu(string savefilename) { }
         public void p_milsu(string syear, string savefilename) { }
-
-        // issue 19: classes
-        public void p_banp_tonggae2(string savefilename) { }
-        public void p_banp(string savefilename) { }
-        public void p_banp1(string savefilename) { }
-        public void make_hwp_jundam_gipil(string arg1, string savefilename) { }
 
     }
 }
