@@ -47,7 +47,7 @@ namespace Tests
         {
             Assert.Contains("#$13b\t∎2(월) 입학식 ∎3(화) 학부모총회", print("xhakc1", "1"));
             string[] days = print("xhaks", "1");
-            Assert.Contains("\t 2(월)", days);
+            Assert.Contains("\t 2 (월)", days);
             Assert.Contains("1_1\t∎입학식", days);
         }
 
