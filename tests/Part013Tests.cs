@@ -84,6 +84,46 @@ namespace Tests
         }
 
         [Fact]
+        public void TimetablesByBaseWeekDateAndSpecialistAndAnEmptyYearClosesTheForm()
+        {
+            Ui.Sql("year_table.mdb", "insert into time_table (u1, a0, b1) values ('1', '국', '수')");
+            string[] btime = print("xbtime", "1");
+            Assert.Contains("1_0\t국어", btime);
+            Assert.Contains("2_1\t수학", btime);
+            string[] days = print("ytime_dt", "1");
+            Assert.Contains("0_0\t3.2(월)", days);
+            Assert.Contains("1_0\t국", days);
+            Assert.Contains("7_1\t학부모총회", days);
+            File.WriteAllText("tukbulsil", "과학실ヲ화_2_3_1ヲ1ム김영어ヲ월_2_3_2_영어レ수_1_4_1_영어ヲ1", System.Text.Encoding.Unicode);
+            string[] jundam = print("btimetj3", "1");
+            Assert.Contains("1_0\t2교시 3-2(영어)", jundam);
+            Assert.Contains("7_0\t2", jundam);
+
+            Ui.Sql("year_table.mdb", "delete from year_table");
+            List<string> shown = Part002Tests.Dialogs(() => new printer("xt1", "3") { Edit_savefilename = "hwp/xt1.hwp" }.do_print(), null, DialogResult.OK);
+            Assert.Equal(new[] { "연간시간표가 작성되지 않아서 출력할 수 없습니다." }, shown);
+            Assert.False(File.Exists("hwp/xt1.hwp"));
+        }
+
+        [Fact]
+        public void HoursSumTheWeeksLessonsTheMonthsDaysAndThePlannedHours()
+        {
+            File.WriteAllText("orid.ini", "[subj]\n3=국,사,도,수,과,체,음,미,영,창\n[subjlong]\n3=국어,사회,도덕,수학,과학,체육,음악,미술,영어,창체\n");
+            string[] nu = print("ssin1", "1");
+            Assert.Contains("3_0\t2", nu);
+            Assert.Contains("6_0\t2", nu);
+            Assert.Contains("16_0\t4", nu);
+            string[] month = print("milsu", "1");
+            Assert.Contains("1_0\t2", month);
+            Ui.Sql("gsisup.mdb", "insert into gsisup3 (gnum, gsub, gyear, ghakgi, gsisuin) values (1, '국어', '3', '1', 102), (2, '국어', '3', '2', 100)",
+                "insert into hakja3 (jj, nn, sp1) values ('AA', '10', '0'), ('AA', '12', '1')", "insert into changche_d3 (sno, joung, y1, y2) values (1, '자율', 20, 21)");
+            string[] plan = print("xsp8c3", "1", "8");
+            Assert.Contains("3_0\t202", plan);
+            Assert.Contains("\t 자율", plan);
+            Assert.Contains("3_12\t224", plan);
+        }
+
+        [Fact]
         public void ClassListCountsStudentsOfEachFormerClass()
         {
             Ui.Sql("gipil.mdb", "insert into ban (bpre, bpri, bsex, bbigo) values ('1', '1', '남', '기초수급'), ('1', '2', '여', ''), ('2', '1', '여', '학습부진')");
