@@ -909,7 +909,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 string bb = this.back_dir + this.redo_current.ToString() + "_" + a.ToString();
                 // Same as copydb_to_backup_undoredo, but the live files are read from the bin
                 // folder.
-                System.IO.File.Copy(@"bin\" + this.backup_file_arr[a], bb, true);
+                System.IO.File.Copy(@"bin/" + this.backup_file_arr[a], bb, true);
             }
         }
 

@@ -289,13 +289,13 @@ namespace dravalio.schoolmaster.edjindo2_form
 
             // 엑셀 파일 저장하기
             string currentdir = save_currentdir = Environment.CurrentDirectory;
-            string sourcefile = currentdir + "\\excel\\sampexl.xlsx";
-            string excelfile = save_excelfilename = currentdir + "\\excel\\" + ayear + "학년_" + hakgi.ToString() + "학기_진도표.xlsx";
+            string sourcefile = currentdir + "/excel/sampexl.xlsx";
+            string excelfile = save_excelfilename = currentdir + "/excel/" + ayear + "학년_" + hakgi.ToString() + "학기_진도표.xlsx";
             // With a single subject, the file name also carries the subject's full name, so
             // single-subject exports do not overwrite the all-subject file.
             if (sub.Count == 1)
             {
-                excelfile = save_excelfilename = currentdir + "\\excel\\" + ayear + "학년_" + hakgi.ToString() + "학기_" + sub[0].convert_to_fullname(ayear) + "_진도표.xlsx";
+                excelfile = save_excelfilename = currentdir + "/excel/" + ayear + "학년_" + hakgi.ToString() + "학기_" + sub[0].convert_to_fullname(ayear) + "_진도표.xlsx";
             }
                     
             wg.save_jindo_excel(sub, hakgi, yungyuk, ayear);
@@ -551,16 +551,16 @@ namespace dravalio.schoolmaster.edjindo2_form
             backup_temp();
 
             string ahk = "sj1.mdb";
-            string jhk = ".\\bin\\" + ahk;
+            string jhk = "./bin/" + ahk;
 
             string ahkj = "sj2.mdb";
-            string jhkj = ".\\bin\\" + ahkj;
+            string jhkj = "./bin/" + ahkj;
             
             // The term databases and year_table are copied to bin before adjusting, as snapshots
             // of the state before the change.
             System.IO.File.Copy(ahk, jhk, true);
             System.IO.File.Copy(ahkj, jhkj, true);
-            System.IO.File.Copy("year_table.mdb", ".\\bin\\year_table.mdb", true);
+            System.IO.File.Copy("year_table.mdb", "./bin/year_table.mdb", true);
 
             bool cccc = false;
             string dycf = ayear; if (isjundam) { dycf = "0"; }
@@ -672,10 +672,10 @@ namespace dravalio.schoolmaster.edjindo2_form
             
             // 현재상태백업
             string gtgt = "sj" + ahakgi.ToString() + ".mdb";
-            string gtgt2 = ".\\bin\\" + gtgt;
+            string gtgt2 = "./bin/" + gtgt;
             System.IO.File.Copy(gtgt, gtgt2, true);
 
-            System.IO.File.Copy("year_table.mdb", ".\\bin\\year_table.mdb", true);
+            System.IO.File.Copy("year_table.mdb", "./bin/year_table.mdb", true);
 
             bool jkl = false;
             try
@@ -722,7 +722,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 // 실패했으면 다시 백업
                 System.IO.File.Copy(gtgt2, gtgt, true);
-                System.IO.File.Copy(".\\bin\\year_table.mdb", "year_table.mdb", true);
+                System.IO.File.Copy("./bin/year_table.mdb", "year_table.mdb", true);
             }
         }
         #endregion
@@ -755,9 +755,9 @@ namespace dravalio.schoolmaster.edjindo2_form
             
             // 현재상태백업
             string gtgt = "sj" + ahakgi.ToString() + ".mdb";
-            string gtgt2 = ".\\bin\\" + gtgt;
+            string gtgt2 = "./bin/" + gtgt;
             System.IO.File.Copy(gtgt, gtgt2, true);
-            System.IO.File.Copy("year_table.mdb", ".\\bin\\year_table.mdb", true);
+            System.IO.File.Copy("year_table.mdb", "./bin/year_table.mdb", true);
 
             int yyw = 0;
             if (multifly)
@@ -801,7 +801,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 // 실패했으면 다시 백업
                 System.IO.File.Copy(gtgt2, gtgt, true);
-                System.IO.File.Copy(".\\bin\\year_table.mdb", "year_table.mdb", true);
+                System.IO.File.Copy("./bin/year_table.mdb", "year_table.mdb", true);
             }
         }
         #endregion

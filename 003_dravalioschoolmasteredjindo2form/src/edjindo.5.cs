@@ -639,7 +639,7 @@ namespace dravalio.schoolmaster.edjindo2_form
 			// The backup files are copied into bin before the editor opens, overwriting earlier
 			// copies.
 			if (Directory.Exists("bin") == false) { Directory.CreateDirectory("bin"); }
-			foreach (string bkfl in backup_file_arr) { File.Copy(bkfl, "bin\\" + bkfl, true); }
+			foreach (string bkfl in backup_file_arr) { File.Copy(bkfl, "bin/" + bkfl, true); }
 
 
 

@@ -733,7 +733,7 @@ namespace dravalio.schoolmaster.edjindo2_form
 			}
 			else
 			{
-				IDataObject iData = Clipboard.GetDataObject(); 
+				IDataObject iData = Clipboard.GetDataObject() ?? new DataObject(); 
 				// Paste is offered only when a cell is selected and the clipboard holds HTML or
 				// text.
 				if(iData.GetDataPresent(DataFormats.Html) || 

@@ -376,7 +376,7 @@ namespace dravalio.schoolmaster.edjindo2_form {
             }
             // Backup files are copied into bin before the two-semester view opens.
             foreach (string ss in backup_file_arr) {
-                File.Copy(ss, "bin\\" + ss, true);
+                File.Copy(ss, "bin/" + ss, true);
             }
             List<string> subjlist = new List<string>();
             for (int i = 0; i < comboBox1.Items.Count; i++) {

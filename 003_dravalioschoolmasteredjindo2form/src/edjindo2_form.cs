@@ -254,38 +254,38 @@ namespace dravalio.schoolmaster.edjindo2_form
             // Image.FromFile resolves these paths against the current directory. A missing file
             // throws and aborts construction of the form.
             button_hwp_j.Image = 양식1ToolStripMenuItem.Image =
-                양식2날짜별ToolStripMenuItem.Image = Image.FromFile(@".\imag\hwp00");
+                양식2날짜별ToolStripMenuItem.Image = Image.FromFile(@"./imag/hwp00");
 
             button_excelload.Image =
             선택과목불러오기ToolStripMenuItem.Image =
                 전과목불러오기ToolStripMenuItem.Image =
                 선택과목저장ToolStripMenuItem.Image =
-                전과목저장ToolStripMenuItem.Image = Image.FromFile(@".\imag\excelg");
-            복사하기ToolStripMenuItem.Image = Image.FromFile(@".\imag\CopyHS");
-            붙여넣기ToolStripMenuItem.Image = Image.FromFile(@".\imag\PasteHS");
-            행추가해서붙여넣기ToolStripMenuItem.Image = Image.FromFile(@".\imag\AddTableHS");
-            내용지우기ToolStripMenuItem.Image = Image.FromFile(@".\imag\DeleteHS");
-            내용짤라내기ToolStripMenuItem.Image = Image.FromFile(@".\imag\CutHS");
-            선택된셀삭ToolStripMenuItem.Image = Image.FromFile(@".\imag\Remove");
-            제ToolStripMenuItem.Image = 선택된셀위에행추가ToolStripMenuItem.Image = Image.FromFile(@".\imag\WindowsHS");
+                전과목저장ToolStripMenuItem.Image = Image.FromFile(@"./imag/excelg");
+            복사하기ToolStripMenuItem.Image = Image.FromFile(@"./imag/CopyHS");
+            붙여넣기ToolStripMenuItem.Image = Image.FromFile(@"./imag/PasteHS");
+            행추가해서붙여넣기ToolStripMenuItem.Image = Image.FromFile(@"./imag/AddTableHS");
+            내용지우기ToolStripMenuItem.Image = Image.FromFile(@"./imag/DeleteHS");
+            내용짤라내기ToolStripMenuItem.Image = Image.FromFile(@"./imag/CutHS");
+            선택된셀삭ToolStripMenuItem.Image = Image.FromFile(@"./imag/Remove");
+            제ToolStripMenuItem.Image = 선택된셀위에행추가ToolStripMenuItem.Image = Image.FromFile(@"./imag/WindowsHS");
             선택된셀아래에행추가ToolStripMenuItem.Image = 선택된행아래에행추가ToolStripMenuItem.Image 
-                = Image.FromFile(@".\imag\TileWindowsHorizontallyHS");
-            선택행짤라내기ToolStripMenuItem.Image = Image.FromFile(@".\imag\SplitSubdocumentHS");
-            차시늘리기ToolStripMenuItem.Image = Image.FromFile(@".\imag\c_nadd");
-            이전차시와합치기ToolStripMenuItem.Image = Image.FromFile(@".\imag\com_m2");
-            다음차시와합치기ToolStripMenuItem.Image = Image.FromFile(@".\imag\com_m3");
-            선택한차시합치기감축ToolStripMenuItem.Image = Image.FromFile(@".\imag\com_m");
-            전과목묶어서올리기ToolStripMenuItem.Image = Image.FromFile(@".\imag\web_up_arrow3");
-            전과목묶어서내려받기ToolStripMenuItem.Image = Image.FromFile(@".\imag\web_down_arrow3");
-            우리반자료실에전과목올리기ToolStripMenuItem.Image = Image.FromFile(@".\imag\blue13_up");
-            우리반전과목내려받기ToolStripMenuItem.Image = Image.FromFile(@".\imag\blue13_down");
-            전과목삭제ToolStripMenuItem.Image = 우리반자료전과목진도표삭제ToolStripMenuItem.Image = Image.FromFile(@".\imag\Remove");
-            진도수정재구성ToolStripMenuItem.Image = Image.FromFile(@"imag\EditInformationHS");
-            날짜고정시키기ToolStripMenuItem.Image = Image.FromFile(@"imag\PushpinHS");
-            날짜진도고정해제ToolStripMenuItem.Image = Image.FromFile(@"imag\CutHS");
-            차시학습바로가기ToolStripMenuItem.Image = Image.FromFile(@"imag\ContactCard");
-            날짜교시옮기기ToolStripMenuItem.Image = Image.FromFile(@"imag\numm");
-            학교자율과목으로보내기ToolStripMenuItem.Image = Image.FromFile(@"imag\purple08_next");
+                = Image.FromFile(@"./imag/TileWindowsHorizontallyHS");
+            선택행짤라내기ToolStripMenuItem.Image = Image.FromFile(@"./imag/SplitSubdocumentHS");
+            차시늘리기ToolStripMenuItem.Image = Image.FromFile(@"./imag/c_nadd");
+            이전차시와합치기ToolStripMenuItem.Image = Image.FromFile(@"./imag/com_m2");
+            다음차시와합치기ToolStripMenuItem.Image = Image.FromFile(@"./imag/com_m3");
+            선택한차시합치기감축ToolStripMenuItem.Image = Image.FromFile(@"./imag/com_m");
+            전과목묶어서올리기ToolStripMenuItem.Image = Image.FromFile(@"./imag/web_up_arrow3");
+            전과목묶어서내려받기ToolStripMenuItem.Image = Image.FromFile(@"./imag/web_down_arrow3");
+            우리반자료실에전과목올리기ToolStripMenuItem.Image = Image.FromFile(@"./imag/blue13_up");
+            우리반전과목내려받기ToolStripMenuItem.Image = Image.FromFile(@"./imag/blue13_down");
+            전과목삭제ToolStripMenuItem.Image = 우리반자료전과목진도표삭제ToolStripMenuItem.Image = Image.FromFile(@"./imag/Remove");
+            진도수정재구성ToolStripMenuItem.Image = Image.FromFile(@"imag/EditInformationHS");
+            날짜고정시키기ToolStripMenuItem.Image = Image.FromFile(@"imag/PushpinHS");
+            날짜진도고정해제ToolStripMenuItem.Image = Image.FromFile(@"imag/CutHS");
+            차시학습바로가기ToolStripMenuItem.Image = Image.FromFile(@"imag/ContactCard");
+            날짜교시옮기기ToolStripMenuItem.Image = Image.FromFile(@"imag/numm");
+            학교자율과목으로보내기ToolStripMenuItem.Image = Image.FromFile(@"imag/purple08_next");
 
             // In jundam mode the bundled all-subject upload, download and delete items are hidden.
             if (isjundam)
@@ -647,7 +647,7 @@ namespace dravalio.schoolmaster.edjindo2_form
         Stack<int> stack_re2 = new Stack<int>();
         Stack<string> stack_re3 = new Stack<string>();
 
-        string back_dir = @".\bin_hdb\";
+        string back_dir = @"./bin_hdb/";
         int db_saved_maxinum = 30;
 
         private string[] backup_file_arr = { "sj1.mdb", "sj2.mdb", "smm.ini", "sm_md.mdb", "year_table.mdb" };

@@ -312,7 +312,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             // text.
             if (dataGridView1.SelectedCells.Count != 0)
             {
-                System.Windows.Forms.IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject();
+                System.Windows.Forms.IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
                 if (iData.GetDataPresent(System.Windows.Forms.DataFormats.Html) || iData.GetDataPresent(System.Windows.Forms.DataFormats.Text))
                 {
                     붙여넣기ToolStripMenuItem.Enabled = true;

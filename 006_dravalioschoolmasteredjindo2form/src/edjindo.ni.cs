@@ -411,7 +411,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             }
             foreach (string ab in this.backup_file_arr)
             {
-                File.Copy(ab, "bin\\" + ab, true);
+                File.Copy(ab, "bin/" + ab, true);
             }
 
             List<string> subjlist = new List<string>();

@@ -222,7 +222,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             if (!Directory.Exists("bin")) Directory.CreateDirectory("bin");
             foreach (string files in backup_file_arr)
             {
-                System.IO.File.Copy(files, "bin\\" + files, true);
+                System.IO.File.Copy(files, "bin/" + files, true);
             }
             string yystr = "";
             // The row header is expected to look like "<week>주 <period>". The text after the first

@@ -567,7 +567,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             {
                 string todirdb = back_dir + redo_current.ToString()
                             + "_" + i.ToString();
-                File.Copy("bin\\" + backup_file_arr[i], todirdb, true);
+                File.Copy("bin/" + backup_file_arr[i], todirdb, true);
             }
         }
 

@@ -213,7 +213,12 @@ namespace dravalio.schoolmaster.edjindo2_form2
             Column18 = column("Column18", "주제어", 100);
             Column19 = column("Column19", "활동", 20);
             Column13.Visible = false;
-            Column10.AutoSizeMode = Column11.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            Column10.AutoSizeMode = Column11.AutoSizeMode = Column12.AutoSizeMode = Column14.AutoSizeMode = Column18.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            Column10.FillWeight = 70;
+            Column11.FillWeight = 150;
+            Column12.FillWeight = Column14.FillWeight = Column18.FillWeight = 40;
+            Column4.Width = 80;
+            Column15.Width = Column19.Width = 50;
             Column11.FillWeight = 200;
             dataGridView2.Name = "dataGridView2";
             dataGridView2.Dock = DockStyle.Fill;
@@ -233,6 +238,8 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
             splitContainer1.Name = "splitContainer1";
             splitContainer1.Dock = DockStyle.Fill;
+            splitContainer1.Size = new Size(1180, 530);
+            splitContainer1.SplitterDistance = 760;
             splitContainer1.Panel1.Controls.Add(dataGridView1);
             Panel panel_ex = new Panel { Dock = DockStyle.Top, Height = 32 };
             panel_ex.Controls.AddRange(new Control[] { comboBox1, comboBox_ex, textBox_search, button_search });

@@ -146,7 +146,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
         #endregion
 
         #region === DB 관련 ===
-        private string back_dir = ".\\bin_hdb\\";
+        private string back_dir = "./bin_hdb/";
         private int db_saved_maxinum = 30;
         private string[] backup_file_arr = new string[4] { "sj1.mdb","sj2.mdb","sm_md.mdb","year_table.mdb"};
 
@@ -320,32 +320,32 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
             // All four controls share one Image instance. Image paths are relative to the working
             // directory, and FromFile throws if a file is missing.
-            button_hwp_j.Image = button_print.Image = 양식1주별ToolStripMenuItem.Image = 양식2날짜별ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\hwp00");
+            button_hwp_j.Image = button_print.Image = 양식1주별ToolStripMenuItem.Image = 양식2날짜별ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/hwp00");
 
-            복사하기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\CopyHS");
-            붙여넣기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\PasteHS");
-            행추가해서붙여넣기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\AddTableHS");
-            내용지우기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\DeleteHS");
-            내용짤라내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\CutHS");
-            선택된셀삭ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\Remove");
-            제ToolStripMenuItem.Image = 선택된셀위에행추가ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\WindowsHS");
-            선택된셀아래에행추가ToolStripMenuItem.Image = 선택된행아래에행추가ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\TileWindowsHorizontallyHS");
-            선택행복사후삭제ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\SplitSubdocumentHS");
-            우리반자료실에서내려받기창체진도표ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\blue13_down");
-            우리반자료실에올리기창체진도표ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\blue13_up");
-            우리반자료실진도표삭제ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\Remove");
+            복사하기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/CopyHS");
+            붙여넣기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/PasteHS");
+            행추가해서붙여넣기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/AddTableHS");
+            내용지우기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/DeleteHS");
+            내용짤라내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/CutHS");
+            선택된셀삭ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/Remove");
+            제ToolStripMenuItem.Image = 선택된셀위에행추가ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/WindowsHS");
+            선택된셀아래에행추가ToolStripMenuItem.Image = 선택된행아래에행추가ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/TileWindowsHorizontallyHS");
+            선택행복사후삭제ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/SplitSubdocumentHS");
+            우리반자료실에서내려받기창체진도표ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/blue13_down");
+            우리반자료실에올리기창체진도표ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/blue13_up");
+            우리반자료실진도표삭제ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/Remove");
 
-            차시늘리기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\c_nadd");
-            이전차시와합치기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\com_m2");
-            다음차시와합치기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\com_m3");
-            진도수정재구성ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag\EditInformationHS");
+            차시늘리기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/c_nadd");
+            이전차시와합치기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/com_m2");
+            다음차시와합치기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/com_m3");
+            진도수정재구성ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag/EditInformationHS");
 
-            날짜진도고정시키기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag\PushpinHS");
-            날짜진도고정해제ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag\CutHS");
-            선택한차시합치기감축ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@".\imag\com_m");
-            날짜시간바꾸기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag\numm");
+            날짜진도고정시키기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag/PushpinHS");
+            날짜진도고정해제ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag/CutHS");
+            선택한차시합치기감축ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"./imag/com_m");
+            날짜시간바꾸기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag/numm");
 
-            학교자율과목으로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag\purple08_next");
+            학교자율과목으로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag/purple08_next");
             // Copying or sending to another semester or to the school subject is offered only from
             // the main form.
             if (ismain==false)
@@ -353,7 +353,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 다른학기로복사하기ToolStripMenuItem.Enabled = 학교자율과목으로보내기ToolStripMenuItem.Enabled = 다른학기로보내기ToolStripMenuItem.Enabled = false;
             }
             
-            진도표에넣기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag\arr_back");
+            진도표에넣기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@"imag/arr_back");
         }
         #endregion
 

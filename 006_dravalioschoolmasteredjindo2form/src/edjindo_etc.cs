@@ -125,9 +125,9 @@ namespace dravalio.schoolmaster.edjindo2_form2
             // Paths are relative to the current directory. It is kept in save_currentdir so
             // callers can restore it after a SaveFileDialog has changed it.
             string cur = Environment.CurrentDirectory;
-            string bbarun = cur + @"\excel\sampexl.xlsx";
+            string bbarun = cur + @"/excel/sampexl.xlsx";
             // Example: ayear "3" in semester 2 gives excel\3학년_2학기_창체진도표.xlsx.
-            string save_excelpath = cur + @"\excel\" + ayear +  @"학년_" + hak.ToString() + @"학기_창체진도표.xlsx";
+            string save_excelpath = cur + @"/excel/" + ayear +  @"학년_" + hak.ToString() + @"학기_창체진도표.xlsx";
             save_excelfilename = save_excelpath;
             save_currentdir = cur;
 
@@ -592,7 +592,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             if (!Directory.Exists("bin")) Directory.CreateDirectory("bin");
             // The database files are copied into bin before the change. The undo snapshot is taken
             // only when the change succeeds.
-            foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin\" + str2, true);
+            foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin/" + str2, true);
 
             string hak = "1";
             if (radioButton_hak2.Checked) { hak = "2"; }
@@ -624,7 +624,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             if (ssa.Count >= 2)
             {
                 if (!Directory.Exists("bin")) Directory.CreateDirectory("bin");
-                foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin\" + str2, true);
+                foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin/" + str2, true);
 
                 bool ok = hapchigi_selected_jindo(selected_subj, ssa[0], ssa[1], true, 200, get_hakgi());
                 if (ok) this.re_select_cells(true);
@@ -651,7 +651,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             }
 
             if (!Directory.Exists("bin")) Directory.CreateDirectory("bin");
-            foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin\" + str2, true);
+            foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin/" + str2, true);
 
             bool ok = hapchigi_selected_jindo(selected_subj, i2, i3, true, 200, hak);
             if (ok) this.re_select_cells(true);
@@ -675,7 +675,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             }
 
             if (!Directory.Exists("bin")) Directory.CreateDirectory("bin");
-            foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin\" + str2, true);
+            foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin/" + str2, true);
 
             bool ok = hapchigi_selected_jindo(selected_subj, i1, i2, true, 200, hak);
             if (ok) this.re_select_cells(true);

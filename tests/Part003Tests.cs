@@ -1,0 +1,55 @@
+using System.IO;
+using System.Windows.Forms;
+using dravalio.schoolmaster.edjindo2_form;
+using dravalio.schoolmaster.sm_main;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Part 003: the subject progress-table editor on rows put in by hand: user kim of grade 3, semester 1; 국어 with two lessons
+    /// and 수학 in sj1.mdb, their slots in year_table.mdb (semester 2 from period 31).
+    /// </summary>
+    public class Part003Tests : InScratch
+    {
+        public Part003Tests()
+        {
+            Program.make_db();
+            Directory.CreateDirectory("kim");
+            File.WriteAllText("usd.ini", "[login]\nuser=kim\nayear=3\naban=2\nhakgi=1\n");
+            File.WriteAllText("orid.ini", "[subj]\n3=국,수,창\n[subjlong]\n3=국어,수학,창체\n");
+            Ui.Sql("year_table.mdb", "insert into time_table (u1, st2) values ('2', 31)",
+                "insert into year_table (ano, adate, aday, achasi, ailsu, asubj, aweekt, anow) values (1, '3.2', '월', '0', '1', '국', '1', '1'), " +
+                "(2, '3.2', '월', '1', '1', '수', '1', '2'), (3, '3.2', '월', '2', '1', '자', '1', '3'), (4, '3.9', '월', '0', '1', '국', '2', '4'), " +
+                "(5, '3.9', '월', '1', '1', '동', '2', '5'), (31, '9.1', '화', '0', '1', '국', '25', '31')");
+            foreach (string sj in new[] { "sj1.mdb", "sj2.mdb" })
+                Ui.Sql(sj, "select * into 국 from 창 where 1 = 0", "select * into 수 from 창 where 1 = 0");
+            Ui.Sql("sj1.mdb", "insert into 국 (sno, sdan, ssub, scs, sct, sgs, sgno, aweekt) values (1, '1. 시', '시 읽기', '1', '2', '10', '1', '1'), " +
+                "(2, '1. 시', '시 쓰기', '2', '2', '12', '4', '2')",
+                "insert into 수 (sno, sdan, ssub, scs, sct, sgno, aweekt) values (1, '1. 큰 수', '만 알기', '1', '1', '2', '1')");
+        }
+
+        /// <summary>Shows the editor as the start does (new edjindo()); Load and Shown run.</summary>
+        public static edjindo open()
+        {
+            edjindo f = new edjindo();
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        [Fact]
+        public void OpenShowsTheFirstSubjectsLessonsWithTheirDates()
+        {
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            Assert.Equal("국어", Ui.Field<ComboBox>(f, "comboBox1").Text);
+            Assert.Equal(2, grid.Rows.Count);
+            Assert.Equal(" 3.2(월)-1", grid.Rows[0].HeaderCell.Value);
+            Assert.Equal("1. 시/시 읽기/10", grid["Column1", 0].Value + "/" + grid["Column2", 0].Value + "/" + grid["Column3", 0].Value);
+            Assert.Equal(" 3.9(월)-1", grid.Rows[1].HeaderCell.Value);
+            Assert.True(File.Exists("kim/sj1.mdb"));
+            f.Dispose();
+        }
+    }
+}
