@@ -23,10 +23,10 @@ namespace Tests
             Ui.Sql("year_table.mdb", "insert into time_table (u1, st2) values ('2', 31)",
                 "insert into year_table (ano, adate, aday, achasi, ailsu, asubj, aweekt, anow) values (1, '3.2', '월', '0', '1', '국', '1', '1'), " +
                 "(3, '3.2', '월', '2', '1', '자', '1', '3'), (5, '3.9', '월', '1', '1', '동', '2', '5'), (31, '9.1', '화', '0', '1', '자', '25', '31')");
-            Ui.Sql("sj1.mdb", "insert into 창 (sno, sgs, sdan, ssub, scs, sct, ayoung, sgno, aweekt) values (1, '자율⋅자치활동', '입학', '학급 세우기', '1', '2', '자', '3', '1'), " +
+            Ui.Sql("sj1.mdb", "insert into 창 (sno, sgs, sdan, ssub, scs, sct, ayoung, sgno, aweekt) values (1, '자율활동', '입학', '학급 세우기', '1', '2', '자', '3', '1'), " +
                 "(2, '동아리활동', '동아리', '부서 정하기', '2', '2', '동', '5', '2')");
             Ui.Sql("gsisup.mdb", "insert into gmemo values ('0', '0', 'plan'), ('1', '1', '')",
-                "insert into changche_d3 values (1, '자율⋅자치활동', 20, 17, 0, 0, 0, ''), (2, '동아리활동', 17, 17, 0, 0, 0, ''), (3, '봉사활동', 0, 0, 0, 0, 0, ''), " +
+                "insert into changche_d3 values (1, '자율활동', 20, 17, 0, 0, 0, ''), (2, '동아리활동', 17, 17, 0, 0, 0, ''), (3, '봉사활동', 0, 0, 0, 0, 0, ''), " +
                 "(4, '진로활동', 14, 14, 0, 0, 0, '')");
             Ui.Sql("changche.mdb", "insert into 자율활동 (sno, sgs, sdan, ssub, ayoung, y3, y_h, sun) values (1, '자율활동', '적응', '학급 규칙 정하기', '자', '1', '0', 1)",
                 "insert into 동아리활동 (sno, sgs, sdan, ssub, ayoung, y3, y_h, sun) values (1, '동아리활동', '동아리', '동아리 소개', '동', '1', '0', 1)");
@@ -49,7 +49,7 @@ namespace Tests
             DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
             Assert.Equal(2, grid.Rows.Count);
             Assert.Equal(" 3.2(월)-3", grid.Rows[0].HeaderCell.Value);
-            Assert.Equal("자율⋅자치활동/학급 세우기", grid["Column9", 0].Value + "/" + grid["Column2", 0].Value);
+            Assert.Equal("자율활동/학급 세우기", grid["Column9", 0].Value + "/" + grid["Column2", 0].Value);
             Assert.Equal("동아리활동/ 3.9(월)-2", grid["Column9", 1].Value + "/" + grid.Rows[1].HeaderCell.Value);
             DataGridView examples = Ui.Field<DataGridView>(f, "dataGridView2");
             Assert.Equal("학급 규칙 정하기", examples.Rows[0].Cells["Column11"].Value);
