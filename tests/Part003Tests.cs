@@ -51,5 +51,18 @@ namespace Tests
             Assert.True(File.Exists("kim/sj1.mdb"));
             f.Dispose();
         }
+
+        [Fact]
+        public void CopyAndPasteACell()
+        {
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            grid.CurrentCell = grid["Column2", 0];
+            Ui.Call(f, "copy_select_html");
+            grid.CurrentCell = grid["Column2", 1];
+            Ui.Click(f, "붙여넣기ToolStripMenuItem_Click");
+            Assert.Equal("시 읽기", grid["Column2", 1].Value);
+            f.Dispose();
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace dravalio.schoolmaster.edjindo2_form
 
             if (iData.GetDataPresent(DataFormats.Html))
             {
-                string ss = (string)iData.GetData(DataFormats.Html);
+                string ss = Encoding.UTF8.GetString(get_clipboard_html.Class1.GetHtml(iData)); // Mono hands HTML over as a stream, not a string
 
                 ss = ss.ToLower();
                 if (ss.Contains("</table>"))

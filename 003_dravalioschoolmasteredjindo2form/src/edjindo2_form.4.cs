@@ -773,12 +773,12 @@ namespace dravalio.schoolmaster.edjindo2_form
 				다른학기로보내기ToolStripMenuItem.Text = "2학기로 보내기";
 				// Image.FromFile loads the image from disk on every menu refresh and throws if the
 				// file is absent.
-				다른학기로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@".\imag\arr_forward");
+				다른학기로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("imag/arr_forward");
 			}
 			else
 			{
 				다른학기로보내기ToolStripMenuItem.Text = "1학기로 보내기";
-				다른학기로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(@".\imag\arr_back");
+				다른학기로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("imag/arr_back");
 			}
 
 			// Sending to the other semester needs a selection and ismain.

@@ -591,7 +591,9 @@ namespace dravalio.schoolmaster.edjindo2_form
             Cursor.Current = Cursors.WaitCursor;
             re_select_cells(true);
             backup_temp();
+            isnotloading = false; // save_db의 EndEdit가 이 칸을 다시 적어도(Mono) 여기로 다시 들어오지 않게
             save_db();
+            isnotloading = true;
             if (dataGridView1.Columns[e.ColumnIndex].Name == "Column10") set_tonghap_sisu();
             data_changed = true;
             do_setchasi = true;
@@ -639,7 +641,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             IDataObject ClipData = Clipboard.GetDataObject();
             if (ClipData.GetDataPresent(DataFormats.Html))
             {
-                string html = ((string)ClipData.GetData(DataFormats.Html)).ToLower();
+                string html = System.Text.Encoding.UTF8.GetString(get_clipboard_html.Class1.GetHtml(ClipData)).ToLower();
                 for (int i = html.IndexOf("<tr"); i != -1; i = html.IndexOf("<tr", i + 3)) pasterow++;
             }
             else if (ClipData.GetDataPresent(DataFormats.Text))

@@ -120,13 +120,13 @@ namespace dravalio.schoolmaster.edjindo2_form {
           contextMenuStrip6.Items[i].Visible = true;
           contextMenuStrip6.Items[i].Text = jindo_joungryo[i];
           if (jindo_joungryo[i] == "기본") {
-            contextMenuStrip6.Items[i].Image = Image.FromFile("imag\\pojun");
+            contextMenuStrip6.Items[i].Image = Image.FromFile("imag/pojun");
             contextMenuStrip6.Items[i].ForeColor = Color.Red;
           } else if (jindo_joungryo[i].Contains("증")) {
-            contextMenuStrip6.Items[i].Image = Image.FromFile("imag\\plus");
+            contextMenuStrip6.Items[i].Image = Image.FromFile("imag/plus");
             contextMenuStrip6.Items[i].ForeColor = Color.Green;
           } else if (jindo_joungryo[i].Contains("감")) {
-            contextMenuStrip6.Items[i].Image = Image.FromFile("imag\\minus");
+            contextMenuStrip6.Items[i].Image = Image.FromFile("imag/minus");
             contextMenuStrip6.Items[i].ForeColor = Color.Blue;
           } else {
             contextMenuStrip6.Items[i].Image = null;
