@@ -22,9 +22,18 @@ namespace dravalio.schoolmaster.apply_alldata
         private int applyall = 0;
 
         /// <summary>
-        /// 창체 진도표가 차시를 셀 과목.
+        /// 차시를 정렬할 과목(진도표 이름): 넣으면 차시자동정렬(smm.ini [subjindo] autochasi)이 꺼져 있지 않은 한 두 학기 그 진도표의 차시를 단원마다 다시 매긴다.
         /// </summary>
-        public string chasi_subj2 = "";
+        public string chasi_subj2
+        {
+            get { return chasi_subj; }
+            set
+            {
+                chasi_subj = value;
+                if (IniControl.getIni(".\\smm.ini", "subjindo", "autochasi") != "0") new apply_guksun.Class1().set_chasi_all(value);
+            }
+        }
+        private string chasi_subj = "";
 
         private string ConStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=year_table.mdb";
         private string ConStr1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sj1.mdb";
