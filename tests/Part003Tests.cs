@@ -22,8 +22,10 @@ namespace Tests
                 "insert into year_table (ano, adate, aday, achasi, ailsu, asubj, aweekt, anow) values (1, '3.2', '월', '0', '1', '국', '1', '1'), " +
                 "(2, '3.2', '월', '1', '1', '수', '1', '2'), (3, '3.2', '월', '2', '1', '자', '1', '3'), (4, '3.9', '월', '0', '1', '국', '2', '4'), " +
                 "(5, '3.9', '월', '1', '1', '동', '2', '5'), (31, '9.1', '화', '0', '1', '국', '25', '31')");
+            // 과목 진도표는 창과 같은 꼴(sno2 자동 번호)이다.
+            string ddl = Ui.Rows("sj1.mdb", "select sql, 0 from sqlite_master where name = '창'")[0].Split('/')[0];
             foreach (string sj in new[] { "sj1.mdb", "sj2.mdb" })
-                Ui.Sql(sj, "select * into 국 from 창 where 1 = 0", "select * into 수 from 창 where 1 = 0");
+                Ui.Sql(sj, ddl.Replace("창 (", "국 ("), ddl.Replace("창 (", "수 ("));
             Ui.Sql("sj1.mdb", "insert into 국 (sno, sdan, ssub, scs, sct, sgs, sgno, aweekt) values (1, '1. 시', '시 읽기', '1', '2', '10', '1', '1'), " +
                 "(2, '1. 시', '시 쓰기', '2', '2', '12', '4', '2')",
                 "insert into 수 (sno, sdan, ssub, scs, sct, sgno, aweekt) values (1, '1. 큰 수', '만 알기', '1', '1', '2', '1')");
@@ -62,6 +64,106 @@ namespace Tests
             grid.CurrentCell = grid["Column2", 1];
             Ui.Click(f, "붙여넣기ToolStripMenuItem_Click");
             Assert.Equal("시 읽기", grid["Column2", 1].Value);
+            f.Dispose();
+        }
+        private static void select(DataGridView grid, int row)
+        {
+            grid.ClearSelection();
+            grid["Column2", row].Selected = true;
+        }
+
+        private static string lessons(string db)
+        {
+            return string.Join(" ", Ui.Rows(db, "select ssub, sgs from 국 order by sno"));
+        }
+
+        [Fact]
+        public void SemesterAndSubjectSwitchReload()
+        {
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            Ui.Sql("sj2.mdb", "insert into 국 (sno, sdan, ssub, scs, sct, sgno) values (1, '5. 책', '책 읽기', '1', '1', '31')");
+            Ui.Field<RadioButton>(f, "radioButton_hak2").Checked = true;
+            Assert.Equal("책 읽기", grid["Column2", 0].Value);
+            Ui.Field<RadioButton>(f, "radioButton_hak1").Checked = true;
+            Ui.Field<ComboBox>(f, "comboBox1").SelectedIndex = 1;
+            Assert.Equal("만 알기", grid["Column2", 0].Value);
+            f.Dispose();
+        }
+
+        [Fact]
+        public void ACellEditIsSavedAndCopiedToTheUserFolder()
+        {
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            grid["Column3", 0].Value = "99";
+            Ui.Call(f, "do_save");
+            Assert.Equal("시 읽기/99 시 쓰기/12", lessons("kim/sj1.mdb"));
+            f.Dispose();
+            f = open();
+            Assert.Equal("99", Ui.Field<DataGridView>(f, "dataGridView1")["Column3", 0].Value);
+            f.Dispose();
+        }
+
+        [Fact]
+        public void MoveDeleteAndAddRowsKeepTheDatesInPlace()
+        {
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            select(grid, 0);
+            Ui.Click(f, "button3_Click");
+            Ui.Click(f, "button2_MouseLeave");
+            Assert.Equal("시 쓰기/1 시 읽기/4", string.Join(" ", Ui.Rows("sj1.mdb", "select ssub, sgno from 국 order by sno")));
+            Assert.Equal(" 3.2(월)-1", grid.Rows[0].HeaderCell.Value);
+            select(grid, 1);
+            Ui.Call(f, "dell_selected_row");
+            Assert.Equal("시 쓰기/12", lessons("sj1.mdb"));
+            select(grid, 0);
+            Ui.Click(f, "선택된셀위에행추가ToolStripMenuItem_Click");
+            Assert.Equal("/ 시 쓰기/12", lessons("sj1.mdb"));
+            f.Dispose();
+        }
+
+        [Fact]
+        public void UndoAndRedoRestoreTheTable()
+        {
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            grid["Column3", 0].Value = "99";
+            Ui.Call(f, "do_undo");
+            Assert.Equal("시 읽기/10 시 쓰기/12", lessons("sj1.mdb"));
+            Assert.Equal("10", grid["Column3", 0].Value);
+            Ui.Call(f, "do_redo");
+            Assert.Equal("시 읽기/99 시 쓰기/12", lessons("sj1.mdb"));
+            f.Dispose();
+        }
+
+        [Fact]
+        public void SelectedLessonsGoToTheOtherSemester()
+        {
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            select(grid, 1);
+            Ui.Call(f, "다른학기로보내기ToolStripMenuItem_Click", new ToolStripMenuItem("2학기로 보내기"), System.EventArgs.Empty);
+            Assert.Equal("시 읽기/10", lessons("sj1.mdb"));
+            Assert.Equal("시 쓰기/12", lessons("sj2.mdb"));
+            f.Dispose();
+        }
+
+        [Fact]
+        public void SplitMergeAndSortLessons()
+        {
+            Ui.Sql("sj1.mdb", "update 국 set scs = '7'");
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            Ui.Click(f, "button6_Click");
+            Assert.Equal("1/2 2/2", string.Join(" ", Ui.Rows("sj1.mdb", "select scs, sct from 국 order by sno")));
+            grid.CurrentCell = grid["Column2", 0];
+            Ui.Click(f, "차시늘리기ToolStripMenuItem_Click");
+            Assert.Equal(3, Ui.Rows("sj1.mdb", "select ssub, 0 from 국").Count);
+            grid.CurrentCell = grid["Column2", 0];
+            Ui.Click(f, "다음차시와합치기ToolStripMenuItem_Click");
+            Assert.Equal(2, Ui.Rows("sj1.mdb", "select ssub, 0 from 국").Count);
             f.Dispose();
         }
     }
