@@ -63,6 +63,8 @@ namespace Tests
         {
             run("select * into 창y from 창 where sgs = ? order by sno", "1");
             Assert.Equal(2, (int)scalar("select count(sno) from 창y"));
+            run("insert into 창y (sgs) values ('9')"); // the copied counter still counts
+            Assert.Equal(4, (int)scalar("select max(sno) from 창y"));
 
             run("alter table 창y add primary key(sno)");
             Assert.ThrowsAny<Exception>(() => run("insert into 창y (sno, sgs) values (1, '9')"));

@@ -22,10 +22,8 @@ namespace Tests
                 "insert into year_table (ano, adate, aday, achasi, ailsu, asubj, aweekt, anow) values (1, '3.2', '월', '0', '1', '국', '1', '1'), " +
                 "(2, '3.2', '월', '1', '1', '수', '1', '2'), (3, '3.2', '월', '2', '1', '자', '1', '3'), (4, '3.9', '월', '0', '1', '국', '2', '4'), " +
                 "(5, '3.9', '월', '1', '1', '동', '2', '5'), (31, '9.1', '화', '0', '1', '국', '25', '31')");
-            // 과목 진도표는 창과 같은 꼴(sno2 자동 번호)이다.
-            string ddl = Ui.Rows("sj1.mdb", "select sql, 0 from sqlite_master where name = '창'")[0].Split('/')[0];
             foreach (string sj in new[] { "sj1.mdb", "sj2.mdb" })
-                Ui.Sql(sj, ddl.Replace("창 (", "국 ("), ddl.Replace("창 (", "수 ("));
+                Ui.Sql(sj, "select * into 국 from 창 where 1 = 0", "select * into 수 from 창 where 1 = 0");
             Ui.Sql("sj1.mdb", "insert into 국 (sno, sdan, ssub, scs, sct, sgs, sgno, aweekt) values (1, '1. 시', '시 읽기', '1', '2', '10', '1', '1'), " +
                 "(2, '1. 시', '시 쓰기', '2', '2', '12', '4', '2')",
                 "insert into 수 (sno, sdan, ssub, scs, sct, sgno, aweekt) values (1, '1. 큰 수', '만 알기', '1', '1', '2', '1')");
@@ -165,6 +163,17 @@ namespace Tests
             Ui.Click(f, "다음차시와합치기ToolStripMenuItem_Click");
             Assert.Equal(2, Ui.Rows("sj1.mdb", "select ssub, 0 from 국").Count);
             f.Dispose();
+        }
+        [Fact]
+        public void AutoAdjustSplitsTheLongestTopicAndMergesBackToTheTarget()
+        {
+            Ui.Sql("sj1.mdb", "update 국 set ssub = '시를 소리 내어 읽고 느낌 나누기' where sno = 1");
+            edjindo f = new edjindo(1);
+            Assert.True(f.auto_adjust_subjsisu("국", 1, "3", true, 2, 0));
+            Assert.Equal("시를 소리 내어 읽고 느낌 나누기 -1-/10 시를 소리 내어 읽고 느낌 나누기 -2-/10 시를 소리 내어 읽고 느낌 나누기 -3-/10 시 쓰기/12",
+                lessons("sj1.mdb"));
+            Assert.True(f.auto_adjust_subjsisu("국", 1, "3", false, 2, 0));
+            Assert.Equal("시를 소리 내어 읽고 느낌 나누기/10 시 쓰기/12", lessons("sj1.mdb"));
         }
     }
 }

@@ -86,7 +86,36 @@ namespace System.Data.OleDb
 
             // select ... into t from ...
             else if ((m = Regex.Match(s, @"^select\s+(.+?)\s+into\s+(\S+)\s+from\s+(.+)$", I)).Success)
+            {
                 s = "create table " + m.Groups[2].Value + " as select " + m.Groups[1].Value + " from " + m.Groups[3].Value;
+                // select * of one table: Jet's new table keeps the source's counter (sno2 and the like) counting, so it is
+                // made with the source's own columns and filled after
+                Match src = Regex.Match(m.Groups[3].Value, @"^(\[[^\]]*\]|[^\s\[]+)(?:\s+in\s+'((?:[^']|'')*)')?(?:\s+where\s.*)?$", I);
+                string file = src.Groups[2].Success ? FilePath(src.Groups[2].Value.Replace("''", "'")) : null;
+                if (m.Groups[1].Value == "*" && src.Success && (file == null || File.Exists(file)))
+                {
+                    SqliteConnection from = file != null ? new SqliteConnection("Data Source=" + file + ";FailIfMissing=True") : con;
+                    string create;
+                    try
+                    {
+                        if (from != con) from.Open();
+                        using (SqliteCommand c = new SqliteCommand("select sql from sqlite_master where type = 'table' and name = ?", from))
+                        {
+                            c.Parameters.Add(new SqliteParameter { Value = src.Groups[1].Value.Trim('[', ']') });
+                            create = c.ExecuteScalar() as string;
+                        }
+                    }
+                    finally
+                    {
+                        if (from != con) from.Dispose();
+                    }
+                    if (create != null && Regex.IsMatch(create, @"\bautoincrement\b", I))
+                    {
+                        steps.Add(Regex.Replace(create, @"^(create\s+table\s+)(\[[^\]]*\]|""[^""]*""|[^\s(]+)", "$1" + m.Groups[2].Value.Replace("$", "$$"), I));
+                        s = "insert into " + m.Groups[2].Value + " select * from " + m.Groups[3].Value;
+                    }
+                }
+            }
 
             // insert into t select a, b from ...: Jet appends each selected column to t's column of that name
             else if ((m = Regex.Match(s, @"^insert\s+into\s+(\S+)\s+(select\s+((?:[\w\[\]]+\s*,\s*)*[\w\[\]]+)\s+from\s.*)$", I)).Success)
