@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using dravalio.schoolmaster.edjindo2_form;
 using dravalio.schoolmaster.sm_main;
@@ -174,6 +176,43 @@ namespace Tests
                 lessons("sj1.mdb"));
             Assert.True(f.auto_adjust_subjsisu("국", 1, "3", false, 2, 0));
             Assert.Equal("시를 소리 내어 읽고 느낌 나누기/10 시 쓰기/12", lessons("sj1.mdb"));
+        }
+        [Fact]
+        public void PinAndUnpinALessonToItsDate()
+        {
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            select(grid, 1);
+            Ui.Click(f, "날짜고정시키기ToolStripMenuItem_Click");
+            Assert.Equal(" g", string.Join(" ", Ui.Rows("sj1.mdb", "select sp1, 0 from 국 order by sno").Select(r => r.Split('/')[0])));
+            select(grid, 1);
+            Ui.Click(f, "날짜진도고정해제ToolStripMenuItem_Click");
+            Assert.Equal(" ", string.Join(" ", Ui.Rows("sj1.mdb", "select sp1, 0 from 국 order by sno").Select(r => r.Split('/')[0])));
+            f.Dispose();
+        }
+
+        [Fact]
+        public void CloudUploadIsRefusedWithoutSignIn()
+        {
+            edjindo f = open();
+            List<string> popups = Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "시간표올리기ToolStripMenuItem_Click"));
+            Assert.Contains("로그인 서버에 연결할 수 없습니다", string.Join(" ", popups));
+            Assert.False(File.Exists("webup/sj1.mdb"));
+            f.Dispose();
+        }
+
+        [Fact]
+        public void LastYearsTableComesInAndKoreanOrderRenumbers()
+        {
+            Directory.CreateDirectory("lastyear");
+            File.Copy("sj1.mdb", "lastyear/sj1.mdb");
+            Ui.Sql("lastyear/sj1.mdb", "delete from 국", "insert into 국 (sno, sdan, ssub, sp1, ayoung) values (1, '2. 글', '작년 글', 'g', '읽기'), (2, '1. 시', '작년 시', '', '읽기')");
+            edjindo f = open();
+            Ui.Call(f, "apply_downdb", "국", "lastyear/sj1.mdb");
+            Assert.Equal("작년 글/ 작년 시/", string.Join(" ", Ui.Rows("sj1.mdb", "select ssub, sp1 from 국 order by sno")));
+            Ui.Answering(DialogResult.OK, () => Ui.Click(f, "button_guk_Click"));
+            Assert.Equal("작년 시/1 작년 글/1", string.Join(" ", Ui.Rows("sj1.mdb", "select ssub, scs from 국 order by sno")));
+            f.Dispose();
         }
     }
 }
