@@ -1,10 +1,14 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using AxHWPCONTROLLib;
 using dravalio.schoolmaster.edjindo2_form;
+using dravalio.schoolmaster.simple_hy;
 using dravalio.schoolmaster.sm_main;
 using Xunit;
+using printer = dravalio.schoolmaster.simple_hy.Form1;
 
 namespace Tests
 {
@@ -70,6 +74,25 @@ namespace Tests
         {
             grid.ClearSelection();
             grid["Column2", row].Selected = true;
+        }
+
+        /// <summary>Runs act; the dialog T it opens is worked by inside, every other popup is answered OK.</summary>
+        private static void with_dialog<T>(Action<T> inside, Action act) where T : Form
+        {
+            List<Form> before = Application.OpenForms.Cast<Form>().ToList();
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form d in Application.OpenForms.Cast<Form>().Where(x => !before.Contains(x) && x.Visible && x.Modal && x.DialogResult == DialogResult.None).ToList())
+                {
+                    before.Add(d);
+                    if (d is T) inside((T)d);
+                    else d.DialogResult = DialogResult.OK;
+                }
+            };
+            t.Start();
+            try { act(); }
+            finally { t.Stop(); t.Dispose(); }
         }
 
         private static string lessons(string db)
@@ -184,10 +207,10 @@ namespace Tests
             DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
             select(grid, 1);
             Ui.Click(f, "날짜고정시키기ToolStripMenuItem_Click");
-            Assert.Equal(" g", string.Join(" ", Ui.Rows("sj1.mdb", "select sp1, 0 from 국 order by sno").Select(r => r.Split('/')[0])));
+            Assert.Equal(new[] { "/1", "g/2" }, Ui.Rows("sj1.mdb", "select sp1, sno from 국 order by sno"));
             select(grid, 1);
             Ui.Click(f, "날짜진도고정해제ToolStripMenuItem_Click");
-            Assert.Equal(" ", string.Join(" ", Ui.Rows("sj1.mdb", "select sp1, 0 from 국 order by sno").Select(r => r.Split('/')[0])));
+            Assert.Equal(new[] { "/1", "/2" }, Ui.Rows("sj1.mdb", "select sp1, sno from 국 order by sno"));
             f.Dispose();
         }
 
@@ -212,6 +235,69 @@ namespace Tests
             Assert.Equal("작년 글/ 작년 시/", string.Join(" ", Ui.Rows("sj1.mdb", "select ssub, sp1 from 국 order by sno")));
             Ui.Answering(DialogResult.OK, () => Ui.Click(f, "button_guk_Click"));
             Assert.Equal("작년 시/1 작년 글/1", string.Join(" ", Ui.Rows("sj1.mdb", "select ssub, scs from 국 order by sno")));
+            f.Dispose();
+        }
+        [Fact]
+        public void TopicWordsAreWrittenToTheTable()
+        {
+            edjindo f = open();
+            with_dialog<pop_jujae_editform>(d =>
+            {
+                Ui.Field<DataGridView>(d, "dataGridView1")["Column4", 1].Value = "시";
+                Ui.Click(d, "button_ok_Click");
+            }, () => Ui.Click(f, "button_jujae_Click"));
+            Assert.Equal(new[] { "/1", "시/2" }, Ui.Rows("sj1.mdb", "select sp_t, sno from 국 order by sno"));
+            Assert.Equal("시", Ui.Field<DataGridView>(f, "dataGridView1")["Column55", 1].Value);
+            f.Dispose();
+        }
+
+        [Fact]
+        public void UpdateBringsTheTextbooksTableBack()
+        {
+            edjindo f = open();
+            string sj = Ui.Rows("sj1.mdb", "select sql, 0 from sqlite_master where name = '국'")[0].Split('/')[0];
+            foreach (string all in new[] { "sjall1.mdb", "sjall2.mdb" })
+                Ui.Sql(all, sj.Replace("국 (", "[3수A] ("), "insert into [3수A] (sno, sdan, ssub) values (1, '1. 수', '수 세기')");
+            with_dialog<dravalio.schoolmaster.edjindoini.Form1>(d =>
+            {
+                Ui.Field<CheckedListBox>(d, "checkedListBox1").SetItemChecked(1, true);
+                Ui.Click(d, "button1_Click");
+            }, () => Ui.Click(f, "button1_Click"));
+            Assert.Equal(new[] { "수 세기/1" }, Ui.Rows("sj2.mdb", "select ssub, sno2 from 수"));
+            f.Dispose();
+        }
+
+        [Fact]
+        public void TheTwoSemesterViewMovesALessonOver()
+        {
+            edjindo f = open();
+            with_dialog<Form_12hakgiview>(d =>
+            {
+                DataGridView left = Ui.Field<DataGridView[]>(d, "grids")[0];
+                left.ClearSelection();
+                left.Rows[1].Selected = true;
+                Ui.Call(d, "move_rows", 0);
+                Ui.Click(d, "button_save_Click");
+            }, () => Ui.Click(f, "button12hak_Click"));
+            Assert.Equal("시 읽기/10", lessons("sj1.mdb"));
+            Assert.Equal("시 쓰기/12", lessons("sj2.mdb"));
+            Assert.Equal(1, Ui.Field<DataGridView>(f, "dataGridView1").Rows.Count);
+            f.Dispose();
+        }
+        [Fact]
+        public void PrintFillsTheProgressPlanAndAnHwpEditComesBack()
+        {
+            edjindo f = open();
+            Ui.Answering(DialogResult.OK, () => Ui.Call(f, "dodo_print"));
+            printer plan = Application.OpenForms.OfType<printer>().Single();
+            Assert.Equal("시 읽기", Ui.Field<AxHwpCtrl>(plan, "axHwpCtrl1").GetFieldText("3_0"));
+            plan.Dispose();
+            with_dialog<Form_sj>(d =>
+            {
+                Ui.Field<AxHwpCtrl>(d, "axHwpCtrl1").PutFieldText("1_1_1", "시 감상");
+                Ui.Click(d, "button1_Click");
+            }, () => Ui.Click(f, "button_hwpedit_Click"));
+            Assert.Equal("시 감상/10 시 쓰기/12", lessons("sj1.mdb"));
             f.Dispose();
         }
     }
