@@ -162,7 +162,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SelectedLessonsGoToTheOtherSemester()
+        public void SelectedLessonsGoToTheOtherSemesterOrASchoolSubject()
         {
             edjindo f = open();
             DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
@@ -170,6 +170,12 @@ namespace Tests
             Ui.Call(f, "다른학기로보내기ToolStripMenuItem_Click", new ToolStripMenuItem("2학기로 보내기"), System.EventArgs.Empty);
             Assert.Equal("시 읽기/10", lessons("sj1.mdb"));
             Assert.Equal("시 쓰기/12", lessons("sj2.mdb"));
+
+            Ui.Sql("sj1.mdb", "select * into A from 창 where 1 = 0");
+            select(grid, 0);
+            with_dialog<pop_hakja_send>(d => Ui.Click(d, "button_ok_Click"), () => Ui.Click(f, "학교자율과목으로보내기ToolStripMenuItem_Click"));
+            Assert.Equal("", lessons("sj1.mdb"));
+            Assert.Equal(new[] { "시 읽기/10" }, Ui.Rows("sj1.mdb", "select ssub, sgs from A"));
             f.Dispose();
         }
 
@@ -201,10 +207,18 @@ namespace Tests
             Assert.Equal("시를 소리 내어 읽고 느낌 나누기/10 시 쓰기/12", lessons("sj1.mdb"));
         }
         [Fact]
-        public void PinAndUnpinALessonToItsDate()
+        public void MoveALessonToAnotherPeriodThenPinAndUnpinIt()
         {
             edjindo f = open();
             DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            with_dialog<dravalio.schoolmaster.subj_tong.pop_change_mmdd>(d =>
+            {
+                Ui.Field<ListBox>(d, "listBox1").SelectedIndex = 0;
+                Ui.Field<ListBox>(d, "listBox2").SelectedIndex = 1;
+                Ui.Click(d, "button1_Click");
+            }, () => Ui.Call(f, "change_jindo_mmdd", 1, -1));
+            Assert.Equal(" 3.2(월)-2", grid.Rows[1].HeaderCell.Value);
+            Assert.Equal(new[] { "국/2", "수/4" }, Ui.Rows("year_table.mdb", "select asubj, anow from year_table where anow in ('2', '4') order by anow"));
             select(grid, 1);
             Ui.Click(f, "날짜고정시키기ToolStripMenuItem_Click");
             Assert.Equal(new[] { "/1", "g/2" }, Ui.Rows("sj1.mdb", "select sp1, sno from 국 order by sno"));
@@ -252,7 +266,7 @@ namespace Tests
         }
 
         [Fact]
-        public void UpdateBringsTheTextbooksTableBack()
+        public void UpdateBringsTheTextbooksTableBackAndEventHoursCountAsLessons()
         {
             edjindo f = open();
             string sj = Ui.Rows("sj1.mdb", "select sql, 0 from sqlite_master where name = '국'")[0].Split('/')[0];
@@ -264,6 +278,16 @@ namespace Tests
                 Ui.Click(d, "button1_Click");
             }, () => Ui.Click(f, "button1_Click"));
             Assert.Equal(new[] { "수 세기/1" }, Ui.Rows("sj2.mdb", "select ssub, sno2 from 수"));
+
+            Ui.Sql("sm_md.mdb", "insert into hangsasubj (ano, mdno, ahmd, huchasi, ahname, ahsubj, huyear, w_nae) values (1, 9, '3.9', '1', '운동회', '', '3', '달리기')");
+            with_dialog<dravalio.schoolmaster.edit_hangsasubjform.Form1>(d =>
+            {
+                Ui.Field<DataGridView>(d, "dataGridView1")["Column1", 0].Value = true;
+                Ui.Click(d, "button1_Click");
+            }, () => Ui.Click(f, "button4_Click"));
+            Assert.Equal(new[] { "국/운동회" }, Ui.Rows("sj1.mdb", "select subj, sub from 행 where sgno = '5'"));
+            Assert.Equal(new[] { "국/0" }, Ui.Rows("year_table.mdb", "select asubj, 0 from year_table where anow = '5'"));
+            Assert.Equal(" 3.9(월)-2", Ui.Field<DataGridView>(f, "dataGridView1").Rows[2].HeaderCell.Value);
             f.Dispose();
         }
 
