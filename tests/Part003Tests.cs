@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -115,7 +116,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ACellEditIsSavedAndCopiedToTheUserFolder()
+        public void CellAndEditorChangesAreSavedAndCopiedToTheUserFolder()
         {
             edjindo f = open();
             DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
@@ -125,6 +126,13 @@ namespace Tests
             f.Dispose();
             f = open();
             Assert.Equal("99", Ui.Field<DataGridView>(f, "dataGridView1")["Column3", 0].Value);
+            select(Ui.Field<DataGridView>(f, "dataGridView1"), 1);
+            with_dialog<pop_edit_nae>(d =>
+            {
+                Ui.Field<TextBox>(d, "textBox_page1").Text = "77";
+                Ui.Click(d, "button_ok_Click");
+            }, () => Ui.Click(f, "진도수정재구성ToolStripMenuItem_Click"));
+            Assert.Equal("시 읽기/99 시 쓰기/77", lessons("sj1.mdb"));
             f.Dispose();
         }
 
@@ -322,6 +330,20 @@ namespace Tests
                 Ui.Click(d, "button1_Click");
             }, () => Ui.Click(f, "button_hwpedit_Click"));
             Assert.Equal("시 감상/10 시 쓰기/12", lessons("sj1.mdb"));
+            f.Dispose();
+        }
+        [Fact]
+        public void ExcelSaveWritesTheSubjectsLessons()
+        {
+            edjindo f = open();
+            Ui.Answering(DialogResult.OK, () => f.save_excel_file(new List<string> { "국" }, false, false));
+            List<string> rows = new List<string>();
+            OleDbConnection con = new OleDbConnection("Provider=Microsoft.ACE.OLEDB.12.0;Data Source=excel/3학년_1학기_국어_진도표.xlsx;Extended Properties=\"Excel 12.0 Xml;HDR=yes\"");
+            con.Open();
+            OleDbDataReader r = new OleDbCommand("select * from [empty0$]", con).ExecuteReader();
+            while (r.Read()) rows.Add(r[3] + "," + r[5] + "," + r[6]);
+            con.Close();
+            Assert.Equal(new[] { "국어,시 읽기,10", "국어,시 쓰기,12" }, rows);
             f.Dispose();
         }
     }
