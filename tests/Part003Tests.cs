@@ -64,13 +64,15 @@ namespace Tests
         {
             edjindo f = open();
             DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
-            grid.CurrentCell = grid["Column2", 0];
+            select(grid, 0);
             Ui.Call(f, "copy_select_html");
-            grid.CurrentCell = grid["Column2", 1];
+            select(grid, 1);
             Ui.Click(f, "붙여넣기ToolStripMenuItem_Click");
             Assert.Equal("시 읽기", grid["Column2", 1].Value);
+            Assert.Equal("시 읽기/10 시 읽기/12", lessons("sj1.mdb"));
             f.Dispose();
         }
+
         private static void select(DataGridView grid, int row)
         {
             grid.ClearSelection();
