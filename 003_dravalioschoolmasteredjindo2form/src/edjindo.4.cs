@@ -53,8 +53,8 @@ namespace dravalio.schoolmaster.edjindo2_form
 
             // 엑셀 파일 저장하기
             string cdiv = Environment.CurrentDirectory;
-            string scf = cdiv + "\\excel\\sampexl.xlsx";
-            string uif = cdiv + "\\excel\\전담진도표_";
+            string scf = cdiv + "/excel/sampexl.xlsx";
+            string uif = cdiv + "/excel/전담진도표_";
             
             // 담당학급
             foreach (string vd in vc)
