@@ -346,16 +346,16 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 다른학기로보내기ToolStripMenuItem.Text = "2학기로 보내기";
                 // The image paths are relative to the current directory. Image.FromFile throws
                 // when a file is missing, and this runs on every mouse-up over the grid.
-                다른학기로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\arr_forward");
+                다른학기로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/arr_forward");
                 다른학기로복사하기ToolStripMenuItem.Text = "2학기로 복사하기";
-                다른학기로복사하기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\pink01_next");
+                다른학기로복사하기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/pink01_next");
             }
             else
             {
                 다른학기로보내기ToolStripMenuItem.Text = "1학기로 보내기";
-                다른학기로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\arr_back");
+                다른학기로보내기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/arr_back");
                 다른학기로복사하기ToolStripMenuItem.Text = "1학기로 복사하기";
-                다른학기로복사하기ToolStripMenuItem.Image = System.Drawing.Image.FromFile(".\\imag\\pink01_back");
+                다른학기로복사하기ToolStripMenuItem.Image = System.Drawing.Image.FromFile("./imag/pink01_back");
             }
             // Sending or copying to the other term also requires ismain.
             if (dataGridView1.SelectedCells.Count != 0 && ismain)

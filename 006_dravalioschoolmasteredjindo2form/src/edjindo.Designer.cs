@@ -413,6 +413,8 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
         private void dataGridView1_CellBeginEdit(object sender, System.Windows.Forms.DataGridViewCellCancelEventArgs e)
         {
+            // Mono begins an edit on Ctrl+letter (.NET does not): Ctrl+Z/Y are for dataGridView1_KeyDown.
+            if (System.Windows.Forms.Control.ModifierKeys == System.Windows.Forms.Keys.Control) { e.Cancel = true; return; }
             if (e.ColumnIndex != 1)
             {
                 System.Windows.Forms.DataGridView dg = dataGridView1 as System.Windows.Forms.DataGridView;
@@ -422,6 +424,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                     int m = dataGridView1.FirstDisplayedScrollingRowIndex;
                     load_data();
                     dataGridView1.FirstDisplayedScrollingRowIndex = m;
+                    e.Cancel = true; // the reloaded grid has no cell to edit (Mono would still edit the removed one)
                     return;
                 }
             }
@@ -442,6 +445,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 click_chasi = false;
                 dataGridView1.EndEdit();
                 edit_selectt_jindo();
+                e.Cancel = e.ColumnIndex != 1; // edited in the popup and the grid reloaded (the area column is edited in place)
             }
         }
 

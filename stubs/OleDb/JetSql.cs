@@ -32,6 +32,7 @@ namespace System.Data.OleDb
             string s = sql.Trim().TrimEnd(';').Trim();
             List<string> steps = new List<string>();
             Match m;
+            string create;
 
             // a table name that starts with a digit (3과_2, 3국mm): Jet takes it bare, SQLite in brackets
             s = Regex.Replace(s, @"'(?:[^']|'')*'|""[^""]*""|\[[^\]]*\]|(?<![\w.])\d+(?![eE][-+]?\d)[^\W\d]\w*",
@@ -57,12 +58,7 @@ namespace System.Data.OleDb
             else if ((m = Regex.Match(s, @"^alter\s+table\s+(\S+)\s+add\s+column\s+(\S+)\s+counter\s+primary\s+key", I)).Success)
             {
                 string t = m.Groups[1].Value;
-                string create;
-                using (SqliteCommand c = new SqliteCommand("select sql from sqlite_master where type = 'table' and name = ?", con))
-                {
-                    c.Parameters.Add(new SqliteParameter { Value = t.Trim('[', ']') });
-                    create = c.ExecuteScalar() as string;
-                }
+                create = CreateOf(con, t);
                 if (create == null) throw new InvalidOperationException("The table '" + t + "' does not exist.");
                 List<string> cols = new List<string>();
                 using (SqliteCommand c = new SqliteCommand("pragma table_info(" + t + ")", con))
@@ -82,6 +78,16 @@ namespace System.Data.OleDb
                 s = Regex.Replace(s, @"\bcounter\b", "integer", I);
                 s = Regex.Replace(s, @"\bmemo\b", "text collate nocase", I);
                 s = Regex.Replace(s, @"\bvarchar\s*\(\s*\d+\s*\)", "$0 collate nocase", I);
+            }
+
+            // select * into t from s [in 'file.mdb'] ...: Jet makes t with the columns of s, an AutoNumber staying one, and
+            // answers the number of rows copied
+            else if ((m = Regex.Match(s, @"^select\s+\*\s+into\s+(\S+)\s+from\s+(\[[^\]]*\]|[^\s,()\[]+)(\s+in\s+'((?:[^']|'')*)')?(\s+(?:where|order)\s.*)?$", I)).Success
+                && (!m.Groups[4].Success || File.Exists(FilePath(m.Groups[4].Value.Replace("''", "'"))))
+                && (create = CreateOf(m.Groups[4].Success ? new SqliteConnection("Data Source=" + FilePath(m.Groups[4].Value.Replace("''", "'"))) : con, m.Groups[2].Value)) != null)
+            {
+                steps.Add(Regex.Replace(create, @"^(create\s+table\s+)(\[[^\]]*\]|""[^""]*""|[^\s(]+)", "$1" + m.Groups[1].Value, I));
+                s = "insert into " + m.Groups[1].Value + " select * from " + m.Groups[2].Value + m.Groups[3].Value + m.Groups[5].Value;
             }
 
             // select ... into t from ...
@@ -108,6 +114,25 @@ namespace System.Data.OleDb
             steps.Add(s);
             steps.AddRange(after);
             return steps;
+        }
+
+        /// <summary>The create statement of table t in the database of con (opened and closed here if it is not open), or null.</summary>
+        private static string CreateOf(SqliteConnection con, string t)
+        {
+            bool open = con.State != ConnectionState.Open;
+            if (open) con.Open();
+            try
+            {
+                using (SqliteCommand c = new SqliteCommand("select sql from sqlite_master where type = 'table' and name = ?", con))
+                {
+                    c.Parameters.Add(new SqliteParameter { Value = t.Trim('[', ']') });
+                    return c.ExecuteScalar() as string;
+                }
+            }
+            finally
+            {
+                if (open) con.Dispose();
+            }
         }
     }
 }
