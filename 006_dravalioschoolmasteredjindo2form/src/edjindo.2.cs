@@ -815,7 +815,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             System.Windows.Forms.IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject();
             if (iData.GetDataPresent(System.Windows.Forms.DataFormats.Html))
             {
-                string doc = (string)iData.GetData(System.Windows.Forms.DataFormats.Html);
+                string doc = System.Text.Encoding.UTF8.GetString(dravalio.get_clipboard_html.Class1.GetHtml(iData)); // Mono gives back copy_select_html's MemoryStream
                 doc = doc.ToLower();
                 if (doc.Contains("</table>"))
                 {

@@ -217,7 +217,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             IDataObject ClipData = Clipboard.GetDataObject();
             if (ClipData.GetDataPresent(DataFormats.Html))
             {
-                string addstr = (string)ClipData.GetData(DataFormats.Html);
+                string addstr = System.Text.Encoding.UTF8.GetString(dravalio.get_clipboard_html.Class1.GetHtml(ClipData)); // Mono gives back copy_select_html's MemoryStream
                 addstr = addstr.ToLower();
                 if (addstr.Contains("</table>"))
                 {
