@@ -64,7 +64,7 @@ namespace dravalio.schoolmaster.sm_main
             { "ss_mhangsa", a => without_opener(() => new ss_mhangsa.Form1().ShowDialog()) },
             { "gosisupun", a => new gosisupun.Form1(a.FirstOrDefault() ?? "1").ShowDialog() },
             { "edjindo2_form", a => new edjindo2_form.edjindo().ShowDialog() },
-            { "edjindo2_form2", a => new edjindo2_form2.edjindo().ShowDialog() },
+            { "edjindo2_form2", a => Application.Run(new edjindo2_form2.edjindo()) }, // modeless: 누가기록 hides it and shows changche_nuga.Form1
             { "simple_hy", a => {
                 simple_hy.Form1 f = a.Length > 1 ? new simple_hy.Form1(a[0], a[1]) : new simple_hy.Form1(a[0]);
                 f.Pjj_arg_hakgi = a.ElementAtOrDefault(2) ?? "1";
