@@ -18,7 +18,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             tableLayoutPanel1 = new TableLayoutPanel();
             panel1 = new Panel();
             splitContainer1 = new SplitContainer();
-            dataGridView1 = new DataGridView();
+            dataGridView1 = new grid_rightclick();
             dataGridView2 = new DataGridView();
             statusStrip1 = new StatusStrip();
             groupBox1 = new GroupBox();
@@ -370,6 +370,20 @@ namespace dravalio.schoolmaster.edjindo2_form2
             tableLayoutPanel1.ResumeLayout(false);
             ResumeLayout(false);
             PerformLayout();
+        }
+
+        /// <summary>
+        /// Mono의 DataGridView는 오른쪽 단추로 누른 칸을 고르고(편집을 시작하기도 한다) .NET은 고른 칸을 그대로 둔다: 여러 줄을 고른 채
+        /// 메뉴(복사하기, 선택한 차시 합치기 …)를 쓸 수 있게 오른쪽 단추는 CellMouseDown만 알린다.
+        /// </summary>
+        private class grid_rightclick : DataGridView
+        {
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                HitTestInfo h = HitTest(e.X, e.Y);
+                if (e.Button != MouseButtons.Right) base.OnMouseDown(e);
+                else if (h.RowIndex >= 0 && h.ColumnIndex >= 0) OnCellMouseDown(new DataGridViewCellMouseEventArgs(h.ColumnIndex, h.RowIndex, e.X, e.Y, e));
+            }
         }
     }
 }
