@@ -6,7 +6,7 @@ namespace dravalio.schoolmaster.edjindo2_form {
       System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
       System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
       System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle4 = new System.Windows.Forms.DataGridViewCellStyle();
-      this.dataGridView1 = new System.Windows.Forms.DataGridView();
+      this.dataGridView1 = new edjindo2_form2.edjindo.grid_rightclick(); // Mono: a right click keeps the selection, as on .NET
       this.Column8 = new System.Windows.Forms.DataGridViewTextBoxColumn();
       this.Column10 = new System.Windows.Forms.DataGridViewComboBoxColumn();
       this.Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();

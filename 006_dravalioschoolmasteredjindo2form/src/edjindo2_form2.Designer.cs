@@ -376,7 +376,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
         /// Mono의 DataGridView는 오른쪽 단추로 누른 칸을 고르고(편집을 시작하기도 한다) .NET은 고른 칸을 그대로 둔다: 여러 줄을 고른 채
         /// 메뉴(복사하기, 선택한 차시 합치기 …)를 쓸 수 있게 오른쪽 단추는 CellMouseDown만 알린다.
         /// </summary>
-        private class grid_rightclick : DataGridView
+        internal class grid_rightclick : DataGridView
         {
             protected override void OnMouseDown(MouseEventArgs e)
             {
