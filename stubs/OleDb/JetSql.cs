@@ -32,7 +32,7 @@ namespace System.Data.OleDb
             string s = sql.Trim().TrimEnd(';').Trim();
             List<string> steps = new List<string>();
             Match m;
-            string create;
+            string create, src_file;
 
             // a table name that starts with a digit (3과_2, 3국mm): Jet takes it bare, SQLite in brackets
             s = Regex.Replace(s, @"'(?:[^']|'')*'|""[^""]*""|\[[^\]]*\]|(?<![\w.])\d+(?![eE][-+]?\d)[^\W\d]\w*",
@@ -83,8 +83,8 @@ namespace System.Data.OleDb
             // select * into t from s [in 'file.mdb'] ...: Jet makes t with the columns of s, an AutoNumber staying one, and
             // answers the number of rows copied
             else if ((m = Regex.Match(s, @"^select\s+\*\s+into\s+(\S+)\s+from\s+(\[[^\]]*\]|[^\s,()\[]+)(\s+in\s+'((?:[^']|'')*)')?(\s+(?:where|order)\s.*)?$", I)).Success
-                && (!m.Groups[4].Success || File.Exists(FilePath(m.Groups[4].Value.Replace("''", "'"))))
-                && (create = CreateOf(m.Groups[4].Success ? new SqliteConnection("Data Source=" + FilePath(m.Groups[4].Value.Replace("''", "'"))) : con, m.Groups[2].Value)) != null)
+                && ((src_file = m.Groups[4].Success ? FilePath(m.Groups[4].Value.Replace("''", "'")) : null) == null || File.Exists(src_file))
+                && (create = CreateOf(src_file != null ? new SqliteConnection("Data Source=" + src_file) : con, m.Groups[2].Value)) != null)
             {
                 steps.Add(Regex.Replace(create, @"^(create\s+table\s+)(\[[^\]]*\]|""[^""]*""|[^\s(]+)", "$1" + m.Groups[1].Value, I));
                 s = "insert into " + m.Groups[1].Value + " select * from " + m.Groups[2].Value + m.Groups[3].Value + m.Groups[5].Value;
