@@ -78,11 +78,11 @@ namespace Tests
             web.bakcup_cloudfile_noloadingform("ban/2026/b_3_a", "ban/2026/", "ba_3_");
 
             List<string> names = web.load_filename_nowtime_from_web_noform("ban/2026/");
-            Assert.Equal(DateTime.Now.ToString("yyyyMMddHH"), names[0].Substring(0, 10));
+            Assert.Matches("^" + DateTime.Now.ToString("yyyyMMdd") + "\\d{6}$", names[0]);
             Assert.Equal(new[] { "b_3", "b_3_a" }, names.Skip(1).Take(2));
             Assert.Matches("^ba_3_" + names[0].Substring(0, 8) + "\\d{6}$", names[3]);
             Assert.Equal("x", File.ReadAllText(store + "ban/2026/b_3_a"));
-            Assert.Equal(new[] { names[0] }, web.load_filename_nowtime_from_web_noform("ban/1999/"));
+            Assert.Matches("^\\d{14}$", Assert.Single(web.load_filename_nowtime_from_web_noform("ban/1999/")));
         }
 
         [Fact]

@@ -114,7 +114,9 @@ namespace Tests
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "stubs/cloud/cloud.sh"))) root = Path.GetDirectoryName(root);
-            Process.Start(new ProcessStartInfo("sh", Path.Combine(root, "stubs/cloud/cloud.sh") + " " + what + " " + dir + "/cloud") { UseShellExecute = false }).WaitForExit();
+            Process p = Process.Start(new ProcessStartInfo("sh", Path.Combine(root, "stubs/cloud/cloud.sh") + " " + what + " " + dir + "/cloud") { UseShellExecute = false });
+            p.WaitForExit();
+            Assert.True(p.ExitCode == 0, "cloud.sh " + what + " failed");
         }
 
         /// <summary>Closes a form as its close box does, answering its popups; returns their texts.</summary>

@@ -293,9 +293,16 @@ namespace dravalio.web_hamsu
         /// <summary>
         /// HTTP 요청 하나. 응답 본문을 돌려주고, 2xx가 아니거나 접속에 실패하면 WebException.
         /// destination이 있으면 서버 안의 그 경로로 복사한다(COPY).
+        /// 요청이 서버에 다 간 뒤에도 Mono는 바쁠 때 본문 쓰기를 "Operation aborted"로 끝내므로, 연결이 끊어진 요청은 한 번 더 보낸다
+        /// (같은 요청을 두 번 보내도 결과는 같다). 서버에 닿지 못하면(ConnectFailure) 다시 보내지 않는다.
         /// </summary>
-        private byte[] send(string method, string srvPath, byte[] body, string destination, out WebHeaderCollection headers)
+        private byte[] send(string method, string srvPath, byte[] body, string destination, out WebHeaderCollection headers, bool again = true)
         {
+            if (again)
+            {
+                try { return send(method, srvPath, body, destination, out headers, false); }
+                catch (Exception e) when (e is IOException || e is WebException w && w.Response == null && w.Status != WebExceptionStatus.ConnectFailure) { }
+            }
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url(srvPath));
             req.Method = method;
             if (destination != null)
