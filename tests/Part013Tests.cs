@@ -160,6 +160,24 @@ namespace Tests
         }
 
         [Fact]
+        public void OpinionSheetsAndAssessmentResultsMergeOnePagePerPupilOrSubject()
+        {
+            Ui.Sql("bname.mdb", "alter table ban add column 국어1 text", "alter table ban add column 종합1 text",
+                "insert into ban (bno, bname, 국어1, 종합1) values (1, '김하나', '시를 읽음', '성실함'), (2, '이두리', '글씨가 바름', '친절함')");
+            new printer().save_subjmal2("1", new[] { "국어" }, "2,1", "종합의견", "a.hwp");
+            Assert.Equal(new[] { "1_0\t시를 읽음.", "1_0\t글씨가 바름." }, System.Array.FindAll(File.ReadAllLines("a.hwp"), l => l.StartsWith("1_0")));
+            new printer().save_subjmal3("1", new[] { "국어" }, "2", "성취수준", "2025. 7. 18.", "b.hwp");
+            Assert.Contains("$$0\t친절함.", File.ReadAllLines("b.hwp"));
+
+            Ui.Sql("suh_s.mdb", "create table 국어 as select * from ex where 0", "insert into 국어 (sno, ahak, anae) values (1, '1', '낭송'), (2, '2', '감상')");
+            new printer().p_suh_result_subj_hap(new List<string> { "국어" }, "1", "c.hwp");
+            string[] c = File.ReadAllLines("c.hwp");
+            Assert.Contains("pn0\t국어-1", c);
+            Assert.DoesNotContain("pn1\t국어-2", c);
+            Assert.Contains("1_1\t이두리", c);
+        }
+
+        [Fact]
         public void DefaultFontsComeFromPrinthmlIniUnlessTurnedOff()
         {
             File.WriteAllText("printhml.ini", "[gyangsic]\ngfont=가ロ나ロ다ロ라ロ마ロ0ロ0\ngheight=10ロ10ロ10ロ10ロ10ロ0\n");

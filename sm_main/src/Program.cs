@@ -25,7 +25,7 @@ namespace dravalio.schoolmaster.sm_main
                 print(f.ShowDialog());
             } },
             { "pop_alrimjang", a => {
-                sm_todaywork.pop_alrimjang f = new sm_todaywork.pop_alrimjang { Ee_jj = a.FirstOrDefault() ?? "" };
+                sm_todaywork.pop_alrimjang f = new sm_todaywork.pop_alrimjang { Ee_jj = a.FirstOrDefault() ?? "", Ee_hwp = a.Length > 1 ? File.ReadAllText(a[1]) : "" };
                 f.ShowDialog();
                 print(f.Ee_changed, f.Ee_hwp);
             } },
@@ -53,7 +53,7 @@ namespace dravalio.schoolmaster.sm_main
                 hf_save_jundam.Form1 f = new hf_save_jundam.Form1(1);
                 Dictionary<string, Action<List<string>, int>> jobs = new Dictionary<string, Action<List<string>, int>> {
                     { "excel", f.save_jindo_excel_jundam }, { "excel12", f.save_jindo_excel_jundam12 },
-                    { "excel_old", f.save_jindo_excel_jundam_old }, { "week", f.save_jindo_week_hml_jundam } };
+                    { "excel_old", f.save_jindo_excel_jundam_old }, { "week", f.save_jindo_week_hml_jundam }, { "date", f.save_jindo_nal_hml_jundam } };
                 if (a.Length > 2) jobs[a[0]](a.Skip(1).Take(a.Length - 2).ToList(), int.Parse(a.Last()));
                 else new hf_save_jundam.Form1().ShowDialog();
             }) },
@@ -66,9 +66,15 @@ namespace dravalio.schoolmaster.sm_main
             { "edjindo2_form", a => new edjindo2_form.edjindo().ShowDialog() },
             { "edjindo2_form2", a => Application.Run(new edjindo2_form2.edjindo()) }, // modeless: 누가기록 hides it and shows changche_nuga.Form1
             { "simple_hy", a => {
+                switch (a[0])
+                {
+                    case "subjmal2": new simple_hy.Form1().save_subjmal2(a[1], a[2].Split(','), a[3], a[4], a[5]); return;
+                    case "subjmal3": new simple_hy.Form1().save_subjmal3(a[1], a[2].Split(','), a[3], a[4], a[5], a[6]); return;
+                    case "suh-result": new simple_hy.Form1().p_suh_result_subj_hap(a[1].Split(',').ToList(), a[2], a[3]); return;
+                }
                 simple_hy.Form1 f = a.Length > 1 ? new simple_hy.Form1(a[0], a[1]) : new simple_hy.Form1(a[0]);
                 f.Pjj_arg_hakgi = a.ElementAtOrDefault(2) ?? "1";
-                f.Pjj_arg1 = a.ElementAtOrDefault(3) ?? "";
+                f.Pjj_arg1 = f.Pjj_arg2 = a.ElementAtOrDefault(3) ?? "";
                 f.Pjj_list_nae = f.Pjj_list_arg1 = a.Skip(4).ToList();
                 f.Edit_savefilename = "hwp/" + a[0] + ".hwp";
                 f.ShowDialog();
@@ -87,7 +93,7 @@ namespace dravalio.schoolmaster.sm_main
                     case "load-nocompare": f.load_user_db_progressbar_no_compare(); break;
                     case "reset": f.load_user_inidb_progressbar(); break;
                     case "zip-save": print(f.savefile_progressbar_zip(a.Skip(4).ToList(), a[1], a[2], a[3], true)); break;
-                    case "zip-load": print(f.loadfile_progressbar_unzip(a[1], a[2], a[3], a[4], true)); break;
+                    case "zip-load": print(f.loadfile_progressbar_unzip("/" + a[1], a[2], a[3], a[4], true)); break;
                     case "db-save": print(f.save_db_to_file(a.Skip(4).ToList(), "", a[1], a[2], a[3], true, "", "")); break;
                     case "db-load": print(f.load_db_from_file(a[1], a[2], a[3], a[4], true)); break;
                     case "save-file": print(f.save_file_dialoguebox_fix_64hangul(a.ElementAtOrDefault(1) ?? "", a.ElementAtOrDefault(2) ?? "", a.ElementAtOrDefault(3) ?? "")); break;
