@@ -173,6 +173,7 @@ namespace Tests
             new printer().p_suh_result_subj_hap(new List<string> { "국어" }, "1", "c.hwp");
             string[] c = File.ReadAllLines("c.hwp");
             Assert.Contains("pn0\t국어-1", c);
+            Assert.Contains("#p0_1\t낭송", c);
             Assert.DoesNotContain("pn1\t국어-2", c);
             Assert.Contains("1_1\t이두리", c);
         }

@@ -753,11 +753,11 @@ namespace dravalio.schoolmaster.g_siilsu_get
 
         /// <summary>
         /// 과목(subj, "국_3_2"처럼 학년과 반이 붙을 수 있음)의 수행평가 결과표: 첫 줄부터 학생마다 "번호も이름も결과…".
-        /// okque는 그 학기의 평가 내용(anae)들이고, 결과 칸은 평가 수만큼 비워 둔다.
+        /// okque는 그 학기의 평가마다 "단원も평가 내용も평가 영역"(sdan, anae, ayung)이고, 결과 칸은 평가 수만큼 비워 둔다.
         /// </summary>
         public List<string> suh_result_subj(string subj, string hakgi, out List<string> okque, OleDbConnection Conn_suhs, OleDbConnection Conn_ban)
         {
-            okque = select_rows("Select anae From [" + subj.Split('_')[0] + "] Where ahak = ? order by sno", Conn_suhs, hakgi).Select(r => r[0]).ToList();
+            okque = select_rows("Select sdan, anae, ayung From [" + subj.Split('_')[0] + "] Where ahak = ? order by sno", Conn_suhs, hakgi).Select(r => string.Join("も", r)).ToList();
             string cells = string.Concat(Enumerable.Repeat("も", okque.Count));
             return select_rows("Select bno, bname From ban order by bno", Conn_ban).Select(r => r[0] + "も" + r[1] + cells).ToList();
         }
