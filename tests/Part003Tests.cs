@@ -181,7 +181,6 @@ namespace Tests
             Assert.Equal("시 읽기/10", lessons("sj1.mdb"));
             Assert.Equal("시 쓰기/12", lessons("sj2.mdb"));
 
-            Ui.Sql("sj1.mdb", "select * into A from 창 where 1 = 0");
             select(grid, 0);
             with_dialog<pop_hakja_send>(d => Ui.Click(d, "button_ok_Click"), () => Ui.Click(f, "학교자율과목으로보내기ToolStripMenuItem_Click"));
             Assert.Equal("", lessons("sj1.mdb"));

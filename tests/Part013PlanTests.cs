@@ -14,7 +14,7 @@ namespace Tests
         {
             Program.make_db();
             File.WriteAllText("usd.ini", "[login]\nayear=3\naban=2\n");
-            File.WriteAllText("orid.ini", "[subj]\n3=국\n[subjlong]\n3=국어,수학\n");
+            File.WriteAllText("orid.ini", "[subj]\n3=국,창\n[subjlong]\n3=국어,수학\n");
         }
 
         /// <summary>Shows the form as its callers do; Shown runs do_print. Returns the table's rows, cells joined with '/'.</summary>

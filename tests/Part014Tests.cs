@@ -48,7 +48,7 @@ namespace Tests
         /// <summary>Each table as "name=sdan" in name order, the schema's own tables left out.</summary>
         private static string tables(string db)
         {
-            return string.Join(" ", Ui.Rows(db, "select name, 0 from sqlite_master where type = 'table' and name not in ('창', '행', '통', 'tong', 'tongnae', 'tong_h', 'sqlite_sequence') order by name")
+            return string.Join(" ", Ui.Rows(db, "select name, 0 from sqlite_master where type = 'table' and name not in ('창', 'A', 'B', '행', '통', 'tong', 'tongnae', 'tong_h', 'sqlite_sequence') order by name")
                 .Select(r => r.Split('/')[0]).Select(t => t + "=" + Ui.Rows(db, "select sdan, 0 from [" + t + "]")[0].Split('/')[0]));
         }
 
