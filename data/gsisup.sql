@@ -29,6 +29,12 @@ create table hakja3 (jj text collate nocase, nn text collate nocase, sp1 text co
 create table hakja4 (jj text collate nocase, nn text collate nocase, sp1 text collate nocase);
 create table hakja5 (jj text collate nocase, nn text collate nocase, sp1 text collate nocase);
 create table hakja6 (jj text collate nocase, nn text collate nocase, sp1 text collate nocase);
+insert into hakja1 values ('AA', '0', '0'), ('AA', '0', '1'), ('AA', '0', '2'), ('AA', '0', '3'), ('BB', '0', '0'), ('BB', '0', '1'), ('BB', '0', '2'), ('BB', '0', '3');
+insert into hakja2 select * from hakja1;
+insert into hakja3 select * from hakja1;
+insert into hakja4 select * from hakja1;
+insert into hakja5 select * from hakja1;
+insert into hakja6 select * from hakja1;
 create table changche_y1 (sno number, sno2 number, dae_y1 text collate nocase, dae_y2 text collate nocase, y1 text collate nocase, y2 text collate nocase, y3 text collate nocase, y4 text collate nocase, y5 text collate nocase, y6 text collate nocase);
 create table changche_y2 (sno number, sno2 number, dae_y1 text collate nocase, dae_y2 text collate nocase, y1 text collate nocase, y2 text collate nocase, y3 text collate nocase, y4 text collate nocase, y5 text collate nocase, y6 text collate nocase);
 create table changche_y3 (sno number, sno2 number, dae_y1 text collate nocase, dae_y2 text collate nocase, y1 text collate nocase, y2 text collate nocase, y3 text collate nocase, y4 text collate nocase, y5 text collate nocase, y6 text collate nocase);

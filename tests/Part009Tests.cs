@@ -50,7 +50,6 @@ namespace Tests
                 string[] a = areas[i].Split(',');
                 foreach (string t in new[] { "changche_d3", "changche_d3b", "changche_d4" })
                     sql.Add("insert into " + t + " values (" + (i + 1) + ", '" + a[0] + "', " + a[1] + ", " + a[1] + ", " + a[1] + ", " + a[1] + ", 0, '')");
-                if (i < 4) sql.Add("insert into hakja3 values ('" + (i < 2 ? "AA" : "BB") + "', '0', '" + i % 2 + "')");
             }
             foreach (string g in new[] { "3", "4" })
                 foreach (string s in new[] { "국", "사", "도", "수", "과", "체", "음", "미", "영" })
@@ -155,7 +154,7 @@ namespace Tests
             Assert.Equal("102", hours(5));
             Assert.Equal("102", C<TextBox>(f, "t5").Text);
             Assert.Equal(new[] { "20/1" }, Ui.Rows("gsisup.mdb", "select y1, sno from changche_d3 where sno = 1"));
-            Assert.Equal(new[] { "0/0", "0/1" }, Ui.Rows("gsisup.mdb", "select nn, sp1 from hakja3 where jj = 'AA' order by sp1"));
+            Assert.Equal(new[] { "0/0", "0/1", "0/2", "0/3" }, Ui.Rows("gsisup.mdb", "select nn, sp1 from hakja3 where jj = 'AA' order by sp1"));
             f.Dispose();
         }
 
@@ -199,7 +198,9 @@ namespace Tests
             Plan f = open();
             C<TextBox>(f, "textBox_title").Text = "new plan";
             type(f, "t13", "40");
+            C<TextBox>(f, "ha31").Text = "17";
             Ui.Click(f, "button6_Click");
+            Assert.Equal(new[] { "17/0" }, Ui.Rows("kim/gsisup.mdb", "select nn, sp1 from hakja3 where jj = 'AA' and sp1 = '0'"));
             Assert.Equal(new[] { "40/13" }, Ui.Rows("kim/gsisup.mdb", "select gsisuin, gnum from gsisup3 where gnum = 13"));
             Assert.Equal(new[] { "new plan/0" }, Ui.Rows("kim/gsisup.mdb", "select gt, gg from gmemo where gg = '0'"));
             Assert.Contains("gydbchanged=1", File.ReadAllText("setschool.ini"));

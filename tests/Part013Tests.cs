@@ -116,7 +116,7 @@ namespace Tests
             string[] month = print("milsu", "1");
             Assert.Contains("1_0\t2", month);
             Ui.Sql("gsisup.mdb", "insert into gsisup3 (gnum, gsub, gyear, ghakgi, gsisuin) values (1, '국어', '3', '1', 102), (2, '국어', '3', '2', 100)",
-                "insert into hakja3 (jj, nn, sp1) values ('AA', '10', '0'), ('AA', '12', '1')", "insert into changche_d3 (sno, joung, y1, y2) values (1, '자율', 20, 21)");
+                "update hakja3 set nn = '10' where jj = 'AA' and sp1 = '0'", "update hakja3 set nn = '12' where jj = 'AA' and sp1 = '1'", "insert into changche_d3 (sno, joung, y1, y2) values (1, '자율', 20, 21)");
             string[] plan = print("xsp8c3", "1", "8");
             Assert.Contains("3_0\t202", plan);
             Assert.Contains("\t 자율", plan);
