@@ -99,7 +99,8 @@ namespace dravalio.schoolmaster.edjindo2_form
         {
             string table = comboBox_subj.Text;
             comboBox_young.Items.Clear();
-            comboBox_young.Items.AddRange(table == "통" ? new object[] { "바", "슬", "즐" } : table == "창" ? new object[] { "자율⋅자치활동", "자율활동", "동아리활동", "봉사활동", "진로활동" } : new object[0]);
+            string ayear = IniControl.getIni(".\\usd.ini", "login", "ayear");
+            comboBox_young.Items.AddRange(table == "통" ? new object[] { "바", "슬", "즐" } : table != "창" ? new object[0] : ayear == "1" || ayear == "2" ? new object[] { "자율⋅자치활동", "동아리활동", "진로활동" } : new object[] { "자율활동", "동아리활동", "봉사활동", "진로활동" });
             comboBox_young.Enabled = comboBox_young.Items.Count > 0;
             if (comboBox_young.Enabled) comboBox_young.SelectedIndex = 0;
             comboBox_sungchi.Items.Clear();
