@@ -134,7 +134,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             button2 = button("button2", "▲ 한칸위", 450, 5, 75);
             button3 = button("button3", "▼ 한칸아래", 530, 5, 80);
             pictureBox_undo = new PictureBox { Name = "pictureBox_undo", Image = edjindo2_form.Properties.Resources.blue17_back_b7, Location = new Point(618, 11), Size = new Size(18, 18) };
-            label1 = new Label { Name = "label1", Text = "되돌리기", Location = new Point(638, 14), AutoSize = true };
+            label1 = new Label { Name = "label1", Text = "되돌리기", Location = new Point(638, 14), Size = new Size(60, 14) };
             pictureBox_redo = new PictureBox { Name = "pictureBox_redo", Image = edjindo2_form.Properties.Resources.blue17_next_b7, Location = new Point(700, 11), Size = new Size(18, 18) };
             panel1.Controls.AddRange(new Control[] { pictureBox_undo, label1, pictureBox_redo });
             button_print = button("button_print", "출력", 725, 5, 55);
