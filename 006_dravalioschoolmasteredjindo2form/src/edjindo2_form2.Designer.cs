@@ -303,7 +303,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             button_save.Click += button_save_Click;
             button_save.MouseEnter += button_save_MouseEnter;
             button_save.MouseUp += button_save_MouseUp;
-            button_add.MouseUp += button_add_MouseUp;
+            button_add.MouseUp += (s, e) => { if (e.Button == MouseButtons.Left) button_add_MouseUp(s, e); };
             button_add.ContextMenuStrip = contextMenuStrip1;
             button_dell.Click += button_dell_Click;
             button2.Click += button2_Click;
