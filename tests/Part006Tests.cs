@@ -127,6 +127,8 @@ namespace Tests
             menu(f, "button_dell_Click", 0);
             Assert.Equal(new[] { "1/학급 세우기", "2/부서 정하기" }, lessons("sj1.mdb"));
             menu(f, "button3_Click", 0);
+            Ui.Call(Ui.Field<Button>(f, "button3"), "OnMouseLeave", System.EventArgs.Empty);
+            Assert.Equal(new[] { "1/부서 정하기", "2/학급 세우기" }, lessons("sj1.mdb"));
             grid(f)["Column3", 0].Value = "운동장";
             Ui.Call(f, "button_save_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             Assert.Equal(new[] { "부서 정하기/운동장", "학급 세우기/" }, Ui.Rows("kim/sj1.mdb", "select ssub, stjun from 창 order by sno"));

@@ -310,6 +310,8 @@ namespace dravalio.schoolmaster.edjindo2_form2
             button2.MouseEnter += button2_MouseEnter;
             button2.MouseLeave += button2_MouseLeave;
             button3.Click += button3_Click;
+            button3.MouseEnter += button2_MouseEnter;
+            button3.MouseLeave += button2_MouseLeave;
             pictureBox_undo.MouseDown += pictureBox_undo_MouseDown;
             pictureBox_undo.MouseEnter += pictureBox_undo_MouseEnter;
             pictureBox_undo.MouseLeave += pictureBox_undo_MouseLeave;
