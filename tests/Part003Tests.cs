@@ -347,5 +347,20 @@ namespace Tests
             Assert.Equal(new[] { "국어,시 읽기,10", "국어,시 쓰기,12" }, rows);
             f.Dispose();
         }
+
+        [Fact]
+        public void ApplyingToTheGradesClassesCopiesTheTableToAClassWithoutItsSideTables()
+        {
+            File.WriteAllText("usd.ini", "[login]\nuser=kim\nayear=0\naban=0\nhakgi=1\n");
+            Ui.Sql("jundam.mdb", "insert into jundam (jyear, jban, jsubj, hakgi1, hakgi2) values (5, 1, '과학', '1', '1'), (5, 2, '과학', '1', '1')");
+            foreach (string sj in new[] { "sj1.mdb", "sj2.mdb" })
+                Ui.Sql(sj, "select * into [5과_1] from 국 where 1 = 0", "select * into [5과_2] from 국 where 1 = 0", "create table [5과_1mm] (sno counter primary key, dan varchar(50))",
+                    "create table [5과_1cc] (sno counter primary key, dan varchar(50))");
+            Ui.Sql("sj1.mdb", "insert into [5과_1] (sno, sdan, ssub, sgno) values (1, '1. 물질', '물질 알기', '1')", "insert into [5과_2] (sno, sdan, ssub, sgno) values (1, '1. 물질', '옛 진도', '1')");
+            edjindo f = open();
+            Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "button4_Click"));
+            Assert.Equal(new[] { "물질 알기/1" }, Ui.Rows("sj1.mdb", "select ssub, sno from [5과_2]"));
+            f.Dispose();
+        }
     }
 }

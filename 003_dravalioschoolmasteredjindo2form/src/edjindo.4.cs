@@ -416,6 +416,12 @@ namespace dravalio.schoolmaster.edjindo2_form
             return "[" + (name ?? "").Replace("[", "").Replace("]", "") + "]";
         }
 
+        private static void drop_table_if_exists(string name, OleDbConnection conn)
+        {
+            try { new OleDbCommand("drop table " + sql_table(name), conn).ExecuteNonQuery(); }
+            catch { }
+        }
+
         private void apply_donghak_sj_jd()
         {
             // The combo text is expected as "subject-grade-x". Fewer than three parts throws on
@@ -482,18 +488,20 @@ namespace dravalio.schoolmaster.edjindo2_form
             Conn_sjadd.Open();
             try
             {
+                foreach (string sfx in new string[] { "", "mm", "cc" })
+                {
+                    new OleDbCommand("select count(*) from " + sql_table(fitem + sfx), Conn_sjadd).ExecuteScalar();
+                }
                 foreach (string fi in tac)
                 {
-                    // Each target class loses its main, "mm" and "cc" tables before the copy. The
-                    // first failing statement jumps to the catch, which leaves later classes
-                    // untouched. A class already dropped but not yet re-copied is left without its
-                    // tables.
-                    OleDbCommand cmd = new OleDbCommand("drop table " + sql_table(fi), Conn_sjadd); // 쿼리준비
-                    cmd.ExecuteNonQuery();
-                    cmd = new OleDbCommand("drop table " + sql_table(fi + "mm"), Conn_sjadd); // 쿼리준비
-                    cmd.ExecuteNonQuery();
-                    cmd = new OleDbCommand("drop table " + sql_table(fi + "cc"), Conn_sjadd); // 쿼리준비
-                    cmd.ExecuteNonQuery();
+                    // Each target class loses its main, "mm" and "cc" tables before the copy; a
+                    // table that is already missing is skipped. The source tables are checked
+                    // first, so a missing source stops before any drop. The first failing
+                    // statement jumps to the catch, which leaves later classes untouched.
+                    drop_table_if_exists(fi, Conn_sjadd); // 쿼리준비
+                    drop_table_if_exists(fi + "mm", Conn_sjadd); // 쿼리준비
+                    drop_table_if_exists(fi + "cc", Conn_sjadd); // 쿼리준비
+                    OleDbCommand cmd;
 
                     // "select into" creates the table, so the drops above must run first or this
                     // statement fails because the table exists.
