@@ -322,9 +322,9 @@ namespace dravalio.schoolmaster.edjindo2_form
 			if (found == false) { return -1; }
 
 
-			for (int i = maxjindo_index + 1; i < jindo_list_n.Count; i++)
+			int restructnum = next_cha + 1;
+			for (int i = maxjindo_index; i < jindo_list_n.Count; i++)
 			{
-				int restructnum = next_cha + 1;
 				string mmmm = smhamsu.Class1.get_continue_nae_chasi(jindo_list_n[i]);
 				if (mmmm != "0")
 				{
