@@ -362,5 +362,21 @@ namespace Tests
             Assert.Equal(new[] { "물질 알기/1" }, Ui.Rows("sj1.mdb", "select ssub, sno from [5과_2]"));
             f.Dispose();
         }
+
+        [Fact]
+        public void ASaveThatFailsPartwayKeepsTheStoredRows()
+        {
+            // The database refuses a topic longer than its field (255 characters, as Jet's text fields).
+            Ui.Sql("sj1.mdb", "create trigger field_size before insert on 국 when length(new.ssub) > 255 begin select raise(abort, 'The field is too small to accept the amount of data you attempted to add.'); end");
+            edjindo f = open();
+            DataGridView grid = Ui.Field<DataGridView>(f, "dataGridView1");
+            Assert.ThrowsAny<Exception>(() =>
+            {
+                grid["Column2", 1].Value = new string('시', 256);
+                Ui.Call(f, "do_save");
+            });
+            Assert.Equal("시 읽기/10 시 쓰기/12", lessons("sj1.mdb"));
+            f.Dispose();
+        }
     }
 }

@@ -43,14 +43,18 @@ namespace dravalio.schoolmaster.edjindo2_form
 
                 string[] aaa = comboBox1.Text.Split('-');
                 // For "국어-3-2" this gives "3-2". It is matched against sp1 in hangsasubj_j.
-                mdsno = aaa[1] + "-" + aaa[2];
+                if (aaa.Length >= 3)
+                    mdsno = aaa[1] + "-" + aaa[2];
             }
 
             // 기존항목 삭제
-            System.Data.OleDb.OleDbCommand olCmd = new System.Data.OleDb.OleDbCommand("delete from " + selected_subj, Conn);
+            System.Data.OleDb.OleDbTransaction trans = Conn.BeginTransaction();
+            try
+            {
+            System.Data.OleDb.OleDbCommand olCmd = new System.Data.OleDb.OleDbCommand("delete from " + selected_subj, Conn, trans);
             // Every row of the subject table is removed first and lesson rows are then inserted
-            // again. Each statement runs on its own, so if an insert throws partway, the deleted
-            // rows are not restored.
+            // again. The statements on Conn run in one transaction, so if an insert throws
+            // partway, the deleted rows are restored.
             olCmd.ExecuteNonQuery();
 
             if (selected_subj == "통" || (isjundam && selected_subj[0].ToString() == "통"))
@@ -74,7 +78,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                             spi_value = DBNull.Value;
                         }
 
-                        olCmd = new System.Data.OleDb.OleDbCommand("insert into " + selected_subj + " (sno, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3, sgno, sp_i, ayoung, scs, sct, sp1, sp2, h) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn);
+                        olCmd = new System.Data.OleDb.OleDbCommand("insert into " + selected_subj + " (sno, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3, sgno, sp_i, ayoung, scs, sct, sp1, sp2, h) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn, trans);
                         add_params(olCmd, ii, dataGridView1["Column1", i].FormattedValue.ToString(), dataGridView1["Column2", i].FormattedValue.ToString(), dataGridView1["Column3", i].FormattedValue.ToString(), dataGridView1["Column4", i].FormattedValue.ToString(), dataGridView1["Column7", i].FormattedValue.ToString(), dataGridView1["Column9", i].FormattedValue.ToString(), dataGridView1["Column55", i].FormattedValue.ToString(), dataGridView1["Column_sp3", i].FormattedValue.ToString(), sgno_conv((dataGridView1["Column_sgno", i].FormattedValue.ToString())), spi_value, dataGridView1["Column10", i].FormattedValue.ToString(), dataGridView1["Column5", i].FormattedValue.ToString(), dataGridView1["Column6", i].FormattedValue.ToString(), dataGridView1["Column_sp1", i].FormattedValue.ToString(), dataGridView1["Column_sp2", i].FormattedValue.ToString(), dataGridView1["Column_h", i].FormattedValue.ToString());
                         olCmd.ExecuteNonQuery();
 
@@ -94,7 +98,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                         }
                         else
                         {
-                            olCmd = new System.Data.OleDb.OleDbCommand("update 행 set scs = ?, sct = ? where sgno = ?", Conn);
+                            olCmd = new System.Data.OleDb.OleDbCommand("update 행 set scs = ?, sct = ? where sgno = ?", Conn, trans);
                             // This writes the event's hours back into the event table, matched by
                             // sgno. It also marks that event hours were saved.
                             add_params(olCmd, dataGridView1["Column5", i].FormattedValue.ToString(), dataGridView1["Column6", i].FormattedValue.ToString(), dataGridView1["Column_sgno", i].FormattedValue.ToString());
@@ -126,7 +130,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                                 spi_value = DBNull.Value;
                             }
 
-                            olCmd = new System.Data.OleDb.OleDbCommand("insert into " + selected_subj + " (sno, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, ayoung, sgno, sp_i, scs, sct, sp1, sp2, h) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn);
+                            olCmd = new System.Data.OleDb.OleDbCommand("insert into " + selected_subj + " (sno, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, ayoung, sgno, sp_i, scs, sct, sp1, sp2, h) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn, trans);
                             // In this layout Column_sp3 is stored into the ayoung column instead
                             // of sp3. This mirrors load_data_another, which reads ayoung into that
                             // grid slot when jundam_chang is set. A blank Column3 is filled by
@@ -161,7 +165,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                                 spi_value = DBNull.Value;
                             }
 
-                            olCmd = new System.Data.OleDb.OleDbCommand("insert into " + selected_subj + " (sno, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3, sgno, sp_i, scs, sct, sp1, sp2, h) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn);
+                            olCmd = new System.Data.OleDb.OleDbCommand("insert into " + selected_subj + " (sno, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3, sgno, sp_i, scs, sct, sp1, sp2, h) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn, trans);
                             add_params(olCmd, ii, dataGridView1["Column1", i].FormattedValue.ToString(), dataGridView1["Column2", i].FormattedValue.ToString(), dataGridView1["Column3", i].FormattedValue.ToString(), dataGridView1["Column4", i].FormattedValue.ToString(), dataGridView1["Column7", i].FormattedValue.ToString(), dataGridView1["Column9", i].FormattedValue.ToString(), dataGridView1["Column55", i].FormattedValue.ToString(), dataGridView1["Column_sp3", i].FormattedValue.ToString(), sgno_conv((dataGridView1["Column_sgno", i].FormattedValue.ToString())), spi_value, dataGridView1["Column5", i].FormattedValue.ToString(), dataGridView1["Column6", i].FormattedValue.ToString(), dataGridView1["Column_sp1", i].FormattedValue.ToString(), dataGridView1["Column_sp2", i].FormattedValue.ToString(), dataGridView1["Column_h", i].FormattedValue.ToString());
                             olCmd.ExecuteNonQuery();
 
@@ -178,7 +182,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                             }
                             else
                             {
-                                olCmd = new System.Data.OleDb.OleDbCommand("update 행 set scs = ?, sct = ? where sgno = ?", Conn);
+                                olCmd = new System.Data.OleDb.OleDbCommand("update 행 set scs = ?, sct = ? where sgno = ?", Conn, trans);
                                 add_params(olCmd, dataGridView1["Column5", i].FormattedValue.ToString(), dataGridView1["Column6", i].FormattedValue.ToString(), dataGridView1["Column_sgno", i].FormattedValue.ToString());
                                 olCmd.ExecuteNonQuery();
 
@@ -187,6 +191,14 @@ namespace dravalio.schoolmaster.edjindo2_form
                         }
                     }
                 }
+            }
+
+                trans.Commit();
+            }
+            catch
+            {
+                trans.Rollback();
+                throw;
             }
 
             if (isjundam)
@@ -282,7 +294,8 @@ namespace dravalio.schoolmaster.edjindo2_form
                     comboBox1.SelectedIndex = itgi;
                     // This takes the fourth character, which is the grade only when the subject
                     // name has two characters, e.g. "국어-3-2" gives "3".
-                    ayear = comboBox1.Text[3].ToString();
+                    if (comboBox1.Text.Length > 3)
+                        ayear = comboBox1.Text[3].ToString();
                     selected_subj = get_jundam_st(comboBox1.Text);
                 }
                 catch

@@ -20,9 +20,16 @@ namespace System.Data.OleDb
             Connection = connection;
         }
 
+        public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction) : this(cmdText, connection)
+        {
+            Transaction = transaction;
+        }
+
         public string CommandText { get; set; }
 
         public OleDbConnection Connection { get; set; }
+
+        public OleDbTransaction Transaction { get; set; }
 
         public OleDbParameterCollection Parameters { get; } = new OleDbParameterCollection();
 
@@ -53,6 +60,9 @@ namespace System.Data.OleDb
         private void run(Action<SqliteCommand> main)
         {
             if (Connection == null || Connection.sqlite == null) throw new InvalidOperationException("The connection is not open.");
+            // As in OleDb: while the connection has a pending transaction, every command on it must be given that transaction.
+            if (Connection.pending != null && Transaction != Connection.pending)
+                throw new InvalidOperationException("Execute requires the command to have a transaction when the connection assigned to the command is in a pending local transaction.");
             int at;
             List<string> steps = JetSql.Translate(CommandText, Connection.sqlite, out at);
             for (int i = 0; i < at; i++) step(steps[i]);

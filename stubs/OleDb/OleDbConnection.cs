@@ -13,6 +13,7 @@ namespace System.Data.OleDb
     {
         internal SqliteConnection sqlite;
         internal ExcelBook excel;
+        internal OleDbTransaction pending;
 
         public OleDbConnection()
         {
@@ -46,6 +47,7 @@ namespace System.Data.OleDb
             excel?.Close();
             excel = null;
             if (sqlite == null) return;
+            pending = null;
             sqlite.Close();
             sqlite.Dispose();
             sqlite = null;
@@ -54,6 +56,11 @@ namespace System.Data.OleDb
         public void Dispose()
         {
             Close();
+        }
+
+        public OleDbTransaction BeginTransaction()
+        {
+            return pending = new OleDbTransaction(this);
         }
 
         /// <summary>The "Data Source" of the connection string; the provider, Jet and password options are ignored.</summary>
@@ -108,6 +115,36 @@ namespace System.Data.OleDb
                             dt.Rows.Add(null, null, t, r.GetString(1), null, null, Convert.ToInt64(r.GetValue(0)) + 1);
             }
             return dt;
+        }
+    }
+
+    /// <summary>SQLite's own transaction on the connection: every statement of the connection runs inside it, and each command
+    /// on the connection must be given it until Commit or Rollback.</summary>
+    public sealed class OleDbTransaction
+    {
+        private readonly OleDbConnection connection;
+
+        internal OleDbTransaction(OleDbConnection connection)
+        {
+            this.connection = connection;
+            run("begin");
+        }
+
+        public void Commit()
+        {
+            run("commit");
+            connection.pending = null;
+        }
+
+        public void Rollback()
+        {
+            run("rollback");
+            connection.pending = null;
+        }
+
+        private void run(string sql)
+        {
+            using (SqliteCommand c = new SqliteCommand(sql, connection.sqlite)) c.ExecuteNonQuery();
         }
     }
 
