@@ -188,6 +188,14 @@ namespace Tests
         }
 
         [Fact]
+        public void LastYearsEventOverADateRangeGetsThisYearsStartAndEnd()
+        {
+            put(rec("수학여행", "6학년", "20250520~20250522", "1", "이교사(1-1)", "2025"));
+            Assert.Equal("1개 행사를 추가했습니다.", Ui.Answering(DialogResult.OK, () => part().load_lastyear_mhangsa(true)).Last());
+            Assert.Contains("レ수학여행レレ6학년レ20260520~20260522レ행사レレレ1レ" + me + "レレレレレ2026レ20260520レ20260522レレ", events("2026").Single());
+        }
+
+        [Fact]
         public void MonthPlanPutsThePrintedEventsOnTheirDays()
         {
             put(rec("운동회", "전학년", "20260506,20260507", "1", me), rec("학부모상담", "전학년", "20260512", "0", me), rec("개교기념일", "", "20260501", "1", "박교사(1-1)"));

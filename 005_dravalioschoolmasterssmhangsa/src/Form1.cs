@@ -876,7 +876,10 @@ namespace dravalio.schoolmaster.ss_mhangsa
                 // Keeps the month and day and replaces the year from yundo. With hakyundo "2012",
                 // "20110315" becomes "20120315" and "20110120" becomes "20130120". Every
                 // comma-separated date must have at least 6 characters.
-                res = res + yundo(s.Substring(4, 2)) + s.Substring(4) + ",";
+                string part = "";
+                foreach (string t in s.Split('~'))
+                    part = part + yundo(t.Substring(4, 2)) + t.Substring(4) + "~";
+                res = res + part.TrimEnd('~') + ",";
             }
             return res.TrimEnd(',');
         }
