@@ -839,9 +839,16 @@ namespace dravalio.schoolmaster.edjindo2_form2
             }
             int new_max_row_csy = dataGridView1.RowCount;
             int ilksatir = dataGridView1.SelectedCells[0].RowIndex;
+            foreach (System.Windows.Forms.DataGridViewCell cell in dataGridView1.SelectedCells)
+            {
+                if (cell.RowIndex < ilksatir)
+                {
+                    ilksatir = cell.RowIndex;
+                }
+            }
             int sonsatir = dataGridView1.Rows.Count;
             int bossa = 0;
-            // bossa counts the unmarked rows from the first selected cell's row to the end. Only
+            // bossa counts the unmarked rows from the top selected row to the end. Only
             // these rows can receive pasted values.
             for (int j = ilksatir; j < sonsatir; j++)
             {
