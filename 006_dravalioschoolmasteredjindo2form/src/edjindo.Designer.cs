@@ -650,8 +650,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 {
                     if (dataGridView1[j, i].Selected)
                     {
-                        k = i;
-                        break;
+                        return i;
                     }
                 }
             }
