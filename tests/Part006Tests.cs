@@ -249,5 +249,15 @@ namespace Tests
             print.Dispose();
             f.Dispose();
         }
+
+        [Fact]
+        public void ASaveThatFailsPartwayKeepsTheStoredRows()
+        {
+            edjindo f = open();
+            grid(f)["Column17", 1].Value = "x";
+            Assert.ThrowsAny<System.Exception>(() => Ui.Call(f, "save_db"));
+            Assert.Equal(new[] { "1/학급 세우기", "2/부서 정하기" }, lessons("sj1.mdb"));
+            f.Dispose();
+        }
     }
 }

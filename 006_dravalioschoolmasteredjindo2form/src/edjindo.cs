@@ -40,7 +40,10 @@ namespace dravalio.schoolmaster.edjindo2_form2
             // The whole subject table is cleared and rebuilt from the grid, so sno is renumbered
             // from 1 in grid order on every save. A row left out of the loop below is lost from
             // this table.
-            cmd = new OleDbCommand("delete from " + selected_subj, Conn);
+            OleDbTransaction tr = Conn.BeginTransaction();
+            try
+            {
+            cmd = new OleDbCommand("delete from " + selected_subj, Conn, tr);
             cmd.ExecuteNonQuery();
             
             int ii;
@@ -64,7 +67,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                        jdg["Column55", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + sgno_conv(jdg["Column_sgno", ii].FormattedValue.ToString()).Replace("'", "''") + "', " + ee + ", " +
                        "'" + jdg["Column5", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column6", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column_ayoung", ii].FormattedValue.ToString().Replace("'", "''") + "', " +
                        "'" + jdg["Column_sp1", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column_sp2", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column_sp3", ii].FormattedValue.ToString().Replace("'", "''") + "', '" +
-                       jdg["Column_h", ii].FormattedValue.ToString().Replace("'", "''") + "')", Conn);
+                       jdg["Column_h", ii].FormattedValue.ToString().Replace("'", "''") + "')", Conn, tr);
                     cmd.ExecuteNonQuery();                    
                     // ss goes up only for inserted rows, so sno stays gap-free even when "1" rows
                     // sit between them.
@@ -73,10 +76,17 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 else
                 {
                     cmd = new OleDbCommand("update 행 set scs ='" + jdg["Column5", ii].FormattedValue.ToString().Replace("'", "''") + "', sct = '" + jdg["Column6", ii].FormattedValue.ToString().Replace("'", "''") + "' " +
-                        "where sgno = '" + jdg["Column_sgno", ii].FormattedValue.ToString().Replace("'", "''") + "'", Conn);
+                        "where sgno = '" + jdg["Column_sgno", ii].FormattedValue.ToString().Replace("'", "''") + "'", Conn, tr);
                     cmd.ExecuteNonQuery();
                     save_hangsa_chasi = true;
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                tr.Rollback();
+                throw;
             }
             
             // For any table other than 창 the selected domain is saved through
