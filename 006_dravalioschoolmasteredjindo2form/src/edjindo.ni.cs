@@ -41,9 +41,9 @@ namespace dravalio.schoolmaster.edjindo2_form2
                     // past the stored count. i1 goes up even when a row is skipped, which keeps it
                     // lined up with the list.
                     string[] nnn = nn1[i1].Split('も');
-                    // Rows of fewer than 8 fields are skipped. The statement still reads nnn[8],
+                    // Rows of fewer than 9 fields are skipped. The statement reads nnn[8],
                     // so a row needs 9 fields for the insert to run.
-                    if (nnn.Length >= 8)
+                    if (nnn.Length >= 9)
                     {
                         // The insert leaves out sgt. It is only filled in by the update pass
                         // below, which runs over every row, the new ones included.
@@ -85,7 +85,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 // This update pass reads nnn[9] for sgt, so a row needs 10 fields to get through
                 // it.
                 string[] nnn = nn1[i].Split('も');
-                if (nnn.Length >= 8)
+                if (nnn.Length >= 10)
                 {
                     // Keys listed in jujaesno_1hak are not overwritten, which leaves those rows
                     // exactly as they are stored.
@@ -120,7 +120,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 for (int i = 0; i < nn; i++)
                 {
                     string[] nnn = nn2[i1].Split('も');
-                    if (nnn.Length >= 8)
+                    if (nnn.Length >= 9)
                     {
                         new OleDbCommand("insert into 창 (sno, sgs, sdan, ssub, scs, sct, sjun, stjun, sp_t, ayoung) values(" + n2.ToString() + ", '" + sgs + "', '" + fhwp(nnn[1], 50) + "', '" + fhwp(nnn[2], 50) + "', '" + fhwp(nnn[3], 50) + "', '" + fhwp(nnn[4], 50) + "', '" + fhwp(nnn[5], 50) + "', '" + fhwp(nnn[6], 50) + "', '" + fhwp(nnn[7], 50) + "', '" + fhwp(nnn[8], 20) + "')", DB1).ExecuteNonQuery();
                         if (radioButton_hak2.Checked)
@@ -151,7 +151,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                     break;
                 }
                 string[] nnn = nn2[i].Split('も');
-                if (nnn.Length >= 8)
+                if (nnn.Length >= 10)
                 {
                     if (this.jujaesno_2hak.Contains(this.snoh2[i]) == false)
                     {
