@@ -251,6 +251,19 @@ namespace Tests
         }
 
         [Fact]
+        public void WithDatesFixedARowWithoutAreaDoesNotShiftTheLaterAreasInYearTable()
+        {
+            Ui.Sql("sj1.mdb", "update 창 set sno = 3, sgno = '5' where sno = 2", "insert into 창 (sno, sgs, sdan, ssub, scs, sct, sgno, aweekt) values (2, '', '입학', '빈 영역', '1', '1', '4', '1')");
+            Ui.Sql("year_table.mdb", "insert into year_table (ano, adate, aday, achasi, ailsu, asubj, aweekt, anow) values (4, '3.2', '월', '3', '1', '창', '1', '4')");
+            edjindo f = open();
+            Ui.Field<CheckBox>(f, "checkBox_fixx").Checked = true;
+            select(f, "Column9", 2);
+            grid(f)["Column9", 2].Value = "진로활동";
+            Assert.Equal(new[] { "자/3", "자/4", "진/5" }, Ui.Rows("year_table.mdb", "select asubj, ano from year_table where ano in (3, 4, 5) order by ano"));
+            f.Dispose();
+        }
+
+        [Fact]
         public void ASaveThatFailsPartwayKeepsTheStoredRows()
         {
             edjindo f = open();

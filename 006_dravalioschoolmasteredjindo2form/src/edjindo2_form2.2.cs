@@ -988,9 +988,10 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 {
                     if (is_hjg(i) != "1")
                     {
-                        // Keeps only the first character of each area name. An empty cell throws
-                        // on [0] and is skipped, so values from later rows move up in arr.
-                        arr.Add(dataGridView1[1, i].FormattedValue.ToString()[0].ToString());
+                        // Keeps only the first character of each area name. An empty cell keeps
+                        // its position in arr with '자', the same value used when arr runs out.
+                        string yv = dataGridView1[1, i].FormattedValue.ToString();
+                        arr.Add(yv == "" ? "자" : yv[0].ToString());
                     }
                 }
                 catch
