@@ -468,9 +468,8 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// Returns the index in aa where the trailing run of characters from "(1234567890/)"
         /// begins, not counting the last character, which is the one that overflowed. Example: for
         /// "ab12/3" it checks '/', '2' and '1', stops at 'b' and returns 2, so "12/3" moves to the
-        /// next line together. The result is always at least 1. A one-character aa, or one made
-        /// only of set characters before its last one, drives the index below 0 and the indexer
-        /// throws.
+        /// next line together. When the run reaches the start of aa, the result is aa.Length - 1,
+        /// the plain break before the last character.
         /// </summary>
         public Int32 notgg_old(string aa)
         {
@@ -480,6 +479,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
             {
                 // The decrement comes before the test, so the last character is never examined.
                 return_int--;
+                if (return_int < 0) return aa.Length - 1;
 
             } while (slashh.Contains(aa[return_int].ToString()));
             return return_int + 1;
@@ -630,6 +630,8 @@ namespace dravalio.schoolmaster.g_siilsu_get
                     if(ss.Length > maxlength)
                     {
                         slicedd = ss.Substring(0, maxlength);
+                        int ampAt = slicedd.LastIndexOf('&');
+                        if (ampAt >= 0 && slicedd.IndexOf(';', ampAt) < 0) slicedd = slicedd.Substring(0, ampAt);
                     }
                     else
                     {
