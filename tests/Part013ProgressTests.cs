@@ -65,5 +65,16 @@ namespace Tests
             Assert.Superset(new HashSet<string> { "0_0\t1. 시", "3_0\t노래로", "6_0\t[4국05-01]", "2_0_0\t시 읽기", "2_0_1\t느낌", "5_0_0\t노래 부르기" }, new HashSet<string>(again));
             Assert.DoesNotContain("0_1\t2. 문단", again);
         }
+
+        [Fact]
+        public void AllSubjectsTableKeepsLessonNumbersInOrderAndTakesEventsWithoutOwnHours()
+        {
+            File.WriteAllText("orid.ini", "[subj]\n3=국,바\n");
+            Ui.Sql("sj1.mdb", "insert into 국 (sno, sdan, ssub, scs, sct, sgno, aweekt) values (3, '2. 문단', '문단 쓰기', '3', '2', '10', '2')",
+                "select * into 바 from 창 where 1 = 0", "insert into 행 (sno, subj, sub, sgno, aweekt, scs, sct, sp1) values (1, '바', '봄 소풍', '3', '1', '1', '1', '')");
+            string[] all = print("sjaos2", "1", "");
+            Assert.Contains("3_1\t2. 문단(2-3/2)", all);
+            Assert.Contains("4_0\t◈봄 소풍(1/1)", all);
+        }
     }
 }

@@ -9,6 +9,16 @@ namespace dravalio.schoolmaster.g_siilsu_get
 {
     public partial class Form1 : Form
 	{
+		private static int compare_sgno_keys(string a, string b)
+		{
+			int na, nb;
+			if (int.TryParse(a.Split('レ')[0], out na) && int.TryParse(b.Split('レ')[0], out nb) && na != nb)
+			{
+				return na.CompareTo(nb);
+			}
+			return Comparer<string>.Default.Compare(a, b);
+		}
+
 		private static OleDbCommand make_param_command(string sql, OleDbConnection conn, params string[] values)
 		{
 			OleDbCommand oleDbCommand = new OleDbCommand(sql, conn);
@@ -114,20 +124,19 @@ namespace dravalio.schoolmaster.g_siilsu_get
 					string text8 = oleDbDataReader[4].ToString();
 					string text9 = oleDbDataReader[5].ToString();
 					string text10 = oleDbDataReader[3].ToString();
-					// String.Split never returns null, so this test always passes for 바/슬/즐 and
-					// the value of column 6 is always split.
+					// For 바/슬/즐 the value of column 6 is used only when it holds a 'レ'
+					// separator.
 					if ((sub == "바" || sub == "슬" || sub == "즐") && oleDbDataReader[6].ToString().Split(new char[]
 					{
 						'レ'
-					}) != null)
+					}).Length > 1)
 					{
 						string[] array = oleDbDataReader[6].ToString().Split(new char[]
 						{
 							'レ'
 						});
-						// Column 6 must hold two parts joined by 'レ'; with no separator array[1]
-						// throws IndexOutOfRangeException, and the pair overrides scs/sct for
-						// these subjects.
+						// Column 6 holds two parts joined by 'レ', and the pair overrides scs/sct
+						// for these subjects.
 						text8 = array[0];
 						text9 = array[1];
 					}
@@ -159,10 +168,10 @@ namespace dravalio.schoolmaster.g_siilsu_get
 					}
 				}
 				oleDbDataReader.Close();
-				// Ordinal-culture string sort on "sgno레sdan레scs레sct" keys; the grouping below
+				// Sort on "sgno레sdan레scs레sct" keys; the grouping below
 				// needs rows of one title to be adjacent, which holds only while sgno orders them.
-				// Sgno compares as text, so "10" sorts before "9".
-				list3.Sort();
+				// Sgno compares as a number when both parse, so "9" sorts before "10".
+				list3.Sort(compare_sgno_keys);
 				indys = "";
 				list4 = new List<string>();
 				list5 = new List<string>();
