@@ -817,7 +817,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
                 {
                     for (int i = 0; i < nums[hak][1].Count; i++)
                     {
-                        if (val[hak][1][i] == "")
+                        if (month_week[hak][i] == "")
                             ints[hak].Add(i);
                     }
                 }
