@@ -80,5 +80,14 @@ namespace Tests
             Assert.Contains(sheet3, r => r.EndsWith("| 4 | 17 | 3.10(화) 현장체험학습"));
             Assert.Contains("합계 |  |  |  |  |  |  |  | 13 | 54 | ", sheet3);
         }
+
+        [Fact]
+        public void EventHoursInTheSecondSemesterFollowThatSemestersWeekdayHours()
+        {
+            Ui.Sql("sm_md.mdb", "update yuiltime set y3 = '4' where ayear = '3' and hakgi = '2'",
+                "insert into huhangsa (huno, sno, shmd, huchasi, huha, huyear, huweek, nayoung, yuil, y3) values (186, 7, '9.2', '0', '4', '3', '25', '과학의 날', '수', '1')");
+            List<string> sheet3 = rows(() => new sheet("3"), "수업일수및시수확인표_3학년");
+            Assert.Contains("2학기 계 |  |  |  |  |  |  |  | 4 | 15 | ", sheet3);
+        }
     }
 }

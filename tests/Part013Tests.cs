@@ -73,6 +73,20 @@ namespace Tests
         }
 
         [Fact]
+        public void HoursByWeekdayLeaveOutSundayRowsOfTheYearTimetable()
+        {
+            Ui.Sql("sm_md.mdb", "update basesmmd set basemd = '9.6' where abase = '7'");
+            Ui.Sql("year_table.mdb", "update year_table set ano = ano + 1 where ano > 20",
+                "insert into year_table (ano, adate, aday, achasi, ailsu, asubj, aweekt, anow) values (21, '3.8', '일', '0', '1', '국', '1', '21'), (32, '9.6', '일', '9', '1', '국', '25', '32')");
+            string[] one = print("ssiy", "1");
+            Assert.Contains("3_0\t2", one);
+            Assert.Contains("9_0\t4", one);
+            string[] two = print("ssiy", "2");
+            Assert.Contains("4_0\t2", two);
+            Assert.Contains("9_0\t2", two);
+        }
+
+        [Fact]
         public void TimetablesPutEachPeriodInItsDayAndEachRoomInItsSlot()
         {
             string[] year = print("ytime", "1");

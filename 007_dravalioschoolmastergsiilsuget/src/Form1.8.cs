@@ -287,9 +287,9 @@ namespace dravalio.schoolmaster.g_siilsu_get{
                         if (!scydanmd.Contains(mdnosisuh)) {
                             scyhunomd.Add(mdnosisuh);
                             int yuilindex = get_yuilidx(drh[2].ToString());
-                            // The semester is decided by comparing huno against the semester end
-                            // mdno: values below h1hakgiEnd are semester 1, all others semester 2.
-                            string hnogigan = get_hakgi_mdno(drh[3].ToString(), h1hakgiEnd);
+                            // The semester is decided by comparing huno against the semester split
+                            // mdno: values below psijk1 are semester 1, all others semester 2.
+                            string hnogigan = get_hakgi_mdno(drh[3].ToString(), int.Parse(psijk1));
                             string qw = "";
                             if (hnogigan == "1") {
                                 if (yuilindex < hansimal.Count) {
@@ -485,7 +485,9 @@ namespace dravalio.schoolmaster.g_siilsu_get{
 
                         // Any row marks the day as present, so a day with no counted rows prints
                         // "0" instead of an empty cell.
-                        wdn2[yuilindex] = "0";
+                        if (yuilindex < wdn2.Length) {
+                            wdn2[yuilindex] = "0";
+                        }
                     }
 
                     drmd2.Close();
@@ -537,7 +539,9 @@ namespace dravalio.schoolmaster.g_siilsu_get{
                             }
                         }
 
-                        wdn2[yuilindex] = "0";
+                        if (yuilindex < wdn2.Length) {
+                            wdn2[yuilindex] = "0";
+                        }
                     }
 
                     drmd2.Close();
