@@ -80,6 +80,20 @@ namespace Tests
         }
 
         [Fact]
+        public void NotSameBanKeepsTheEditedGroupWhenTheEditIsRefusedAndCancelled()
+        {
+            Program.make_db();
+            Ui.Sql("gipil.mdb", "insert into nosameban (nae, jj) values ('2-5-Lee,1-3-Kim', '1')");
+            add_notsamban_list f = open_notsamban("2-5-Lee,1-3-Kim");
+            Ui.Field<DataGridView>(f, "dataGridView2")[2, 1].Value = "";
+            Assert.Equal(new[] { "2번째 줄에 이름이 입력안되었습니다." }, Ui.Answering(DialogResult.Yes, () => Ui.Click(f, "button1_Click")));
+            Ui.Click(f, "button2_Click");
+            Assert.Equal(DialogResult.Cancel, f.DialogResult);
+            Assert.Equal(new[] { "2-5-Lee,1-3-Kim/1" }, Ui.Rows("gipil.mdb", "select nae, jj from nosameban"));
+            f.Dispose();
+        }
+
+        [Fact]
         public void NotSameBanNeedsTwoStudentsAndWholeRows()
         {
             Program.make_db();

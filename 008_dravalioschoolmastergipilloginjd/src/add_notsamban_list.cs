@@ -94,20 +94,6 @@ namespace dravalio.schoolmaster.gipillogin_jd
 
         private void button1_Click(object sender, EventArgs e)
         {
-            // Removes the record being edited. It matches on jj and on the exact stored text held
-            // in Editnae.
-            if ( editnae != "")
-            {
-                string jj = "1";
-                OleDbConnection con = new OleDbConnection(ConStr);
-                con.Open();
-                OleDbCommand dCmd = new OleDbCommand("delete from nosameban " +
-                    "where jj = ? and nae = ?", con);
-                dCmd.Parameters.AddWithValue("@jj", jj);
-                dCmd.Parameters.AddWithValue("@nae", editnae);
-                dCmd.ExecuteNonQuery();
-                con.Close();
-            }
             if (add_list())
             {
                 DialogResult = DialogResult.OK;
@@ -217,6 +203,17 @@ namespace dravalio.schoolmaster.gipillogin_jd
 
             OleDbConnection con = new OleDbConnection(ConStr);
             con.Open();
+            // Removes the record being edited. It matches on jj and on the exact stored text held
+            // in Editnae.
+            if (editnae != "")
+            {
+                string jj = "1";
+                OleDbCommand dCmd = new OleDbCommand("delete from nosameban " +
+                    "where jj = ? and nae = ?", con);
+                dCmd.Parameters.AddWithValue("@jj", jj);
+                dCmd.Parameters.AddWithValue("@nae", editnae);
+                dCmd.ExecuteNonQuery();
+            }
             OleDbCommand cmd = new OleDbCommand("insert into nosameban(nae, jj) " +
                 "values(?, '1')", con);
             // Stored in grid order.
