@@ -216,10 +216,10 @@ namespace dravalio.schoolmaster.gosisupun
                 int num3 = int.Parse(b1);
                 int num4 = int.Parse(b2);
                 int num5 = num3 + num4;
-                // Only n1 is scaled, but the total n1+n2 is kept. With n1=34, n2=34, b1=3, b2=1
-                // the first part is 34*3/4 = 25 (integer division cuts 25.5 down), and the second
-                // is 68-25 = 43.
-                int num6 = (num * num3) / num5;
+                // The total n1+n2 is split by b1:b2 and kept. With n1=34, n2=34, b1=3, b2=1
+                // the first part is 68*3/4 = 51 (integer division cuts any fraction down), and the
+                // second is 68-51 = 17.
+                int num6 = ((num + num2) * num3) / num5;
                 int num7 = (num + num2) - num6;
                 return new string[] { num6.ToString(), num7.ToString() };
             }
