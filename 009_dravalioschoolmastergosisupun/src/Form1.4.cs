@@ -184,7 +184,10 @@ namespace dravalio.schoolmaster.gosisupun
 
 
                 //기존 테이블 삭제
-                OleDbCommand Comm = new OleDbCommand("drop table " + toname + ", " + toname2, Conn_smmd);
+                OleDbCommand Comm = new OleDbCommand("drop table " + toname, Conn_smmd);
+                Comm.ExecuteNonQuery();
+
+                Comm = new OleDbCommand("drop table " + toname2, Conn_smmd);
                 Comm.ExecuteNonQuery();
 
                 Comm = new OleDbCommand("select * into " + toname + " from " + fromname + " in '.\\lastyear\\gsisup.mdb'", Conn_smmd);
