@@ -204,7 +204,8 @@ namespace dravalio.schoolmaster.gosisupun
                     }
                 }
 
-                OleDbConnection Conng = new OleDbConnection(ConStr);
+                using (OleDbConnection Conng = new OleDbConnection(ConStr))
+                {
                 Conng.Open();
                 // Each pair is re-split and saved before the next one. If a later pair throws, the
                 // earlier pairs stay rewritten and saved, and the method returns false.
@@ -225,6 +226,7 @@ namespace dravalio.schoolmaster.gosisupun
                     }
                 }
                 Conng.Close();
+                }
                 return true;
             }
             catch { }
