@@ -78,5 +78,42 @@ namespace Tests
             new jundam(1).save_jindo_excel_jundam_old(class32, 2);
             Assert.Equal(new[] { "Colors/색 말하기" }, sheet(@".\excel\sampexl.xls", "학습내용자료"));
         }
+
+        [Fact]
+        public void UnitsBeyondTheTimetableAreLeftOutAndTheLastRowKeepsItsOwnUnit()
+        {
+            Ui.Sql("sj1.mdb", "insert into [3영_2] (sno, sdan, ssub, scs, sct, sgs) values (3, 'Goodbye', '작별 인사', '1', '1', '10')");
+            string hwp = CalendarTests.write(() => new jundam(1).save_jindo_nal_hml_jundam(class32, 1), "hwp/전담교과지도계획_1학기.hwp");
+            Assert.Contains("이름 말하기", hwp);
+            Assert.DoesNotContain("Goodbye", hwp);
+
+            new jundam(1).save_jindo_excel_jundam(class32, 1);
+            Assert.Equal(new[] { "Hello/인사 나누기", "◈현장체험학습/견학", "Hello/이름 말하기" }, sheet("excel/sampexl.xlsx", "empty0"));
+        }
+
+        [Fact]
+        public void ExcelExportsPutAnEventAfterTheLastUnitAtTheEnd()
+        {
+            // each semester gets one more lesson than it has units, and an event after it
+            Ui.Sql("year_table.mdb", "insert into year_table (ano, adate, aday, achasi, ailsu, asubj, aweekt) values (4, '3.16', '월', '1', '1', '영-32', '3')",
+                "insert into year_table (ano, adate, aday, achasi, ailsu, asubj, aweekt) values (61, '9.8', '화', '3', '1', '영-32', '22')");
+            Ui.Sql("sm_md.mdb", "insert into sm_md (mdno, amd, atweek, ay) values (6, '3.19', '3', '목')",
+                "insert into sm_md (mdno, amd, atweek, ay) values (101, '9.15', '23', '화')",
+                "insert into hangsasubj (ano, mdno, ahname, ahsubjcon, ahmd, ahsubj, huyear) values (3191, 6, '학예회', '발표', '3.19', '영어', '3')",
+                "insert into hangsasubj (ano, mdno, ahname, ahsubjcon, ahmd, ahsubj, huyear) values (9151, 101, '체육대회', '응원', '9.15', '영어', '3')",
+                "insert into hangsasubj_j (ano, mdno, ahname, ahsubjcon, ahmd, ahsubj, sp1) values (3191, 6, '학예회', '발표', '3.19', '영어', '3-2')",
+                "insert into hangsasubj_j (ano, mdno, ahname, ahsubjcon, ahmd, ahsubj, sp1) values (9151, 101, '체육대회', '응원', '9.15', '영어', '3-2')");
+
+            new jundam(1).save_jindo_excel_jundam_old(class32, 0);
+            Assert.Equal(new[] { "Hello/인사 나누기", "Hello/견학", "Hello/이름 말하기", "Hello/발표", "Colors/색 말하기", "Colors/응원" },
+                sheet(@".\excel\sampexl.xls", "학습내용자료"));
+            new jundam(1).save_jindo_excel_jundam12(class32, 0);
+            Assert.Equal(new[] { "Hello/인사 나누기", "◈현장체험학습/견학", "Hello/이름 말하기", "◈학예회/발표", "Colors/색 말하기", "◈체육대회/응원" },
+                sheet(@".\excel\sampexl.xls", "학습내용자료"));
+
+            new jundam(1).save_jindo_excel_jundam(class32, 0);
+            Assert.Equal(new[] { "Hello/인사 나누기", "◈현장체험학습/견학", "Hello/이름 말하기", "◈학예회/발표", "Colors/색 말하기", "◈체육대회/응원" },
+                sheet("excel/sampexl.xlsx", "empty0"));
+        }
     }
 }

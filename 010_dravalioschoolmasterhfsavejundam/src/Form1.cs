@@ -369,7 +369,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     // row loop reads only the first _oj.Count of each.
                     cha = _ss.Count - _oj.Count;
                     if (cha > 0)
-                        _ss.RemoveRange(_oj.Count - 1, cha);
+                        _ss.RemoveRange(_oj.Count, cha);
                     int numnum = 1;
                     // The sentinel marks "no row seen yet". It must not be a value that aweekt can
                     // hold, or the first row would be counted as part of a run.
@@ -708,7 +708,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     }
                     cha = _ss.Count - _oj.Count;
                     if (cha > 0)
-                        _ss.RemoveRange(_oj.Count - 1, cha);
+                        _ss.RemoveRange(_oj.Count, cha);
                     int numnum = 1;
                     string prev = "レ";
                     for (int kk = (_0s.Count - 1); kk >= 0; kk--)
@@ -1135,7 +1135,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                     cha = _ss.Count - _oj.Count;
                     if (cha > 0)
-                        _ss.RemoveRange(_oj.Count - 1, cha);
+                        _ss.RemoveRange(_oj.Count, cha);
 
                     // Adds one _j2 entry per row from ypone by week number. Each week must have
                     // exactly one row there. Zero or several rows would shift _j2 against the
@@ -1457,7 +1457,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     }
                     cha = _ss.Count - _oj.Count;
                     if (cha > 0)
-                        _ss.RemoveRange(_oj.Count - 1, cha);
+                        _ss.RemoveRange(_oj.Count, cha);
 
                     int numnum = 1;
                     string prev = "レ";
@@ -1838,27 +1838,28 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         {
                             // An event row takes the unit name of the row before it, so it is
                             // listed under that unit. At index 0, it copies the first unit.
-                            if (dd == 0)
-                                _ss.Insert(dd, _ss[dd]);
+                            int du = Math.Min(dd, _ss.Count);
+                            if (du == 0)
+                                _ss.Insert(du, _ss[du]);
                             else
-                                _ss.Insert(dd, _ss[dd - 1]);
-                            _hs.Insert(dd, _2s[jj2]);
+                                _ss.Insert(du, _ss[du - 1]);
+                            _hs.Insert(du, _2s[jj2]);
                             // Event rows count as one period and keep empty materials and notes.
-                            _bn.Insert(dd, "1");
-                            _10.Insert(dd, "∙");
+                            _bn.Insert(du, "1");
+                            _10.Insert(du, "∙");
                             _0s.Insert(dd, _4s[jj2]);
                             _oj.Insert(dd, _3s[jj2]);
                             _jo.Insert(dd, _5s[jj2]);
 
-                            _pa.Insert(dd, "");
-                            _ra.Insert(dd, "1");
-                            _gk.Insert(dd, "");
+                            _pa.Insert(du, "");
+                            _ra.Insert(du, "1");
+                            _gk.Insert(du, "");
                             jj2++;
                         }
 
                         int cha = _ss.Count - _oj.Count;
                         if (cha > 0)
-                            _ss.RemoveRange(_oj.Count - 1, cha);
+                            _ss.RemoveRange(_oj.Count, cha);
 
                         // The 출력순 order number restarts at 1 for each semester of each class.
                         n_num = 1;
@@ -1980,25 +1981,26 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         int jj2 = 0;
                         foreach (int dd in _ia)
                         {
-                            if (dd == 0)
-                                _ss.Insert(dd, _ss[dd]);
+                            int du = Math.Min(dd, _ss.Count);
+                            if (du == 0)
+                                _ss.Insert(du, _ss[du]);
                             else
-                                _ss.Insert(dd, _ss[dd - 1]);
-                            _hs.Insert(dd, _2s[jj2]);
-                            _bn.Insert(dd, "1");
-                            _10.Insert(dd, "∙");
+                                _ss.Insert(du, _ss[du - 1]);
+                            _hs.Insert(du, _2s[jj2]);
+                            _bn.Insert(du, "1");
+                            _10.Insert(du, "∙");
                             _0s.Insert(dd, _4s[jj2]);
                             _oj.Insert(dd, _3s[jj2]);
                             _jo.Insert(dd, _5s[jj2]);
 
-                            _pa.Insert(dd, "");
-                            _ra.Insert(dd, "1");
-                            _gk.Insert(dd, "");
+                            _pa.Insert(du, "");
+                            _ra.Insert(du, "1");
+                            _gk.Insert(du, "");
                             jj2++;
                         }
                         int cha = _ss.Count - _oj.Count;
                         if (cha > 0)
-                            _ss.RemoveRange(_oj.Count - 1, cha);
+                            _ss.RemoveRange(_oj.Count, cha);
 
                         n_num = 1;
 
@@ -2238,21 +2240,22 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         // complete.
                         foreach (int dd in _ia)
                         {
-                            _ss.Insert(dd, _1s[jj2]);
-                            _hs.Insert(dd, _2s[jj2]);
-                            _bn.Insert(dd, _6s[jj2]);
-                            _10.Insert(dd, _8s[jj2]);
-                            _gk.Insert(dd, _9s[jj2]);
-                            _pa.Insert(dd, _cs[jj2]);
+                            int du = Math.Min(dd, _ss.Count);
+                            _ss.Insert(du, _1s[jj2]);
+                            _hs.Insert(du, _2s[jj2]);
+                            _bn.Insert(du, _6s[jj2]);
+                            _10.Insert(du, _8s[jj2]);
+                            _gk.Insert(du, _9s[jj2]);
+                            _pa.Insert(du, _cs[jj2]);
                             _0s.Insert(dd, _4s[jj2]);
                             _oj.Insert(dd, _3s[jj2]);
                             _jo.Insert(dd, _5s[jj2]);
-                            _ra.Insert(dd, _7s[jj2]);
+                            _ra.Insert(du, _7s[jj2]);
                             jj2++;
                         }
                         int cha = _ss.Count - _oj.Count;
                         if (cha > 0)
-                            _ss.RemoveRange(_oj.Count - 1, cha);
+                            _ss.RemoveRange(_oj.Count, cha);
 
                         n_num = 1;
                         for (int kk = 0; kk < _ss.Count; kk++)
@@ -2382,21 +2385,22 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         int jj2 = 0;
                         foreach (int dd in _ia)
                         {
-                            _ss.Insert(dd, _1s[jj2]);
-                            _hs.Insert(dd, _2s[jj2]);
-                            _bn.Insert(dd, _6s[jj2]);
-                            _10.Insert(dd, _8s[jj2]);
-                            _gk.Insert(dd, _9s[jj2]);
-                            _pa.Insert(dd, _cs[jj2]);
+                            int du = Math.Min(dd, _ss.Count);
+                            _ss.Insert(du, _1s[jj2]);
+                            _hs.Insert(du, _2s[jj2]);
+                            _bn.Insert(du, _6s[jj2]);
+                            _10.Insert(du, _8s[jj2]);
+                            _gk.Insert(du, _9s[jj2]);
+                            _pa.Insert(du, _cs[jj2]);
                             _0s.Insert(dd, _4s[jj2]);
                             _oj.Insert(dd, _3s[jj2]);
                             _jo.Insert(dd, _5s[jj2]);
-                            _ra.Insert(dd, _7s[jj2]);
+                            _ra.Insert(du, _7s[jj2]);
                             jj2++;
                         }
                         int cha = _ss.Count - _oj.Count;
                         if (cha > 0)
-                            _ss.RemoveRange(_oj.Count - 1, cha);
+                            _ss.RemoveRange(_oj.Count, cha);
 
                         n_num = 1;
 
@@ -2634,21 +2638,22 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         int jj2 = 0;
                         foreach (int dd in _ia)
                         {
-                            _ss.Insert(dd, _1s[jj2]);
-                            _hs.Insert(dd, _2s[jj2]);
-                            _bn.Insert(dd, _6s[jj2]);
-                            _10.Insert(dd, _8s[jj2]);
-                            _gk.Insert(dd, _9s[jj2]);
-                            _pa.Insert(dd, _cs[jj2]);
+                            int du = Math.Min(dd, _ss.Count);
+                            _ss.Insert(du, _1s[jj2]);
+                            _hs.Insert(du, _2s[jj2]);
+                            _bn.Insert(du, _6s[jj2]);
+                            _10.Insert(du, _8s[jj2]);
+                            _gk.Insert(du, _9s[jj2]);
+                            _pa.Insert(du, _cs[jj2]);
                             _0s.Insert(dd, _4s[jj2]);
                             _oj.Insert(dd, _3s[jj2]);
                             _jo.Insert(dd, _5s[jj2]);
-                            _ra.Insert(dd, _7s[jj2]);
+                            _ra.Insert(du, _7s[jj2]);
                             jj2++;
                         }
                         int cha = _ss.Count - _oj.Count;
                         if (cha > 0)
-                            _ss.RemoveRange(_oj.Count - 1, cha);
+                            _ss.RemoveRange(_oj.Count, cha);
 
                         n_num = 1;
                         for (int kk = 0; kk < _ss.Count; kk++)
@@ -2780,21 +2785,22 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         int jj2 = 0;
                         foreach (int dd in _ia)
                         {
-                            _ss.Insert(dd, _1s[jj2]);
-                            _hs.Insert(dd, _2s[jj2]);
-                            _bn.Insert(dd, _6s[jj2]);
-                            _10.Insert(dd, _8s[jj2]);
-                            _gk.Insert(dd, _9s[jj2]);
-                            _pa.Insert(dd, _cs[jj2]);
+                            int du = Math.Min(dd, _ss.Count);
+                            _ss.Insert(du, _1s[jj2]);
+                            _hs.Insert(du, _2s[jj2]);
+                            _bn.Insert(du, _6s[jj2]);
+                            _10.Insert(du, _8s[jj2]);
+                            _gk.Insert(du, _9s[jj2]);
+                            _pa.Insert(du, _cs[jj2]);
                             _0s.Insert(dd, _4s[jj2]);
                             _oj.Insert(dd, _3s[jj2]);
                             _jo.Insert(dd, _5s[jj2]);
-                            _ra.Insert(dd, _7s[jj2]);
+                            _ra.Insert(du, _7s[jj2]);
                             jj2++;
                         }
                         int cha = _ss.Count - _oj.Count;
                         if (cha > 0)
-                            _ss.RemoveRange(_oj.Count - 1, cha);
+                            _ss.RemoveRange(_oj.Count, cha);
 
                         // Order numbers restart for the semester-2 rows of this class.
                         n_num = 1;
