@@ -76,5 +76,15 @@ namespace Tests
             Assert.Contains("3_1\t2. 문단(2-3/2)", all);
             Assert.Contains("4_0\t◈봄 소풍(1/1)", all);
         }
+
+        [Fact]
+        public void TenWeekTermPrintsItsTotalRowOnTheLastPageOnly()
+        {
+            for (int w = 3; w <= 10; w++)
+                Ui.Sql("sm_md.mdb", "insert into ypone (pm, pw, pd) values ('4', " + w + ", '4." + w + "~4." + w + "')",
+                    "insert into sm_md_haksa (mdno, amd, ay, bcolor, atweek) values (" + (20 + w) + ", '4." + w + "', '월', '1', '" + w + "')");
+            string[] pages = print("sjj4", "1", "");
+            Assert.Single(pages, l => l == "$$2\t1학기 계");
+        }
     }
 }

@@ -112,7 +112,7 @@ namespace dravalio.schoolmaster.simple_hy
                         // of the week that starts the next page, so i<=4 means the page just
                         // written was the first one.
                         if( i<=4 ) opt="0";
-                        else if( i==s1t[0].Count-2 ) opt = "1";
+                        else if( i==s1t[0].Count ) opt = "1";
                         // The page file is named by its sequence number inside the merge folder.
                         // Numbering starts at 10 so that every name has the same number of digits
                         // for the merge step.
@@ -163,7 +163,7 @@ namespace dravalio.schoolmaster.simple_hy
                     {
                         string opt="";
                         if( i<=4 ) opt="0";
-                        else if( i==s1t[1].Count-2 ) opt = "1";
+                        else if( i==s1t[1].Count ) opt = "1";
                         p_sjjindo_allsubj_week(syear, "2", sublist2_list, weekm_list, weekt_list, bigo_list, gigan_list, opt, gt1_st2, nusisu, hap_dirname + "\\" + start_page_num.ToString(), Conn_sj, Conn_sm, Conn_y);
                         start_page_num++;
                         weekm_list.Clear();
