@@ -309,7 +309,7 @@ namespace dravalio.schoolmaster.simple_hy
                                     {
                                         {
                                             axHwpCtrl.Run("TableCellBlockExtendAbs");
-                                            for (int j = 0; j < r + 1; j++)
+                                            for (int j = 0; j < r; j++)
                                             {
                                                 axHwpCtrl.Run("TableLowerCell");
                                             }
