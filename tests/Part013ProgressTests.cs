@@ -86,5 +86,13 @@ namespace Tests
             string[] pages = print("sjj4", "1", "");
             Assert.Single(pages, l => l == "$$2\t1학기 계");
         }
+
+        [Fact]
+        public void RestructuringTotalCountsEveryLineOfTheFirstRow()
+        {
+            Ui.Sql("sj1.mdb", "update 국cc set nae2 = '노래 부르기' || char(13, 10) || '율동' where idx = 0");
+            File.AppendAllText("hdb2/sj_jaegu1", "▣ 합계");
+            Assert.Contains("▣ 재구성 적용 차시: 국(3)", print("vsj_jaegu1", "1", "", "국"));
+        }
     }
 }

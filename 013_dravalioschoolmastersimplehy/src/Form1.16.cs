@@ -1098,7 +1098,7 @@ namespace dravalio.schoolmaster.simple_hy
                     if (kind == -1)
                     {
                         ksubj.Add(onec[1]);
-                        ksubj_cnt.Add(1);
+                        ksubj_cnt.Add(tt);
                     }
                     else
                     {
