@@ -277,13 +277,13 @@ namespace dravalio.schoolmaster.simple_hy
             get_yid_dbfile_name_by_pjj("", "", true, g, out templatefile, out templatefile_file, out title2);
             if (templatefile == "")
             {
-                // Fallback when no template is registered. g.DrawString throws when g is null,
-                // which is the edit-mode case.
+                // Fallback when no template is registered. The progress text is drawn only when g
+                // is set, so edit mode skips it.
                 templatefile = "$ggg"; templatefile_file = "btimetj"; title2 = savefilenameonly= title;
 
                 progressBar1.Value = 0; panel_progress.Visible = true;
                 title2 = "《 " + title2 + " 》양식을 작성하고 있습니다.";
-                g.DrawString(title2, this.Font, System.Drawing.Brushes.Black, 5, 8);
+                if (g != null) g.DrawString(title2, this.Font, System.Drawing.Brushes.Black, 5, 8);
             }
 
             // A title containing "전담" selects the teacher-template variant and anything else
