@@ -707,7 +707,7 @@ namespace dravalio.schoolmaster.simple_hy
                     daekey.Add("비고");
                     dae.Add(idic[1]);
                     j_jjnn.Add(
-                        arr[1] + "も" + arr[3] + "も" + arr[4] + "も" + arr[11] + "も" + arr[12] + "も"
+                        arr[2] + "も" + arr[3] + "も" + arr[4] + "も" + arr[11] + "も" + arr[12] + "も"
                         + idic[0]);
                 }
 
