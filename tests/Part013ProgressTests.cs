@@ -94,5 +94,16 @@ namespace Tests
             File.AppendAllText("hdb2/sj_jaegu1", "▣ 합계");
             Assert.Contains("▣ 재구성 적용 차시: 국(3)", print("vsj_jaegu1", "1", "", "국"));
         }
+
+        [Fact]
+        public void MaterialsListKeepsEachSubjectsActivitiesOfAUnitNameThatAnotherSubjectAlsoHas()
+        {
+            foreach (string sj in new[] { "sj1.mdb", "sj2.mdb" })
+                Ui.Sql(sj, "insert into 국 (sno, sdan, ssub, sjun) values (5, '정리', '되돌아보기', '공책')", "insert into 수 (sno, sdan, ssub, sjun) values (5, '정리', '되돌아보기', '')",
+                    "insert into 행 (sno, subj, sdan, nae, sjun, sgno) values (1, '수', '정리', '수 놀이', '수 카드', '1')");
+
+            string[] both = print("vsjjun", "0", "", "국", "수");
+            Assert.Equal(2, System.Array.FindAll(both, l => l.EndsWith("\t수 카드")).Length);
+        }
     }
 }

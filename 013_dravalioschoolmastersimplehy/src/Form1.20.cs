@@ -136,12 +136,12 @@ namespace dravalio.schoolmaster.simple_hy
 							}
 						}
 						// Only one-letter subjects have rows in 행. list3 makes sure each unit runs
-						// this per-unit lookup once per subject list, so a unit with many rows in
+						// this per-unit lookup once per subject, so a unit with many rows in
 						// its subject table does not repeat the query.
-						bool flag10 = text3.Length == 1 && !list3.Contains(text5);
+						bool flag10 = text3.Length == 1 && !list3.Contains(text3 + "レ" + text5);
 						if (flag10)
 						{
-							list3.Add(text5);
+							list3.Add(text3 + "レ" + text5);
 							// Apostrophes are doubled before they go into the SQL literal. The
 							// table name spliced into the FROM clause above gets no such
 							// treatment.
@@ -231,10 +231,10 @@ namespace dravalio.schoolmaster.simple_hy
 							if (flag18)
 							{
 								string text10 = oleDbDataReader[0].ToString();
-								bool flag19 = !list3.Contains(text10);
+								bool flag19 = !list3.Contains(text3 + "レ" + text10);
 								if (flag19)
 								{
-									list3.Add(text10);
+									list3.Add(text3 + "レ" + text10);
 									string continue_nae3 = Class1.get_continue_nae(oleDbDataReader[1].ToString());
 									string item3 = string.Concat(new string[]
 									{
@@ -309,10 +309,10 @@ namespace dravalio.schoolmaster.simple_hy
 								}));
 							}
 						}
-						bool flag25 = text3.Length == 1 && !list4.Contains(text12);
+						bool flag25 = text3.Length == 1 && !list4.Contains(text3 + "レ" + text12);
 						if (flag25)
 						{
-							list4.Add(text12);
+							list4.Add(text3 + "レ" + text12);
 							string text14 = "Select nae, sjun From 행 where subj = '" + text3.Replace("'", "''") + "' and sdan = '" + text12.Replace("'", "''") + "' order by sgno";
 							bool flag26 = text3 == "창";
 							if (flag26)
@@ -394,10 +394,10 @@ namespace dravalio.schoolmaster.simple_hy
 							if (flag33)
 							{
 								string text17 = oleDbDataReader3[0].ToString();
-								bool flag34 = !list4.Contains(text17);
+								bool flag34 = !list4.Contains(text3 + "レ" + text17);
 								if (flag34)
 								{
-									list4.Add(text17);
+									list4.Add(text3 + "レ" + text17);
 									string continue_nae6 = Class1.get_continue_nae(oleDbDataReader3[1].ToString());
 									string item6 = string.Concat(new string[]
 									{
