@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -63,6 +64,18 @@ namespace Tests
                 "insert into 수학 (sno, ahak, sdan, anae, ayung, asigim, asigiw, ayu, sungchi) values (2, '2', '1. 분수', '분수', '수와 연산', '9', '2', '관찰', '')");
 
             Assert.Equal(new[] { "2. 곱셈/곱셈 풀기/수와 연산/3월 3주/지필/4수01-03", "1. 시/낭송/문학/4월 2주/구술/4국05-01" }, print("suhp3s", "1", 7));
+        }
+
+        [Fact]
+        public void ShortAssessmentScheduleCountsEachSubjectUnderItsOwnColumn()
+        {
+            File.WriteAllText("orid.ini", "[subjlong]\n3=창체,국어\n");
+            foreach (string t in new[] { "창체", "국어", "A", "B" }) Ui.Sql("suh_s.mdb", "create table " + t + " as select * from ex where 0");
+            Ui.Sql("suh_s.mdb", "insert into 국어 (sno, ahak, sdan, anae, asigim, asigiw, aweekt) values (1, '1', '1. 시', '낭송', '3', '1', '1'), (2, '1', '2. 글', '쓰기', '3', '2', '2')",
+                "insert into 창체 (sno, ahak, sdan, anae, asigim, asigiw, aweekt) values (1, '1', '자율', '토의', '3', '1', '1')");
+
+            new dravalio.schoolmaster.simple_hy.Form1("suhplan", "3") { Pjj_arg_hakgi = "1", Edit_savefilename = "hwp/suhplan.hwp" }.do_print();
+            Assert.Superset(new HashSet<string> { "##2_0\t국어", "##2_1\t창체", "$$_0\t2", "$$_1\t1" }, new HashSet<string>(File.ReadAllLines("hwp/suhplan.hwp")));
         }
     }
 }

@@ -193,14 +193,9 @@ namespace dravalio.schoolmaster.simple_hy {
             if (aflag) { headers.Add("A"); }
             if (bflag) { headers.Add("B"); }
             List<int> alldunums = new List<int>();
-            for (int i = 0; i < subjlist.Count; i++) {
-                // Counts for 창체, A and B are kept only when rows of that kind came back. This
-                // mirrors which of these headers were added on lines 163 to 165.
-                if (subjlist[i] == "창체") { if (cflag) { alldunums.Add(suhcounts[i]); } }
-                else if (subjlist[i] == "A") { if (aflag) { alldunums.Add(suhcounts[i]); } }
-                else if (subjlist[i] == "B") { if (bflag) { alldunums.Add(suhcounts[i]); } }
-                else { alldunums.Add(suhcounts[i]); }
-            }
+            // The counts follow the header columns, so 창체, A and B come after the ini subjects
+            // and only when rows of that kind came back.
+            foreach (string hd in headers) { alldunums.Add(suhcounts[subjlist.IndexOf(hd)]); }
             string temphd = "월も주";
             foreach (string temp in headers) { temphd += "も" + temp; }
             List<string> fieldlist = new List<string>();
@@ -230,7 +225,7 @@ namespace dravalio.schoolmaster.simple_hy {
             else { headernames.Add("○학년"); headers_get.Add(inicls.IniControl.getIni(".\\usd.ini", "login", "ayear") + "학년"); headernames.Add("○반"); headers_get.Add(inicls.IniControl.getIni(".\\usd.ini", "login", "aban") + "반"); }
             headernames.Add("○-○-○"); headers_get.Add(get_suhdan());
             string subj_header = "▣ " + hakgi + "학기 문항수: ";
-            for (int i = 0; i < headers.Count; i++) { subj_header += headers[i] + "(" + suhcounts[i].ToString() + "), "; }
+            for (int i = 0; i < headers.Count; i++) { subj_header += headers[i] + "(" + suhcounts[subjlist.IndexOf(headers[i])].ToString() + "), "; }
             // Removes the trailing ", " left by the loop above.
             subj_header = subj_header.TrimEnd().TrimEnd(new[] { ',' });
             List<string> tokens = new List<string>();
