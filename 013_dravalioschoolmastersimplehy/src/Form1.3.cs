@@ -130,7 +130,7 @@ namespace dravalio.schoolmaster.simple_hy
 
                 #region -- 여백내에 딱 맞는지 재검사. 기존 계산으로는 한쪽 여백을 벗어나기도 한다.
 
-                int[] datt = get_table_height(jgiho, axHwpCtrl);
+                int[] datt = get_table_height(jgiho2, axHwpCtrl);
                 int tablentn = datt[0];
                 // Rounding each cell separately can leave the table a few units off the target.
                 // This is that gap: the requested height plus the top and bottom margin, minus the
