@@ -12,7 +12,7 @@ namespace dravalio.schoolmaster.simple_hy
         /// <summary>
         /// Fits a table into the page. It counts the table's columns, then grows the rows of one
         /// column step by step for as many as the page allows without changing the page count. Any
-        /// exception returns false, including a field-list entry shorter than three characters.
+        /// exception returns false.
         /// </summary>
         public bool paste_clipboard_adjustwidth(string savefile, string hwpfile, string gfile, AxHwpCtrl axHwpCtrl)
         {
@@ -65,7 +65,7 @@ namespace dravalio.schoolmaster.simple_hy
                     {
                         // Only entries from get_fieldlist are scanned. The characters after the
                         // "#$5" prefix name the column to stretch.
-                        if (s.Substring(0, 3) == "#$5")
+                        if (s.StartsWith("#$5", StringComparison.Ordinal))
                         {
                             tt2 = s.Substring(3);
                             break;
