@@ -126,7 +126,7 @@ namespace dravalio.schoolmaster.simple_hy
                         axHwpCtrl.SetCurFieldName(filedname);
                         axHwpCtrl.PutFieldText(filedname, (hnae_y[i] - hnae[i]).ToString());
                     }
-                    axHwpCtrl1.MoveToField("$$0_0_1");
+                    axHwpCtrl.MoveToField("$$0_0_1");
                     head3 = "$$1y";
                     for (int i = 0; i < hnae_y.Count; i++)
                     {
