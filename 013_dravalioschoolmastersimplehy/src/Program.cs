@@ -185,7 +185,7 @@ namespace dravalio.schoolmaster.simple_hy
                     {
                         foreach (String jo2 in jo.Split('&'))
                         {
-                            hset_v.Add(jo2);
+                            if (jo2.Length >= 3) hset_v.Add(jo2);
                         }
                     }
                 }
@@ -264,9 +264,6 @@ namespace dravalio.schoolmaster.simple_hy
 
                 foreach (String jo in hset_v)
                 {
-                    // A setting piece shorter than three characters would make Substring throw
-                    // here, and the outer catch would then turn the whole fill into a false
-                    // result.
                     if (jo.Substring(0, 3) == "#$4")
                     {
                         hset_4 = jo.Substring(3);
