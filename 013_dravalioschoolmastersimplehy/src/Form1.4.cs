@@ -374,7 +374,7 @@ namespace dravalio.schoolmaster.simple_hy
                         {
                             foreach (string st2 in st.Split('&'))
                             {
-                                arr_fieldlist.Add(st2);
+                                if (st2.Length >= 3) arr_fieldlist.Add(st2);
                             }
                         }
                     }
