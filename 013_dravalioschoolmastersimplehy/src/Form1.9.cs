@@ -210,7 +210,7 @@ namespace dravalio.schoolmaster.simple_hy
 
                         foreach (string kth2 in groups)
                         {
-                            fieldcomlist.Add(kth2);
+                            if (kth2.Length >= 3) fieldcomlist.Add(kth2);
                         }
                     }
                 }
