@@ -278,7 +278,7 @@ namespace dravalio.schoolmaster.simple_hy {
                 foreach (string s in axHwpCtrl.GetFieldList().Split((char)0x02)) {
                     if (s.Length > 3 && s.Substring(0, 2) == "#$") {
                         foreach (string s2 in s.Split('&')) {
-                            tfieldlist.Add(s2);
+                            if (s2.Length >= 3) tfieldlist.Add(s2);
                         }
                     }
                 }
