@@ -328,14 +328,14 @@ namespace dravalio.schoolmaster.simple_hy
 
                 foreach (string ss in a_fieldlist)
                 {
-                    // Names of length 3 or less are skipped, so the Substring(0, 3) calls in the
-                    // later scans cannot fail on these names.
+                    // Names of length 3 or less, and '&' pieces shorter than 3, are skipped, so the
+                    // Substring(0, 3) calls in the later scans cannot fail on these names.
                     if (ss.Length > 3 && ss.Substring(0, 2) == "#$")
                     {
 
                         foreach (string tkfield in ss.Split('&'))
                         {
-                            arr_field_list.Add(tkfield);
+                            if (tkfield.Length >= 3) arr_field_list.Add(tkfield);
                         }
 
                     }
