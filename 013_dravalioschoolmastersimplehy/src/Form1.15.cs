@@ -146,7 +146,7 @@ namespace dravalio.schoolmaster.simple_hy
                     {
                         foreach (string ss2 in ss.Split('&'))
                         {
-                            fname.Add(ss2);
+                            if (ss2.Length >= 3) fname.Add(ss2);
                         }
 
                     }
