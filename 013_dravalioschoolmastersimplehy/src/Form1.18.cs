@@ -182,7 +182,7 @@ namespace dravalio.schoolmaster.simple_hy
                     {
                         foreach (string sv in val.Split('&'))
                         {
-                            field_list.Add(sv);
+                            if (sv.Length >= 3) field_list.Add(sv);
                         }
                     }
                 }
