@@ -205,7 +205,7 @@ namespace dravalio.schoolmaster.simple_hy
 					{
 						foreach (string fi2 in field.Split((char)38))
 						{
-							hash.Add(fi2);
+							if (fi2.Length >= 3) hash.Add(fi2);
 						}
 					}
 				}
