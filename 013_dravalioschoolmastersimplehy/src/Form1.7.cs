@@ -57,7 +57,7 @@ namespace dravalio.schoolmaster.simple_hy
 						for (int k = 0; k < array2.Length; k++)
 						{
 							string item = array2[k];
-							list.Add(item);
+							if (item.Length >= 3) list.Add(item);
 						}
 					}
 				}
@@ -189,7 +189,7 @@ namespace dravalio.schoolmaster.simple_hy
 					{
 						if (num6 < 2 && array4[list2[0]] == "")
 						{
-							axHwpCtrl1.MoveToField(text4);
+							axHwpCtrl.MoveToField(text4);
 							axHwpCtrl.Run("DeleteLine");
 						}
 						else
@@ -216,7 +216,7 @@ namespace dravalio.schoolmaster.simple_hy
 							{
 								if (num6 < 2 && array4[num7] == "")
 								{
-									axHwpCtrl1.MoveToField(text4);
+									axHwpCtrl.MoveToField(text4);
 									axHwpCtrl.Run("DeleteLine");
 								}
 								else
@@ -226,13 +226,13 @@ namespace dravalio.schoolmaster.simple_hy
 							}
 							else if (num6 < 2)
 							{
-								axHwpCtrl1.MoveToField(text4);
+								axHwpCtrl.MoveToField(text4);
 								axHwpCtrl.Run("DeleteLine");
 							}
 						}
 						else if (num6 < 2)
 						{
-							axHwpCtrl1.MoveToField(text4);
+							axHwpCtrl.MoveToField(text4);
 							axHwpCtrl.Run("DeleteLine");
 						}
 						if (num8 >= 2 && num8 <= 7)
