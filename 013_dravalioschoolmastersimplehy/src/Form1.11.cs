@@ -214,7 +214,7 @@ namespace dravalio.schoolmaster.simple_hy
                     {
                         foreach (string tmp_strmic in afd.Split('&'))
                         {
-                            allsedata.Add(tmp_strmic);
+                            if (tmp_strmic.Length >= 3) allsedata.Add(tmp_strmic);
                         }
                     }
                 }
