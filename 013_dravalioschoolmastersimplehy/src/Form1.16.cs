@@ -135,7 +135,7 @@ namespace dravalio.schoolmaster.simple_hy
                     {
                         foreach (string kogsick_thor2 in kogsick_thor.Split(new char[] { '&' }))
                         {
-                            kogpamsict_array.Add(kogsick_thor2);
+                            if (kogsick_thor2.Length >= 3) kogpamsict_array.Add(kogsick_thor2);
                         }
                     }
                 }
