@@ -56,9 +56,15 @@ namespace dravalio.schoolmaster.edjindo2_form
             //현재가 몇개 줄인지
             int all_ssno = dataGridView1.RowCount;
             int all_hjg_ssno = 0;
-            // Counts only ordinary rows (is_hjg empty) from the selected row down, since pastes
-            // write to no other rows. Needs a selected cell.
-            for (int a = dataGridView1.SelectedCells[0].RowIndex; a < dataGridView1.Rows.Count; a++)
+            int top_row = dataGridView1.SelectedCells[0].RowIndex;
+            foreach (DataGridViewCell cell in dataGridView1.SelectedCells)
+            {
+                if (cell.RowIndex < top_row)
+                    top_row = cell.RowIndex;
+            }
+            // Counts only ordinary rows (is_hjg empty) from the top selected row down, where the
+            // paste starts, since pastes write to no other rows. Needs a selected cell.
+            for (int a = top_row; a < dataGridView1.Rows.Count; a++)
             {
                 if (is_hjg(a) == "")
                     all_hjg_ssno++;
