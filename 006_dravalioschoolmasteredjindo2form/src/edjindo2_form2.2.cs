@@ -78,6 +78,15 @@ namespace dravalio.schoolmaster.edjindo2_form2
             }
 
             sb1.Append(t12 + t13 + t15);
+            string html = sb1.ToString();
+            int hs = (t1 + t2 + t3 + t4 + t5).Length;
+            int fs = System.Text.Encoding.UTF8.GetByteCount(html.Substring(0, html.IndexOf("<!--StartFragment-->", StringComparison.Ordinal) + "<!--StartFragment-->".Length));
+            int fe = System.Text.Encoding.UTF8.GetByteCount(html.Substring(0, html.IndexOf("<!--EndFragment-->", StringComparison.Ordinal)));
+            int he = System.Text.Encoding.UTF8.GetByteCount(html);
+            sb1.Replace(t2, "\r\nStartHTML:" + hs.ToString("D10"), 0, hs);
+            sb1.Replace(t3, "\r\nEndHTML:" + he.ToString("D10"), 0, hs);
+            sb1.Replace(t4, "\r\nStartFragment:" + fs.ToString("D10"), 0, hs);
+            sb1.Replace(t5, "\r\nEndFragment:" + fe.ToString("D10"), 0, hs);
             MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(sb1.ToString()));
             DataObject da = new DataObject();
             da.SetData(DataFormats.Html, ms);
