@@ -185,7 +185,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                     // skipped when sno runs 1, 2, 3 … in the order read. Table rows past the end
                     // of nn1 are left as they are, and nothing is deleted when the editor returns
                     // fewer rows.
-                    if (tarr.Length >= 9 && !jujaesno_1hak.Contains(cnt_tong.ToString()))
+                    if (tarr.Length >= 11 && !jujaesno_1hak.Contains(cnt_tong.ToString()))
                     {
                         OleDbCommand Commsj1w = new OleDbCommand("update " + selected_subj + " set ayoung ='" + fix_ty(tarr[0]) + "', sdan ='" + fhwp(tarr[1], 50) + "', ssub ='" + fhwp(tarr[2], 200) + "', scs ='" + fhwp(tarr[3], 5) + "', sct ='" + fhwp(tarr[4], 5) + "', sgs ='" + fhwp(tarr[5], 30) + "', sgt ='" + fhwp(tarr[6], 30) + "', sjun ='" + fhwp(tarr[7], 1000) + "', stjun ='" + fhwp(tarr[8], 200) + "', sp_t ='" + fhwp(tarr[9], 100) + "', sp3 ='" + fhwp(tarr[10], 1000) + "' where sno = " + cnt_tong.ToString(), Connsj1);
                         Commsj1w.ExecuteNonQuery();
@@ -269,7 +269,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 {
                     cnt1 += 1;
                     string[] tarr = nn1[i].Split('も');
-                    if (tarr.Length >= 8 && !jujaesno_1hak.Contains(cnt1.ToString()))
+                    if (tarr.Length >= 10 && !jujaesno_1hak.Contains(cnt1.ToString()))
                     {
                         if (isjundam_chng_an())
                         {
@@ -314,7 +314,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 {
                     cnt_tong += 1;
                     string[] tarr = nn2[i].Split('も');
-                    if (tarr.Length >= 9 && !jujaesno_2hak.Contains(cnt_tong.ToString()))
+                    if (tarr.Length >= 11 && !jujaesno_2hak.Contains(cnt_tong.ToString()))
                     {
                         OleDbCommand Commsj2w = new OleDbCommand("update " + selected_subj + " set ayoung ='" + fix_ty(tarr[0]) + "', sdan ='" + fhwp(tarr[1], 50) + "', ssub ='" + fhwp(tarr[2], 200) + "', scs ='" + fhwp(tarr[3], 5) + "', sct ='" + fhwp(tarr[4], 5) + "', sgs ='" + fhwp(tarr[5], 30) + "', sgt ='" + fhwp(tarr[6], 30) + "', sjun ='" + fhwp(tarr[7], 1000) + "', stjun ='" + fhwp(tarr[8], 200) + "', sp_t ='" + fhwp(tarr[9], 100) + "', sp3 ='" + fhwp(tarr[10], 1000) + "' where sno = " + cnt_tong.ToString(), Connsj2);
                         Commsj2w.ExecuteNonQuery();
@@ -393,7 +393,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 {
                     cnt1 += 1;
                     string[] tarr = nn2[i].Split('も');
-                    if (tarr.Length >= 8 && !jujaesno_2hak.Contains(cnt1.ToString()))
+                    if (tarr.Length >= 10 && !jujaesno_2hak.Contains(cnt1.ToString()))
                     {
                         if (isjundam_chng_an())
                         {
