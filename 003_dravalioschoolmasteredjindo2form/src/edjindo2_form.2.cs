@@ -958,9 +958,10 @@ namespace dravalio.schoolmaster.edjindo2_form {
             loat_week_gigan();
 
             if (isjundam) {
-                // In specialist mode the grade is the fourth character of the combo text, so that
-                // text needs at least four characters.
-                ayear = comboBox1.Text[3].ToString();
+                // In specialist mode the grade is the fourth character of the combo text; a shorter
+                // text (창체) keeps the grade.
+                if (comboBox1.Text.Length > 3)
+                    ayear = comboBox1.Text[3].ToString();
                 selected_subj = get_jundam_st(comboBox1.Text);
                 날짜교시옮기기ToolStripMenuItem.Visible = button9.Visible = false;
             }
@@ -986,7 +987,8 @@ namespace dravalio.schoolmaster.edjindo2_form {
                                 comboBox1.SelectedIndex = a1;
                             }
                         }
-                        ayear = comboBox1.Text[3].ToString();
+                        if (comboBox1.Text.Length > 3)
+                            ayear = comboBox1.Text[3].ToString();
                         selected_subj = get_jundam_st(comboBox1.Text);
                         stokk = true;
                         load_data();

@@ -292,7 +292,8 @@ namespace dravalio.schoolmaster.edjindo2_form {
         if (ayear == "0") {
           // In jundam mode with no grade yet, the grade is the fourth character of the combo text.
           // The gumjung ini is then reloaded for it.
-          ayear = comboBox1.Text[3].ToString();
+          if (comboBox1.Text.Length > 3)
+            ayear = comboBox1.Text[3].ToString();
           gumjungfull = inicls.IniControl.getIni(".\\smm.ini", "gumjung", "subj");
           set_hak_gumjunjong();
         }
