@@ -105,5 +105,13 @@ namespace Tests
             string[] both = print("vsjjun", "0", "", "국", "수");
             Assert.Equal(2, System.Array.FindAll(both, l => l.EndsWith("\t수 카드")).Length);
         }
+
+        [Fact]
+        public void AllSubjectsTableKeepsActivityLessonNumbersInOrder()
+        {
+            File.WriteAllText("orid.ini", "[subj]\n3=창\n");
+            Ui.Sql("sj1.mdb", "insert into 창 (sno, sgs, sdan, ssub, scs, sct, sgno, aweekt) values (1, '자율활동', '적응활동', '반 세우기', '1', '2', '9', '1'), (2, '자율활동', '적응활동', '규칙 정하기', '2', '2', '10', '1')");
+            Assert.Contains("3_0\t[자]적응활동(1-2/2)", print("sjaos2", "1", ""));
+        }
     }
 }

@@ -394,7 +394,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
 					}
 				}
 				oleDbDataReader.Close();
-				list6.Sort();
+				list6.Sort(compare_sgno_keys);
 				// Same grouping as above, but each line is prefixed "[x]" with the area's first
 				// character, e.g. "[자]".
 				string indys = "";
