@@ -72,7 +72,8 @@ namespace Tests
             run("alter table 창y alter column sjun memo");
             Assert.ThrowsAny<Exception>(() => run("alter table 창y alter column nothere memo"));
 
-            run("drop table 창y, 창");
+            run("drop table 창y");
+            run("drop table 창");
             Assert.Equal(0, con.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" }).Rows.Count);
             Assert.ThrowsAny<Exception>(() => run("drop table 창"));
         }

@@ -38,14 +38,6 @@ namespace System.Data.OleDb
             s = Regex.Replace(s, @"'(?:[^']|'')*'|""[^""]*""|\[[^\]]*\]|(?<![\w.])\d+(?![eE][-+]?\d)[^\W\d]\w*",
                 x => "'\"[".IndexOf(x.Value[0]) >= 0 ? x.Value : "[" + x.Value + "]");
 
-            // drop table a, b
-            if ((m = Regex.Match(s, @"^drop\s+table\s+(.+,.+)$", I)).Success)
-            {
-                foreach (string t in m.Groups[1].Value.Split(',')) steps.Add("drop table " + t.Trim());
-                main = steps.Count - 1;
-                return steps;
-            }
-
             // alter table t alter column c type: SQLite keeps any value in any column, so only the column must exist
             if ((m = Regex.Match(s, @"^alter\s+table\s+(\S+)\s+alter\s+column\s+(\S+)", I)).Success)
                 s = "select " + m.Groups[2].Value + " from " + m.Groups[1].Value + " where 0";
