@@ -25,7 +25,7 @@ namespace dravalio.schoolmaster.gosisupun
             if (f.ShowDialog() == DialogResult.Yes)
             {
                 Cursor.Current = Cursors.WaitCursor;
-                string str = "";
+                string sisu = "";
                 OleDbConnection connection = new OleDbConnection(ConStr);
                 connection.Open();
                 OleDbCommand gijunCommand = new OleDbCommand("update gect set gijun1=? where hakgi = '1' ", connection);
@@ -33,20 +33,20 @@ namespace dravalio.schoolmaster.gosisupun
                 gijunCommand.ExecuteNonQuery();
                 // Brackets are stripped because the name is wrapped in [ ] below. Combo text
                 // "[ab]" reads column "gab".
-                string cmdText = "g" + comboBox1.Text.Replace("]", "").Replace("[", "");
-                OleDbCommand command = new OleDbCommand("Select [" + cmdText + "] From " + aayear + " order by gnum ", connection);
+                string column = "g" + comboBox1.Text.Replace("]", "").Replace("[", "");
+                OleDbCommand command = new OleDbCommand("Select [" + column + "] From " + aayear + " order by gnum ", connection);
                 OleDbDataReader reader = command.ExecuteReader();
-                int num = 0;
+                int row = 0;
                 while (reader.Read())
                 {
-                    str = reader[0].ToString();
-                    tbarr[num].AccessibleName = str;
-                    tbarr[num].Text = str;
-                    // num is incremented before the update. The nth row read is written to gnum n
+                    sisu = reader[0].ToString();
+                    tbarr[row].AccessibleName = sisu;
+                    tbarr[row].Text = sisu;
+                    // row is incremented before the update. The nth row read is written to gnum n
                     // and shown in tbarr[n-1]. This pairing holds only if gnum runs 1,2,3,...
                     // without gaps and the row count does not exceed tbarr.
-                    num++;
-                    new OleDbCommand("update " + aayear + " set gsisuin = " + str + " where gnum = " + num.ToString() + " ", connection).ExecuteNonQuery();
+                    row++;
+                    new OleDbCommand("update " + aayear + " set gsisuin = " + sisu + " where gnum = " + row.ToString() + " ", connection).ExecuteNonQuery();
                 }
                 reader.Close();
                 connection.Close();
@@ -104,18 +104,18 @@ namespace dravalio.schoolmaster.gosisupun
         {
             OleDbConnection connection = new OleDbConnection(ConStr);
             connection.Open();
-            string cmdText = "gsisup7";
-            string str2 = "gsisup" + ayearr;
+            string from_table = "gsisup7";
+            string to_table = "gsisup" + ayearr;
             // SELECT INTO creates its target table, so the old table is dropped first. The new
             // table does not carry the primary key, so it is added back on gnum.
-            new OleDbCommand("drop table " + str2, connection).ExecuteNonQuery();
-            new OleDbCommand("select * into " + str2 + " from " + cmdText, connection).ExecuteNonQuery();
-            new OleDbCommand("alter table " + str2 + " add primary key(gnum)", connection).ExecuteNonQuery();
-            str2 = "changche_d" + ayearr;
-            cmdText = str2 + "b";
-            new OleDbCommand("drop table " + str2, connection).ExecuteNonQuery();
+            new OleDbCommand("drop table " + to_table, connection).ExecuteNonQuery();
+            new OleDbCommand("select * into " + to_table + " from " + from_table, connection).ExecuteNonQuery();
+            new OleDbCommand("alter table " + to_table + " add primary key(gnum)", connection).ExecuteNonQuery();
+            to_table = "changche_d" + ayearr;
+            from_table = to_table + "b";
+            new OleDbCommand("drop table " + to_table, connection).ExecuteNonQuery();
             // changche_d<year> is rebuilt from its "b" copy, which is never written here.
-            new OleDbCommand("select * into " + str2 + " from " + cmdText, connection).ExecuteNonQuery();
+            new OleDbCommand("select * into " + to_table + " from " + from_table, connection).ExecuteNonQuery();
             // Only this overload also resets nn to '0' in the AA and BB rows of hakja<year>.
             new OleDbCommand("update hakja" + ayearr + " set nn = '0' where jj in ('AA', 'BB')", connection).ExecuteNonQuery();
             connection.Close();
@@ -136,65 +136,65 @@ namespace dravalio.schoolmaster.gosisupun
             connection.Open();
             if ((b1 == "") || (b2 == ""))
             {
-                string cmdText = "gsisup7";
-                string str2 = "gsisup" + ayearr;
-                new OleDbCommand("drop table " + str2, connection).ExecuteNonQuery();
-                new OleDbCommand("select * into " + str2 + " from " + cmdText, connection).ExecuteNonQuery();
-                new OleDbCommand("alter table " + str2 + " add primary key(gnum)", connection).ExecuteNonQuery();
-                str2 = "changche_d" + ayearr;
-                cmdText = str2 + "b";
-                new OleDbCommand("drop table " + str2, connection).ExecuteNonQuery();
-                new OleDbCommand("select * into " + str2 + " from " + cmdText, connection).ExecuteNonQuery();
+                string from_table = "gsisup7";
+                string to_table = "gsisup" + ayearr;
+                new OleDbCommand("drop table " + to_table, connection).ExecuteNonQuery();
+                new OleDbCommand("select * into " + to_table + " from " + from_table, connection).ExecuteNonQuery();
+                new OleDbCommand("alter table " + to_table + " add primary key(gnum)", connection).ExecuteNonQuery();
+                to_table = "changche_d" + ayearr;
+                from_table = to_table + "b";
+                new OleDbCommand("drop table " + to_table, connection).ExecuteNonQuery();
+                new OleDbCommand("select * into " + to_table + " from " + from_table, connection).ExecuteNonQuery();
             }
             else
             {
                 // Short subject names in the ini list are expanded to the long forms compared
                 // against gsub.
-                foreach (string str4 in IniControl.getIni(".\\orid.ini", "subjlong", ayearr).Replace("바생", "바른생활").Replace("슬생", "슬기로운생활").Replace("즐생", "즐거운생활").Split(new char[] { ',' }))
+                foreach (string subj in IniControl.getIni(".\\orid.ini", "subjlong", ayearr).Replace("바생", "바른생활").Replace("슬생", "슬기로운생활").Replace("즐생", "즐거운생활").Split(new char[] { ',' }))
                 {
-                    string str5 = "";
-                    string str6 = "";
-                    string str7 = "";
-                    string str8 = "";
+                    string sisu1 = "";
+                    string sisu2 = "";
+                    string gnum1 = "";
+                    string gnum2 = "";
                     OleDbCommand command = new OleDbCommand("Select g17주, gnum From gsisup" + ayearr + " Where gsub = ? and gyear = ? and ghakgi = '1'", connection);
-                    command.Parameters.AddWithValue("@gsub", str4);
+                    command.Parameters.AddWithValue("@gsub", subj);
                     command.Parameters.AddWithValue("@gyear", ayearr);
                     OleDbDataReader reader = command.ExecuteReader();
                     // If several rows match, the last one wins. If none matches, the value and
                     // gnum stay empty.
                     while (reader.Read())
                     {
-                        str5 = reader[0].ToString();
-                        str7 = reader[1].ToString();
+                        sisu1 = reader[0].ToString();
+                        gnum1 = reader[1].ToString();
                     }
                     reader.Close();
                     command = new OleDbCommand("Select g17주, gnum From gsisup" + ayearr + " Where gsub = ? and gyear = ? and ghakgi = '2'", connection);
-                    command.Parameters.AddWithValue("@gsub", str4);
+                    command.Parameters.AddWithValue("@gsub", subj);
                     command.Parameters.AddWithValue("@gyear", ayearr);
                     reader = command.ExecuteReader();
                     while (reader.Read())
                     {
-                        str6 = reader[0].ToString();
-                        str8 = reader[1].ToString();
+                        sisu2 = reader[0].ToString();
+                        gnum2 = reader[1].ToString();
                     }
                     reader.Close();
-                    string[] strArray = this.get_biyul(str5, str6, b1, b2);
-                    new OleDbCommand("update gsisup" + ayearr + " set gsisuin = " + strArray[0] + " where gnum = " + str7, connection).ExecuteNonQuery();
-                    new OleDbCommand("update gsisup" + ayearr + " set gsisuin = " + strArray[1] + " where gnum = " + str8, connection).ExecuteNonQuery();
+                    string[] sisu12 = this.get_biyul(sisu1, sisu2, b1, b2);
+                    new OleDbCommand("update gsisup" + ayearr + " set gsisuin = " + sisu12[0] + " where gnum = " + gnum1, connection).ExecuteNonQuery();
+                    new OleDbCommand("update gsisup" + ayearr + " set gsisuin = " + sisu12[1] + " where gnum = " + gnum2, connection).ExecuteNonQuery();
                 }
-                OleDbCommand command2 = new OleDbCommand("Select y1, y2, y3, y4, sno From changche_d" + ayearr, connection);
-                OleDbDataReader changcheReader = command2.ExecuteReader();
+                OleDbCommand changche_command = new OleDbCommand("Select y1, y2, y3, y4, sno From changche_d" + ayearr, connection);
+                OleDbDataReader changcheReader = changche_command.ExecuteReader();
                 while (changcheReader.Read())
                 {
-                    string n = changcheReader[0].ToString();
-                    string num2 = changcheReader[1].ToString();
-                    string num3 = changcheReader[2].ToString();
-                    string num4 = changcheReader[3].ToString();
-                    string str10 = changcheReader[4].ToString();
+                    string y1 = changcheReader[0].ToString();
+                    string y2 = changcheReader[1].ToString();
+                    string y3 = changcheReader[2].ToString();
+                    string y4 = changcheReader[3].ToString();
+                    string sno = changcheReader[4].ToString();
                     // y1/y2 and y3/y4 form two separate pairs, each split by b1:b2 on its own.
-                    string[] strArray2 = this.get_biyul(n, num2, b1, b2);
-                    string[] strArray3 = this.get_biyul(num3, num4, b1, b2);
-                    new OleDbCommand("update changche_d" + ayearr + " set y1 = " + strArray2[0] + ", y2 = " + strArray2[1] + ", y3 = " + strArray3[0] + ", y4 = " + strArray3[1] + " where sno = " + str10, connection).ExecuteNonQuery();
+                    string[] y12 = this.get_biyul(y1, y2, b1, b2);
+                    string[] y34 = this.get_biyul(y3, y4, b1, b2);
+                    new OleDbCommand("update changche_d" + ayearr + " set y1 = " + y12[0] + ", y2 = " + y12[1] + ", y3 = " + y34[0] + ", y4 = " + y34[1] + " where sno = " + sno, connection).ExecuteNonQuery();
                 }
                 changcheReader.Close();
             }
@@ -211,17 +211,17 @@ namespace dravalio.schoolmaster.gosisupun
             // empty, non-numeric or overflowing text, and b1+b2 == 0 (division by zero).
             try
             {
-                int num = int.Parse(n1);
-                int num2 = int.Parse(n2);
-                int num3 = int.Parse(b1);
-                int num4 = int.Parse(b2);
-                int num5 = num3 + num4;
+                int sisu1 = int.Parse(n1);
+                int sisu2 = int.Parse(n2);
+                int ratio1 = int.Parse(b1);
+                int ratio2 = int.Parse(b2);
+                int ratio_sum = ratio1 + ratio2;
                 // The total n1+n2 is split by b1:b2 and kept. With n1=34, n2=34, b1=3, b2=1
                 // the first part is 68*3/4 = 51 (integer division cuts any fraction down), and the
                 // second is 68-51 = 17.
-                int num6 = ((num + num2) * num3) / num5;
-                int num7 = (num + num2) - num6;
-                return new string[] { num6.ToString(), num7.ToString() };
+                int part1 = ((sisu1 + sisu2) * ratio1) / ratio_sum;
+                int part2 = (sisu1 + sisu2) - part1;
+                return new string[] { part1.ToString(), part2.ToString() };
             }
             catch
             {
@@ -267,18 +267,18 @@ namespace dravalio.schoolmaster.gosisupun
             }
             else
             {
-                bool flag = false;
+                bool off_standard = false;
                 foreach (Label label in junggam)
                 {
                     // A red or blue background marks hours outside the national standard, as the
                     // prompt text states.
                     if ((label.BackColor == Color.Red) || (label.BackColor == Color.Blue))
                     {
-                        flag = true;
+                        off_standard = true;
                         break;
                     }
                 }
-                if (flag)
+                if (off_standard)
                 {
                     kjuclass.Form1 form = new kjuclass.Form1(2, true, "교육부기준을 벗어난 시수가 있습니다.\r\n배경색이 빨강색이나 파란색인 곳의 시수를 수정해야합니다.\r\n창을 닫을까요?", "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.Center)
                     {
@@ -308,10 +308,10 @@ namespace dravalio.schoolmaster.gosisupun
                 }
                 else
                 {
-                    int num = this.get_subj_total_sisu_check();
-                    if (num > 0)
+                    int subj_short = this.get_subj_total_sisu_check();
+                    if (subj_short > 0)
                     {
-                        kjuclass.Form1 form2 = new kjuclass.Form1(2, true, "교과군 총 편성시수가 " + num.ToString() + "시간 부족합니다.\r\n교과군에서 " + num.ToString() + "시간을 늘려야 합니다..\r\n창을 닫을까요?", "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.Center)
+                        kjuclass.Form1 form = new kjuclass.Form1(2, true, "교과군 총 편성시수가 " + subj_short.ToString() + "시간 부족합니다.\r\n교과군에서 " + subj_short.ToString() + "시간을 늘려야 합니다..\r\n창을 닫을까요?", "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.Center)
                         {
                             kju_margin_x = 20,
                             kju_image_view = true,
@@ -321,28 +321,28 @@ namespace dravalio.schoolmaster.gosisupun
                             kju_Parent_size = base.Size,
                             kju_X_move = -10
                         };
-                        DialogResult result2 = form2.ShowDialog();
-                        if (result2 != DialogResult.Yes)
+                        DialogResult result = form.ShowDialog();
+                        if (result != DialogResult.Yes)
                         {
-                            if (result2 == DialogResult.No)
+                            if (result == DialogResult.No)
                             {
                                 e.Cancel = true;
                                 return;
                             }
-                            if (result2 == DialogResult.Cancel)
+                            if (result == DialogResult.Cancel)
                             {
                                 e.Cancel = true;
                                 return;
                             }
                         }
-                        form2.Dispose();
+                        form.Dispose();
                     }
                     else
                     {
-                        int num2 = this.get_changche_totalsisu_check();
-                        if (num2 > 0)
+                        int changche_short = this.get_changche_totalsisu_check();
+                        if (changche_short > 0)
                         {
-                            kjuclass.Form1 form3 = new kjuclass.Form1(2, true, "창체 총 편성시수가 " + num2.ToString() + "시간 부족합니다.\r\n(자,동,봉,진)에서 " + num2.ToString() + "시간을 늘려야 합니다..\r\n창을 닫을까요?", "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.Center)
+                            kjuclass.Form1 form = new kjuclass.Form1(2, true, "창체 총 편성시수가 " + changche_short.ToString() + "시간 부족합니다.\r\n(자,동,봉,진)에서 " + changche_short.ToString() + "시간을 늘려야 합니다..\r\n창을 닫을까요?", "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.Center)
                             {
                                 kju_margin_x = 20,
                                 kju_image_view = true,
@@ -352,21 +352,21 @@ namespace dravalio.schoolmaster.gosisupun
                                 kju_Parent_size = base.Size,
                                 kju_X_move = -10
                             };
-                            DialogResult result3 = form3.ShowDialog();
-                            if (result3 != DialogResult.Yes)
+                            DialogResult result = form.ShowDialog();
+                            if (result != DialogResult.Yes)
                             {
-                                if (result3 == DialogResult.No)
+                                if (result == DialogResult.No)
                                 {
                                     e.Cancel = true;
                                     return;
                                 }
-                                if (result3 == DialogResult.Cancel)
+                                if (result == DialogResult.Cancel)
                                 {
                                     e.Cancel = true;
                                     return;
                                 }
                             }
-                            form3.Dispose();
+                            form.Dispose();
                         }
                     }
                 }
@@ -464,7 +464,7 @@ namespace dravalio.schoolmaster.gosisupun
 
         private void save_all_sisu(OleDbConnection Conng)
         {
-            List<string> list = new List<string>(50);
+            List<string> gt_list = new List<string>(50);
             string cmdText = "Select gt From " + aayear + " Where gyear in ('1', '2')";
             // Any ayear outside 3-6 uses the grade 1-2 rows.
             if ((ayear == "3") || (ayear == "4"))
@@ -479,112 +479,112 @@ namespace dravalio.schoolmaster.gosisupun
             OleDbDataReader reader = command.ExecuteReader();
             while (reader.Read())
             {
-                list.Add(reader[0].ToString());
+                gt_list.Add(reader[0].ToString());
             }
             reader.Close();
             // All gt values are read and the reader is closed before any update runs on the same
             // connection.
-            foreach (string str2 in list)
+            foreach (string gt in gt_list)
             {
                 // gt is one leading character followed by a 1-based box number. A gt with 12 after
                 // its first character maps to tbarr[11].
-                int index = int.Parse(str2.Substring(1)) - 1;
+                int index = int.Parse(gt.Substring(1)) - 1;
                 // Leading zeros are dropped, so "007" is written as 7. A blank or all-zero box is
                 // written as 0.
-                string str3 = tbarr[index].Text.TrimStart(new char[] { '0' });
-                if (str3 == "")
+                string sisu = tbarr[index].Text.TrimStart(new char[] { '0' });
+                if (sisu == "")
                 {
-                    str3 = "0";
+                    sisu = "0";
                 }
-                new OleDbCommand("update " + aayear + " set gsisuin = " + str3 + " where gt = '" + str2 + "'", Conng).ExecuteNonQuery();
+                new OleDbCommand("update " + aayear + " set gsisuin = " + sisu + " where gt = '" + gt + "'", Conng).ExecuteNonQuery();
             }
             if (changcheyoungyuk_punsung)
             {
-                List<string> list2 = new List<string>();
-                List<string> list3 = new List<string>();
-                List<TextBox> list4 = new List<TextBox>(20);
-                string[] strArray = new string[] { "자율", "동아리", "봉사", "진로", "안전" };
-                foreach (string str4 in strArray)
+                List<string> areas = new List<string>();
+                List<string> columns = new List<string>();
+                List<TextBox> boxes = new List<TextBox>(20);
+                string[] area_names = new string[] { "자율", "동아리", "봉사", "진로", "안전" };
+                foreach (string area in area_names)
                 {
-                    // list2 repeats each area four times and list3 cycles y1..y4. Entry m
+                    // areas repeats each area four times and columns cycles y1..y4. Entry m
                     // therefore updates area m/4 in column y(m%4+1). For m=5 that is 동아리 and y2,
                     // which for grades 1-2 is tb_cy122.
                     for (int j = 0; j < 4; j++)
                     {
-                        list2.Add(str4);
+                        areas.Add(area);
                     }
                     for (int k = 1; k < 5; k++)
                     {
-                        list3.Add("y" + k.ToString());
+                        columns.Add("y" + k.ToString());
                     }
                 }
                 if ((ayear == "1") || (ayear == "2"))
                 {
-                    list4.Add(tb_cy111);
-                    list4.Add(tb_cy112);
-                    list4.Add(tb_cy113);
-                    list4.Add(tb_cy114);
-                    list4.Add(tb_cy121);
-                    list4.Add(tb_cy122);
-                    list4.Add(tb_cy123);
-                    list4.Add(tb_cy124);
-                    list4.Add(tb_cy131);
-                    list4.Add(tb_cy132);
-                    list4.Add(tb_cy133);
-                    list4.Add(tb_cy134);
-                    list4.Add(tb_cy141);
-                    list4.Add(tb_cy142);
-                    list4.Add(tb_cy143);
-                    list4.Add(tb_cy144);
-                    list4.Add(tb_cy151);
-                    list4.Add(tb_cy152);
-                    list4.Add(tb_cy153);
-                    list4.Add(tb_cy154);
+                    boxes.Add(tb_cy111);
+                    boxes.Add(tb_cy112);
+                    boxes.Add(tb_cy113);
+                    boxes.Add(tb_cy114);
+                    boxes.Add(tb_cy121);
+                    boxes.Add(tb_cy122);
+                    boxes.Add(tb_cy123);
+                    boxes.Add(tb_cy124);
+                    boxes.Add(tb_cy131);
+                    boxes.Add(tb_cy132);
+                    boxes.Add(tb_cy133);
+                    boxes.Add(tb_cy134);
+                    boxes.Add(tb_cy141);
+                    boxes.Add(tb_cy142);
+                    boxes.Add(tb_cy143);
+                    boxes.Add(tb_cy144);
+                    boxes.Add(tb_cy151);
+                    boxes.Add(tb_cy152);
+                    boxes.Add(tb_cy153);
+                    boxes.Add(tb_cy154);
                 }
                 else if ((ayear == "3") || (ayear == "4"))
                 {
-                    list4.Add(tb_cy311);
-                    list4.Add(tb_cy312);
-                    list4.Add(tb_cy313);
-                    list4.Add(tb_cy314);
-                    list4.Add(tb_cy321);
-                    list4.Add(tb_cy322);
-                    list4.Add(tb_cy323);
-                    list4.Add(tb_cy324);
-                    list4.Add(tb_cy331);
-                    list4.Add(tb_cy332);
-                    list4.Add(tb_cy333);
-                    list4.Add(tb_cy334);
-                    list4.Add(tb_cy341);
-                    list4.Add(tb_cy342);
-                    list4.Add(tb_cy343);
-                    list4.Add(tb_cy344);
+                    boxes.Add(tb_cy311);
+                    boxes.Add(tb_cy312);
+                    boxes.Add(tb_cy313);
+                    boxes.Add(tb_cy314);
+                    boxes.Add(tb_cy321);
+                    boxes.Add(tb_cy322);
+                    boxes.Add(tb_cy323);
+                    boxes.Add(tb_cy324);
+                    boxes.Add(tb_cy331);
+                    boxes.Add(tb_cy332);
+                    boxes.Add(tb_cy333);
+                    boxes.Add(tb_cy334);
+                    boxes.Add(tb_cy341);
+                    boxes.Add(tb_cy342);
+                    boxes.Add(tb_cy343);
+                    boxes.Add(tb_cy344);
                 }
                 else if ((ayear == "5") || (ayear == "6"))
                 {
-                    list4.Add(tb_cy511);
-                    list4.Add(tb_cy512);
-                    list4.Add(tb_cy513);
-                    list4.Add(tb_cy514);
-                    list4.Add(tb_cy521);
-                    list4.Add(tb_cy522);
-                    list4.Add(tb_cy523);
-                    list4.Add(tb_cy524);
-                    list4.Add(tb_cy531);
-                    list4.Add(tb_cy532);
-                    list4.Add(tb_cy533);
-                    list4.Add(tb_cy534);
-                    list4.Add(tb_cy541);
-                    list4.Add(tb_cy542);
-                    list4.Add(tb_cy543);
-                    list4.Add(tb_cy544);
+                    boxes.Add(tb_cy511);
+                    boxes.Add(tb_cy512);
+                    boxes.Add(tb_cy513);
+                    boxes.Add(tb_cy514);
+                    boxes.Add(tb_cy521);
+                    boxes.Add(tb_cy522);
+                    boxes.Add(tb_cy523);
+                    boxes.Add(tb_cy524);
+                    boxes.Add(tb_cy531);
+                    boxes.Add(tb_cy532);
+                    boxes.Add(tb_cy533);
+                    boxes.Add(tb_cy534);
+                    boxes.Add(tb_cy541);
+                    boxes.Add(tb_cy542);
+                    boxes.Add(tb_cy543);
+                    boxes.Add(tb_cy544);
                 }
-                string str5 = "changche_d" + ayear;
+                string table = "changche_d" + ayear;
                 // Grades 1-2 supply 20 boxes and the other bands 16. The 안전 entries (16-19) are
                 // therefore written only for grades 1-2.
-                for (int m = 0; m < list4.Count; m++)
+                for (int m = 0; m < boxes.Count; m++)
                 {
-                    new OleDbCommand("update " + str5 + " set " + list3[m] + " = " + this.fix_num_value(list4[m].Text) + " where joung = '" + list2[m] + "'", Conng).ExecuteNonQuery();
+                    new OleDbCommand("update " + table + " set " + columns[m] + " = " + this.fix_num_value(boxes[m].Text) + " where joung = '" + areas[m] + "'", Conng).ExecuteNonQuery();
                 }
             }
             save_hakja_db("", Conng);
@@ -596,12 +596,12 @@ namespace dravalio.schoolmaster.gosisupun
         /// </summary>
         private string fix_num_value(string nn)
         {
-            string str = nn.Trim().TrimStart(new char[] { '0' });
-            if (str == "")
+            string trimmed = nn.Trim().TrimStart(new char[] { '0' });
+            if (trimmed == "")
             {
                 return "0";
             }
-            return str;
+            return trimmed;
         }
 
         /// <summary>
@@ -783,8 +783,8 @@ namespace dravalio.schoolmaster.gosisupun
                 // Registry errors are swallowed, so they never stop the window from closing.
                 try
                 {
-                    int width;
-                    int height;
+                    int x;
+                    int y;
                     RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegSetting, true);
                     if (key == null)
                     {
@@ -792,31 +792,31 @@ namespace dravalio.schoolmaster.gosisupun
                     }
                     try
                     {
-                        width = base.Location.X;
-                        height = base.Location.Y;
+                        x = base.Location.X;
+                        y = base.Location.Y;
                     }
                     catch
                     {
-                        width = 10;
-                        height = 10;
+                        x = 10;
+                        y = 10;
                     }
                     // A stored X above 1000, a Y above 600 or any negative value becomes 10.
                     // load_regi accepts up to 1200 and 800.
-                    if (width > 0x3e8)
+                    if (x > 1000)
                     {
-                        width = 10;
+                        x = 10;
                     }
-                    if (height > 600)
+                    if (y > 600)
                     {
-                        height = 10;
+                        y = 10;
                     }
-                    if ((width < 0) || (height < 0))
+                    if ((x < 0) || (y < 0))
                     {
-                        width = 10;
-                        height = 10;
+                        x = 10;
+                        y = 10;
                     }
-                    key.SetValue("positionX", width, Microsoft.Win32.RegistryValueKind.DWord);
-                    key.SetValue("positionY", height, Microsoft.Win32.RegistryValueKind.DWord);
+                    key.SetValue("positionX", x, Microsoft.Win32.RegistryValueKind.DWord);
+                    key.SetValue("positionY", y, Microsoft.Win32.RegistryValueKind.DWord);
                     key.SetValue("sizeX", base.Size.Width, Microsoft.Win32.RegistryValueKind.DWord);
                     key.SetValue("sizeY", base.Size.Height, Microsoft.Win32.RegistryValueKind.DWord);
                     if (base.WindowState == FormWindowState.Maximized)
@@ -844,31 +844,31 @@ namespace dravalio.schoolmaster.gosisupun
                 int height = Screen.PrimaryScreen.Bounds.Height;
                 try
                 {
-                    int num3 = 10;
-                    int num4 = 10;
+                    int x = 10;
+                    int y = 10;
                     // A missing value throws on ToString and skips the whole position block.
-                    string str = key.GetValue("positionX").ToString();
-                    string str2 = key.GetValue("positionY").ToString();
+                    string x_text = key.GetValue("positionX").ToString();
+                    string y_text = key.GetValue("positionY").ToString();
                     // Strings of five or more characters are ignored, and the default 10 is kept.
-                    if ((str.Length < 5) && (str2.Length < 5))
+                    if ((x_text.Length < 5) && (y_text.Length < 5))
                     {
-                        num3 = int.Parse(str);
-                        num4 = int.Parse(str2);
+                        x = int.Parse(x_text);
+                        y = int.Parse(y_text);
                     }
-                    if ((num3 > 0x4b0) || (num3 < 0))
+                    if ((x > 1200) || (x < 0))
                     {
-                        num3 = 10;
+                        x = 10;
                     }
-                    if ((num4 > 800) || (num4 < 0))
+                    if ((y > 800) || (y < 0))
                     {
-                        num4 = 10;
+                        y = 10;
                     }
                     // An out-of-range coordinate has already been replaced by 10. Only a
                     // coordinate of 0, or one beyond the primary screen, centers the form instead.
-                    if ((((num3 < width) && (num4 < height)) && (num3 > 0)) && (num4 > 0))
+                    if ((((x < width) && (y < height)) && (x > 0)) && (y > 0))
                     {
                         base.StartPosition = FormStartPosition.Manual;
-                        base.Location = new Point(num3, num4);
+                        base.Location = new Point(x, y);
                     }
                     else
                     {
@@ -880,20 +880,20 @@ namespace dravalio.schoolmaster.gosisupun
                 }
                 try
                 {
-                    string str3 = key.GetValue("sizeX").ToString();
-                    string str4 = key.GetValue("sizeY").ToString();
-                    int num5 = this.Width;
-                    int num6 = this.Height;
-                    if ((str3.Length < 5) && (str4.Length < 5))
+                    string w_text = key.GetValue("sizeX").ToString();
+                    string h_text = key.GetValue("sizeY").ToString();
+                    int w = this.Width;
+                    int h = this.Height;
+                    if ((w_text.Length < 5) && (h_text.Length < 5))
                     {
-                        num5 = int.Parse(str3);
-                        num6 = int.Parse(str4);
+                        w = int.Parse(w_text);
+                        h = int.Parse(h_text);
                     }
                     // The size is applied only when each side is over 100 and smaller than the
                     // primary screen.
-                    if (((num5 < width) && (num6 < height)) && ((num5 > 100) && (num6 > 100)))
+                    if (((w < width) && (h < height)) && ((w > 100) && (h > 100)))
                     {
-                        base.Size = new Size(num5, num6);
+                        base.Size = new Size(w, h);
                     }
                 }
                 catch
@@ -954,9 +954,9 @@ namespace dravalio.schoolmaster.gosisupun
             int index = undo_db.Count - 1;
             if ((index >= 0) && (index < undo_db.Count))
             {
-                int num2 = undo_db[index];
+                int serial = undo_db[index];
                 undo_db.RemoveAt(index);
-                return num2;
+                return serial;
             }
             return -1;
         }
@@ -966,9 +966,9 @@ namespace dravalio.schoolmaster.gosisupun
             int index = redo_db.Count - 1;
             if ((index >= 0) && (index < redo_db.Count))
             {
-                int num2 = redo_db[index];
+                int serial = redo_db[index];
                 redo_db.RemoveAt(index);
-                return num2;
+                return serial;
             }
             return -1;
         }
@@ -1009,14 +1009,14 @@ namespace dravalio.schoolmaster.gosisupun
                 // before the undo snapshot is copied back.
                 File.Copy(@"./" + maindb, back_dir + redo_current.ToString(), true);
                 push_redo(redo_current);
-                int num = this.pop_undo();
+                int serial = this.pop_undo();
                 // After backup_db the top undo entry is a copy of the current state. It is popped
                 // and dropped so the restore reaches the state before the last change.
                 if (undo2time)
                 {
-                    num = this.pop_undo();
+                    serial = this.pop_undo();
                 }
-                string sourceFileName = back_dir + num.ToString();
+                string sourceFileName = back_dir + serial.ToString();
                 if (File.Exists(sourceFileName))
                 {
                     File.Copy(sourceFileName, @"./" + maindb, true);
@@ -1043,8 +1043,8 @@ namespace dravalio.schoolmaster.gosisupun
         {
             File.Copy(maindb, back_dir + redo_current.ToString(), true);
             push_undo(redo_current);
-            int num = this.pop_redo();
-            string sourceFileName = back_dir + num.ToString();
+            int serial = this.pop_redo();
+            string sourceFileName = back_dir + serial.ToString();
             if (File.Exists(sourceFileName))
             {
                 File.Copy(sourceFileName, maindb, true);
@@ -1058,14 +1058,14 @@ namespace dravalio.schoolmaster.gosisupun
 
         private void set_undo_redo_button()
         {
-            int num = 0;
+            int current = 0;
             // While undo2time is set, one undo entry is the current state, so undo is enabled only
             // when there is more than one entry.
             if (undo2time || undo2time)
             {
-                num = 1;
+                current = 1;
             }
-            if (undo_db.Count > num)
+            if (undo_db.Count > current)
             {
                 picturebox_undo_enable = true;
                 this.pictureBox29.Image = global::dravalio.schoolmaster.gosisupun.Properties.Resources.blue17_back;
