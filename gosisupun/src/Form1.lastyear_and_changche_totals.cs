@@ -872,15 +872,15 @@ namespace dravalio.schoolmaster.gosisupun
             if (!stok)
                 return;
 
-           Label xxxxxxxxxxx = label87;
+           Label title_label = label87;
 
             if (ayear == "1" || ayear == "2")
             {
-                xxxxxxxxxxx = label3;
+                title_label = label3;
             }
             else if (ayear == "3" || ayear == "4")
             {
-                xxxxxxxxxxx = label74;
+                title_label = label74;
             }
 
             // Label selection above still runs for grades 1 and 2, but nothing is drawn for them.
@@ -894,9 +894,9 @@ namespace dravalio.schoolmaster.gosisupun
             {
                 if (hj34a.Text != "0" || hj34b.Text != "0")
                 {
-                    xxxxxxxxxxx.BackColor = Color.Lavender;
-                    xxxxxxxxxxx.ForeColor = Color.Black;
-                    xxxxxxxxxxx.Text = "교과\r\n(군)";
+                    title_label.BackColor = Color.Lavender;
+                    title_label.ForeColor = Color.Black;
+                    title_label.Text = "교과\r\n(군)";
 
                     return;
                 }
@@ -905,9 +905,9 @@ namespace dravalio.schoolmaster.gosisupun
             {
                 if (hj56a.Text != "0" || hj56b.Text != "0")
                 {
-                    xxxxxxxxxxx.BackColor = Color.Lavender;
-                    xxxxxxxxxxx.ForeColor = Color.Black;
-                    xxxxxxxxxxx.Text = "교과\r\n(군)";
+                    title_label.BackColor = Color.Lavender;
+                    title_label.ForeColor = Color.Black;
+                    title_label.Text = "교과\r\n(군)";
 
                     return;
                 }
@@ -917,15 +917,15 @@ namespace dravalio.schoolmaster.gosisupun
 
             if (check_int > 0)
             {
-                xxxxxxxxxxx.BackColor = Color.Red;
-                xxxxxxxxxxx.ForeColor = Color.White;
-                xxxxxxxxxxx.Text = "교과\r\n(군)\r\n-" + check_int.ToString();
+                title_label.BackColor = Color.Red;
+                title_label.ForeColor = Color.White;
+                title_label.Text = "교과\r\n(군)\r\n-" + check_int.ToString();
             }
             else
             {
-                xxxxxxxxxxx.BackColor = Color.Lavender;
-                xxxxxxxxxxx.ForeColor = Color.Black;
-                xxxxxxxxxxx.Text = "교과\r\n(군)";
+                title_label.BackColor = Color.Lavender;
+                title_label.ForeColor = Color.Black;
+                title_label.Text = "교과\r\n(군)";
             }
         }
         #endregion
@@ -1015,15 +1015,15 @@ namespace dravalio.schoolmaster.gosisupun
 
             if (!stok)
                 return;
-            Label xxxxxxxxxxx = label4;
+            Label title_label = label4;
             
             if (ayear == "3" || ayear == "4")
             {
-                xxxxxxxxxxx = label73;
+                title_label = label73;
             }
             else if (ayear == "5" || ayear == "6")
             {
-                xxxxxxxxxxx = label85;
+                title_label = label85;
             }
             
             if (ayear == "1" || ayear == "2")
@@ -1035,9 +1035,9 @@ namespace dravalio.schoolmaster.gosisupun
             {
                 if (hj34a.Text != "0" || hj34b.Text != "0")
                 {
-                    xxxxxxxxxxx.BackColor = Color.Lavender;
-                    xxxxxxxxxxx.ForeColor = Color.Black;
-                    xxxxxxxxxxx.Text = "창의적 체험활동";
+                    title_label.BackColor = Color.Lavender;
+                    title_label.ForeColor = Color.Black;
+                    title_label.Text = "창의적 체험활동";
 
                     return;
                 }
@@ -1046,9 +1046,9 @@ namespace dravalio.schoolmaster.gosisupun
             {
                 if (hj56a.Text != "0" || hj56b.Text != "0")
                 {
-                    xxxxxxxxxxx.BackColor = Color.Lavender;
-                    xxxxxxxxxxx.ForeColor = Color.Black;
-                    xxxxxxxxxxx.Text = "창의적 체험활동";
+                    title_label.BackColor = Color.Lavender;
+                    title_label.ForeColor = Color.Black;
+                    title_label.Text = "창의적 체험활동";
 
                     return;
                 }
@@ -1060,15 +1060,15 @@ namespace dravalio.schoolmaster.gosisupun
 
             if (check_int > 0)
             {
-                xxxxxxxxxxx.BackColor = Color.Red;
-                xxxxxxxxxxx.ForeColor = Color.White;
-                xxxxxxxxxxx.Text = "창의적 체험활동" + "\r\n(-" + check_int.ToString() + ")";
+                title_label.BackColor = Color.Red;
+                title_label.ForeColor = Color.White;
+                title_label.Text = "창의적 체험활동" + "\r\n(-" + check_int.ToString() + ")";
             }
             else
             {
-                xxxxxxxxxxx.BackColor = Color.Lavender;
-                xxxxxxxxxxx.ForeColor = Color.Black;
-                xxxxxxxxxxx.Text = "창의적 체험활동";
+                title_label.BackColor = Color.Lavender;
+                title_label.ForeColor = Color.Black;
+                title_label.Text = "창의적 체험활동";
 
             }
         }
