@@ -466,13 +466,13 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     // the smallest tt from 1 to 49 with 38*tt greater than the row count. With 30
                     // rows, p_row is 1 and the height is 68742/(31+1) = 2148. With 40 rows, p_row
                     // is 2, avg_row is 41/2 = 20 and ress is 1, giving 68742/22 = 3124.
-                    int aaabbb = 68742;
+                    int total_height = 68742;
                     int avg_row = _oj.Count + 1;
                     avg_row = avg_row / p_row;
                     int ress = 0;
                     if ((p_row > 1) && ((_oj.Count + 1) % p_row > 0))
                         ress = 1;
-                    int height = aaabbb / (avg_row + 1 + ress);
+                    int height = total_height / (avg_row + 1 + ress);
                     string height_s = height.ToString();
 
                     if (hakgi != 2)
@@ -786,13 +786,13 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             break;
                         }
                     }
-                    int aaabbb = 68742;
+                    int total_height = 68742;
                     int avg_row = _oj.Count + 1;
                     avg_row = avg_row / p_row;
                     int ress = 0;
                     if ((p_row > 1) && ((_oj.Count + 1) % p_row > 0))
                         ress = 1;
-                    int height = aaabbb / (avg_row + 1 + ress);
+                    int height = total_height / (avg_row + 1 + ress);
                     string height_s = height.ToString();
 
                     // Semester 2 starts a new page after any earlier table, including this class's
@@ -890,9 +890,9 @@ namespace dravalio.schoolmaster.hf_save_jundam
             // The output is rewritten in full on each run, and the file name depends only on
             // hakgi. hakgi 0 gets "1_2학기" in place of a number. StreamWriter writes UTF-8 by
             // default. Process.Start opens the file with the application registered for .hwp.
-            StreamWriter s4366 = new StreamWriter("./hwp/전담교과지도계획_" + hakgi_s + ".hwp");
-            s4366.Write(sb);
-            s4366.Close();
+            StreamWriter writer = new StreamWriter("./hwp/전담교과지도계획_" + hakgi_s + ".hwp");
+            writer.Write(sb);
+            writer.Close();
             System.Diagnostics.Process.Start(".\\hwp\\전담교과지도계획_" + hakgi_s + ".hwp");
         }
 
@@ -1143,14 +1143,14 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     for (int kk = 0; kk < _0s.Count; kk++)
                     {
                         stt = "Select pd From ypone Where pw = ?";
-                        OleDbCommand Command1ZZZ = new OleDbCommand(stt, ConnSM);
-                        Command1ZZZ.Parameters.AddWithValue("@pw", Int32.Parse(_0s[kk]));
-                        OleDbDataReader Reader1ZZZ = Command1ZZZ.ExecuteReader();
-                        while (Reader1ZZZ.Read())
+                        OleDbCommand pd_command = new OleDbCommand(stt, ConnSM);
+                        pd_command.Parameters.AddWithValue("@pw", Int32.Parse(_0s[kk]));
+                        OleDbDataReader pd_reader = pd_command.ExecuteReader();
+                        while (pd_reader.Read())
                         {
-                            _j2.Add(Reader1ZZZ[0].ToString());
+                            _j2.Add(pd_reader[0].ToString());
                         }
-                        Reader1ZZZ.Close();
+                        pd_reader.Close();
                     }
 
                     int numnum = 1;
@@ -1232,13 +1232,13 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             break;
                         }
                     }
-                    int aaabbb = 68742;
+                    int total_height = 68742;
                     int avg_row = _oj.Count + 1;
                     avg_row = avg_row / p_row;
                     int ress = 0;
                     if ((p_row > 1) && ((_oj.Count + 1) % p_row > 0))
                         ress = 1;
-                    int height = aaabbb / (avg_row + 1 + ress);
+                    int height = total_height / (avg_row + 1 + ress);
                     string height_s = height.ToString();
 
                     if (hakgi != 2)
@@ -1536,13 +1536,13 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             break;
                         }
                     }
-                    int aaabbb = 68742;
+                    int total_height = 68742;
                     int avg_row = _oj.Count + 1;
                     avg_row = avg_row / p_row;
                     int ress = 0;
                     if ((p_row > 1) && ((_oj.Count + 1) % p_row > 0))
                         ress = 1;
-                    int height = aaabbb / (avg_row + 1 + ress);
+                    int height = total_height / (avg_row + 1 + ress);
                     string height_s = height.ToString();
 
                     // The semester-2 period text comes from yptwo and is keyed by the raw aweekt,
@@ -1550,14 +1550,14 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     for (int kk = 0; kk < _0s.Count; kk++)
                     {
                         stt = "Select pd From yptwo Where pw = ?";
-                        OleDbCommand Command1ZZZ = new OleDbCommand(stt, ConnSM);
-                        Command1ZZZ.Parameters.AddWithValue("@pw", Int32.Parse(_0s[kk]));
-                        OleDbDataReader Reader1ZZZ = Command1ZZZ.ExecuteReader();
-                        while (Reader1ZZZ.Read())
+                        OleDbCommand pd_command = new OleDbCommand(stt, ConnSM);
+                        pd_command.Parameters.AddWithValue("@pw", Int32.Parse(_0s[kk]));
+                        OleDbDataReader pd_reader = pd_command.ExecuteReader();
+                        while (pd_reader.Read())
                         {
-                            _j2.Add(Reader1ZZZ[0].ToString());
+                            _j2.Add(pd_reader[0].ToString());
                         }
-                        Reader1ZZZ.Close();
+                        pd_reader.Close();
                     }
 
                     // Starts a new page after any table already written, including this class's
@@ -1652,9 +1652,9 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
             string hakgi_s = hakgi.ToString() + "학기";
             if (hakgi == 0) hakgi_s = "1_2학기";
-            StreamWriter s4366 = new StreamWriter("./hwp/전담교과지도계획_" + hakgi_s + ".hwp");
-            s4366.Write(sb);
-            s4366.Close();
+            StreamWriter writer = new StreamWriter("./hwp/전담교과지도계획_" + hakgi_s + ".hwp");
+            writer.Write(sb);
+            writer.Close();
             System.Diagnostics.Process.Start(".\\hwp\\전담교과지도계획_" + hakgi_s + ".hwp");
         }
 
@@ -2039,10 +2039,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
             // Only "2" changes the output below. It appends the sp_t text in brackets to the
             // content.
             string view = "0";
-            string ok123 = inicls.IniControl.getIni(".\\printhml.ini", "set", "sjbigoj");
-            if (ok123 == "1")
+            string sjbigoj = inicls.IniControl.getIni(".\\printhml.ini", "set", "sjbigoj");
+            if (sjbigoj == "1")
                 view = "1";
-            else if (ok123 == "2")
+            else if (sjbigoj == "2")
                 view = "2";
 
             string dir = ".\\excel";
@@ -2166,8 +2166,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             string subj123 = Reader7[1].ToString();
                             if (view == "2")
                             {
-                                string v2v2 = Reader7[7].ToString().Trim();
-                                if (v2v2 != "") subj123 += " 【" + v2v2 + "】";
+                                string sp_t = Reader7[7].ToString().Trim();
+                                if (sp_t != "") subj123 += " 【" + sp_t + "】";
                             }
                             _hs.Add(subj123);
                             _bn.Add(Reader7[2].ToString());
@@ -2195,11 +2195,11 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             // counts default to "1".
                             string a = "1";
                             string b = "1";
-                            string[] spsppp = Reader92[6].ToString().Split('レ');
-                            if (spsppp.Length >= 2)
+                            string[] sp2_parts = Reader92[6].ToString().Split('レ');
+                            if (sp2_parts.Length >= 2)
                             {
-                                a = spsppp[0];
-                                b = spsppp[1];
+                                a = sp2_parts[0];
+                                b = sp2_parts[1];
                             }
                             _6s.Add(a);
                             _7s.Add(b);
@@ -2211,8 +2211,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             // rows got.
                             if (view == "2")
                             {
-                                string v2v2 = Reader92[4].ToString().Trim();
-                                if (v2v2 != "") subj12 += " 【" + v2v2 + "】";
+                                string sp_t = Reader92[4].ToString().Trim();
+                                if (sp_t != "") subj12 += " 【" + sp_t + "】";
                             }
                             _2s.Add(subj12);
                             _is.Add(Reader92.GetInt32(2));
@@ -2225,10 +2225,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                             // get_exx always returns five entries, so indexes 1, 2 and 4 exist for
                             // any text. They fill pages, extra pages and materials.
-                            string[] exx555 = get_exx(Reader92[7].ToString());
-                            _8s.Add(exx555[1]);
-                            _9s.Add(exx555[2]);
-                            _cs.Add(exx555[4]);
+                            string[] exx = get_exx(Reader92[7].ToString());
+                            _8s.Add(exx[1]);
+                            _9s.Add(exx[2]);
+                            _cs.Add(exx[4]);
                         }
                         Reader92.Close();
                         _aa.Sort();
@@ -2323,8 +2323,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             string subj123 = Reader9[1].ToString();
                             if (view == "2")
                             {
-                                string v2v2 = Reader9[7].ToString().Trim();
-                                if (v2v2 != "") subj123 += " 【" + v2v2 + "】";
+                                string sp_t = Reader9[7].ToString().Trim();
+                                if (sp_t != "") subj123 += " 【" + sp_t + "】";
                             }
                             _hs.Add(subj123);
                             _bn.Add(Reader9[2].ToString());
@@ -2348,11 +2348,11 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                             string a = "1";
                             string b = "1";
-                            string[] spsppp = Reader92[6].ToString().Split('レ');
-                            if (spsppp.Length >= 2)
+                            string[] sp2_parts = Reader92[6].ToString().Split('レ');
+                            if (sp2_parts.Length >= 2)
                             {
-                                a = spsppp[0];
-                                b = spsppp[1];
+                                a = sp2_parts[0];
+                                b = sp2_parts[1];
                             }
                             _6s.Add(a);
                             _7s.Add(b);
@@ -2361,8 +2361,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             if (subj12 == "") subj12 = Reader92[0].ToString();
                             if (view == "2")
                             {
-                                string v2v2 = Reader92[4].ToString().Trim();
-                                if (v2v2 != "") subj12 += " 【" + v2v2 + "】";
+                                string sp_t = Reader92[4].ToString().Trim();
+                                if (sp_t != "") subj12 += " 【" + sp_t + "】";
                             }
                             _2s.Add(subj12);
                             _is.Add(Reader92.GetInt32(2));
@@ -2373,10 +2373,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             _4s.Add(weekday[0]);
                             _5s.Add(weekday[1]);
 
-                            string[] exx555 = get_exx(Reader92[7].ToString());
-                            _8s.Add(exx555[1]);
-                            _9s.Add(exx555[2]);
-                            _cs.Add(exx555[4]);
+                            string[] exx = get_exx(Reader92[7].ToString());
+                            _8s.Add(exx[1]);
+                            _9s.Add(exx[2]);
+                            _cs.Add(exx[4]);
                         }
                         Reader92.Close();
                         _aa.Sort();
@@ -2438,10 +2438,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
         public void save_jindo_excel_jundam(List<string> hak_ban_subj, int hakgi)
         {
             string view = "0";
-            string ok123 = inicls.IniControl.getIni(".\\printhml.ini", "set", "sjbigoj");
-            if (ok123 == "1")
+            string sjbigoj = inicls.IniControl.getIni(".\\printhml.ini", "set", "sjbigoj");
+            if (sjbigoj == "1")
                 view = "1";
-            else if (ok123 == "2")
+            else if (sjbigoj == "2")
                 view = "2";
 
             string emptyf = @"./excel/sampexl.xlsx";
@@ -2573,8 +2573,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             string subj123 = Reader7[1].ToString();
                             if (view == "2")
                             {
-                                string v2v2 = Reader7[7].ToString().Trim();
-                                if (v2v2 != "") subj123 += " 【" + v2v2 + "】";
+                                string sp_t = Reader7[7].ToString().Trim();
+                                if (sp_t != "") subj123 += " 【" + sp_t + "】";
                             }
                             _hs.Add(subj123);
                             _bn.Add(Reader7[2].ToString());
@@ -2598,11 +2598,11 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                             string a = "1";
                             string b = "1";
-                            string[] spsppp = Reader92[6].ToString().Split('レ');
-                            if (spsppp.Length >= 2)
+                            string[] sp2_parts = Reader92[6].ToString().Split('レ');
+                            if (sp2_parts.Length >= 2)
                             {
-                                a = spsppp[0];
-                                b = spsppp[1];
+                                a = sp2_parts[0];
+                                b = sp2_parts[1];
                             }
                             _6s.Add(a);
                             _7s.Add(b);
@@ -2611,8 +2611,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             if (subj12 == "") subj12 = Reader92[0].ToString();
                             if (view == "2")
                             {
-                                string v2v2 = Reader92[4].ToString().Trim();
-                                if (v2v2 != "") subj12 += " 【" + v2v2 + "】";
+                                string sp_t = Reader92[4].ToString().Trim();
+                                if (sp_t != "") subj12 += " 【" + sp_t + "】";
                             }
                             _2s.Add(subj12);
                             _is.Add(Reader92.GetInt32(2));
@@ -2623,10 +2623,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             _4s.Add(weekday[0]);
                             _5s.Add(weekday[1]);
 
-                            string[] exx555 = get_exx(Reader92[7].ToString());
-                            _8s.Add(exx555[1]);
-                            _9s.Add(exx555[2]);
-                            _cs.Add(exx555[4]);
+                            string[] exx = get_exx(Reader92[7].ToString());
+                            _8s.Add(exx[1]);
+                            _9s.Add(exx[2]);
+                            _cs.Add(exx[4]);
                         }
                         Reader92.Close();
                         // The sorted merged keys give each event's row index, as in the document
@@ -2722,8 +2722,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             string subj123 = Reader9[1].ToString();
                             if (view == "2")
                             {
-                                string v2v2 = Reader9[7].ToString().Trim();
-                                if (v2v2 != "") subj123 += " 【" + v2v2 + "】";
+                                string sp_t = Reader9[7].ToString().Trim();
+                                if (sp_t != "") subj123 += " 【" + sp_t + "】";
                             }
                             _hs.Add(subj123);
                             _bn.Add(Reader9[2].ToString());
@@ -2747,11 +2747,11 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                             string a = "1";
                             string b = "1";
-                            string[] spsppp = Reader92[6].ToString().Split('レ');
-                            if (spsppp.Length >= 2)
+                            string[] sp2_parts = Reader92[6].ToString().Split('レ');
+                            if (sp2_parts.Length >= 2)
                             {
-                                a = spsppp[0];
-                                b = spsppp[1];
+                                a = sp2_parts[0];
+                                b = sp2_parts[1];
                             }
                             _6s.Add(a);
                             _7s.Add(b);
@@ -2760,8 +2760,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             if (subj12 == "") subj12 = Reader92[0].ToString();
                             if (view == "2")
                             {
-                                string v2v2 = Reader92[4].ToString().Trim();
-                                if (v2v2 != "") subj12 += " 【" + v2v2 + "】";
+                                string sp_t = Reader92[4].ToString().Trim();
+                                if (sp_t != "") subj12 += " 【" + sp_t + "】";
                             }
                             _2s.Add(subj12);
                             _is.Add(Reader92.GetInt32(2));
@@ -2772,10 +2772,10 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             _4s.Add(weekday[0]);
                             _5s.Add(weekday[1]);
 
-                            string[] exx555 = get_exx(Reader92[7].ToString());
-                            _8s.Add(exx555[1]);
-                            _9s.Add(exx555[2]);
-                            _cs.Add(exx555[4]);
+                            string[] exx = get_exx(Reader92[7].ToString());
+                            _8s.Add(exx[1]);
+                            _9s.Add(exx[2]);
+                            _cs.Add(exx[4]);
                         }
                         Reader92.Close();
                         _aa.Sort();
