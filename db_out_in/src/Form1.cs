@@ -186,12 +186,12 @@ namespace dravalio.schoolmaster.db_out_in
                                 string bbahak = inicls.IniControl.getIni(bindir + "\\usd.ini", "login", "ahak");
                                 string bbaban = inicls.IniControl.getIni(bindir + "\\usd.ini", "login", "aban");
 
-                                string mesgbbb = "불러오려는 자료는 " + bbjiyuk + " " + bbahak + "초등학교 " + bayear + "학년 " + bbaban + "반 자료입니다.\r\n사용자 정보가 달라도 자료를 불러오겠습니까?";
+                                string message = "불러오려는 자료는 " + bbjiyuk + " " + bbahak + "초등학교 " + bayear + "학년 " + bbaban + "반 자료입니다.\r\n사용자 정보가 달라도 자료를 불러오겠습니까?";
 
                                 if (bayear == "0")
-                                { mesgbbb = "불러오려는 자료는 " + bbjiyuk + " " + bbahak + "초등학교 " + bbaban + "선생님 자료입니다.\r\n사용자 정보가 달라도 자료를 불러오겠습니까?"; }
+                                { message = "불러오려는 자료는 " + bbjiyuk + " " + bbahak + "초등학교 " + bbaban + "선생님 자료입니다.\r\n사용자 정보가 달라도 자료를 불러오겠습니까?"; }
 
-                                kjuclass.Form1 ff = new kjuclass.Form1(2, true, mesgbbb, "불러오기", "취 소", "취소", kjuclass.Form1.poptext_aligion.가운데);
+                                kjuclass.Form1 ff = new kjuclass.Form1(2, true, message, "불러오기", "취 소", "취소", kjuclass.Form1.poptext_aligion.가운데);
                                 ff.kju_margin_x = 20; ff.kju_image_view = true; ff.kju_image_size = new System.Drawing.Size(40, 40); ff.kju_button_width = 120;
                                 ff.kju_image = kjuclass.Form1.image_selection.완료알림X_알림_이미지; ff.kju_Parent_location = this.pr_point; ff.kju_Parent_size = this.pr_size; ff.kju_X_move = -10;
                                 ff.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
@@ -598,7 +598,7 @@ namespace dravalio.schoolmaster.db_out_in
 
                     kiz_24.unzip_files(ofile.FileName, bindir, pewrewr);
 
-                    System.Collections.Generic.List<string> sjsbb = new System.Collections.Generic.List<string>();
+                    System.Collections.Generic.List<string> sdan_list = new System.Collections.Generic.List<string>();
 
                     System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + curent_dir + "\\subsammy.mdb");
                     Conn.Open();
@@ -614,7 +614,7 @@ namespace dravalio.schoolmaster.db_out_in
                         {
                             string tname = userTable.Rows[i].ItemArray[2].ToString();
                             if (tname.Contains("TMPCLP") | tname == "ttemp") { continue; }
-                            sjsbb.Clear();
+                            sdan_list.Clear();
                             System.Data.OleDb.OleDbCommand OleDbCommand100 = new System.Data.OleDb.OleDbCommand("insert into " + tname + " select sdan, snae, snaea, snaeb, snaec  from  " + tname + " in '" + curent_dir + "\\bin\\subsammy.mdb'", Conn);
                             OleDbCommand100.ExecuteNonQuery();
 
@@ -637,14 +637,14 @@ namespace dravalio.schoolmaster.db_out_in
                                     OleDbCommand1899.ExecuteNonQuery();
                                 }
 
-                                if (!sjsbb.Contains(ff1) && ff1 != "" && ff2 != "") { sjsbb.Add(ff1); }
+                                if (!sdan_list.Contains(ff1) && ff1 != "" && ff2 != "") { sdan_list.Add(ff1); }
                             }
                             OleDbDataReader17.Close();
 
 
-                            if (sort_bytable && sjsbb.Count > 1) // 각각의 성취기준에 따라 정렬한다. 
+                            if (sort_bytable && sdan_list.Count > 1) // 각각의 성취기준에 따라 정렬한다. 
                             {
-                                sjsbb.Sort();
+                                sdan_list.Sort();
 
                                 try
                                 {
@@ -663,20 +663,20 @@ namespace dravalio.schoolmaster.db_out_in
                                 OleDbCommand997.ExecuteNonQuery();
 
 
-                                for (int j = 0; j < sjsbb.Count; j++)
+                                for (int j = 0; j < sdan_list.Count; j++)
                                 {
-                                    string qqwww = sjsbb[j].Replace("'", "''");
-                                    System.Data.OleDb.OleDbCommand OleDbCommand17dd = new System.Data.OleDb.OleDbCommand("Select snae, snaea, snaeb, snaec, sco From ttemp where sdan = '" + qqwww + "' order by sno", Conn);
+                                    string sdan = sdan_list[j].Replace("'", "''");
+                                    System.Data.OleDb.OleDbCommand OleDbCommand17dd = new System.Data.OleDb.OleDbCommand("Select snae, snaea, snaeb, snaec, sco From ttemp where sdan = '" + sdan + "' order by sno", Conn);
                                     OleDbDataReader17 = OleDbCommand17dd.ExecuteReader();
 
                                     while (OleDbDataReader17.Read())
                                     {
-                                        System.Data.OleDb.OleDbCommand OleDbCommand1899 = new System.Data.OleDb.OleDbCommand("insert into " + tname + "(sdan, snae, snaea, snaeb, snaec, sco) values('" + qqwww + "', '" + OleDbDataReader17[0].ToString().Replace("'", "''") + "', '" + OleDbDataReader17[1].ToString().Replace("'", "''") + "', '" + OleDbDataReader17[2].ToString().Replace("'", "''") + "', '" + OleDbDataReader17[3].ToString().Replace("'", "''") + "', " + OleDbDataReader17[4].ToString() + ")", Conn);
+                                        System.Data.OleDb.OleDbCommand OleDbCommand1899 = new System.Data.OleDb.OleDbCommand("insert into " + tname + "(sdan, snae, snaea, snaeb, snaec, sco) values('" + sdan + "', '" + OleDbDataReader17[0].ToString().Replace("'", "''") + "', '" + OleDbDataReader17[1].ToString().Replace("'", "''") + "', '" + OleDbDataReader17[2].ToString().Replace("'", "''") + "', '" + OleDbDataReader17[3].ToString().Replace("'", "''") + "', " + OleDbDataReader17[4].ToString() + ")", Conn);
                                         OleDbCommand1899.ExecuteNonQuery();
                                     }
                                     OleDbDataReader17.Close();
 
-                                    if (j != (sjsbb.Count - 1))
+                                    if (j != (sdan_list.Count - 1))
                                     {
                                         System.Data.OleDb.OleDbCommand OleDbCommand1899 = new System.Data.OleDb.OleDbCommand("insert into " + tname + "(sco) values(0)", Conn);
                                         OleDbCommand1899.ExecuteNonQuery();
@@ -1121,9 +1121,9 @@ namespace dravalio.schoolmaster.db_out_in
                         same_grade = false;
                         System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + bindir + "\\jundam.mdb");
                         Conn.Open();
-                        string dgdgf = "hakgi1";
-                        if (ahakk == "2") { dgdgf = "hakgi2"; }
-                        System.Data.OleDb.OleDbCommand OleDbCommand = new System.Data.OleDb.OleDbCommand("Select jyear, jban, jsubj From jundam Where " + dgdgf + " = '1'", Conn);
+                        string hakgi_column = "hakgi1";
+                        if (ahakk == "2") { hakgi_column = "hakgi2"; }
+                        System.Data.OleDb.OleDbCommand OleDbCommand = new System.Data.OleDb.OleDbCommand("Select jyear, jban, jsubj From jundam Where " + hakgi_column + " = '1'", Conn);
                         System.Data.OleDb.OleDbDataReader OleDbDataReader = OleDbCommand.ExecuteReader();
 
                         while (OleDbDataReader.Read())
@@ -1238,8 +1238,8 @@ namespace dravalio.schoolmaster.db_out_in
                             Conn1.Open();
                             Conn2.Open();
 
-                            bool cccss3 = false;
-                            System.Collections.Generic.List<string> sbss55 = new System.Collections.Generic.List<string>(12);
+                            bool any_loaded = false;
+                            System.Collections.Generic.List<string> loaded_subjs = new System.Collections.Generic.List<string>(12);
 
                             for (int ii = 0; ii < needsub.Count; ii++)
                             {
@@ -1250,20 +1250,20 @@ namespace dravalio.schoolmaster.db_out_in
 
                                     while (OleDbDataReader17.Read())
                                     {
-                                        string sdasf = OleDbDataReader17[2].ToString();
-                                        if (sdasf != "" && sdasf != null)
+                                        string opinion = OleDbDataReader17[2].ToString();
+                                        if (opinion != "" && opinion != null)
                                         {
                                             if (iisover_xx)
                                             {
-                                                string ooppzz = get_subjmal(OleDbDataReader17[0].ToString(), needdg[ii], needsub[ii], Conn1);
-                                                sdasf = get_pasterr_nae(ooppzz, sdasf);
+                                                string old_opinion = get_subjmal(OleDbDataReader17[0].ToString(), needdg[ii], needsub[ii], Conn1);
+                                                opinion = get_pasterr_nae(old_opinion, opinion);
                                             }
 
-                                            System.Data.OleDb.OleDbCommand OleDbCommand17dd3 = new System.Data.OleDb.OleDbCommand("update " + needdg[ii] + " set " + needsub[ii] + " = '" + sdasf.Replace("'", "''") + "' where bno = " + OleDbDataReader17.GetInt32(0).ToString(), Conn1);
+                                            System.Data.OleDb.OleDbCommand OleDbCommand17dd3 = new System.Data.OleDb.OleDbCommand("update " + needdg[ii] + " set " + needsub[ii] + " = '" + opinion.Replace("'", "''") + "' where bno = " + OleDbDataReader17.GetInt32(0).ToString(), Conn1);
                                             if (OleDbCommand17dd3.ExecuteNonQuery() > 0)
                                             {
-                                                cccss3 = true;
-                                                if (!sbss55.Contains(needsub[ii])) { sbss55.Add(needsub[ii]); }
+                                                any_loaded = true;
+                                                if (!loaded_subjs.Contains(needsub[ii])) { loaded_subjs.Add(needsub[ii]); }
                                             }
                                         }
                                     }
@@ -1278,34 +1278,34 @@ namespace dravalio.schoolmaster.db_out_in
                             Conn1.Close();
                             Conn2.Close();
 
-                            string wwwi = "1";
-                            if (ahakk == "1") { wwwi = "2"; }
+                            string other_hakgi = "1";
+                            if (ahakk == "1") { other_hakgi = "2"; }
 
-                            string ren = "" + " 지정한 파일에서 " + ahakk + "학기 교과, 창체, 종합의견 자료를 불러왔습니다.\r\n\r\n ( " + wwwi + "학기 자료를 불러오시려면 학기선택에서 " + wwwi + "학기를 선택한 후에 불러오기를 하면 됩니다.)";
+                            string ren = "" + " 지정한 파일에서 " + ahakk + "학기 교과, 창체, 종합의견 자료를 불러왔습니다.\r\n\r\n ( " + other_hakgi + "학기 자료를 불러오시려면 학기선택에서 " + other_hakgi + "학기를 선택한 후에 불러오기를 하면 됩니다.)";
                             if (same_ban != same_grade)
                             {
                                 ren = "";
-                                foreach (string qwer in sbss55)
+                                foreach (string subj in loaded_subjs)
                                 {
-                                    ren = ren + qwer[0].ToString() + qwer[1].ToString() + ", ";
+                                    ren = ren + subj[0].ToString() + subj[1].ToString() + ", ";
                                 }
                                 ren = ren.TrimEnd(new char[] { }).TrimEnd(new char[] { ',' });
 
-                                ren = "지정한 파일에서 " + ren + "과에 입력된 " + ahakk + "학기 교과의견을 불러왔습니다.\r\n\r\n ( " + wwwi + "학기 자료를 불러오시려면 학기선택에서 " + wwwi + "학기를 선택한 후에 불러오기를 하면 됩니다.)";
+                                ren = "지정한 파일에서 " + ren + "과에 입력된 " + ahakk + "학기 교과의견을 불러왔습니다.\r\n\r\n ( " + other_hakgi + "학기 자료를 불러오시려면 학기선택에서 " + other_hakgi + "학기를 선택한 후에 불러오기를 하면 됩니다.)";
                             }
 
                             if (showmessage)
                             {
                                 if (!setsize)
                                 {
-                                    if (cccss3)
+                                    if (any_loaded)
                                     { System.Windows.Forms.MessageBox.Show(ren); }
                                     else
                                     { System.Windows.Forms.MessageBox.Show(" 선택한 파일에는 " + ahakk + "학기 선생님의 반 아동에 해당되는 교과(창체, 종합)의견이 하나도 입력되어있지 않습니다. "); }
                                 }
                                 else
                                 {
-                                    if (cccss3)
+                                    if (any_loaded)
                                     { show_popup_message(ren, kjuclass.Form1.image_selection.완료_알림_이미지); }
                                     else
                                     { show_popup_message("선택한 파일에는 " + ahakk + "학기 선생님의 반 아동에 해당되는 교과(창체, 종합)의견 하나도 입력되어있지 않습니다.", kjuclass.Form1.image_selection.완료_알림_이미지); }
@@ -1533,9 +1533,9 @@ namespace dravalio.schoolmaster.db_out_in
                             same_grade = false;
                             System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + bindir + "\\jundam.mdb");
                             Conn.Open();
-                            string dgdgf = "hakgi1";
-                            if (pp == "2") { dgdgf = "hakgi2"; }
-                            System.Data.OleDb.OleDbCommand OleDbCommand = new System.Data.OleDb.OleDbCommand("Select jyear, jban, jsubj From jundam Where " + dgdgf + " = '1'", Conn);
+                            string hakgi_column = "hakgi1";
+                            if (pp == "2") { hakgi_column = "hakgi2"; }
+                            System.Data.OleDb.OleDbCommand OleDbCommand = new System.Data.OleDb.OleDbCommand("Select jyear, jban, jsubj From jundam Where " + hakgi_column + " = '1'", Conn);
                             System.Data.OleDb.OleDbDataReader OleDbDataReader = OleDbCommand.ExecuteReader();
 
                             while (OleDbDataReader.Read())
@@ -1621,10 +1621,10 @@ namespace dravalio.schoolmaster.db_out_in
 
                                 while (OleDbDataReader17.Read())
                                 {
-                                    string sdasf = OleDbDataReader17[2].ToString();
-                                    if (sdasf != "" && sdasf != null)
+                                    string opinion = OleDbDataReader17[2].ToString();
+                                    if (opinion != "" && opinion != null)
                                     {
-                                        System.Data.OleDb.OleDbCommand OleDbCommand17dd3 = new System.Data.OleDb.OleDbCommand("update " + needdg[ii] + " set " + needsub[ii] + " = '" + sdasf.Replace("'", "''") + "' where bno = " + OleDbDataReader17.GetInt32(0).ToString() + " and  bname = '" + OleDbDataReader17[1].ToString().Replace("'", "''") + "'", Conn1);
+                                        System.Data.OleDb.OleDbCommand OleDbCommand17dd3 = new System.Data.OleDb.OleDbCommand("update " + needdg[ii] + " set " + needsub[ii] + " = '" + opinion.Replace("'", "''") + "' where bno = " + OleDbDataReader17.GetInt32(0).ToString() + " and  bname = '" + OleDbDataReader17[1].ToString().Replace("'", "''") + "'", Conn1);
                                         if (OleDbCommand17dd3.ExecuteNonQuery() > 0)
                                         {
                                             chk_ok = true;
@@ -1647,9 +1647,9 @@ namespace dravalio.schoolmaster.db_out_in
                     if (same_ban != same_grade)
                     {
                         ren = "";
-                        foreach (string qwer in makesno)
+                        foreach (string subj in makesno)
                         {
-                            ren = ren + qwer[0].ToString() + qwer[1].ToString() + ", ";
+                            ren = ren + subj[0].ToString() + subj[1].ToString() + ", ";
                         }
                         ren = ren.TrimEnd(new char[] { }).TrimEnd(new char[] { ',' });
 
@@ -1753,10 +1753,10 @@ namespace dravalio.schoolmaster.db_out_in
         }
         public void auto_backup_totalsibj(string usdir, bool copy_userdir)
         {
-            string usddd = usdir;
-            if (usdir == "") { usddd = inicls.IniControl.getIni(".\\usd.ini", "login", "user"); }
+            string user_dir = usdir;
+            if (usdir == "") { user_dir = inicls.IniControl.getIni(".\\usd.ini", "login", "user"); }
 
-            string backup_dir = "backup_db/" + usddd;
+            string backup_dir = "backup_db/" + user_dir;
             if (!System.IO.Directory.Exists(backup_dir)) { System.IO.Directory.CreateDirectory(backup_dir); }
 
             System.DateTime sysdate = System.DateTime.Now;
@@ -1797,7 +1797,7 @@ namespace dravalio.schoolmaster.db_out_in
 
             if (copy_userdir)
             {
-                System.IO.File.Copy("bname.mdb", usddd + "/bname.mdb", true);
+                System.IO.File.Copy("bname.mdb", user_dir + "/bname.mdb", true);
             }
         }
         private string two_out(int aa)
@@ -1833,9 +1833,9 @@ namespace dravalio.schoolmaster.db_out_in
                 string current_dir2 = System.IO.Directory.GetCurrentDirectory();
 
                 System.Collections.Generic.List<string> needarl = new System.Collections.Generic.List<string>(dblist.Count);
-                foreach (string a34 in dblist)
+                foreach (string db in dblist)
                 {
-                    needarl.Add(current_dir2 + "\\" + a34);
+                    needarl.Add(current_dir2 + "\\" + db);
                 }
 
                 string[] needarr = needarl.ToArray();
@@ -2495,10 +2495,10 @@ namespace dravalio.schoolmaster.db_out_in
             {
                 string toname = System.IO.Path.GetFileName(a);
 
-                string[] xz34 = System.IO.Path.GetFileName(toname).Split(new char[] { '.' });
-                if (xz34.Length >= 3)
+                string[] name_parts = System.IO.Path.GetFileName(toname).Split(new char[] { '.' });
+                if (name_parts.Length >= 3)
                 {
-                    if (xz34[1] == "mdb" && xz34[2] != "pie")
+                    if (name_parts[1] == "mdb" && name_parts[2] != "pie")
                     {
                         System.Windows.Forms.MessageBox.Show("선생님 컴퓨터가 랜섬웨어에 감염된 것 같습니다.\r\n" +
                             "컴퓨터 바이러스 치료를 하셔야 합니다.");
@@ -2545,9 +2545,9 @@ namespace dravalio.schoolmaster.db_out_in
                         ja2.copy_file(userdir2 + upfilename, userdir2 + upfilename + "_a");
 
                         System.DateTime dd = System.DateTime.Now;
-                        string qqqq = dd.Year + conv_2num(dd.Month.ToString()) + conv_2num(dd.Day.ToString()) + conv_2num(dd.Hour.ToString()) + conv_2num(dd.Minute.ToString()) + conv_2num(dd.Second.ToString()) + "ヲ" + System.Windows.Forms.SystemInformation.ComputerName;
-                        inicls.IniControl.setIni(".\\usd.ini", "login", "last", qqqq);
-                        ja2.edit_web_textfile_withoutform(userdir2 + "mac_" + arr24[1], qqqq);
+                        string save_time = dd.Year + conv_2num(dd.Month.ToString()) + conv_2num(dd.Day.ToString()) + conv_2num(dd.Hour.ToString()) + conv_2num(dd.Minute.ToString()) + conv_2num(dd.Second.ToString()) + "ヲ" + System.Windows.Forms.SystemInformation.ComputerName;
+                        inicls.IniControl.setIni(".\\usd.ini", "login", "last", save_time);
+                        ja2.edit_web_textfile_withoutform(userdir2 + "mac_" + arr24[1], save_time);
                     }
                     catch
                     {
@@ -2647,10 +2647,10 @@ namespace dravalio.schoolmaster.db_out_in
             foreach (string a in needarr2)
             {
                 string aa = System.IO.Path.GetFileName(a);
-                string[] xz34 = System.IO.Path.GetFileName(aa).Split(new char[] { '.' });
-                if (xz34.Length >= 3)
+                string[] name_parts = System.IO.Path.GetFileName(aa).Split(new char[] { '.' });
+                if (name_parts.Length >= 3)
                 {
-                    if (xz34[1] == "mdb" && xz34[2] != "pie")
+                    if (name_parts[1] == "mdb" && name_parts[2] != "pie")
                     {
                         System.Windows.Forms.MessageBox.Show("선생님 컴퓨터가 랜섬웨어에 감염된 것 같습니다.\r\n" +
                             "컴퓨터 바이러스 치료를 하셔야합니다.");
@@ -2791,15 +2791,15 @@ namespace dravalio.schoolmaster.db_out_in
                 try
                 {
                     if (q1.Length < 3) { continue; }
-                    string ddd34 = q1.Substring(0, 3);
+                    string prefix = q1.Substring(0, 3);
 
-                    if (ddd34 == "ba_")
+                    if (prefix == "ba_")
                     {
-                        string[] a5 = q1.Split(new char[] { '_' });
-                        if (a5.Length != 3) { continue; }
+                        string[] name_parts = q1.Split(new char[] { '_' });
+                        if (name_parts.Length != 3) { continue; }
 
-                        if (a5[0] != "ba") { continue; }
-                        if (a5[1] != classnae) { continue; }
+                        if (name_parts[0] != "ba") { continue; }
+                        if (name_parts[1] != classnae) { continue; }
 
                         filenamesbak.Add(q1);
                     }
@@ -2827,11 +2827,11 @@ namespace dravalio.schoolmaster.db_out_in
                 foreach (string q2 in filenamesbak)
                 {
 
-                    string[] a34 = q2.Split(new char[] { '_' });
-                    if (a34.Length != 3) { continue; }
-                    if (a34[2].Length != 14) { continue; }
+                    string[] name_parts = q2.Split(new char[] { '_' });
+                    if (name_parts.Length != 3) { continue; }
+                    if (name_parts[2].Length != 14) { continue; }
 
-                    string alldate = a34[2].Substring(0, 8);
+                    string alldate = name_parts[2].Substring(0, 8);
                     if (!alldates.Contains(alldate) && alldates.Count < parameterw) { alldates.Add(alldate); } //full backup_file
                     else
                     {
@@ -3509,9 +3509,9 @@ namespace dravalio.schoolmaster.db_out_in
                     {
                         aaa1.Add("ban/" + ffhhgh[0] + "/");
 
-                        string aallred = ffhhgh[0] + "_" + conv_2_isnum(ffhhgh[1]);
-                        aaa3.Add(aallred);
-                        downok_list.Add(unzipdir + "\\" + aallred + "\\");
+                        string ban_folder = ffhhgh[0] + "_" + conv_2_isnum(ffhhgh[1]);
+                        aaa3.Add(ban_folder);
+                        downok_list.Add(unzipdir + "\\" + ban_folder + "\\");
 
                         if (autosave)
                         {
@@ -3530,12 +3530,12 @@ namespace dravalio.schoolmaster.db_out_in
                         if (!gajungtong_down.Contains(ffhhgh[0]))
                         {
                             string todown = "jugan/" + hakgi + "/" + "ga" + ffhhgh[0] + "/";
-                            string todfqs12 = "gy_" + hakgi + "_" + weekt;
+                            string gy_name = "gy_" + hakgi + "_" + weekt;
 
                             aaa1.Add(todown);
-                            aaa2.Add(todfqs12);
+                            aaa2.Add(gy_name);
                             aaa4.Add("000");
-                            aaa3.Add(todfqs12 + "_" + ffhhgh[0]);
+                            aaa3.Add(gy_name + "_" + ffhhgh[0]);
 
                             gajungtong_down.Add(ffhhgh[0]);
                         }
@@ -3605,9 +3605,9 @@ namespace dravalio.schoolmaster.db_out_in
 
                     if (System.IO.File.Exists(fullname2))
                     {
-                        string[] e34 = aab.Split(new char[] { '_' });
+                        string[] name_parts = aab.Split(new char[] { '_' });
 
-                        if (e34.Length >= 3 && e34[0] == "gy")
+                        if (name_parts.Length >= 3 && name_parts[0] == "gy")
                         {
                             string todownjundamzero = "webdown";
 
@@ -3624,12 +3624,12 @@ namespace dravalio.schoolmaster.db_out_in
                             System.IO.File.Delete(fullname2);
 
                         }
-                        else if (e34.Length == 3)
+                        else if (name_parts.Length == 3)
                         {
                             string todownall = "weekhwp";
                             if (!System.IO.Directory.Exists(todownall)) { System.IO.Directory.CreateDirectory(todownall); }
 
-                            if (e34.Length >= 2)
+                            if (name_parts.Length >= 2)
                             {
                                 try
                                 {
@@ -3650,7 +3650,7 @@ namespace dravalio.schoolmaster.db_out_in
                             string todir = unzipdir + "\\" + aab;
                             if (!System.IO.Directory.Exists(todir)) { System.IO.Directory.CreateDirectory(todir); }
 
-                            if ((e34[0] != "0" || jundam) && e34.Length >= 2)
+                            if ((name_parts[0] != "0" || jundam) && name_parts.Length >= 2)
                             {
                                 try
                                 {
@@ -3710,11 +3710,11 @@ namespace dravalio.schoolmaster.db_out_in
                 foreach (string q1 in weekt_list)
                 {
                     string userjunGadir = "jugan/" + hakgi + "/" + "ga" + syear + "/";
-                    string gyj90fn = "gy_" + hakgi + "_" + q1;
+                    string gy_name = "gy_" + hakgi + "_" + q1;
 
                     aaa1.Add(userjunGadir);
-                    aaa2.Add(gyj90fn);
-                    aaa3.Add(gyj90fn);
+                    aaa2.Add(gy_name);
+                    aaa3.Add(gy_name);
                 }
             }
 
@@ -3760,9 +3760,9 @@ namespace dravalio.schoolmaster.db_out_in
                     }
                     else
                     {
-                        string[] aab2qwet = aab.Split(new char[] { '_' });
+                        string[] name_parts = aab.Split(new char[] { '_' });
 
-                        if (aab2qwet.Length >= 5)
+                        if (name_parts.Length >= 5)
                         {
                             string todownjundamzerot90 = "bin";
                             try
@@ -3776,7 +3776,7 @@ namespace dravalio.schoolmaster.db_out_in
 
                             try
                             {
-                                System.IO.File.Move(org_json, "bin3\\" + conv_2num(aab2qwet[2]));
+                                System.IO.File.Move(org_json, "bin3\\" + conv_2num(name_parts[2]));
                             }
                             catch
                             { }
