@@ -110,7 +110,7 @@ namespace dravalio.schoolmaster.gipillogin_jd
             dataGridView2.EndEdit();
             string ytv = "";
 
-            List<string> list1 = new List<string>();
+            List<string> students = new List<string>();
             int cntq = 0;
             for (int i = 0; i < dataGridView2.Rows.Count - 1; i++)
             {
@@ -125,12 +125,12 @@ namespace dravalio.schoolmaster.gipillogin_jd
                     string st = ban + bun + moon;
                     if (ban != "" && bun != "" && moon != "")
                     {
-                        string s2 = ban + "-" + bun + "-" + moon;
+                        string student = ban + "-" + bun + "-" + moon;
                         // Duplicates are exact text matches on class, number and name.
-                        if (!list1.Contains(s2))
+                        if (!students.Contains(student))
                         {
-                            ytv = ytv + s2 + ",";
-                            list1.Add(s2);
+                            ytv = ytv + student + ",";
+                            students.Add(student);
                             cntq += 1;
                         }
                         else
@@ -188,9 +188,9 @@ namespace dravalio.schoolmaster.gipillogin_jd
                 return false;
             }
 
-            list1.Sort();
+            students.Sort();
             string re = "";
-            foreach (string s in list1)
+            foreach (string s in students)
             {
                 re = re + s.Trim() + ",";
             }
