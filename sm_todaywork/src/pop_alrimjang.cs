@@ -499,14 +499,11 @@ namespace dravalio.schoolmaster.sm_todaywork
 				string dt3 = dt2.Month.ToString() +  dt2.Day.ToString() + dt2.Hour.ToString() +  dt2.Minute.ToString() + dt2.Second.ToString() + dt2.Millisecond.ToString();
 				string file2 = "bin/alrim" + dt3;
 
-				string soruce_file =file1;
-				string target_file =file2;
-
 				// Overwrites an existing file of the same name. The control opens this copy, not
 				// the chosen file.
-				File.Copy(soruce_file , target_file, true);
+				File.Copy(file1, file2, true);
 
-				return axHwpCtrl1.Open(target_file);
+				return axHwpCtrl1.Open(file2);
 			}
 			catch
 			{
