@@ -388,31 +388,31 @@ namespace dravalio.schoolmaster.subj_tong
             int.TryParse(ee_ano, out ano_value);
             System.Data.OleDb.OleDbConnection jconnection = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sj" + ee_hakgi + ".mdb");
             jconnection.Open();
-            System.Data.OleDb.OleDbCommand myData0 = new System.Data.OleDb.OleDbCommand("Select big_title, bigo From tong Where ano = ?", jconnection);
-            myData0.Parameters.AddWithValue("?", ano_value);
-            System.Data.OleDb.OleDbDataReader myreader1 = myData0.ExecuteReader();
-            while (myreader1.Read())
+            System.Data.OleDb.OleDbCommand tong_command = new System.Data.OleDb.OleDbCommand("Select big_title, bigo From tong Where ano = ?", jconnection);
+            tong_command.Parameters.AddWithValue("?", ano_value);
+            System.Data.OleDb.OleDbDataReader reader = tong_command.ExecuteReader();
+            while (reader.Read())
             {
-                list_title.Add(myreader1[0].ToString());
-                list_title.Add(myreader1[1].ToString());
+                list_title.Add(reader[0].ToString());
+                list_title.Add(reader[1].ToString());
             }
-            myreader1.Close();
-            System.Data.OleDb.OleDbCommand myData1 = new System.Data.OleDb.OleDbCommand("Select sgno, mmdd, gyosi, subj, so_title, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3 From tongnae Where ano = ?", jconnection);
-            myData1.Parameters.AddWithValue("?", ano_value);
-            myreader1 = myData1.ExecuteReader();
-            while (myreader1.Read())
+            reader.Close();
+            System.Data.OleDb.OleDbCommand tongnae_command = new System.Data.OleDb.OleDbCommand("Select sgno, mmdd, gyosi, subj, so_title, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3 From tongnae Where ano = ?", jconnection);
+            tongnae_command.Parameters.AddWithValue("?", ano_value);
+            reader = tongnae_command.ExecuteReader();
+            while (reader.Read())
             {
-                listt.Add(myreader1[0].ToString() + "レ" + myreader1[1].ToString() + "レ" + myreader1[2].ToString() + "レ" + myreader1[3].ToString() + "レ" + myreader1[4].ToString() + "レ" + myreader1[5].ToString() + "レ" + myreader1[6].ToString() + "レ" + myreader1[7].ToString() + "レ" + myreader1[8].ToString() + "レ" + myreader1[9].ToString() + "レ" + myreader1[10].ToString() + "レ" + myreader1[11].ToString() + "レ" + myreader1[12].ToString());
+                listt.Add(reader[0].ToString() + "レ" + reader[1].ToString() + "レ" + reader[2].ToString() + "レ" + reader[3].ToString() + "レ" + reader[4].ToString() + "レ" + reader[5].ToString() + "レ" + reader[6].ToString() + "レ" + reader[7].ToString() + "レ" + reader[8].ToString() + "レ" + reader[9].ToString() + "レ" + reader[10].ToString() + "レ" + reader[11].ToString() + "レ" + reader[12].ToString());
             }
-            myreader1.Close();
-            System.Data.OleDb.OleDbCommand myData2 = new System.Data.OleDb.OleDbCommand("Select sgno, mmdd, gyosi, subj, so_title, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3 From tong_h Where ano = ?", jconnection);
-            myData2.Parameters.AddWithValue("?", ano_value);
-            myreader1 = myData2.ExecuteReader();
-            while (myreader1.Read())
+            reader.Close();
+            System.Data.OleDb.OleDbCommand tong_h_command = new System.Data.OleDb.OleDbCommand("Select sgno, mmdd, gyosi, subj, so_title, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sp3 From tong_h Where ano = ?", jconnection);
+            tong_h_command.Parameters.AddWithValue("?", ano_value);
+            reader = tong_h_command.ExecuteReader();
+            while (reader.Read())
             {
-                listt.Add(myreader1[0].ToString() + "レ" + myreader1[1].ToString() + "レ" + myreader1[2].ToString() + "レ" + myreader1[3].ToString() + "レ" + myreader1[4].ToString() + "レ" + myreader1[5].ToString() + "レ" + myreader1[6].ToString() + "レ" + myreader1[7].ToString() + "レ" + myreader1[8].ToString() + "レ" + myreader1[9].ToString() + "レ" + myreader1[10].ToString() + "レ" + myreader1[11].ToString() + "レ" + myreader1[12].ToString());
+                listt.Add(reader[0].ToString() + "レ" + reader[1].ToString() + "レ" + reader[2].ToString() + "レ" + reader[3].ToString() + "レ" + reader[4].ToString() + "レ" + reader[5].ToString() + "レ" + reader[6].ToString() + "レ" + reader[7].ToString() + "レ" + reader[8].ToString() + "レ" + reader[9].ToString() + "レ" + reader[10].ToString() + "レ" + reader[11].ToString() + "レ" + reader[12].ToString());
             }
-            myreader1.Close();
+            reader.Close();
             // Sorting compares whole joined strings, so order follows sgno as text: "10…" sorts
             // before "9…".
             listt.Sort();
