@@ -199,18 +199,18 @@ namespace dravalio.schoolmaster.hf_save_jundam
             for (int jj = 0; jj < hak_ban_subj.Count; jj++)
             {
                 // Each entry has the form grade-class-subject. For "3-1-영어", aa is {"3","1","영어"},
-                // tt_try1 is "3", tt_try2 is "영", and the unit table read from sj1 or sj2 is "3영_1".
+                // grade is "3", subj_char is "영", and the unit table read from sj1 or sj2 is "3영_1".
                 // Only the first character is taken as the grade.
                 string[] aa = hak_ban_subj[jj].Split('-');
                 string hak_ban = hak_ban_subj[jj];
-                string tt_try1 = hak_ban.Substring(0, 1);
-                string tt_try2 = aa[2].Substring(0, 1);
-                string tt_try3 = tt_try1 + tt_try2 + "_" + aa[1];
+                string grade = hak_ban.Substring(0, 1);
+                string subj_char = aa[2].Substring(0, 1);
+                string unit_table = grade + subj_char + "_" + aa[1];
                 // The class's slots in year_table hold "영-31" in asubj, as apply_alldata lays them out.
-                string hhh = tt_try2 + "-" + aa[0] + aa[1];
+                string slot_subj = subj_char + "-" + aa[0] + aa[1];
                 string title = aa[0] + "학년 " + aa[1] + "반";
                 string subj = aa[2];
-                string subj2 = conv_hangsubj(tt_try1, subj);
+                string subj2 = conv_hangsubj(grade, subj);
                 // All lists are shared across classes and semesters, so each one is cleared before
                 // reuse. Leftover entries would shift every index.
                 _0s.Clear();
@@ -237,7 +237,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     "where ano < " + time2 + " and asubj like ?" +
                     " and ailsu in ( '1', '5') order by ano";
                 OleDbCommand Comm1 = new OleDbCommand(stt, Conn0);
-                Comm1.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
+                Comm1.Parameters.AddWithValue("@asubj", "%" + slot_subj + "%");
                 OleDbDataReader Reader1 = Comm1.ExecuteReader();
                 while (Reader1.Read())
                 {
@@ -255,7 +255,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                 // gong stays 0 for it.
                 if (_oj.Count != 0)
                 {
-                    stt = "Select sdan, ssub, scs, sct, sgs From " + tt_try3 + " order by sno";
+                    stt = "Select sdan, ssub, scs, sct, sgs From " + unit_table + " order by sno";
                     OleDbCommand Command7 = new OleDbCommand(stt, Conn7);
                     OleDbDataReader Reader7 = Command7.ExecuteReader();
                     while (Reader7.Read())
@@ -292,7 +292,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         Command92.Parameters.AddWithValue("@subj1", "%" + ss[0] + "%");
                         Command92.Parameters.AddWithValue("@subj2", "%" + ss[1] + "%");
                     }
-                    Command92.Parameters.AddWithValue("@huyear", "%" + tt_try1 + "%");
+                    Command92.Parameters.AddWithValue("@huyear", "%" + grade + "%");
                     OleDbDataReader Reader92 = Command92.ExecuteReader();
                     while (Reader92.Read())
                     {
@@ -487,7 +487,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         // They only hit the new header because every earlier header's placeholders
                         // were already filled. Each header must be filled before the next one is
                         // appended, or one Replace would write into both.
-                        sb.Replace("レ교과지도계획", f1.conv_subjfullname(tt_try2) + "과 교육과정 연간지도계획");
+                        sb.Replace("レ교과지도계획", f1.conv_subjfullname(subj_char) + "과 교육과정 연간지도계획");
                         sb.Replace("レ학년", years + "학년도 1학기");
                         sb.Replace("レ학교", title);
                         sb.Replace("レ높", height_s);
@@ -608,7 +608,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     "where ano >= " + time2 + " and asubj like ?" +
                     " and ailsu in ( '1', '5') order by ano";
                 OleDbCommand Comm2 = new OleDbCommand(stt, Conn0);
-                Comm2.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
+                Comm2.Parameters.AddWithValue("@asubj", "%" + slot_subj + "%");
                 OleDbDataReader Reader2 = Comm2.ExecuteReader();
                 while (Reader2.Read())
                 {
@@ -622,7 +622,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                 if (_oj.Count != 0)
                 {
-                    stt = "Select sdan, ssub, scs, sct, sgs From " + tt_try3 + " order by sno";
+                    stt = "Select sdan, ssub, scs, sct, sgs From " + unit_table + " order by sno";
                     OleDbCommand Command9 = new OleDbCommand(stt, Conn9);
                     OleDbDataReader Reader9 = Command9.ExecuteReader();
                     while (Reader9.Read())
@@ -653,7 +653,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         Command9c.Parameters.AddWithValue("@subj1", "%" + ss[0] + "%");
                         Command9c.Parameters.AddWithValue("@subj2", "%" + ss[1] + "%");
                     }
-                    Command9c.Parameters.AddWithValue("@huyear", "%" + tt_try1 + "%");
+                    Command9c.Parameters.AddWithValue("@huyear", "%" + grade + "%");
                     OleDbDataReader Reader9c = Command9c.ExecuteReader();
                     while (Reader9c.Read())
                     {
@@ -802,7 +802,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         sb.Append(paperr);
                     paper1_start = true;
                     sb2.Append(part2);
-                    sb2.Replace("レ교과지도계획", f1.conv_subjfullname(tt_try2) + "과 교육과정 연간지도계획");
+                    sb2.Replace("レ교과지도계획", f1.conv_subjfullname(subj_char) + "과 교육과정 연간지도계획");
                     sb2.Replace("レ학년", years + "학년도 2학기");
                     sb2.Replace("レ학교", title);
                     sb2.Replace("レ높", height_s);
@@ -1002,13 +1002,13 @@ namespace dravalio.schoolmaster.hf_save_jundam
             {
                 string[] aa = hak_ban_subj[jj].Split('-');
                 string hak_ban = hak_ban_subj[jj];
-                string tt_try1 = hak_ban.Substring(0, 1);
-                string tt_try2 = aa[2].Substring(0, 1);
-                string tt_try3 = tt_try1 + tt_try2 + "_" + aa[1];
-                string hhh = tt_try2 + "-" + aa[0] + aa[1];
+                string grade = hak_ban.Substring(0, 1);
+                string subj_char = aa[2].Substring(0, 1);
+                string unit_table = grade + subj_char + "_" + aa[1];
+                string slot_subj = subj_char + "-" + aa[0] + aa[1];
                 string title = aa[0] + "학년 " + aa[1] + "반";
                 string subj = aa[2];
-                string subj2 = conv_hangsubj(tt_try1, subj);
+                string subj2 = conv_hangsubj(grade, subj);
 
                 _0s.Clear();
                 _oj.Clear();
@@ -1036,7 +1036,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     " and ailsu in ( '1', '5') order by ano";
 
                 OleDbCommand Comm1 = new OleDbCommand(stt, Conn0);
-                Comm1.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
+                Comm1.Parameters.AddWithValue("@asubj", "%" + slot_subj + "%");
                 OleDbDataReader Reader1 = Comm1.ExecuteReader();
                 while (Reader1.Read())
                 {
@@ -1050,7 +1050,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                 if (_oj.Count != 0)
                 {
-                    stt = "Select sdan, ssub, scs, sct, sgs From " + tt_try3 + " order by sno";
+                    stt = "Select sdan, ssub, scs, sct, sgs From " + unit_table + " order by sno";
                     OleDbCommand Command7 = new OleDbCommand(stt, Conn7);
                     OleDbDataReader Reader7 = Command7.ExecuteReader();
                     while (Reader7.Read())
@@ -1081,7 +1081,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         Command92.Parameters.AddWithValue("@subj1", "%" + ss[0] + "%");
                         Command92.Parameters.AddWithValue("@subj2", "%" + ss[1] + "%");
                     }
-                    Command92.Parameters.AddWithValue("@huyear", "%" + tt_try1 + "%");
+                    Command92.Parameters.AddWithValue("@huyear", "%" + grade + "%");
                     OleDbDataReader Reader92 = Command92.ExecuteReader();
                     while (Reader92.Read())
                     {
@@ -1247,7 +1247,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             sb.Append(paperr);
                         paper1_start = true;
                         sb.Append(part2);
-                        sb.Replace("レ교과지도계획", f1.conv_subjfullname(tt_try2) + "과 교육과정 연간지도계획");
+                        sb.Replace("レ교과지도계획", f1.conv_subjfullname(subj_char) + "과 교육과정 연간지도계획");
                         sb.Replace("レ학년", years + "학년도 1학기");
                         sb.Replace("レ학교", title);
                         sb.Replace("レ높", height_s);
@@ -1356,7 +1356,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                     "where ano >= " + time2 + " and asubj like ?" +
                     " and ailsu in ( '1', '5') order by ano";
                 OleDbCommand Comm2 = new OleDbCommand(stt, Conn0);
-                Comm2.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
+                Comm2.Parameters.AddWithValue("@asubj", "%" + slot_subj + "%");
                 OleDbDataReader Reader2 = Comm2.ExecuteReader();
                 while (Reader2.Read())
                 {
@@ -1370,7 +1370,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                 if (_oj.Count != 0)
                 {
-                    stt = "Select sdan, ssub, scs, sct, sgs From " + tt_try3 + " order by sno";
+                    stt = "Select sdan, ssub, scs, sct, sgs From " + unit_table + " order by sno";
                     OleDbCommand Command9 = new OleDbCommand(stt, Conn9);
                     OleDbDataReader Reader9 = Command9.ExecuteReader();
                     while (Reader9.Read())
@@ -1401,7 +1401,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         Command9c.Parameters.AddWithValue("@subj1", "%" + ss[0] + "%");
                         Command9c.Parameters.AddWithValue("@subj2", "%" + ss[1] + "%");
                     }
-                    Command9c.Parameters.AddWithValue("@huyear", "%" + tt_try1 + "%");
+                    Command9c.Parameters.AddWithValue("@huyear", "%" + grade + "%");
                     OleDbDataReader Reader9c = Command9c.ExecuteReader();
                     while (Reader9c.Read())
                     {
@@ -1566,7 +1566,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         sb.Append(paperr);
                     paper1_start = true;
                     sb2.Append(part2);
-                    sb2.Replace("レ교과지도계획", f1.conv_subjfullname(tt_try2) + "과 교육과정 연간지도계획");
+                    sb2.Replace("レ교과지도계획", f1.conv_subjfullname(subj_char) + "과 교육과정 연간지도계획");
                     sb2.Replace("レ학년", years + "학년도 2학기");
                     sb2.Replace("レ학교", title);
                     sb2.Replace("レ높", height_s);
@@ -1737,11 +1737,11 @@ namespace dravalio.schoolmaster.hf_save_jundam
             {
                 string[] aa = hak_ban_subj[jj].Split('-');
                 string hak_ban = hak_ban_subj[jj];
-                string tt_try1 = hak_ban.Substring(0, 1);
-                string tt_try2 = aa[2].Substring(0, 1);
-                string tt_try3 = tt_try1 + tt_try2 + "_" + aa[1];
-                string hhh = tt_try2 + "-" + aa[0] + aa[1];
-                string subj2 = conv_hangsubj(tt_try1, tt_try2);
+                string grade = hak_ban.Substring(0, 1);
+                string subj_char = aa[2].Substring(0, 1);
+                string unit_table = grade + subj_char + "_" + aa[1];
+                string slot_subj = subj_char + "-" + aa[0] + aa[1];
+                string subj2 = conv_hangsubj(grade, subj_char);
 
                 // Runs for hakgi 0 and 1.
                 if (hakgi != 2)
@@ -1769,7 +1769,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         "where ano < " + time2 + " and asubj like ?" +
                         " and ailsu in ( '1', '5') order by ano";
                     OleDbCommand Comm1 = new OleDbCommand(stt, Conn0);
-                    Comm1.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
+                    Comm1.Parameters.AddWithValue("@asubj", "%" + slot_subj + "%");
                     OleDbDataReader Reader1 = Comm1.ExecuteReader();
                     while (Reader1.Read())
                     {
@@ -1782,7 +1782,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                     if (_oj.Count != 0)
                     {
-                        stt = "Select sdan, ssub, scs, sct, sgs, sgt, sjun From " + tt_try3 + " order by sno";
+                        stt = "Select sdan, ssub, scs, sct, sgs, sgt, sjun From " + unit_table + " order by sno";
                         OleDbCommand Command7 = new OleDbCommand(stt, Conn7);
                         OleDbDataReader Reader7 = Command7.ExecuteReader();
                         while (Reader7.Read())
@@ -1815,7 +1815,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             Command92.Parameters.AddWithValue("@subj1", "%" + subj2[0] + "%");
                             Command92.Parameters.AddWithValue("@subj2", "%" + subj2[2] + "%");
                         }
-                        Command92.Parameters.AddWithValue("@huyear", "%" + tt_try1 + "%");
+                        Command92.Parameters.AddWithValue("@huyear", "%" + grade + "%");
                         OleDbDataReader Reader92 = Command92.ExecuteReader();
                         while (Reader92.Read())
                         {
@@ -1876,8 +1876,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             stt = "insert into [학습내용자료$](출력순, 학년, 학기, 편제, 단원, 학습내용, 쪽수, 보조쪽수, 해당차시, 전체차시, 준비물) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
                             OleDbCommand Command2 = new OleDbCommand(stt, Conn2);
                             // A null full name is written as an empty cell.
-                            string[] row_vals = new string[] { n_num.ToString(), tt_try1, "1",
-                                smhamsu.Class1.convert_to_fullname(tt_try2) ?? "",
+                            string[] row_vals = new string[] { n_num.ToString(), grade, "1",
+                                smhamsu.Class1.convert_to_fullname(subj_char) ?? "",
                                 _ss[kk], _hs[kk], _10[kk], _gk[kk], _bn[kk], _ra[kk], _pa[kk] };
                             foreach (string rv in row_vals)
                                 Command2.Parameters.AddWithValue("?", rv);
@@ -1913,7 +1913,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         "where ano >= " + time2 + " and asubj like ?" +
                         " and ailsu in ( '1', '5') order by ano";
                     OleDbCommand Comm2 = new OleDbCommand(stt, Conn0);
-                    Comm2.Parameters.AddWithValue("@asubj", "%" + hhh + "%");
+                    Comm2.Parameters.AddWithValue("@asubj", "%" + slot_subj + "%");
                     OleDbDataReader Reader2 = Comm2.ExecuteReader();
                     while (Reader2.Read())
                     {
@@ -1926,7 +1926,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                     if (_oj.Count != 0)
                     {
-                        stt = "Select sdan, ssub, scs, sct, sgs, sgt, sjun From " + tt_try3 + " order by sno";
+                        stt = "Select sdan, ssub, scs, sct, sgs, sgt, sjun From " + unit_table + " order by sno";
                         OleDbCommand Command9 = new OleDbCommand(stt, Conn9);
                         OleDbDataReader Reader9 = Command9.ExecuteReader();
                         while (Reader9.Read())
@@ -1959,7 +1959,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             Command9c.Parameters.AddWithValue("@subj1", "%" + subj2[0] + "%");
                             Command9c.Parameters.AddWithValue("@subj2", "%" + subj2[2] + "%");
                         }
-                        Command9c.Parameters.AddWithValue("@huyear", "%" + tt_try1 + "%");
+                        Command9c.Parameters.AddWithValue("@huyear", "%" + grade + "%");
                         OleDbDataReader Reader9c = Command9c.ExecuteReader();
                         while (Reader9c.Read())
                         {
@@ -2009,8 +2009,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                             stt = "insert into [학습내용자료$](출력순, 학년, 학기, 편제, 단원, 학습내용, 쪽수, 보조쪽수, 해당차시, 전체차시, 준비물) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
                             OleDbCommand Command2 = new OleDbCommand(stt, Conn2);
-                            string[] row_vals = new string[] { n_num.ToString(), tt_try1, "2",
-                                smhamsu.Class1.convert_to_fullname(tt_try2) ?? "",
+                            string[] row_vals = new string[] { n_num.ToString(), grade, "2",
+                                smhamsu.Class1.convert_to_fullname(subj_char) ?? "",
                                 _ss[kk], _hs[kk], _10[kk], _gk[kk], _bn[kk], _ra[kk], _pa[kk] };
                             foreach (string rv in row_vals)
                                 Command2.Parameters.AddWithValue("?", rv);
@@ -2106,15 +2106,15 @@ namespace dravalio.schoolmaster.hf_save_jundam
             {
                 string[] aa = hak_ban_subj[jj].Split('-');
                 string hak_ban = hak_ban_subj[jj];
-                string tt_try1 = hak_ban.Substring(0, 1);
-                string tt_try2 = aa[2].Substring(0, 1);
+                string grade = hak_ban.Substring(0, 1);
+                string subj_char = aa[2].Substring(0, 1);
 
                 // For "3-1-영어", years1_2 is "3-1", the unit table is "3영_1", and the asubj pattern
                 // is "%영-31%".
                 string years = aa[0];
                 string years1_2 = aa[0] + "-" + aa[1];
-                string tt_try3 = years + tt_try2 + "_" + aa[1];
-                string tt_exel = tt_try2 + "-" + aa[0] + aa[1];
+                string unit_table = years + subj_char + "_" + aa[1];
+                string tt_exel = subj_char + "-" + aa[0] + aa[1];
                 string subj = aa[2];
 
                 if (hakgi != 2)
@@ -2158,7 +2158,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                     if (_oj.Count != 0)
                     {
-                        strt = "Select sdan, ssub, scs, sct, sgs, sgt, sjun, sp_t From " + tt_try3 + " order by sno";
+                        strt = "Select sdan, ssub, scs, sct, sgs, sgt, sjun, sp_t From " + unit_table + " order by sno";
                         OleDbCommand Command7 = new OleDbCommand(strt, Conn7);
                         OleDbDataReader Reader7 = Command7.ExecuteReader();
                         while (Reader7.Read())
@@ -2263,8 +2263,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                             strt = "insert into [학습내용자료$](출력순, 학년, 학기, 편제, 단원, 학습내용, 쪽수, 보조쪽수, 해당차시, 전체차시, 준비물) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
                             OleDbCommand Command2 = new OleDbCommand(strt, Conn2);
-                            string[] row_vals = new string[] { n_num.ToString(), tt_try1, "1",
-                                smhamsu.Class1.convert_to_fullname(tt_try2) ?? "",
+                            string[] row_vals = new string[] { n_num.ToString(), grade, "1",
+                                smhamsu.Class1.convert_to_fullname(subj_char) ?? "",
                                 _ss[kk], _hs[kk], _10[kk], _gk[kk], _bn[kk], _ra[kk], _pa[kk] };
                             foreach (string rv in row_vals)
                                 Command2.Parameters.AddWithValue("?", rv);
@@ -2315,7 +2315,7 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                     if (_oj.Count != 0)
                     {
-                        strt = "Select sdan, ssub, scs, sct, sgs, sgt, sjun, sp_t From " + tt_try3 + " order by sno";
+                        strt = "Select sdan, ssub, scs, sct, sgs, sgt, sjun, sp_t From " + unit_table + " order by sno";
                         OleDbCommand Command9 = new OleDbCommand(strt, Conn9);
                         OleDbDataReader Reader9 = Command9.ExecuteReader();
                         while (Reader9.Read())
@@ -2409,8 +2409,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
 
                             strt = "insert into [학습내용자료$](출력순, 학년, 학기, 편제, 단원, 학습내용, 쪽수, 보조쪽수, 해당차시, 전체차시, 준비물) values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
                             OleDbCommand Command2 = new OleDbCommand(strt, Conn2);
-                            string[] row_vals = new string[] { n_num.ToString(), tt_try1, "2",
-                                smhamsu.Class1.convert_to_fullname(tt_try2) ?? "",
+                            string[] row_vals = new string[] { n_num.ToString(), grade, "2",
+                                smhamsu.Class1.convert_to_fullname(subj_char) ?? "",
                                 _ss[kk], _hs[kk], _10[kk], _gk[kk], _bn[kk], _ra[kk], _pa[kk] };
                             foreach (string rv in row_vals)
                                 Command2.Parameters.AddWithValue("?", rv);
@@ -2515,14 +2515,14 @@ namespace dravalio.schoolmaster.hf_save_jundam
             {
                 string[] aa = hak_ban_subj[jj].Split('-');
                 string hak_ban = hak_ban_subj[jj];
-                string tt_try1 = hak_ban.Substring(0, 1);
-                string tt_try2 = aa[2].Substring(0, 1);
+                string grade = hak_ban.Substring(0, 1);
+                string subj_char = aa[2].Substring(0, 1);
 
                 string years = aa[0];
                 string years1_2 = aa[0] + "-" + aa[1];
                 // tt_exel2 is the unit table name in sj1 and sj2. For "3-1-영어" it is "3영_1".
-                string tt_exel2 = years + tt_try2 + "_" + aa[1];
-                string tt_exel = tt_try2 + "-" + aa[0] + aa[1];
+                string tt_exel2 = years + subj_char + "_" + aa[1];
+                string tt_exel = subj_char + "-" + aa[0] + aa[1];
                 string subj = aa[2];
 
                 if (hakgi != 2)
@@ -2663,8 +2663,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                             // that order.
                             strt = "insert into [empty0$] values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
                             OleDbCommand Command2 = new OleDbCommand(strt, Conn2);
-                            string[] row_vals = new string[] { n_num.ToString(), tt_try1, "1",
-                                smhamsu.Class1.convert_to_fullname(tt_try2) ?? "",
+                            string[] row_vals = new string[] { n_num.ToString(), grade, "1",
+                                smhamsu.Class1.convert_to_fullname(subj_char) ?? "",
                                 _ss[kk], _hs[kk], _10[kk], _gk[kk], _bn[kk], _ra[kk], _pa[kk] };
                             foreach (string rv in row_vals)
                                 Command2.Parameters.AddWithValue("?", rv);
@@ -2809,8 +2809,8 @@ namespace dravalio.schoolmaster.hf_save_jundam
                         {
                             strt = "insert into [empty0$] values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
                             OleDbCommand Command2 = new OleDbCommand(strt, Conn2);
-                            string[] row_vals = new string[] { n_num.ToString(), tt_try1, "2",
-                                smhamsu.Class1.convert_to_fullname(tt_try2) ?? "",
+                            string[] row_vals = new string[] { n_num.ToString(), grade, "2",
+                                smhamsu.Class1.convert_to_fullname(subj_char) ?? "",
                                 _ss[kk], _hs[kk], _10[kk], _gk[kk], _bn[kk], _ra[kk], _pa[kk] };
                             foreach (string rv in row_vals)
                                 Command2.Parameters.AddWithValue("?", rv);
