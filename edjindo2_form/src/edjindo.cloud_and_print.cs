@@ -9,12 +9,12 @@ namespace dravalio.schoolmaster.edjindo2_form
     {
         private void 시간표내려받기ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string text = " 1학기";
+            string hakgi_name = " 1학기";
             if (this.radioButton_hak2.Checked)
             {
-                text = " 2학기";
+                hakgi_name = " 2학기";
             }
-            string optionA = this.comboBox1.Text + text + " 진도표를 학년공유 클라우드에서 내려받겠습니까?";
+            string optionA = this.comboBox1.Text + hakgi_name + " 진도표를 학년공유 클라우드에서 내려받겠습니까?";
             kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
@@ -50,16 +50,16 @@ namespace dravalio.schoolmaster.edjindo2_form
             // The server folder for grade-shared files is read from inis.ini on every call, so a
             // change to that file takes effect without a restart.
             string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            string text2 = "1학기-";
+            string hakgi_prefix = "1학기-";
             if (this.radioButton_hak2.Checked)
             {
-                text2 = "2학기-";
+                hakgi_prefix = "2학기-";
             }
             // The cloud name follows the pattern semester-year-subject, for example "1학기-3-국어" for
             // the first semester of year 3.
-            string text3 = string.Concat(new string[]
+            string cloud_name = string.Concat(new string[]
             {
-                text2,
+                hakgi_prefix,
                 this.ayear,
                 "-",
                 this.comboBox1.Text
@@ -68,7 +68,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             // name is rebuilt from its parts instead of from ayear.
             if (this.isjundam)
             {
-                string[] array = this.comboBox1.Text.Split(new char[]
+                string[] parts = this.comboBox1.Text.Split(new char[]
                 {
                     '-'
                 });
@@ -76,29 +76,29 @@ namespace dravalio.schoolmaster.edjindo2_form
                 // parts are swapped, so the cloud name becomes semester, then part 1, then part 0.
                 // The text must hold at least two '-'-separated parts here and three below, or
                 // indexing throws.
-                text3 = text2 + array[1] + "-" + array[0];
+                cloud_name = hakgi_prefix + parts[1] + "-" + parts[0];
             }
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            list.Add(text3);
+            System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
+            cloud_names.Add(cloud_name);
             dravalio.schoolmaster.yeartime_cloudform.form_webserver form_webserver = new dravalio.schoolmaster.yeartime_cloudform.form_webserver();
-            dravalio.web_hamsu.Form1 form2 = new dravalio.web_hamsu.Form1();
+            dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
             if (this.isjundam)
             {
-                string[] array2 = this.comboBox1.Text.Split(new char[]
+                string[] parts = this.comboBox1.Text.Split(new char[]
                 {
                     '-'
                 });
                 // The third '-' part of the combo text is passed to the web-server form as Ee_jban
                 // before the download is applied.
-                form_webserver.Ee_jban = array2[2];
+                form_webserver.Ee_jban = parts[2];
             }
 
             // The same list is passed as both the remote and the local names. On failure, a probe
             // of the remote file tells "download failed" apart from "no such file on the cloud".
-            if (!form2.down_file_fromweb(ini, ".\\webdown\\", list, list, true, "0"))
+            if (!form_web.down_file_fromweb(ini, ".\\webdown\\", cloud_names, cloud_names, true, "0"))
             {
                 form_webserver.Dispose();
-                if (form2.file_exist(ini + text3))
+                if (form_web.file_exist(ini + cloud_name))
                 {
                     this.show_popup_message(this.comboBox1.Text + "과목의 진도표를 내려받는데 실패했습니다.", kjuclass.Form1.image_selection.Fail_40);
                 }
@@ -117,9 +117,9 @@ namespace dravalio.schoolmaster.edjindo2_form
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 // Follow-up work runs only when the downloaded data was applied. When apply fails,
                 // form_webserver is not disposed and no message is shown.
-                if (form_webserver.apply_webdown_time(list))
+                if (form_webserver.apply_webdown_time(cloud_names))
                 {
-                    form_webserver.downsave_gumjung_info(form2, list);
+                    form_webserver.downsave_gumjung_info(form_web, cloud_names);
                     form_webserver.Dispose();
                     base.Cursor = Cursors.Default;
                     show_popup_message("성공적으로 진도표를 다운받아서 적용하였습니다.   ", kjuclass.Form1.image_selection.Success);
@@ -127,8 +127,8 @@ namespace dravalio.schoolmaster.edjindo2_form
                     // The argument 508 is passed to the apply-all form unchanged in every path
                     // here. The form is shown modally so that the data is reapplied before the
                     // view reloads.
-                    dravalio.schoolmaster.apply_alldata.Form1 form3 = new dravalio.schoolmaster.apply_alldata.Form1(508);
-                    form3.ShowDialog();
+                    dravalio.schoolmaster.apply_alldata.Form1 apply_form = new dravalio.schoolmaster.apply_alldata.Form1(508);
+                    apply_form.ShowDialog();
                     // When set_ldb_fix reports true, the form closes with reload_from set. The
                     // lines after it still run on the closing form, because Close does not return
                     // early.
@@ -175,12 +175,12 @@ namespace dravalio.schoolmaster.edjindo2_form
         }
         private void 전과목묶어서올리기ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string text = "1학기";
+            string hakgi_name = "1학기";
             if (this.radioButton_hak2.Checked)
             {
-                text = "2학기";
+                hakgi_name = "2학기";
             }
-            string optionA = text + " 전과목 진도표 하나로 묶어서 학년공유 클라우드에 올리겠습니까?";
+            string optionA = hakgi_name + " 전과목 진도표 하나로 묶어서 학년공유 클라우드에 올리겠습니까?";
             kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
@@ -219,23 +219,23 @@ namespace dravalio.schoolmaster.edjindo2_form
             // the current plan.
             this.save_cloud();
             string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            string mdb_filenameonly = "1학기-";
+            string hakgi_prefix = "1학기-";
             // The semester picks the database file: sj1.mdb for the first semester, sj2.mdb for
             // the second. smm.ini travels with it in the bundle.
-            string text3 = "sj1.mdb";
+            string mdb_name = "sj1.mdb";
             if (this.radioButton_hak2.Checked)
             {
-                mdb_filenameonly = "2학기-";
-                text3 = "sj2.mdb";
+                hakgi_prefix = "2학기-";
+                mdb_name = "sj2.mdb";
             }
             // The bundle name is semester-year-all, for example "2학기-4-all" for year 4, second
             // semester.
-            string text4 = mdb_filenameonly + this.ayear + "-all";
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            list.Add(text4);
-            System.Collections.Generic.List<string> list2 = new System.Collections.Generic.List<string>();
-            list2.Add(text3);
-            list2.Add("smm.ini");
+            string cloud_name = hakgi_prefix + this.ayear + "-all";
+            System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
+            cloud_names.Add(cloud_name);
+            System.Collections.Generic.List<string> up_files = new System.Collections.Generic.List<string>();
+            up_files.Add(mdb_name);
+            up_files.Add("smm.ini");
             new dravalio.schoolmaster.yeartime_cloudform.form_webserver();
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
             // The files are staged in "webup" before zipping. A copy failure, such as a locked
@@ -246,7 +246,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 {
                     Directory.CreateDirectory("webup");
                 }
-                File.Copy(text3, "webup\\" + text3, true);
+                File.Copy(mdb_name, "webup\\" + mdb_name, true);
                 File.Copy("smm.ini", "webup\\smm.ini", true);
             }
             catch
@@ -254,8 +254,8 @@ namespace dravalio.schoolmaster.edjindo2_form
                 this.show_popup_message("전과목 진도표 묶음파일을 클라우드에 올리는데 실패했습니다. 진도표 편집창을 닫은 후에 다시 시도해 보세요.", kjuclass.Form1.image_selection.Fail_40);
                 return;
             }
-            // The staged files in list2 are zipped and uploaded under the single name in list.
-            if (form_web.up_file_zip_from_webdup(ini, list2, "0", list, true, "클라우드에 진도표를 올리는 중입니다.", "전과목 진도표 묶음파일을 클라우드에 성공적으로 올렸습니다."))
+            // The staged files in up_files are zipped and uploaded under the single name in cloud_names.
+            if (form_web.up_file_zip_from_webdup(ini, up_files, "0", cloud_names, true, "클라우드에 진도표를 올리는 중입니다.", "전과목 진도표 묶음파일을 클라우드에 성공적으로 올렸습니다."))
             {
                 this.show_popup_message("성공적으로 전과목 진도표 묶음파일을 클라우드에 올렸습니다.", kjuclass.Form1.image_selection.Success);
                 return;
@@ -264,12 +264,12 @@ namespace dravalio.schoolmaster.edjindo2_form
         }
         private void 전과목묶어서내려받기ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string text = "1학기";
+            string hakgi_name = "1학기";
             if (this.radioButton_hak2.Checked)
             {
-                text = "2학기";
+                hakgi_name = "2학기";
             }
-            string optionA = text + " 전과목 진도표 묶음파일을 학년공유 클라우드에서 내려받을까요?";
+            string optionA = hakgi_name + " 전과목 진도표 묶음파일을 학년공유 클라우드에서 내려받을까요?";
             kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
@@ -303,18 +303,18 @@ namespace dravalio.schoolmaster.edjindo2_form
                 return;
             }
             string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            string text2 = "1학기-";
-            string text3 = "sj1.mdb";
+            string hakgi_prefix = "1학기-";
+            string mdb_name = "sj1.mdb";
             if (this.radioButton_hak2.Checked)
             {
-                text2 = "2학기-";
-                text3 = "sj2.mdb";
+                hakgi_prefix = "2학기-";
+                mdb_name = "sj2.mdb";
             }
-            string text4 = text2 + this.ayear + "-all";
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            list.Add(text4);
+            string cloud_name = hakgi_prefix + this.ayear + "-all";
+            System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
+            cloud_names.Add(cloud_name);
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
-            if (form_web.down_file_fromweb(ini, ".\\webdown\\", list, list, true, "0"))
+            if (form_web.down_file_fromweb(ini, ".\\webdown\\", cloud_names, cloud_names, true, "0"))
             {
                 try
                 {
@@ -323,14 +323,14 @@ namespace dravalio.schoolmaster.edjindo2_form
                     // The downloaded mdb overwrites the local one for the selected semester. Any
                     // exception from here to the reload is caught and reported as an apply
                     // failure, and some steps may already have run by then.
-                    File.Copy("webdown\\" + text3, text3, true);
+                    File.Copy("webdown\\" + mdb_name, mdb_name, true);
                     // Only the gumjung/subj key is carried over from the downloaded smm.ini. The
                     // other local settings are kept.
-                    string str = inicls.IniControl.getIni(".\\webdown\\smm.ini", "gumjung", "subj");
-                    inicls.IniControl.setIni(".\\smm.ini", "gumjung", "subj", str);
-                    dravalio.schoolmaster.apply_alldata.Form1 form2 = new dravalio.schoolmaster.apply_alldata.Form1(508);
-                    form2.ShowDialog();
-                    form2.Dispose();
+                    string gumjung_subj = inicls.IniControl.getIni(".\\webdown\\smm.ini", "gumjung", "subj");
+                    inicls.IniControl.setIni(".\\smm.ini", "gumjung", "subj", gumjung_subj);
+                    dravalio.schoolmaster.apply_alldata.Form1 apply_form = new dravalio.schoolmaster.apply_alldata.Form1(508);
+                    apply_form.ShowDialog();
+                    apply_form.Dispose();
                     this.show_popup_message("성공적으로 전과목 진도표 묶음파일을 다운받아서 적용하였습니다.   ", kjuclass.Form1.image_selection.Success);
                     if (this.set_ldb_fix(false))
                     {
@@ -357,7 +357,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                     return;
                 }
             }
-            if (form_web.file_exist(ini + text4))
+            if (form_web.file_exist(ini + cloud_name))
             {
                 this.show_popup_message("전과목의 진도표 묶음파일을 내려받는데 실패했습니다.", kjuclass.Form1.image_selection.Fail_40);
                 return;
@@ -366,12 +366,12 @@ namespace dravalio.schoolmaster.edjindo2_form
         }
         private void 전과목삭제ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string text = "1학기";
+            string hakgi_name = "1학기";
             if (this.radioButton_hak2.Checked)
             {
-                text = "2학기";
+                hakgi_name = "2학기";
             }
-            string optionA = "학년 공유방의 " + text + " 전과목 진도표 묶음파일을 삭제할까요?";
+            string optionA = "학년 공유방의 " + hakgi_name + " 전과목 진도표 묶음파일을 삭제할까요?";
             kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
@@ -405,21 +405,21 @@ namespace dravalio.schoolmaster.edjindo2_form
                 return;
             }
             string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            string text2 = "1학기-";
+            string hakgi_prefix = "1학기-";
             if (this.radioButton_hak2.Checked)
             {
-                text2 = "2학기-";
+                hakgi_prefix = "2학기-";
             }
-            string text3 = text2 + this.ayear + "-all";
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            list.Add(text3);
+            string cloud_name = hakgi_prefix + this.ayear + "-all";
+            System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
+            cloud_names.Add(cloud_name);
             new dravalio.schoolmaster.yeartime_cloudform.form_webserver();
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
             // The file is checked for existence first, so that a missing file reports "none
             // uploaded" rather than a delete failure.
-            if (form_web.file_exist(ini + text3))
+            if (form_web.file_exist(ini + cloud_name))
             {
-                if (form_web.del_file(ini, text3))
+                if (form_web.del_file(ini, cloud_name))
                 {
                     this.show_popup_message("전과목의 진도표 묶음파일을 삭제했습니다.", kjuclass.Form1.image_selection.Success);
                     return;
@@ -431,12 +431,12 @@ namespace dravalio.schoolmaster.edjindo2_form
         }
         private void 우리반자료실에전과목올리기ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string text = "1학기";
+            string hakgi_name = "1학기";
             if (this.radioButton_hak2.Checked)
             {
-                text = "2학기";
+                hakgi_name = "2학기";
             }
-            string optionA = text + " 전과목 진도표를 선생님반의 클라우드에 올리겠습니까?";
+            string optionA = hakgi_name + " 전과목 진도표를 선생님반의 클라우드에 올리겠습니까?";
             kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
@@ -466,23 +466,23 @@ namespace dravalio.schoolmaster.edjindo2_form
             }
             this.save_cloud();
             string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            string mdb_filenameonly = "1학기-";
-            string text3 = "sj1.mdb";
+            string hakgi_prefix = "1학기-";
+            string mdb_name = "sj1.mdb";
             if (this.radioButton_hak2.Checked)
             {
-                mdb_filenameonly = "2학기-";
-                text3 = "sj2.mdb";
+                hakgi_prefix = "2학기-";
+                mdb_name = "sj2.mdb";
             }
             // The class-space file name adds a "b_" prefix and the aban value from usd.ini, for
             // example "b_1학기-3-" followed by that value. Two classes of the same year therefore do
             // not collide.
-            string businessnum = inicls.IniControl.getIni(".\\usd.ini", "login", "aban");
-            string text4 = "b_" + mdb_filenameonly + this.ayear + "-" + businessnum;
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            list.Add(text4);
-            System.Collections.Generic.List<string> list2 = new System.Collections.Generic.List<string>();
-            list2.Add(text3);
-            list2.Add("smm.ini");
+            string ban = inicls.IniControl.getIni(".\\usd.ini", "login", "aban");
+            string cloud_name = "b_" + hakgi_prefix + this.ayear + "-" + ban;
+            System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
+            cloud_names.Add(cloud_name);
+            System.Collections.Generic.List<string> up_files = new System.Collections.Generic.List<string>();
+            up_files.Add(mdb_name);
+            up_files.Add("smm.ini");
             new dravalio.schoolmaster.yeartime_cloudform.form_webserver();
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
             try
@@ -491,7 +491,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 {
                     Directory.CreateDirectory("webup");
                 }
-                File.Copy(text3, "webup\\" + text3, true);
+                File.Copy(mdb_name, "webup\\" + mdb_name, true);
                 File.Copy("smm.ini", "webup\\smm.ini", true);
             }
             catch
@@ -499,7 +499,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 this.show_popup_message("전과목 진도표를 클라우드에 올리는데 실패했습니다. 진도표 편집창을 닫은 후에 다시 시도해 보세요.", kjuclass.Form1.image_selection.Fail_40);
                 return;
             }
-            if (form_web.up_file_zip_from_webdup(ini, list2, "0", list, true, "클라우드에 진도표를 올리는 중입니다.", "진도표를 클라우드에 성공적으로 올렸습니다."))
+            if (form_web.up_file_zip_from_webdup(ini, up_files, "0", cloud_names, true, "클라우드에 진도표를 올리는 중입니다.", "진도표를 클라우드에 성공적으로 올렸습니다."))
             {
                 this.show_popup_message("성공적으로 전과목 진도표를 클라우드에 올렸습니다.", kjuclass.Form1.image_selection.Success);
                 return;
@@ -508,12 +508,12 @@ namespace dravalio.schoolmaster.edjindo2_form
         }
         private void 우리반전과목내려받기ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string text = "1학기";
+            string hakgi_name = "1학기";
             if (this.radioButton_hak2.Checked)
             {
-                text = "2학기";
+                hakgi_name = "2학기";
             }
-            string optionA = text + " 전과목 진도표를 선생님반의 클라우드에서 내려받을까요?";
+            string optionA = hakgi_name + " 전과목 진도표를 선생님반의 클라우드에서 내려받을까요?";
             kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
@@ -542,30 +542,30 @@ namespace dravalio.schoolmaster.edjindo2_form
                 return;
             }
             string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            string text2 = "1학기-";
-            string text3 = "sj1.mdb";
+            string hakgi_prefix = "1학기-";
+            string mdb_name = "sj1.mdb";
             if (this.radioButton_hak2.Checked)
             {
-                text2 = "2학기-";
-                text3 = "sj2.mdb";
+                hakgi_prefix = "2학기-";
+                mdb_name = "sj2.mdb";
             }
-            string businessnum = inicls.IniControl.getIni(".\\usd.ini", "login", "aban");
-            string text4 = "b_" + text2 + this.ayear + "-" + businessnum;
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            list.Add(text4);
+            string ban = inicls.IniControl.getIni(".\\usd.ini", "login", "aban");
+            string cloud_name = "b_" + hakgi_prefix + this.ayear + "-" + ban;
+            System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
+            cloud_names.Add(cloud_name);
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
-            if (form_web.down_file_fromweb(ini, ".\\webdown\\", list, list, true, "0"))
+            if (form_web.down_file_fromweb(ini, ".\\webdown\\", cloud_names, cloud_names, true, "0"))
             {
                 try
                 {
                     this.re_select_cells(true);
                     this.backup_temp();
-                    File.Copy("webdown\\" + text3, text3, true);
-                    string str = inicls.IniControl.getIni(".\\webdown\\smm.ini", "gumjung", "subj");
-                    inicls.IniControl.setIni(".\\smm.ini", "gumjung", "subj", str);
-                    dravalio.schoolmaster.apply_alldata.Form1 form2 = new dravalio.schoolmaster.apply_alldata.Form1(508);
-                    form2.ShowDialog();
-                    form2.Dispose();
+                    File.Copy("webdown\\" + mdb_name, mdb_name, true);
+                    string gumjung_subj = inicls.IniControl.getIni(".\\webdown\\smm.ini", "gumjung", "subj");
+                    inicls.IniControl.setIni(".\\smm.ini", "gumjung", "subj", gumjung_subj);
+                    dravalio.schoolmaster.apply_alldata.Form1 apply_form = new dravalio.schoolmaster.apply_alldata.Form1(508);
+                    apply_form.ShowDialog();
+                    apply_form.Dispose();
                     this.show_popup_message("성공적으로 진도표를 다운받아서 적용하였습니다.   ", kjuclass.Form1.image_selection.Success);
                     // Here the gumjung reload comes before set_ldb_fix, which is the reverse of
                     // the grade-shared download.
@@ -592,7 +592,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                     return;
                 }
             }
-            if (form_web.file_exist(ini + text4))
+            if (form_web.file_exist(ini + cloud_name))
             {
                 this.show_popup_message("전과목의 진도표를 내려받는데 실패했습니다.", kjuclass.Form1.image_selection.Fail_40);
                 return;
@@ -601,15 +601,15 @@ namespace dravalio.schoolmaster.edjindo2_form
         }
         private void 우리반자료전과목진도표삭제ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string text = "1학기";
+            string hakgi_name = "1학기";
             if (this.radioButton_hak2.Checked)
             {
-                text = "2학기";
+                hakgi_name = "2학기";
             }
             string optionA = string.Concat(new string[]
             {
                 "우리반 자료실에 올려진 ",
-                text,
+                hakgi_name,
                 " 전과목 진도표를 삭제할까요?"
             });
             kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
@@ -640,20 +640,20 @@ namespace dravalio.schoolmaster.edjindo2_form
                 return;
             }
             string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            string text2 = "1학기-";
+            string hakgi_prefix = "1학기-";
             if (this.radioButton_hak2.Checked)
             {
-                text2 = "2학기-";
+                hakgi_prefix = "2학기-";
             }
-            string businessnum = inicls.IniControl.getIni(".\\usd.ini", "login", "aban");
-            string text3 = "b_" + text2 + this.ayear + "-" + businessnum;
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            list.Add(text3);
+            string ban = inicls.IniControl.getIni(".\\usd.ini", "login", "aban");
+            string cloud_name = "b_" + hakgi_prefix + this.ayear + "-" + ban;
+            System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
+            cloud_names.Add(cloud_name);
             new dravalio.schoolmaster.yeartime_cloudform.form_webserver();
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
-            if (form_web.file_exist(ini + text3))
+            if (form_web.file_exist(ini + cloud_name))
             {
-                if (form_web.del_file(ini, text3))
+                if (form_web.del_file(ini, cloud_name))
                 {
                     this.show_popup_message("우리반 자료실의 전과목 진도표를 삭제했습니다.", kjuclass.Form1.image_selection.Success);
                     return;
@@ -671,11 +671,11 @@ namespace dravalio.schoolmaster.edjindo2_form
         {
             this.save_cloud();
             string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            list = new dravalio.web_hamsu.Form1(1).load_filename_time_from_web(ini);
+            System.Collections.Generic.List<string> web_files = new System.Collections.Generic.List<string>();
+            web_files = new dravalio.web_hamsu.Form1(1).load_filename_time_from_web(ini);
             // A single-element list holding "ロ" is how the listing call signals a failed
             // connection. In that case nothing else is opened.
-            if (list.Count == 1 && list[0] == "ロ")
+            if (web_files.Count == 1 && web_files[0] == "ロ")
             {
                 new kjuclass.Form1(1, true, "※ 클라우드 접속에 실패했습니다. 인터넷 연결을 확인하시고 다시 시도해보세요.", "확 인", "", "", kjuclass.Form1.poptext_aligion.center)
                 {
@@ -686,16 +686,16 @@ namespace dravalio.schoolmaster.edjindo2_form
                 }.ShowDialog();
                 return;
             }
-            System.Collections.Generic.List<string> list2 = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
             // The subjects for the year come from orid.ini, with A and B always appended. Years 1
             // and 2 use a fixed list instead.
-            string[] array = (inicls.IniControl.getIni(".\\orid.ini", "subjlong", this.ayear) + ",A,B").Split(new char[]
+            string[] subjects = (inicls.IniControl.getIni(".\\orid.ini", "subjlong", this.ayear) + ",A,B").Split(new char[]
             {
                     ','
             });
             if (this.ayear == "1" || this.ayear == "2")
             {
-                array = new string[]
+                subjects = new string[]
                 {
                         "국어",
                         "수학",
@@ -705,7 +705,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                         "B"
                 };
             }
-            string value = inicls.IniControl.getIni(".\\usd.ini", "login", "aban");
+            string ban = inicls.IniControl.getIni(".\\usd.ini", "login", "aban");
             if (this.isjundam)
             {
                 // For isjundam users, names come from both semesters' subject lists and are
@@ -713,37 +713,35 @@ namespace dravalio.schoolmaster.edjindo2_form
                 // parts.
                 for (int i = 0; i < this.ar_subjnamelist_hak1.Count; i++)
                 {
-                    string[] array2 = this.ar_subjnamelist_hak1[i].Split(new char[]
+                    string[] parts = this.ar_subjnamelist_hak1[i].Split(new char[]
                     {
                             '-'
                     });
-                    string item = "1학기-" + array2[1] + "-" + array2[0];
-                    list2.Add(item);
+                    cloud_names.Add("1학기-" + parts[1] + "-" + parts[0]);
                 }
                 for (int j = 0; j < this.ar_subjnamelist_hak2.Count; j++)
                 {
-                    string[] array3 = this.ar_subjnamelist_hak2[j].Split(new char[]
+                    string[] parts = this.ar_subjnamelist_hak2[j].Split(new char[]
                     {
                             '-'
                     });
-                    string item2 = "2학기-" + array3[1] + "-" + array3[0];
-                    list2.Add(item2);
+                    cloud_names.Add("2학기-" + parts[1] + "-" + parts[0]);
                 }
             }
             else
             {
-                for (int k = 0; k < array.Length; k++)
+                for (int k = 0; k < subjects.Length; k++)
                 {
                     // Each subject produces one name per semester, for example "1학기-3-국어" and
                     // "2학기-3-국어".
-                    string text = this.ayear + "-" + array[k];
-                    list2.Add("1학기-" + text);
-                    list2.Add("2학기-" + text);
+                    string year_subj = this.ayear + "-" + subjects[k];
+                    cloud_names.Add("1학기-" + year_subj);
+                    cloud_names.Add("2학기-" + year_subj);
                 }
             }
             // The candidate names are sorted so that the web-server form lists them in a stable
             // order.
-            list2.Sort();
+            cloud_names.Sort();
             // The backup and the reload run only when stok is set. Without it, the apply-all form
             // still runs after OK, but the view is not refreshed.
             if (this.stok)
@@ -751,7 +749,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 this.re_select_cells(true);
                 this.backup_temp();
             }
-            dravalio.schoolmaster.yeartime_cloudform.form_webserver form_webserver = new dravalio.schoolmaster.yeartime_cloudform.form_webserver(list, list2, joung);
+            dravalio.schoolmaster.yeartime_cloudform.form_webserver form_webserver = new dravalio.schoolmaster.yeartime_cloudform.form_webserver(web_files, cloud_names, joung);
             if (form_webserver.ShowDialog() == DialogResult.OK)
             {
                 form_webserver.Dispose();
@@ -907,50 +905,50 @@ namespace dravalio.schoolmaster.edjindo2_form
                 return;
             }
             popup_insertok_sj.Dispose();
-            string text = "1";
+            string hakgi = "1";
             if (this.radioButton_hak2.Checked)
             {
-                text = "2";
+                hakgi = "2";
             }
             if (this.comboBox1.Text == "통합")
             {
                 if (this.print_basuljul)
                 {
-                    System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+                    System.Collections.Generic.List<string> print_keys = new System.Collections.Generic.List<string>();
                     // The print keys are year, semester and subject joined by "レ", with a trailing
                     // "レ". When print_basuljul is set, "통합" prints as its three component
                     // subjects.
-                    list.Add(this.ayear + "レ" + text + "レ바생レ");
-                    list.Add(this.ayear + "レ" + text + "レ슬생レ");
-                    list.Add(this.ayear + "レ" + text + "レ즐생レ");
+                    print_keys.Add(this.ayear + "レ" + hakgi + "レ바생レ");
+                    print_keys.Add(this.ayear + "レ" + hakgi + "レ슬생レ");
+                    print_keys.Add(this.ayear + "レ" + hakgi + "レ즐생レ");
                     dravalio.schoolmaster.simple_hy.Form1 form = new dravalio.schoolmaster.simple_hy.Form1
                     {
                         Text = "교과지도계획",
                         Pjj_arg_year = this.ayear
                     };
                     form.Show();
-                    form.p_sjjindo(list, "");
+                    form.p_sjjindo(print_keys, "");
                     return;
                 }
                 else
                 {
-                    System.Collections.Generic.List<string> list2 = new System.Collections.Generic.List<string>();
-                    list2.Add(this.ayear + "レ" + text + "レ통합レ");
+                    System.Collections.Generic.List<string> print_keys = new System.Collections.Generic.List<string>();
+                    print_keys.Add(this.ayear + "レ" + hakgi + "レ통합レ");
                     dravalio.schoolmaster.simple_hy.Form1 form2 = new dravalio.schoolmaster.simple_hy.Form1
                     {
                         Text = "통합교과지도계획",
                         Pjj_arg_year = this.ayear
                     };
                     form2.Show();
-                    form2.p_sjjindo(list2, "");
+                    form2.p_sjjindo(print_keys, "");
                     return;
                 }
             }
-            string str = this.ayear + "レ" + text + "レ" + this.comboBox1.Text + "レ";
+            string print_key = this.ayear + "レ" + hakgi + "レ" + this.comboBox1.Text + "レ";
             if (this.isjundam)
             {
                 // isjundam prints use "0" as the year part of the key.
-                str = "0レ" + text + "レ" + this.comboBox1.Text + "レ";
+                print_key = "0レ" + hakgi + "レ" + this.comboBox1.Text + "レ";
             }
             dravalio.schoolmaster.simple_hy.Form1 form3 = new dravalio.schoolmaster.simple_hy.Form1
             {
@@ -958,7 +956,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 Pjj_arg_year = this.ayear
             };
             form3.Show();
-            form3.p_sjjindo(str, "");
+            form3.p_sjjindo(print_key, "");
         }
         private void 양식1ToolStripMenuItem_Click(object sender, EventArgs e)
         {
