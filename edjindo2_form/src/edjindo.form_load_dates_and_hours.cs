@@ -41,25 +41,25 @@ namespace dravalio.schoolmaster.edjindo2_form {
         /// position.
         /// </summary>
         private void re_load_data() {
-            int a9;
-            a9 = dataGridView1.FirstDisplayedScrollingRowIndex;
+            int first_row;
+            first_row = dataGridView1.FirstDisplayedScrollingRowIndex;
 
             load_data();
 
             try {
-                dataGridView1.FirstDisplayedScrollingRowIndex = a9;
+                dataGridView1.FirstDisplayedScrollingRowIndex = first_row;
             }
             catch {
             }
         }
         private void re_load_data(System.Data.OleDb.OleDbConnection Conn) {
-            int a9;
-            a9 = dataGridView1.FirstDisplayedScrollingRowIndex;
+            int first_row;
+            first_row = dataGridView1.FirstDisplayedScrollingRowIndex;
 
             load_data(Conn);
 
             try {
-                dataGridView1.FirstDisplayedScrollingRowIndex = a9;
+                dataGridView1.FirstDisplayedScrollingRowIndex = first_row;
             }
             catch {
             }
@@ -123,13 +123,13 @@ namespace dravalio.schoolmaster.edjindo2_form {
         private string get_st2_mdno_by_smmd(System.Data.OleDb.OleDbConnection Connsmmd) {
             // Returns the first matching baseno, or "0" when there is no row.
             string a = "0";
-            System.Data.OleDb.OleDbCommand a1 = new System.Data.OleDb.OleDbCommand("Select baseno From basesmmd Where abase = '4'", Connsmmd);
-            System.Data.OleDb.OleDbDataReader a2 = a1.ExecuteReader();
-            while (a2.Read()) {
-                a = a2[0].ToString();
+            System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand("Select baseno From basesmmd Where abase = '4'", Connsmmd);
+            System.Data.OleDb.OleDbDataReader reader = cmd.ExecuteReader();
+            while (reader.Read()) {
+                a = reader[0].ToString();
                 break;
             }
-            a2.Close();
+            reader.Close();
             return a;
         }
 
@@ -146,16 +146,16 @@ namespace dravalio.schoolmaster.edjindo2_form {
             for (a = 0; a < dataGridView1.Rows.Count; a++) {
                 st3 = is_hjg(a);
                 if (st3 != "") {
-                    Color a1 = Color.Gold;
+                    Color back_color = Color.Gold;
                     if (st3 == "1") {
-                        a1 = Color.SkyBlue;
+                        back_color = Color.SkyBlue;
                     }
                     else if (st3 == "3") {
-                        a1 = Color.PaleGreen;
+                        back_color = Color.PaleGreen;
                     }
 
                     for (int b = 0; b < dataGridView1.ColumnCount; b++) {
-                        dataGridView1[b, a].Style.BackColor = a1;
+                        dataGridView1[b, a].Style.BackColor = back_color;
                     }
                 }
             }
@@ -225,12 +225,12 @@ namespace dravalio.schoolmaster.edjindo2_form {
             System.Data.OleDb.OleDbCommand cm1 = new System.Data.OleDb.OleDbCommand("Select anow From year_table Where adate = ? and achasi = ?", Conny);
             cm1.Parameters.AddWithValue("?", mmdd);
             cm1.Parameters.AddWithValue("?", chasi);
-            System.Data.OleDb.OleDbDataReader r1r1r1 = cm1.ExecuteReader();
+            System.Data.OleDb.OleDbDataReader reader = cm1.ExecuteReader();
             // If several rows match, the last one's anow wins.
-            while (r1r1r1.Read()) {
-                ss = r1r1r1[0].ToString();
+            while (reader.Read()) {
+                ss = reader[0].ToString();
             }
-            r1r1r1.Close();
+            reader.Close();
             // With no row or an empty anow, the counter is increased and its new value is used as
             // the number.
             if (ss == "") {
@@ -308,43 +308,43 @@ namespace dravalio.schoolmaster.edjindo2_form {
             // st2 is read once from time_table and cached. It is the ano where the second semester
             // starts: ano < st2 is semester 1, and ano >= st2 is semester 2.
             if (st2 == "") {
-                System.Data.OleDb.OleDbCommand a1 = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
-                System.Data.OleDb.OleDbDataReader a2 = a1.ExecuteReader();
-                a2.Read();
-                st2 = a2[0].ToString();
-                a2.Close();
+                System.Data.OleDb.OleDbCommand st2_cmd = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
+                System.Data.OleDb.OleDbDataReader st2_reader = st2_cmd.ExecuteReader();
+                st2_reader.Read();
+                st2 = st2_reader[0].ToString();
+                st2_reader.Close();
             }
 
-            string aa3;
+            string hakgi_where;
 
             if (radioButton_hak1.Checked) {
-                aa3 = "ano < " + st2;
+                hakgi_where = "ano < " + st2;
             }
             else {
-                aa3 = "ano >= " + st2;
+                hakgi_where = "ano >= " + st2;
             }
 
 
-            Int32 a3 = 0;
-            string b4 = "";
-            System.Data.OleDb.OleDbCommand a4 = new System.Data.OleDb.OleDbCommand("Select adate, aday, achasi, ailsu, aweekt From year_table Where (asubj = ?)  and (" + aa3 + ") and (ailsu in('1', '5', '4')) order by ano", Conn);
-            a4.Parameters.AddWithValue("?", selected_subj);
-            System.Data.OleDb.OleDbDataReader a3r3r3 = a4.ExecuteReader();
+            Int32 row = 0;
+            string header = "";
+            System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand("Select adate, aday, achasi, ailsu, aweekt From year_table Where (asubj = ?)  and (" + hakgi_where + ") and (ailsu in('1', '5', '4')) order by ano", Conn);
+            cmd.Parameters.AddWithValue("?", selected_subj);
+            System.Data.OleDb.OleDbDataReader reader = cmd.ExecuteReader();
             // Rows past the grid get no header but still count, so total_datachasi is the full
             // timetable count even when the grid is shorter.
-            while (a3r3r3.Read()) {
-                if (a3 < dataGridView1.RowCount) {
+            while (reader.Read()) {
+                if (row < dataGridView1.RowCount) {
                     // Header format is week, space, date, day in parentheses, then the periods
                     // shifted by one, joined with "-".
-                    b4 = fixweek(a3r3r3[4].ToString()) + " " + a3r3r3[0].ToString() + "(" + a3r3r3[1].ToString() + ")-" + fix_chasi_p1(a3r3r3[2].ToString());
-                    dataGridView1.Rows[a3].HeaderCell.Value = b4;
+                    header = fixweek(reader[4].ToString()) + " " + reader[0].ToString() + "(" + reader[1].ToString() + ")-" + fix_chasi_p1(reader[2].ToString());
+                    dataGridView1.Rows[row].HeaderCell.Value = header;
                 }
-                a3++;
+                row++;
             }
-            a3r3r3.Close();
+            reader.Close();
 
 
-            total_datachasi = a3;
+            total_datachasi = row;
 
             Conn.Close();
             isnotloading = true;
@@ -391,57 +391,57 @@ namespace dravalio.schoolmaster.edjindo2_form {
 
 
             if (st2 == "") {
-                System.Data.OleDb.OleDbCommand a1 = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conny);
-                System.Data.OleDb.OleDbDataReader a2 = a1.ExecuteReader();
-                a2.Read();
-                st2 = a2[0].ToString();
-                a2.Close();
+                System.Data.OleDb.OleDbCommand st2_cmd = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conny);
+                System.Data.OleDb.OleDbDataReader st2_reader = st2_cmd.ExecuteReader();
+                st2_reader.Read();
+                st2 = st2_reader[0].ToString();
+                st2_reader.Close();
             }
 
 
-            string st5, st6;
+            string jd_subj, sql;
 
-            string aa3;
+            string hakgi_where;
 
             if (radioButton_hak1.Checked) {
-                aa3 = "ano < " + st2;
+                hakgi_where = "ano < " + st2;
             }
             else {
-                aa3 = "ano >= " + st2;
+                hakgi_where = "ano >= " + st2;
             }
 
-            st5 = get_jd_sub();
-            st6 = "Select adate, aday, achasi, anow, asubj, sp3, aweekt From year_table Where (asubj like ? or sp3 like ?) and (" + aa3 + ") and (ailsu in('1', '5', '4')) order by ano";
+            jd_subj = get_jd_sub();
+            sql = "Select adate, aday, achasi, anow, asubj, sp3, aweekt From year_table Where (asubj like ? or sp3 like ?) and (" + hakgi_where + ") and (ailsu in('1', '5', '4')) order by ano";
 
 
-            System.Data.OleDb.OleDbCommand a4 = new System.Data.OleDb.OleDbCommand(st6, Conny);
-            // LIKE only narrows the rows. The exact-token check below drops slots where st5
+            System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand(sql, Conny);
+            // LIKE only narrows the rows. The exact-token check below drops slots where jd_subj
             // appears only as part of a longer entry.
-            a4.Parameters.AddWithValue("?", "%" + st5 + "%");
-            a4.Parameters.AddWithValue("?", "%" + st5 + "%");
+            cmd.Parameters.AddWithValue("?", "%" + jd_subj + "%");
+            cmd.Parameters.AddWithValue("?", "%" + jd_subj + "%");
 
 
-            System.Data.OleDb.OleDbDataReader a3r3r3 = a4.ExecuteReader();
+            System.Data.OleDb.OleDbDataReader reader = cmd.ExecuteReader();
 
-            while (a3r3r3.Read()) {
-                List<string> ls1 = new List<string>(a3r3r3[4].ToString().Split(new char[] { 'レ' }));
-                List<string> ls2 = new List<string>(a3r3r3[5].ToString().Split(new char[] { 'レ' }));
+            while (reader.Read()) {
+                List<string> ls1 = new List<string>(reader[4].ToString().Split(new char[] { 'レ' }));
+                List<string> ls2 = new List<string>(reader[5].ToString().Split(new char[] { 'レ' }));
 
                 // asubj and sp3 hold several entries separated by 'レ'. A slot whose sp3 contains
-                // st5 goes to jd_sgno_h, otherwise to jd_sgno. jd_month_day gets every match, so
+                // jd_subj goes to jd_sgno_h, otherwise to jd_sgno. jd_month_day gets every match, so
                 // its count equals the sum of the two lists.
-                if (ls1.Contains(st5) || ls2.Contains(st5)) {
-                    jd_month_day.Add(fixweek(a3r3r3[6].ToString()) + " " + a3r3r3[0].ToString() + "(" + a3r3r3[1].ToString() + ")-" + fix_chasi_p1(a3r3r3[2].ToString()));
-                    if (ls2.Contains(st5)) {
-                        jd_sgno_h.Add(a3r3r3[3].ToString());
+                if (ls1.Contains(jd_subj) || ls2.Contains(jd_subj)) {
+                    jd_month_day.Add(fixweek(reader[6].ToString()) + " " + reader[0].ToString() + "(" + reader[1].ToString() + ")-" + fix_chasi_p1(reader[2].ToString()));
+                    if (ls2.Contains(jd_subj)) {
+                        jd_sgno_h.Add(reader[3].ToString());
                     }
                     else {
-                        jd_sgno.Add(a3r3r3[3].ToString());
+                        jd_sgno.Add(reader[3].ToString());
                     }
                 }
             }
 
-            a3r3r3.Close();
+            reader.Close();
         }
 
 
@@ -485,37 +485,37 @@ namespace dravalio.schoolmaster.edjindo2_form {
             Conn.Open();
 
             if (st2 == "") {
-                System.Data.OleDb.OleDbCommand a1 = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
-                System.Data.OleDb.OleDbDataReader a2 = a1.ExecuteReader();
-                a2.Read();
-                st2 = a2[0].ToString();
-                a2.Close();
+                System.Data.OleDb.OleDbCommand st2_cmd = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
+                System.Data.OleDb.OleDbDataReader st2_reader = st2_cmd.ExecuteReader();
+                st2_reader.Read();
+                st2 = st2_reader[0].ToString();
+                st2_reader.Close();
             }
 
-            string aa3;
+            string hakgi_where;
 
             if (radioButton_hak1.Checked) {
-                aa3 = "ano < " + st2;
+                hakgi_where = "ano < " + st2;
             }
             else {
-                aa3 = "ano >= " + st2;
+                hakgi_where = "ano >= " + st2;
             }
 
-            Int32 a3 = 0;
-            string b4 = "";
+            Int32 row = 0;
+            string header = "";
 
-            System.Data.OleDb.OleDbCommand a4 = new System.Data.OleDb.OleDbCommand("Select adate, aday, achasi, ailsu, aweekt From year_table Where (asubj in ('국', '듣', '읽', '쓰'))  and (" + aa3 + ") and (ailsu in('1', '5', '4')) order by ano", Conn);
-            System.Data.OleDb.OleDbDataReader a3r3r3 = a4.ExecuteReader();
-            while (a3r3r3.Read()) {
-                if (a3 < dataGridView1.RowCount) {
-                    b4 = fixweek(a3r3r3[4].ToString()) + " " + a3r3r3[0].ToString() + "(" + a3r3r3[1].ToString() + ")-" + fix_chasi_p1(a3r3r3[2].ToString());
-                    dataGridView1.Rows[a3].HeaderCell.Value = b4;
+            System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand("Select adate, aday, achasi, ailsu, aweekt From year_table Where (asubj in ('국', '듣', '읽', '쓰'))  and (" + hakgi_where + ") and (ailsu in('1', '5', '4')) order by ano", Conn);
+            System.Data.OleDb.OleDbDataReader reader = cmd.ExecuteReader();
+            while (reader.Read()) {
+                if (row < dataGridView1.RowCount) {
+                    header = fixweek(reader[4].ToString()) + " " + reader[0].ToString() + "(" + reader[1].ToString() + ")-" + fix_chasi_p1(reader[2].ToString());
+                    dataGridView1.Rows[row].HeaderCell.Value = header;
                 }
-                a3++;
+                row++;
             }
-            a3r3r3.Close();
+            reader.Close();
 
-            total_datachasi = a3;
+            total_datachasi = row;
 
             Conn.Close();
             isnotloading = true;
@@ -542,42 +542,42 @@ namespace dravalio.schoolmaster.edjindo2_form {
                 Conn.Open();
 
                 if (st2 == "") {
-                    System.Data.OleDb.OleDbCommand a1 = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
-                    System.Data.OleDb.OleDbDataReader a2 = a1.ExecuteReader();
-                    a2.Read();
-                    st2 = a2[0].ToString();
-                    a2.Close();
+                    System.Data.OleDb.OleDbCommand st2_cmd = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
+                    System.Data.OleDb.OleDbDataReader st2_reader = st2_cmd.ExecuteReader();
+                    st2_reader.Read();
+                    st2 = st2_reader[0].ToString();
+                    st2_reader.Close();
                 }
 
-                string aa3;
+                string hakgi_where;
 
                 if (radioButton_hak1.Checked) {
-                    aa3 = "ano < " + st2;
+                    hakgi_where = "ano < " + st2;
                 }
                 else {
-                    aa3 = "ano >= " + st2;
+                    hakgi_where = "ano >= " + st2;
                 }
 
-                Int32 a3 = 0;
-                string b4 = "";
+                Int32 row = 0;
+                string header = "";
 
-                System.Data.OleDb.OleDbCommand a4 = new System.Data.OleDb.OleDbCommand("Select adate, aday, achasi, ailsu, asubj, aweekt From year_table Where (asubj in ('통', '바', '슬', '즐'))  and (" + aa3 + ") and (ailsu in('1', '5', '4')) order by ano", Conn);
-                System.Data.OleDb.OleDbDataReader a3r3r3 = a4.ExecuteReader();
-                while (a3r3r3.Read()) {
-                    if (a3 < dataGridView1.RowCount) {
-                        b4 = fixweek(a3r3r3[5].ToString()) + " " + a3r3r3[0].ToString() + "(" + a3r3r3[1].ToString() + ")-" + fix_chasi_p1(a3r3r3[2].ToString());
-                        dataGridView1.Rows[a3].HeaderCell.Value = b4;
+                System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand("Select adate, aday, achasi, ailsu, asubj, aweekt From year_table Where (asubj in ('통', '바', '슬', '즐'))  and (" + hakgi_where + ") and (ailsu in('1', '5', '4')) order by ano", Conn);
+                System.Data.OleDb.OleDbDataReader reader = cmd.ExecuteReader();
+                while (reader.Read()) {
+                    if (row < dataGridView1.RowCount) {
+                        header = fixweek(reader[5].ToString()) + " " + reader[0].ToString() + "(" + reader[1].ToString() + ")-" + fix_chasi_p1(reader[2].ToString());
+                        dataGridView1.Rows[row].HeaderCell.Value = header;
                     }
-                    a3++;
+                    row++;
 
                     //휴업일을 반영해서 기본차시수 만들기
-                    if (a3r3r3[3].ToString() != "4") {
-                        psisu_tong_hangsa[get_index_tongsubj(a3r3r3[4].ToString())]++;
+                    if (reader[3].ToString() != "4") {
+                        psisu_tong_hangsa[get_index_tongsubj(reader[4].ToString())]++;
                     }
                 }
-                a3r3r3.Close();
+                reader.Close();
 
-                total_datachasi = a3;
+                total_datachasi = row;
 
                 Conn.Close();
             } // 지역 data connection
@@ -652,59 +652,59 @@ namespace dravalio.schoolmaster.edjindo2_form {
             Conn.Open();
 
             if (st2 == "") {
-                System.Data.OleDb.OleDbCommand a1 = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
-                System.Data.OleDb.OleDbDataReader a2 = a1.ExecuteReader();
-                a2.Read();
-                st2 = a2[0].ToString();
-                a2.Close();
+                System.Data.OleDb.OleDbCommand st2_cmd = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
+                System.Data.OleDb.OleDbDataReader st2_reader = st2_cmd.ExecuteReader();
+                st2_reader.Read();
+                st2 = st2_reader[0].ToString();
+                st2_reader.Close();
             }
 
-            string aa3;
+            string hakgi_where;
 
             if (radioButton_hak1.Checked) {
-                aa3 = "ano < " + st2;
+                hakgi_where = "ano < " + st2;
             }
             else {
-                aa3 = "ano >= " + st2;
+                hakgi_where = "ano >= " + st2;
             }
 
 
             // Counts only ailsu '1' and '5'. The header queries also include '4', so '4' slots get
             // a date label but do not add required rows.
-            System.Data.OleDb.OleDbCommand cm1 = new System.Data.OleDb.OleDbCommand("Select count(ano) From year_table Where (asubj = ?)  and (" + aa3 + ") and (ailsu in('1', '5'))", Conn);
+            System.Data.OleDb.OleDbCommand cm1 = new System.Data.OleDb.OleDbCommand("Select count(ano) From year_table Where (asubj = ?)  and (" + hakgi_where + ") and (ailsu in('1', '5'))", Conn);
             cm1.Parameters.AddWithValue("?", selected_subj);
-            Int32 a3 = (Int32)cm1.ExecuteScalar();
+            Int32 slot_count = (Int32)cm1.ExecuteScalar();
 
             Conn.Close();
 
 
 
             // Every subject table is kept at five rows or more.
-            if (a3 <= 5)
-                a3 = 5;
+            if (slot_count <= 5)
+                slot_count = 5;
 
 
-            Int32 a4 = (Int32)new System.Data.OleDb.OleDbCommand("Select count(sno) From " + selected_subj, Conn1).ExecuteScalar();
+            Int32 row_count = (Int32)new System.Data.OleDb.OleDbCommand("Select count(sno) From " + selected_subj, Conn1).ExecuteScalar();
 
             // Appends rows numbered after the current count up to the number of timetable slots,
             // then renumbers. For example, 3 rows and 34 slots adds 31 rows numbered 4 to 34.
-            if (a4 < a3) {
-                Int32 a1 = a4 + 1;
-                Int32 a2 = a3 - a4;
-                for (Int32 a = 0; a < a2; a++) {
-                    string ss = "insert into " + selected_subj + "(sno, sdan, ssub, scs, sct) values(" + a1.ToString() + ", '학기말 총정리', '한 학기 동안 배운 내용 총정리하기', '1', '1')";
+            if (row_count < slot_count) {
+                Int32 next_sno = row_count + 1;
+                Int32 add_count = slot_count - row_count;
+                for (Int32 a = 0; a < add_count; a++) {
+                    string ss = "insert into " + selected_subj + "(sno, sdan, ssub, scs, sct) values(" + next_sno.ToString() + ", '학기말 총정리', '한 학기 동안 배운 내용 총정리하기', '1', '1')";
                     // Subjects "A" and "B" get blank unit and topic text instead of the summary
                     // text.
                     if (selected_subj == "A" || selected_subj == "B") {
-                        ss = "insert into " + selected_subj + "(sno, sdan, ssub, scs, sct) values(" + a1.ToString() + ", '', '', '1', '1')";
+                        ss = "insert into " + selected_subj + "(sno, sdan, ssub, scs, sct) values(" + next_sno.ToString() + ", '', '', '1', '1')";
                     }
                     new System.Data.OleDb.OleDbCommand(ss, Conn1).ExecuteNonQuery();
-                    a1++;
+                    next_sno++;
                 }
 
                 arrange_sno(selected_subj, Conn1);
             }
-            else if (a4 == 0 && a3 == 0) {
+            else if (row_count == 0 && slot_count == 0) {
                 string ssongza = "insert into " + selected_subj + "(sno, sdan, ssub, scs, sct) values(1, '학기말 총정리', '한 학기 동안 배운 내용 총정리하기', '1', '1')";
                 new System.Data.OleDb.OleDbCommand(ssongza, Conn1).ExecuteNonQuery();
             }
@@ -730,44 +730,44 @@ namespace dravalio.schoolmaster.edjindo2_form {
             Conn.Open();
 
             if (st2 == "") {
-                System.Data.OleDb.OleDbCommand a1 = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
-                System.Data.OleDb.OleDbDataReader a2 = a1.ExecuteReader();
-                a2.Read();
-                st2 = a2[0].ToString();
-                a2.Close();
+                System.Data.OleDb.OleDbCommand st2_cmd = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
+                System.Data.OleDb.OleDbDataReader st2_reader = st2_cmd.ExecuteReader();
+                st2_reader.Read();
+                st2 = st2_reader[0].ToString();
+                st2_reader.Close();
             }
 
-            string aa3;
+            string hakgi_where;
 
             if (radioButton_hak1.Checked) {
-                aa3 = "ano < " + st2;
+                hakgi_where = "ano < " + st2;
             }
             else {
-                aa3 = "ano >= " + st2;
+                hakgi_where = "ano >= " + st2;
             }
 
-            Int32 a3 = (Int32)new System.Data.OleDb.OleDbCommand("Select count(ano) From year_table Where (asubj in('국', '듣', '읽', '쓰'))  and (" + aa3 + ") and (ailsu in('1', '5'))",
+            Int32 slot_count = (Int32)new System.Data.OleDb.OleDbCommand("Select count(ano) From year_table Where (asubj in('국', '듣', '읽', '쓰'))  and (" + hakgi_where + ") and (ailsu in('1', '5'))",
                 Conn).ExecuteScalar();
 
             Conn.Close();
 
 
 
-            if (a3 <= 5)
-                a3 = 5;
+            if (slot_count <= 5)
+                slot_count = 5;
 
 
-            Int32 a4 = (Int32)new System.Data.OleDb.OleDbCommand("Select count(sno) From " + selected_subj, Conn1).ExecuteScalar();
+            Int32 row_count = (Int32)new System.Data.OleDb.OleDbCommand("Select count(sno) From " + selected_subj, Conn1).ExecuteScalar();
 
-            if (a4 < a3) {
-                Int32 a1 = a4 + 1;
-                Int32 a2 = a3 - a4;
+            if (row_count < slot_count) {
+                Int32 next_sno = row_count + 1;
+                Int32 add_count = slot_count - row_count;
 
-                for (Int32 a = 0; a < a2; a++) {
+                for (Int32 a = 0; a < add_count; a++) {
                     // Every added row is given the ayoung value '읽기'.
-                    string ssongza = "insert into " + selected_subj + "(sno, ayoung, sdan, ssub, scs, sct) values(" + a1.ToString() + ", '읽기', '학기말 총정리', '한 학기 동안 배운 내용 총정리하기', '1', '1')";
+                    string ssongza = "insert into " + selected_subj + "(sno, ayoung, sdan, ssub, scs, sct) values(" + next_sno.ToString() + ", '읽기', '학기말 총정리', '한 학기 동안 배운 내용 총정리하기', '1', '1')";
                     new System.Data.OleDb.OleDbCommand(ssongza, Conn1).ExecuteNonQuery();
-                    a1++;
+                    next_sno++;
                 }
                 arrange_sno(selected_subj, Conn1);
             }
@@ -793,20 +793,20 @@ namespace dravalio.schoolmaster.edjindo2_form {
             Conn.Open();
 
             if (st2 == "") {
-                System.Data.OleDb.OleDbCommand a1 = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
-                System.Data.OleDb.OleDbDataReader a2 = a1.ExecuteReader();
-                a2.Read();
-                st2 = a2[0].ToString();
-                a2.Close();
+                System.Data.OleDb.OleDbCommand st2_cmd = new System.Data.OleDb.OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conn);
+                System.Data.OleDb.OleDbDataReader st2_reader = st2_cmd.ExecuteReader();
+                st2_reader.Read();
+                st2 = st2_reader[0].ToString();
+                st2_reader.Close();
             }
 
-            string aa3;
+            string hakgi_where;
 
             if (radioButton_hak1.Checked) {
-                aa3 = "ano < " + st2;
+                hakgi_where = "ano < " + st2;
             }
             else {
-                aa3 = "ano >= " + st2;
+                hakgi_where = "ano >= " + st2;
             }
 
 
@@ -816,21 +816,21 @@ namespace dravalio.schoolmaster.edjindo2_form {
 
             ls = new List<string>(300);
 
-            System.Data.OleDb.OleDbCommand a4 = new System.Data.OleDb.OleDbCommand("Select asubj From year_table Where asubj in ('통', '바', '슬', '즐') and (" + aa3 + ") and ailsu in ('1', '5') order by ano", Conn);
-            System.Data.OleDb.OleDbDataReader r1r1r1 = a4.ExecuteReader();
-            while (r1r1r1.Read()) {
-                ls.Add(r1r1r1[0].ToString());
+            System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand("Select asubj From year_table Where asubj in ('통', '바', '슬', '즐') and (" + hakgi_where + ") and ailsu in ('1', '5') order by ano", Conn);
+            System.Data.OleDb.OleDbDataReader reader = cmd.ExecuteReader();
+            while (reader.Read()) {
+                ls.Add(reader[0].ToString());
             }
-            r1r1r1.Close();
+            reader.Close();
 
             Conn.Close();
 
-            Int32 a3 = ls.Count;
+            Int32 slot_count = ls.Count;
 
             // With five slots or fewer the target becomes 5, and five "즐" entries are appended.
             // This keeps ls[a] in range for every a below 5.
-            if (a3 <= 5) {
-                a3 = 5;
+            if (slot_count <= 5) {
+                slot_count = 5;
                 ls.Add("즐");
                 ls.Add("즐");
                 ls.Add("즐");
@@ -838,23 +838,23 @@ namespace dravalio.schoolmaster.edjindo2_form {
                 ls.Add("즐");
             }
 
-            Int32 a6 = (Int32)new System.Data.OleDb.OleDbCommand("Select count(sno) From " + selected_subj, Conn1).ExecuteScalar();
+            Int32 row_count = (Int32)new System.Data.OleDb.OleDbCommand("Select count(sno) From " + selected_subj, Conn1).ExecuteScalar();
 
-            if (a6 < a3) {
-                Int32 a1 = a6 + 1;
+            if (row_count < slot_count) {
+                Int32 next_sno = row_count + 1;
 
                 // Starts at the existing row count, so existing rows keep their ayoung. For
                 // example, 2 rows and 30 slots adds rows 3 to 30 using ls[2] to ls[29].
-                for (Int32 a = a6; a < a3; a++) {
-                    string ssongza = "insert into " + selected_subj + "(sno, ayoung, sdan, ssub, scs, sct) values(" + a1.ToString() + ", ?, '학기말 총정리', '한 학기 동안 배운 내용 총정리하기', '1', '1')";
+                for (Int32 a = row_count; a < slot_count; a++) {
+                    string ssongza = "insert into " + selected_subj + "(sno, ayoung, sdan, ssub, scs, sct) values(" + next_sno.ToString() + ", ?, '학기말 총정리', '한 학기 동안 배운 내용 총정리하기', '1', '1')";
                     System.Data.OleDb.OleDbCommand cm1 = new System.Data.OleDb.OleDbCommand(ssongza, Conn1);
                     cm1.Parameters.AddWithValue("?", ls[a]);
                     cm1.ExecuteNonQuery();
-                    a1++;
+                    next_sno++;
                 }
                 arrange_sno(selected_subj, Conn1);
             }
-            else if (a6 == 0 && a3 == 0) {
+            else if (row_count == 0 && slot_count == 0) {
                 string ssongza = "insert into " + selected_subj + "(sno, ayoung, sdan, ssub, scs, sct) values(1, '즐', '학기말 총정리', '한 학기 동안 배운 내용 총정리하기', '1', '1')";
                 new System.Data.OleDb.OleDbCommand(ssongza, Conn1).ExecuteNonQuery();
             }
