@@ -3,7 +3,7 @@ using System.Drawing;
 namespace dravalio.schoolmaster.edjindo2_form.Properties
 {
     /// <summary>
-    /// 되돌리기·다시실행 단추 그림. 009(gosisupun)의 것과 같은 빈 그림(imag/blue17_*.png)이다. 006(edjindo2_form2)도 이것을 쓴다.
+    /// 되돌리기·다시실행 단추 그림. gosisupun의 것과 같은 빈 그림(imag/blue17_*.png)이다. 창체 진도표(edjindo2_form2)도 이것을 쓴다.
     /// </summary>
     internal static class Resources
     {

@@ -10,8 +10,8 @@ using Microsoft.Win32;
 namespace dravalio.schoolmaster.edjindo2_form
 {
     /// <summary>
-    /// 교과 진도표 창에서 쓰지만 어느 파일에도 없던 것들: 학기·차례·창 위치·사용자 폴더 복사, 통합교과 시수, 차시 늘리기·합치기와
-    /// 진도 자동 조절의 일꾼, 국어 요일별 고정, 창체 진도표(006)의 것을 교과 진도표에 맞춘 처리기.
+    /// 교과 진도표 창에서 쓰는 것들: 학기·차례·창 위치·사용자 폴더 복사, 통합교과 시수, 차시 늘리기·합치기와
+    /// 진도 자동 조절의 일꾼, 국어 요일별 고정, 창체 진도표(edjindo2_form2)의 것을 교과 진도표에 맞춘 처리기.
     /// </summary>
     public sealed partial class edjindo : Form
     {
@@ -115,7 +115,7 @@ namespace dravalio.schoolmaster.edjindo2_form
         }
 
         /// <summary>
-        /// save_regi가 둔 자리와 크기로 form을 연다. 화면 밖이거나 100보다 작은 값은 쓰지 않는다. 창체 진도표(006)도 쓴다.
+        /// save_regi가 둔 자리와 크기로 form을 연다. 화면 밖이거나 100보다 작은 값은 쓰지 않는다. 창체 진도표(edjindo2_form2)도 쓴다.
         /// </summary>
         internal static void load_regi(Form form, string regsetting)
         {
@@ -135,7 +135,7 @@ namespace dravalio.schoolmaster.edjindo2_form
         }
 
         /// <summary>
-        /// 작업 폴더의 dbname을 사용자 폴더(usd.ini [login] user)로 복사한다(저장). 창체 진도표(006)도 쓴다.
+        /// 작업 폴더의 dbname을 사용자 폴더(usd.ini [login] user)로 복사한다(저장). 창체 진도표(edjindo2_form2)도 쓴다.
         /// </summary>
         internal static void copy_db_to_user(string dbname)
         {

@@ -5,7 +5,7 @@ namespace dravalio.schoolmaster.edjindo2_form
 {
     /// <summary>
     /// 내용 채우기: 고른 칸들에 채울 글(Jpoint)을 받는다. 채우기는 Yes, 취소는 Cancel. 빈 글이면 고른 칸을 비운다.
-    /// 교과(003)와 창체(006) 진도표가 함께 쓴다.
+    /// 교과(edjindo2_form)와 창체(edjindo2_form2) 진도표가 함께 쓴다.
     /// </summary>
     public class popup_contex_chaugi : Form
     {
