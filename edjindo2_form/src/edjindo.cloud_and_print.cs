@@ -671,8 +671,7 @@ namespace dravalio.schoolmaster.edjindo2_form
         {
             this.save_cloud();
             string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            System.Collections.Generic.List<string> web_files = new System.Collections.Generic.List<string>();
-            web_files = new dravalio.web_hamsu.Form1(1).load_filename_time_from_web(ini);
+            System.Collections.Generic.List<string> web_files = new dravalio.web_hamsu.Form1(1).load_filename_time_from_web(ini);
             // A single-element list holding "ロ" is how the listing call signals a failed
             // connection. In that case nothing else is opened.
             if (web_files.Count == 1 && web_files[0] == "ロ")
@@ -822,10 +821,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 kju_Parent_size = this.Size,
                 kju_X_move = -10
             };
-            DialogResult dialogResult = form.ShowDialog();
-            if (dialogResult != DialogResult.Yes)
-            {
-            }
+            form.ShowDialog();
             form.Dispose();
         }
         private void apply_jujae_tonghap(string ahakgi, string subj)
