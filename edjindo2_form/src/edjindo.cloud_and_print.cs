@@ -14,8 +14,8 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 hakgi_name = " 2학기";
             }
-            string optionA = this.comboBox1.Text + hakgi_name + " 진도표를 학년공유 클라우드에서 내려받겠습니까?";
-            kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
+            string question = this.comboBox1.Text + hakgi_name + " 진도표를 학년공유 클라우드에서 내려받겠습니까?";
+            kjuclass.Form1 form = new kjuclass.Form1(2, true, question, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
                 kju_image_view = true,
@@ -49,7 +49,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             }
             // The server folder for grade-shared files is read from inis.ini on every call, so a
             // change to that file takes effect without a restart.
-            string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
+            string server_dir = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
             string hakgi_prefix = "1학기-";
             if (this.radioButton_hak2.Checked)
             {
@@ -95,10 +95,10 @@ namespace dravalio.schoolmaster.edjindo2_form
 
             // The same list is passed as both the remote and the local names. On failure, a probe
             // of the remote file tells "download failed" apart from "no such file on the cloud".
-            if (!form_web.down_file_fromweb(ini, ".\\webdown\\", cloud_names, cloud_names, true, "0"))
+            if (!form_web.down_file_fromweb(server_dir, ".\\webdown\\", cloud_names, cloud_names, true, "0"))
             {
                 form_webserver.Dispose();
-                if (form_web.file_exist(ini + cloud_name))
+                if (form_web.file_exist(server_dir + cloud_name))
                 {
                     this.show_popup_message(this.comboBox1.Text + "과목의 진도표를 내려받는데 실패했습니다.", kjuclass.Form1.image_selection.Fail_40);
                 }
@@ -180,8 +180,8 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 hakgi_name = "2학기";
             }
-            string optionA = hakgi_name + " 전과목 진도표 하나로 묶어서 학년공유 클라우드에 올리겠습니까?";
-            kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
+            string question = hakgi_name + " 전과목 진도표 하나로 묶어서 학년공유 클라우드에 올리겠습니까?";
+            kjuclass.Form1 form = new kjuclass.Form1(2, true, question, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
                 kju_image_view = true,
@@ -218,7 +218,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             // Unsaved edits are flushed to the database first, so that the copied mdb file holds
             // the current plan.
             this.save_cloud();
-            string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
+            string server_dir = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
             string hakgi_prefix = "1학기-";
             // The semester picks the database file: sj1.mdb for the first semester, sj2.mdb for
             // the second. smm.ini travels with it in the bundle.
@@ -255,7 +255,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 return;
             }
             // The staged files in up_files are zipped and uploaded under the single name in cloud_names.
-            if (form_web.up_file_zip_from_webdup(ini, up_files, "0", cloud_names, true, "클라우드에 진도표를 올리는 중입니다.", "전과목 진도표 묶음파일을 클라우드에 성공적으로 올렸습니다."))
+            if (form_web.up_file_zip_from_webdup(server_dir, up_files, "0", cloud_names, true, "클라우드에 진도표를 올리는 중입니다.", "전과목 진도표 묶음파일을 클라우드에 성공적으로 올렸습니다."))
             {
                 this.show_popup_message("성공적으로 전과목 진도표 묶음파일을 클라우드에 올렸습니다.", kjuclass.Form1.image_selection.Success);
                 return;
@@ -269,8 +269,8 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 hakgi_name = "2학기";
             }
-            string optionA = hakgi_name + " 전과목 진도표 묶음파일을 학년공유 클라우드에서 내려받을까요?";
-            kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
+            string question = hakgi_name + " 전과목 진도표 묶음파일을 학년공유 클라우드에서 내려받을까요?";
+            kjuclass.Form1 form = new kjuclass.Form1(2, true, question, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
                 kju_image_view = true,
@@ -302,7 +302,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 return;
             }
-            string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
+            string server_dir = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
             string hakgi_prefix = "1학기-";
             string mdb_name = "sj1.mdb";
             if (this.radioButton_hak2.Checked)
@@ -314,7 +314,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
             cloud_names.Add(cloud_name);
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
-            if (form_web.down_file_fromweb(ini, ".\\webdown\\", cloud_names, cloud_names, true, "0"))
+            if (form_web.down_file_fromweb(server_dir, ".\\webdown\\", cloud_names, cloud_names, true, "0"))
             {
                 try
                 {
@@ -357,7 +357,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                     return;
                 }
             }
-            if (form_web.file_exist(ini + cloud_name))
+            if (form_web.file_exist(server_dir + cloud_name))
             {
                 this.show_popup_message("전과목의 진도표 묶음파일을 내려받는데 실패했습니다.", kjuclass.Form1.image_selection.Fail_40);
                 return;
@@ -371,8 +371,8 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 hakgi_name = "2학기";
             }
-            string optionA = "학년 공유방의 " + hakgi_name + " 전과목 진도표 묶음파일을 삭제할까요?";
-            kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
+            string question = "학년 공유방의 " + hakgi_name + " 전과목 진도표 묶음파일을 삭제할까요?";
+            kjuclass.Form1 form = new kjuclass.Form1(2, true, question, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
                 kju_image_view = true,
@@ -404,7 +404,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 return;
             }
-            string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
+            string server_dir = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
             string hakgi_prefix = "1학기-";
             if (this.radioButton_hak2.Checked)
             {
@@ -417,9 +417,9 @@ namespace dravalio.schoolmaster.edjindo2_form
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
             // The file is checked for existence first, so that a missing file reports "none
             // uploaded" rather than a delete failure.
-            if (form_web.file_exist(ini + cloud_name))
+            if (form_web.file_exist(server_dir + cloud_name))
             {
-                if (form_web.del_file(ini, cloud_name))
+                if (form_web.del_file(server_dir, cloud_name))
                 {
                     this.show_popup_message("전과목의 진도표 묶음파일을 삭제했습니다.", kjuclass.Form1.image_selection.Success);
                     return;
@@ -436,8 +436,8 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 hakgi_name = "2학기";
             }
-            string optionA = hakgi_name + " 전과목 진도표를 선생님반의 클라우드에 올리겠습니까?";
-            kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
+            string question = hakgi_name + " 전과목 진도표를 선생님반의 클라우드에 올리겠습니까?";
+            kjuclass.Form1 form = new kjuclass.Form1(2, true, question, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
                 kju_image_view = true,
@@ -465,7 +465,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 return;
             }
             this.save_cloud();
-            string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
+            string server_dir = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
             string hakgi_prefix = "1학기-";
             string mdb_name = "sj1.mdb";
             if (this.radioButton_hak2.Checked)
@@ -499,7 +499,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 this.show_popup_message("전과목 진도표를 클라우드에 올리는데 실패했습니다. 진도표 편집창을 닫은 후에 다시 시도해 보세요.", kjuclass.Form1.image_selection.Fail_40);
                 return;
             }
-            if (form_web.up_file_zip_from_webdup(ini, up_files, "0", cloud_names, true, "클라우드에 진도표를 올리는 중입니다.", "진도표를 클라우드에 성공적으로 올렸습니다."))
+            if (form_web.up_file_zip_from_webdup(server_dir, up_files, "0", cloud_names, true, "클라우드에 진도표를 올리는 중입니다.", "진도표를 클라우드에 성공적으로 올렸습니다."))
             {
                 this.show_popup_message("성공적으로 전과목 진도표를 클라우드에 올렸습니다.", kjuclass.Form1.image_selection.Success);
                 return;
@@ -513,8 +513,8 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 hakgi_name = "2학기";
             }
-            string optionA = hakgi_name + " 전과목 진도표를 선생님반의 클라우드에서 내려받을까요?";
-            kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
+            string question = hakgi_name + " 전과목 진도표를 선생님반의 클라우드에서 내려받을까요?";
+            kjuclass.Form1 form = new kjuclass.Form1(2, true, question, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
                 kju_image_view = true,
@@ -541,7 +541,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 return;
             }
-            string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
+            string server_dir = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
             string hakgi_prefix = "1학기-";
             string mdb_name = "sj1.mdb";
             if (this.radioButton_hak2.Checked)
@@ -554,7 +554,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             System.Collections.Generic.List<string> cloud_names = new System.Collections.Generic.List<string>();
             cloud_names.Add(cloud_name);
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
-            if (form_web.down_file_fromweb(ini, ".\\webdown\\", cloud_names, cloud_names, true, "0"))
+            if (form_web.down_file_fromweb(server_dir, ".\\webdown\\", cloud_names, cloud_names, true, "0"))
             {
                 try
                 {
@@ -592,7 +592,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                     return;
                 }
             }
-            if (form_web.file_exist(ini + cloud_name))
+            if (form_web.file_exist(server_dir + cloud_name))
             {
                 this.show_popup_message("전과목의 진도표를 내려받는데 실패했습니다.", kjuclass.Form1.image_selection.Fail_40);
                 return;
@@ -606,13 +606,13 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 hakgi_name = "2학기";
             }
-            string optionA = string.Concat(new string[]
+            string question = string.Concat(new string[]
             {
                 "우리반 자료실에 올려진 ",
                 hakgi_name,
                 " 전과목 진도표를 삭제할까요?"
             });
-            kjuclass.Form1 form = new kjuclass.Form1(2, true, optionA, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
+            kjuclass.Form1 form = new kjuclass.Form1(2, true, question, "예", "아니오", "취소", kjuclass.Form1.poptext_aligion.center)
             {
                 kju_margin_x = 20,
                 kju_image_view = true,
@@ -639,7 +639,7 @@ namespace dravalio.schoolmaster.edjindo2_form
             {
                 return;
             }
-            string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
+            string server_dir = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
             string hakgi_prefix = "1학기-";
             if (this.radioButton_hak2.Checked)
             {
@@ -651,9 +651,9 @@ namespace dravalio.schoolmaster.edjindo2_form
             cloud_names.Add(cloud_name);
             new dravalio.schoolmaster.yeartime_cloudform.form_webserver();
             dravalio.web_hamsu.Form1 form_web = new dravalio.web_hamsu.Form1();
-            if (form_web.file_exist(ini + cloud_name))
+            if (form_web.file_exist(server_dir + cloud_name))
             {
-                if (form_web.del_file(ini, cloud_name))
+                if (form_web.del_file(server_dir, cloud_name))
                 {
                     this.show_popup_message("우리반 자료실의 전과목 진도표를 삭제했습니다.", kjuclass.Form1.image_selection.Success);
                     return;
@@ -670,8 +670,8 @@ namespace dravalio.schoolmaster.edjindo2_form
         private void cloudform_open(int joung)
         {
             this.save_cloud();
-            string ini = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
-            System.Collections.Generic.List<string> web_files = new dravalio.web_hamsu.Form1(1).load_filename_time_from_web(ini);
+            string server_dir = inicls.IniControl.getIni(".\\inis.ini", "server", "gong_time");
+            System.Collections.Generic.List<string> web_files = new dravalio.web_hamsu.Form1(1).load_filename_time_from_web(server_dir);
             // A single-element list holding "ロ" is how the listing call signals a failed
             // connection. In that case nothing else is opened.
             if (web_files.Count == 1 && web_files[0] == "ロ")
