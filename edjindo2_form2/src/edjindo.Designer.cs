@@ -7,7 +7,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
     public partial class edjindo
     {
         /// <summary>
-        /// 창체 진도표 창의 컨트롤(edjindo2_form2.cs에 적힌 것)을 만들고 놓고 처리기에 잇는다. 위는 단추 두 줄(panel1), 가운데는 진도표(dataGridView1)와
+        /// 창체 진도표 창의 컨트롤(edjindo.cs에 적힌 것)을 만들고 놓고 처리기에 잇는다. 위는 단추 두 줄(panel1), 가운데는 진도표(dataGridView1)와
         /// 예시 자료(dataGridView2, splitContainer1 오른쪽), 아래는 시수 상태줄이다. 처리기가 없는 컨트롤(클라우드 단추와 그 메뉴, 양식1, 주별,
         /// 예시자료보기, 날짜고정, toolStripStatusLabel3)은 만들기만 한다.
         /// </summary>
