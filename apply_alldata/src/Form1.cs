@@ -245,16 +245,16 @@ namespace dravalio.schoolmaster.apply_alldata
             string htext;
             // Semester 1 covers ano below st2; semester 2 covers ano from st2 on.
             if (hakgi == "1") htext = "ano < " + st2; else htext = "ano >= " + st2;
-            List<string> alist = new List<string>();
-            List<string> blist = new List<string>();
-            List<string> clist = new List<string>();
-            List<string> dlist = new List<string>();
-            List<string> mlist = new List<string>();
-            List<string> nlist = new List<string>();
-            List<string> olist = new List<string>();
-            List<string> plist = new List<string>();
-            List<string> qlist = new List<string>();
-            List<string> rlist = new List<string>();
+            List<string> slots = new List<string>();
+            List<string> slot_weeks = new List<string>();
+            List<string> free_slots = new List<string>();
+            List<string> free_weeks = new List<string>();
+            List<string> placed_sgnos = new List<string>();
+            List<string> pinned_slots = new List<string>();
+            List<string> pinned_weeks = new List<string>();
+            List<string> pinned_sno2 = new List<string>();
+            List<string> unpinned_sno2 = new List<string>();
+            List<string> pinned_sgnos = new List<string>();
 
             OleDbCommand ocm = new OleDbCommand(
                 "Select sgno, sno2, sp_i, aweekt, sp1 From " + s1 + " order by sgno", Conn1);
@@ -264,20 +264,20 @@ namespace dravalio.schoolmaster.apply_alldata
                 string sgno = ord[0].ToString();
                 if (sgno != "")
                 {
-                    mlist.Add(sgno);
+                    placed_sgnos.Add(sgno);
                     // A lesson is pinned when sp_i is set or sp1 is "g", and it keeps its slot and
-                    // week. nlist, plist, olist and rlist stay index-aligned, with one entry per
-                    // pinned row.
+                    // week. pinned_slots, pinned_sno2, pinned_weeks and pinned_sgnos stay
+                    // index-aligned, with one entry per pinned row.
                     if (ord[2].ToString() != "" || ord[4].ToString() == "g")
                     {
-                        nlist.Add(sgno);
-                        plist.Add(ord[1].ToString());
-                        olist.Add(ord[3].ToString());
-                        rlist.Add(sgno);
+                        pinned_slots.Add(sgno);
+                        pinned_sno2.Add(ord[1].ToString());
+                        pinned_weeks.Add(ord[3].ToString());
+                        pinned_sgnos.Add(sgno);
                     }
                     else
                     {
-                        qlist.Add(ord[1].ToString());
+                        unpinned_sno2.Add(ord[1].ToString());
                     }
                 }
             }
@@ -286,7 +286,7 @@ namespace dravalio.schoolmaster.apply_alldata
             // This must run before the year_table query below. It adds this class's code to asubj
             // on every slot a pinned lesson holds, so the LIKE match finds those slots and they
             // count in tmaxno.
-            set_jd_gosgno_yeartable(s1, rlist, Conny);
+            set_jd_gosgno_yeartable(s1, pinned_sgnos, Conny);
 
             // Only slots with ailsu 1, 5 or 4 count. Rows that set_iphak_jolup marked with ailsu
             // '8' drop out here.
@@ -296,20 +296,20 @@ namespace dravalio.schoolmaster.apply_alldata
             ord = ocmy.ExecuteReader();
             while (ord.Read())
             {
-                alist.Add(ord[0].ToString());
-                blist.Add(ord[1].ToString());
+                slots.Add(ord[0].ToString());
+                slot_weeks.Add(ord[1].ToString());
             }
             ord.Close();
 
-            // clist and dlist keep the free slots and their weeks in ano order, skipping slots a
-            // pinned lesson already holds.
-            for (int i = 0; i < alist.Count; i++)
+            // free_slots and free_weeks keep the free slots and their weeks in ano order,
+            // skipping slots a pinned lesson already holds.
+            for (int i = 0; i < slots.Count; i++)
             {
-                string ss2 = alist[i];
-                if (nlist.Contains(ss2) == false)
+                string slot = slots[i];
+                if (pinned_slots.Contains(slot) == false)
                 {
-                    clist.Add(ss2);
-                    dlist.Add(blist[i]);
+                    free_slots.Add(slot);
+                    free_weeks.Add(slot_weeks[i]);
                 }
             }
 
@@ -317,16 +317,16 @@ namespace dravalio.schoolmaster.apply_alldata
             // restore loop further down, so that loop has to stay after this clear.
             new OleDbCommand("update " + s1 + " set sgno = '', aweekt = ''", Conn1).ExecuteNonQuery();
 
-            int tmaxno = alist.Count;
-            int mmm = (int)new OleDbCommand("Select count(sno) From " + s1, Conn1).ExecuteScalar();
+            int tmaxno = slots.Count;
+            int lesson_count = (int)new OleDbCommand("Select count(sno) From " + s1, Conn1).ExecuteScalar();
             // Pads with end-of-term review lessons so that each calendar slot has a lesson.
             // Example: 34 slots and 30 lessons insert sno 31 to 34. When lessons outnumber slots,
             // nothing is removed.
-            if (mmm < tmaxno)
+            if (lesson_count < tmaxno)
             {
-                int no1 = mmm + 1;
-                int add4similer = tmaxno - mmm;
-                for (int i = 0; i < add4similer; i++)
+                int new_sno = lesson_count + 1;
+                int add_count = tmaxno - lesson_count;
+                for (int i = 0; i < add_count; i++)
                 {
                     string sdan = "학기말 총정리";
                     string ssub = "한 학기 동안 배운 내용 총정리하기";
@@ -356,13 +356,13 @@ namespace dravalio.schoolmaster.apply_alldata
                         }
                     }
                     new OleDbCommand("insert into " + s1 + "(sno, sdan, ssub, scs, sct, ayoung, sgs) values(" +
-                        no1.ToString() + ", '" + sdan + "', '" + ssub + "', '1', '1', '" + ayoung + "', '" + sgs + "')",
+                        new_sno.ToString() + ", '" + sdan + "', '" + ssub + "', '1', '1', '" + ayoung + "', '" + sgs + "')",
                         Conn1).ExecuteNonQuery();
-                    no1++;
+                    new_sno++;
                 }
             }
 
-            int msmax = clist.Count;
+            int msmax = free_slots.Count;
             int miterator = 0;
             if (msmax > 0)
             {
@@ -374,13 +374,13 @@ namespace dravalio.schoolmaster.apply_alldata
                 while (ord.Read())
                 {
                     string sno2 = ord[0].ToString();
-                    if (plist.Contains(sno2) == false)
+                    if (pinned_sno2.Contains(sno2) == false)
                     {
                         if (miterator >= msmax) break;
                         OleDbCommand ocmu = new OleDbCommand("update " + s1 + " set sgno = ?, aweekt = ? where sno2 = " + 
                             sno2, Conn1);
-                        ocmu.Parameters.AddWithValue("@sgno", clist[miterator]);
-                        ocmu.Parameters.AddWithValue("@aweekt", dlist[miterator]);
+                        ocmu.Parameters.AddWithValue("@sgno", free_slots[miterator]);
+                        ocmu.Parameters.AddWithValue("@aweekt", free_weeks[miterator]);
                         ocmu.ExecuteNonQuery();
                         miterator++;
                     }
@@ -390,12 +390,12 @@ namespace dravalio.schoolmaster.apply_alldata
             
             // Puts pinned lessons back on their old slot and week after the general pass,
             // overwriting nothing else.
-            for (int m = 0; m < plist.Count; m++)
+            for (int m = 0; m < pinned_sno2.Count; m++)
             {
                 OleDbCommand ocmu = new OleDbCommand("update " + s1 + " set sgno = ?, aweekt = ? where sno2 = " + 
-                    plist[m], Conn1);
-                ocmu.Parameters.AddWithValue("@sgno", nlist[m]);
-                ocmu.Parameters.AddWithValue("@aweekt", olist[m]);
+                    pinned_sno2[m], Conn1);
+                ocmu.Parameters.AddWithValue("@sgno", pinned_slots[m]);
+                ocmu.Parameters.AddWithValue("@aweekt", pinned_weeks[m]);
                 ocmu.ExecuteNonQuery();
             }
         
@@ -877,18 +877,18 @@ namespace dravalio.schoolmaster.apply_alldata
         private void set_iphak_jolup_jd(OleDbConnection Conn_year_table, OleDbConnection Conn2_sm_md, 
             List<string> jd_1hak, List<string> jd_2hak)
         {
-            bool swuiops1 = false;
-            bool swuiops2 = false;
+            bool teaches_grade1 = false;
+            bool teaches_grade6 = false;
             foreach(string s1 in jd_1hak)
             {
-                if (s1[0] == '1') swuiops1 = true;
+                if (s1[0] == '1') teaches_grade1 = true;
             }
             foreach (string s1 in jd_2hak)
             {
-                if (s1[0] == '6') swuiops2 = true;
+                if (s1[0] == '6') teaches_grade6 = true;
             }
 
-            if (swuiops1)
+            if (teaches_grade1)
             {
                 OleDbCommand ocm1 = new OleDbCommand("Select basemd From basesmmd Where abase = '8' ", Conn2_sm_md);
                 OleDbDataReader ord1 = ocm1.ExecuteReader();
@@ -912,33 +912,33 @@ namespace dravalio.schoolmaster.apply_alldata
                     string sy_subj = ord3[1].ToString();
                     if (sy_subj != "")
                     {
-                        string[] sj = sy_subj.Split('レ');
-                        List<string> sj2 = new List<string>();
-                        foreach (string s in sj)
+                        string[] entries = sy_subj.Split('レ');
+                        List<string> kept = new List<string>();
+                        foreach (string s in entries)
                         {
                             if (s != "")
                             {
                                 // An entry shorter than three characters throws here.
-                                if (s[2].ToString() != "1") sj2.Add(s);
+                                if (s[2].ToString() != "1") kept.Add(s);
                             }
                         }
-                        sj2.Sort();
-                        string sj3 = "";
-                        foreach (string s in sj2)
+                        kept.Sort();
+                        string joined = "";
+                        foreach (string s in kept)
                         {
-                            sj3 = sj3 + s + "レ";
+                            joined = joined + s + "レ";
                         }
-                        sj3 = sj3.TrimEnd('レ');
+                        joined = joined.TrimEnd('レ');
                         OleDbCommand ocmu = new OleDbCommand("update year_table set asubj = ? where ano = " +
                             ord3[0].ToString(), Conn_year_table);
-                        ocmu.Parameters.AddWithValue("@asubj", sj3);
+                        ocmu.Parameters.AddWithValue("@asubj", joined);
                         ocmu.ExecuteNonQuery();
                     }
                 }
                 ord3.Close();
             }
-            // This branch and the swuiops2 branch are exclusive. When jolup_later is true,
-            // swuiops2 is not looked at.
+            // This branch and the teaches_grade6 branch are exclusive. When jolup_later is true,
+            // teaches_grade6 is not looked at.
             if (jolup_later(Conn2_sm_md))
             {
                 OleDbCommand ocm1 = new OleDbCommand("Select basemd From basesmmd Where abase = '7' ", Conn2_sm_md);
@@ -963,32 +963,32 @@ namespace dravalio.schoolmaster.apply_alldata
                     string sy_subj = ord3[1].ToString();
                     if (sy_subj != "")
                     {
-                        string[] sj = sy_subj.Split('レ');
-                        List<string> sj2 = new List<string>();
-                        foreach (string s in sj)
+                        string[] entries = sy_subj.Split('レ');
+                        List<string> kept = new List<string>();
+                        foreach (string s in entries)
                         {
                             if (s != "")
                             {
-                                if (s[2].ToString() == "6") sj2.Add(s);
+                                if (s[2].ToString() == "6") kept.Add(s);
                             }
                         }
-                        sj2.Sort();
-                        string sj3 = "";
-                        foreach (string s in sj2)
+                        kept.Sort();
+                        string joined = "";
+                        foreach (string s in kept)
                         {
-                            sj3 = sj3 + s + "レ";
+                            joined = joined + s + "レ";
                         }
-                        sj3 = sj3.TrimEnd('レ');
+                        joined = joined.TrimEnd('レ');
                         OleDbCommand ocmu = new OleDbCommand("update year_table set asubj = ? where ano = " +
                             ord3[0].ToString(), Conn_year_table);
-                        ocmu.Parameters.AddWithValue("@asubj", sj3);
+                        ocmu.Parameters.AddWithValue("@asubj", joined);
                         ocmu.ExecuteNonQuery();
                     }
                 }
                 ord3.Close();
 
             }
-            else if (swuiops2)
+            else if (teaches_grade6)
             {
                 OleDbCommand ocm1 = new OleDbCommand("Select basemd From basesmmd Where abase = '9' ", Conn2_sm_md);
                 OleDbDataReader ord1 = ocm1.ExecuteReader();
@@ -1012,25 +1012,25 @@ namespace dravalio.schoolmaster.apply_alldata
                     string sy_subj = ord3[1].ToString();
                     if (sy_subj != "")
                     {
-                        string[] sj = sy_subj.Split('レ');
-                        List<string> sj2 = new List<string>();
-                        foreach (string s in sj)
+                        string[] entries = sy_subj.Split('レ');
+                        List<string> kept = new List<string>();
+                        foreach (string s in entries)
                         {
                             if (s != "")
                             {
-                                if (s[2].ToString() != "6") sj2.Add(s);
+                                if (s[2].ToString() != "6") kept.Add(s);
                             }
                         }
-                        sj2.Sort();
-                        string sj3 = "";
-                        foreach (string s in sj2)
+                        kept.Sort();
+                        string joined = "";
+                        foreach (string s in kept)
                         {
-                            sj3 = sj3 + s + "レ";
+                            joined = joined + s + "レ";
                         }
-                        sj3 = sj3.TrimEnd('レ');
+                        joined = joined.TrimEnd('レ');
                         OleDbCommand ocmu = new OleDbCommand("update year_table set asubj = ? where ano = " +
                             ord3[0].ToString(), Conn_year_table);
-                        ocmu.Parameters.AddWithValue("@asubj", sj3);
+                        ocmu.Parameters.AddWithValue("@asubj", joined);
                         ocmu.ExecuteNonQuery();
                     }
                 }
