@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace dravalio.schoolmaster.edjindo2_form2
 {
     /// <summary>
-    /// 창체 진도표 창에서 쓰지만 어느 파일에도 없던 것들: 알림, 클라우드 전 저장, 출력, 그리고 교과 진도표(edjindo2_form.edjindo)의 것을 쓰는
+    /// 창체 진도표 창의 알림, 클라우드 전 저장, 출력, 그리고 교과 진도표(edjindo2_form.edjindo)의 것을 쓰는
     /// 창 위치, 사용자 폴더 복사, 차시 늘리기·합치기.
     /// </summary>
     public partial class edjindo

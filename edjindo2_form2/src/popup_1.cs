@@ -1,7 +1,7 @@
 namespace dravalio.schoolmaster.edjindo2_form2
 {
     /// <summary>
-    /// 알림 상자(세 줄의 글, 제목, 폭, 단추 수와 단추 글자; Yes, No, Cancel). 009의 같은 상자(gosisupun.popup3)다.
+    /// 알림 상자(세 줄의 글, 제목, 폭, 단추 수와 단추 글자; Yes, No, Cancel). gosisupun.popup3과 같은 상자다.
     /// </summary>
     public class popup_1 : gosisupun.popup3
     {
