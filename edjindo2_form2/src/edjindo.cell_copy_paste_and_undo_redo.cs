@@ -15,82 +15,82 @@ namespace dravalio.schoolmaster.edjindo2_form2
         private void copy_select_html(bool copyriff = false)
         {
 
-            List<int> sel1 = new List<int>();
-            DataGridViewSelectedCellCollection sel2 = dataGridView1.SelectedCells;
-            for (int i = 0; i < sel2.Count; i++)
+            List<int> keys = new List<int>();
+            DataGridViewSelectedCellCollection cells = dataGridView1.SelectedCells;
+            for (int i = 0; i < cells.Count; i++)
             {
                 // Each selected cell becomes one int key made of two 4-digit parts, row then
                 // column, so that sorting orders cells by row and then by column. Row 5, column 12
                 // gives "1005" + "1012", which is 10051012.
-                sel1.Add(int.Parse(conv_threeint(sel2[i].RowIndex) + conv_threeint(sel2[i].ColumnIndex)));
+                keys.Add(int.Parse(conv_threeint(cells[i].RowIndex) + conv_threeint(cells[i].ColumnIndex)));
             }
-            sel1.Sort();
+            keys.Sort();
             // An empty selection throws here. The copied block runs from the top-left key to the
             // bottom-right key, so any unselected cells inside that box are copied too.
-            string min = sel1[0].ToString();
+            string min = keys[0].ToString();
             // Digits 1-3 hold the row and digits 5-7 the column. These positions are correct only
             // while both indexes are below 1000, because conv_threeint gives five digits from 1000
             // up.
             int minrow = int.Parse(min[1].ToString() + min[2] + min[3]);
             int mincol = int.Parse(min[5].ToString() + min[6] + min[7]);
-            string max = sel1[sel1.Count - 1].ToString();
+            string max = keys[keys.Count - 1].ToString();
             int maxrow = int.Parse(max[1].ToString() + max[2] + max[3]);
             int maxcol = int.Parse(max[5].ToString() + max[6] + max[7]);
 
-            string t1 = "Version:1.0";
+            string version = "Version:1.0";
             //for Clipboard HTML Format
-            string t2 = "\r\nStartHTML:0000000000";
-            string t3 = "\r\nEndHTML:0000000000";
-            string t4 = "\r\nStartFragment:0000000000";
-            string t5 = "\r\nEndFragment:0000000000";
-            string t6 = "\r\n<table>";
-            string t7 = "\r\n<!--StartFragment-->";
-            string t8 = "<tr>"; string t9 = "</tr>";
-            string t10 = "<td><p>"; string t11 = "</p></td>";
-            string t12 = "\r\n<!--EndFragment-->";
-            string t13 = "\r\n</table>";
+            string start_html = "\r\nStartHTML:0000000000";
+            string end_html = "\r\nEndHTML:0000000000";
+            string start_fragment = "\r\nStartFragment:0000000000";
+            string end_fragment = "\r\nEndFragment:0000000000";
+            string table_open = "\r\n<table>";
+            string fragment_open = "\r\n<!--StartFragment-->";
+            string row_open = "<tr>"; string row_close = "</tr>";
+            string cell_open = "<td><p>"; string cell_close = "</p></td>";
+            string fragment_close = "\r\n<!--EndFragment-->";
+            string table_close = "\r\n</table>";
             //for Clipboard HTML Format
-            string t14 = "<html><body>";
-            string t15 = "</html></body>";
-            System.Text.StringBuilder sb1 = new System.Text.StringBuilder(t1 + t2 + t3 + t4 + t5 + t14 + t6 + t7,600);
-            string sb2 = "";
+            string html_open = "<html><body>";
+            string html_close = "</html></body>";
+            System.Text.StringBuilder builder = new System.Text.StringBuilder(version + start_html + end_html + start_fragment + end_fragment + html_open + table_open + fragment_open,600);
+            string tab_text = "";
             for (int r = minrow; r < maxrow + 1; r++)
             {
-                sb1.Append(t8);
+                builder.Append(row_open);
                 for (int c = mincol; c < maxcol + 1; c++)
                 {
                     // Cell text is HTML-escaped, and CRLF line breaks become paragraph breaks
                     // inside the cell.
-                    sb1.Append(t10 + get_text(dataGridView1.Rows[r].Cells[c].FormattedValue.ToString()).Replace("\r\n", "</p><p>") + t11);
+                    builder.Append(cell_open + get_text(dataGridView1.Rows[r].Cells[c].FormattedValue.ToString()).Replace("\r\n", "</p><p>") + cell_close);
                     if (c != maxcol)
                     {
                         // The text format is tab-separated columns, and every row ends with CRLF,
                         // the last one included.
-                        sb2 = sb2 + dataGridView1.Rows[r].Cells[c].FormattedValue.ToString() + "\t";
+                        tab_text = tab_text + dataGridView1.Rows[r].Cells[c].FormattedValue.ToString() + "\t";
                     }
                     else
                     {
-                        sb2 += dataGridView1.Rows[r].Cells[c].FormattedValue.ToString();
+                        tab_text += dataGridView1.Rows[r].Cells[c].FormattedValue.ToString();
                     }
                 }
-                sb1.Append(t9);
-                sb2 += "\r\n";
+                builder.Append(row_close);
+                tab_text += "\r\n";
             }
 
-            sb1.Append(t12 + t13 + t15);
-            string html = sb1.ToString();
-            int hs = (t1 + t2 + t3 + t4 + t5).Length;
+            builder.Append(fragment_close + table_close + html_close);
+            string html = builder.ToString();
+            int hs = (version + start_html + end_html + start_fragment + end_fragment).Length;
             int fs = System.Text.Encoding.UTF8.GetByteCount(html.Substring(0, html.IndexOf("<!--StartFragment-->", StringComparison.Ordinal) + "<!--StartFragment-->".Length));
             int fe = System.Text.Encoding.UTF8.GetByteCount(html.Substring(0, html.IndexOf("<!--EndFragment-->", StringComparison.Ordinal)));
             int he = System.Text.Encoding.UTF8.GetByteCount(html);
-            sb1.Replace(t2, "\r\nStartHTML:" + hs.ToString("D10"), 0, hs);
-            sb1.Replace(t3, "\r\nEndHTML:" + he.ToString("D10"), 0, hs);
-            sb1.Replace(t4, "\r\nStartFragment:" + fs.ToString("D10"), 0, hs);
-            sb1.Replace(t5, "\r\nEndFragment:" + fe.ToString("D10"), 0, hs);
-            MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(sb1.ToString()));
+            builder.Replace(start_html, "\r\nStartHTML:" + hs.ToString("D10"), 0, hs);
+            builder.Replace(end_html, "\r\nEndHTML:" + he.ToString("D10"), 0, hs);
+            builder.Replace(start_fragment, "\r\nStartFragment:" + fs.ToString("D10"), 0, hs);
+            builder.Replace(end_fragment, "\r\nEndFragment:" + fe.ToString("D10"), 0, hs);
+            MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(builder.ToString()));
             DataObject da = new DataObject();
             da.SetData(DataFormats.Html, ms);
-            da.SetData(DataFormats.Text, sb2);
+            da.SetData(DataFormats.Text, tab_text);
             if (copyriff)
             {
                 da.SetData(DataFormats.Riff, "レ999レ");
@@ -215,13 +215,13 @@ namespace dravalio.schoolmaster.edjindo2_form2
         private void 행추가해서붙여넣기ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            List<int> sel1 = new List<int>();
-            DataGridViewSelectedCellCollection sel2 = dataGridView1.SelectedCells;
-            for (int i = 0; i < sel2.Count; i++)
+            List<int> cols = new List<int>();
+            DataGridViewSelectedCellCollection cells = dataGridView1.SelectedCells;
+            for (int i = 0; i < cells.Count; i++)
             {
-                sel1.Add(sel2[i].ColumnIndex);
+                cols.Add(cells[i].ColumnIndex);
             }
-            sel1.Sort();
+            cols.Sort();
             int pasterow = 0;
             IDataObject ClipData = Clipboard.GetDataObject();
             if (ClipData.GetDataPresent(DataFormats.Html))
@@ -272,8 +272,8 @@ namespace dravalio.schoolmaster.edjindo2_form2
             Conn.Close();
             dataGridView1.Rows[0].Cells[0].Selected = false;
             // Selects the freshly inserted row across the same column span as the original
-            // selection, so the paste lands there. An empty original selection throws at sel1[0].
-            for (int i = sel1[0]; i <= sel1[sel1.Count - 1];i++ )
+            // selection, so the paste lands there. An empty original selection throws at cols[0].
+            for (int i = cols[0]; i <= cols[cols.Count - 1];i++ )
             {
                 dataGridView1.Rows[rerr + 1].Cells[i].Selected = true;
             }
@@ -318,13 +318,13 @@ namespace dravalio.schoolmaster.edjindo2_form2
             re_select_cells(true);
             backup_temp();
             isnotloading = false;
-            DataGridViewSelectedCellCollection sel2 = dataGridView1.SelectedCells;
-            for (int i = 0; i < sel2.Count; i++)
+            DataGridViewSelectedCellCollection cells = dataGridView1.SelectedCells;
+            for (int i = 0; i < cells.Count; i++)
             {
                 // Only rows where is_hjg returns "" are edited. Other rows keep their values.
-                if (is_hjg(sel2[i].RowIndex) == "")
+                if (is_hjg(cells[i].RowIndex) == "")
                 {
-                    sel2[i].Value = "";
+                    cells[i].Value = "";
                 }
             }
             save_db();
@@ -356,12 +356,12 @@ namespace dravalio.schoolmaster.edjindo2_form2
             // Copy must run before the clear, because it reads the cell values that the loop below
             // empties.
             copy_select_html();
-            DataGridViewSelectedCellCollection sel2 = dataGridView1.SelectedCells;
-            for (int i = 0; i < sel2.Count; i++)
+            DataGridViewSelectedCellCollection cells = dataGridView1.SelectedCells;
+            for (int i = 0; i < cells.Count; i++)
             {
-                if (is_hjg(sel2[i].RowIndex) == "")
+                if (is_hjg(cells[i].RowIndex) == "")
                 {
-                    sel2[i].Value = "";
+                    cells[i].Value = "";
                 }
             }
             save_db();
@@ -425,23 +425,23 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 re_select_cells(true);
                 backup_temp();
                 string bb = sishyak.Jpoint;
-                DataGridViewSelectedCellCollection sel2 = dataGridView1.SelectedCells;
-                for (int i = 0; i < sel2.Count; i++)
+                DataGridViewSelectedCellCollection cells = dataGridView1.SelectedCells;
+                for (int i = 0; i < cells.Count; i++)
                 {
-                    string tbb = gumsa_count(sel2[i].ColumnIndex, bb);
-                    if (tbb != "ロ")
+                    string fitted = gumsa_count(cells[i].ColumnIndex, bb);
+                    if (fitted != "ロ")
                     {
-                        if (is_hjg(sel2[i].RowIndex) == "")
+                        if (is_hjg(cells[i].RowIndex) == "")
                         {
                             // An empty fill value clears the cells, but never column 1, since
                             // gumsa_count has already returned "ロ" for it.
                             if (bb == "" || bb == null)
                             {
-                                sel2[i].Value = "";
+                                cells[i].Value = "";
                             }
                             else
                             {
-                                sel2[i].Value = tbb;
+                                cells[i].Value = fitted;
                             }
                         }
                     }
@@ -747,24 +747,24 @@ namespace dravalio.schoolmaster.edjindo2_form2
             dataGridView1.Rows[0].Cells[0].Selected = false;
             // The saved selection has the form "firstRow-lastRow-firstCol-lastCol-scrollRow". With
             // fewer than five parts, neither selection nor scroll is restored.
-            string[] aq = stack_un1.Pop().Split(new char[] { '-' });
-            if (aq.Length >= 5)
+            string[] parts = stack_un1.Pop().Split(new char[] { '-' });
+            if (parts.Length >= 5)
             {
 
-                int r1 = int.Parse(aq[0]);
-                int r2 = int.Parse(aq[1]);
-                int r3 = int.Parse(aq[2]);
-                int r4 = int.Parse(aq[3]);
+                int first_row = int.Parse(parts[0]);
+                int last_row = int.Parse(parts[1]);
+                int first_col = int.Parse(parts[2]);
+                int last_col = int.Parse(parts[3]);
 
                 try
                 {
-                    for (int rc = r1; rc <= r2; rc++)
+                    for (int rc = first_row; rc <= last_row; rc++)
                     {
                         // Rows where is_hjg returns something other than "" are not reselected,
                         // and out-of-range cells are skipped silently.
                         if (is_hjg(rc) == "")
                         {
-                            for (int cc = r3; cc <= r4; cc++)
+                            for (int cc = first_col; cc <= last_col; cc++)
                             {
                                 try
                                 {
@@ -782,7 +782,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 }
                 try
                 {
-                    dataGridView1.FirstDisplayedScrollingRowIndex = int.Parse(aq[4]);
+                    dataGridView1.FirstDisplayedScrollingRowIndex = int.Parse(parts[4]);
                 }
                 catch
                 {
@@ -817,22 +817,22 @@ namespace dravalio.schoolmaster.edjindo2_form2
             load_data();
             dataGridView1.Rows[0].Cells[0].Selected = false;
             // Pops the redo state stacks in the same order as set_form_after_undo does.
-            string[] aq = stack_re1.Pop().Split(new char[] { '-' });
-            if (aq.Length >= 5)
+            string[] parts = stack_re1.Pop().Split(new char[] { '-' });
+            if (parts.Length >= 5)
             {
 
-                int r1 = int.Parse(aq[0]);
-                int r2 = int.Parse(aq[1]);
-                int r3 = int.Parse(aq[2]);
-                int r4 = int.Parse(aq[3]);
+                int first_row = int.Parse(parts[0]);
+                int last_row = int.Parse(parts[1]);
+                int first_col = int.Parse(parts[2]);
+                int last_col = int.Parse(parts[3]);
 
                 try
                 {
-                    for (int rc = r1; rc <= r2; rc++)
+                    for (int rc = first_row; rc <= last_row; rc++)
                     {
                         if (is_hjg(rc) == "")
                         {
-                            for (int cc = r3; cc <= r4; cc++)
+                            for (int cc = first_col; cc <= last_col; cc++)
                             {
                                 try
                                 {
@@ -850,7 +850,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 }
                 try
                 {
-                    dataGridView1.FirstDisplayedScrollingRowIndex = int.Parse(aq[4]);
+                    dataGridView1.FirstDisplayedScrollingRowIndex = int.Parse(parts[4]);
                 }
                 catch
                 {
