@@ -33,8 +33,8 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
             jdg.EndEdit();
 
-            string ee;
-            int ss = 1;
+            string spi;
+            int sno = 1;
             OleDbCommand cmd;
 
             // The whole subject table is cleared and rebuilt from the grid, so sno is renumbered
@@ -55,23 +55,23 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 // number.
                 if (is_hjg(ii) != "1")
                 {
-                    ee = jdg[xcolumn_spi, ii].FormattedValue.ToString();
+                    spi = jdg[xcolumn_spi, ii].FormattedValue.ToString();
                     // An empty sp_i is written as an unquoted SQL null; any other value goes in
                     // unquoted, so it has to be valid as a literal for that column.
-                    if (ee == "") ee = "null";
+                    if (spi == "") spi = "null";
                     
                     cmd = new OleDbCommand("insert into " + selected_subj + " (sno, sdan, ssub, sgs, sgt, sjun, stjun, sp_t, sgno, sp_i, scs, sct, ayoung, sp1, sp2, sp3, h) " +
-                       "values(" + ss.ToString() + ", '" + jdg["Column1", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column2", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + 
+                       "values(" + sno.ToString() + ", '" + jdg["Column1", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column2", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + 
                        jdg["Column9", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column16", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + 
                        jdg["Column7", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column3", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + 
-                       jdg["Column55", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + sgno_conv(jdg["Column_sgno", ii].FormattedValue.ToString()).Replace("'", "''") + "', " + ee + ", " +
+                       jdg["Column55", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + sgno_conv(jdg["Column_sgno", ii].FormattedValue.ToString()).Replace("'", "''") + "', " + spi + ", " +
                        "'" + jdg["Column5", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column6", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column_ayoung", ii].FormattedValue.ToString().Replace("'", "''") + "', " +
                        "'" + jdg["Column_sp1", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column_sp2", ii].FormattedValue.ToString().Replace("'", "''") + "', '" + jdg["Column_sp3", ii].FormattedValue.ToString().Replace("'", "''") + "', '" +
                        jdg["Column_h", ii].FormattedValue.ToString().Replace("'", "''") + "')", Conn, tr);
                     cmd.ExecuteNonQuery();                    
-                    // ss goes up only for inserted rows, so sno stays gap-free even when "1" rows
+                    // sno goes up only for inserted rows, so it stays gap-free even when "1" rows
                     // sit between them.
-                    ss++;
+                    sno++;
                 }
                 else
                 {
@@ -117,7 +117,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
         /// </summary>
         private bool fix_youngyuk_from_yeartable()
         {
-            bool bff = false;
+            bool changed = false;
             OleDbConnection Connawt = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=year_table.mdb");
             OleDbConnection Connsj;
             OleDbCommand cmd;
@@ -137,7 +137,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 {
                     OleDbCommand cmdu = new OleDbCommand("update 창 set sgs = '" + cy + "' where sno2 = " + rs[1].ToString(), Connsj);
                     cmdu.ExecuteNonQuery();
-                    bff = true;
+                    changed = true;
                 }
             }
             rs.Close();
@@ -154,13 +154,13 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 {
                     OleDbCommand cmdu = new OleDbCommand("update 창 set sgs = '" + cy + "' where sno2 = " + rs[1].ToString(), Connsj);
                     cmdu.ExecuteNonQuery();
-                    bff = true;
+                    changed = true;
                 }
             }
             rs.Close();
             Connsj.Close();
             Connawt.Close();
-            return bff;
+            return changed;
         }
 
         /// <summary>
@@ -360,7 +360,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             else 
                 add1 = "ano >= " + st2;
             string add2, adddan;
-            int t1 = 0;
+            int row = 0;
             maxday = 0;
             string ddt;
             // Header dates include ailsu '4', but the row counts in set_jundo_sisu_all and
@@ -371,22 +371,22 @@ namespace dravalio.schoolmaster.edjindo2_form2
             OleDbDataReader rsm = cmdm.ExecuteReader();
             while (rsm.Read())
             {
-                // Only the first RowCount dates get a header, and maxday counts those. t1 keeps
+                // Only the first RowCount dates get a header, and maxday counts those. row keeps
                 // counting, so total_datachasi holds every matching date even when there are more
                 // dates than rows.
-                if (t1 < dataGridView1.RowCount)
+                if (row < dataGridView1.RowCount)
                 {
                     ddt = rsm[4].ToString();
                     // achasi is stored 0-based and shown 1-based through fix_chasi_p1.
                     adddan = fixweek(ddt) + " " + rsm[0].ToString() + "(" + rsm[1].ToString() + ")-" + fix_chasi_p1(rsm[2].ToString());
-                    dataGridView1.Rows[t1].HeaderCell.Value = adddan;
+                    dataGridView1.Rows[row].HeaderCell.Value = adddan;
                     maxday = maxday + 1;
                 }
-                t1++;                
+                row++;                
             }
             rsm.Close();
 
-            total_datachasi = t1;
+            total_datachasi = row;
             isnotloading = true;
         }
 
@@ -949,9 +949,9 @@ namespace dravalio.schoolmaster.edjindo2_form2
         {
             try
             {
-                // Key code 46 is Delete. It removes rows only when there are more rows than
-                // timetable dates, so the grid never drops below the date count.
-                if (e.KeyValue == 46)
+                // Delete removes rows only when there are more rows than timetable dates, so the
+                // grid never drops below the date count.
+                if (e.KeyCode == Keys.Delete)
                 {
                     if (dataGridView1.SelectedRows.Count != 0 && dataGridView1.RowCount > total_datachasi)
                         dell_selected_row();
@@ -986,29 +986,29 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 return;
             }
             Cursor.Current = Cursors.WaitCursor;
-            int iii = 0, iiii = 0;
-            List<int> ss = new List<int>();
-            DataGridViewSelectedCellCollection jj = dataGridView1.SelectedCells;
-            if (jj.Count > 0)
+            int first_row = 0, last_row = 0;
+            List<int> keys = new List<int>();
+            DataGridViewSelectedCellCollection cells = dataGridView1.SelectedCells;
+            if (cells.Count > 0)
             {
-                for (int i = 0; i < jj.Count; i++)
+                for (int i = 0; i < cells.Count; i++)
                 {
                     // Each selected cell is encoded as one number, row digits followed by column
                     // digits. After sorting, the first and last entries give the lowest and
                     // highest selected rows, read from characters 1 to 3.
-                    ss.Add(int.Parse(conv_threeint(jj[i].RowIndex) + conv_threeint(jj[i].ColumnIndex)));
+                    keys.Add(int.Parse(conv_threeint(cells[i].RowIndex) + conv_threeint(cells[i].ColumnIndex)));
                 }
-                ss.Sort();
-                string rc;
-                rc = ss[0].ToString();
-                iii = int.Parse(rc[1].ToString() + rc[2].ToString() + rc[3].ToString());
-                rc = ss[ss.Count -1].ToString();
-                iiii = int.Parse(rc[1].ToString() + rc[2].ToString() + rc[3].ToString());
+                keys.Sort();
+                string key;
+                key = keys[0].ToString();
+                first_row = int.Parse(key[1].ToString() + key[2].ToString() + key[3].ToString());
+                key = keys[keys.Count -1].ToString();
+                last_row = int.Parse(key[1].ToString() + key[2].ToString() + key[3].ToString());
             }
-            for (int ii = iii; ii <= iiii; ii++)
+            for (int row = first_row; row <= last_row; row++)
             {
-                for (int jjj = 0; jjj < dataGridView1.ColumnCount; jjj++)
-                    dataGridView1.Rows[ii].Cells[jjj].Selected = true;
+                for (int col = 0; col < dataGridView1.ColumnCount; col++)
+                    dataGridView1.Rows[row].Cells[col].Selected = true;
             }
 
             // The rows are copied before they are deleted, so the clipboard still holds the full
