@@ -46,9 +46,9 @@ namespace dravalio.schoolmaster.edjindo2_form2
             }
 
         }
-        private void re_select_cells(bool aa)
+        private void re_select_cells(bool undo)
         {
-            if (aa)
+            if (undo)
             {
                 // The first argument picks the undo stacks (true) or the redo stacks (false). All
                 // three stacks of the chosen kind get one push per call.
@@ -75,27 +75,27 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 // row's leftmost selected cell and the last key is the bottom row's rightmost
                 // selected cell. Needs at least one selected cell.
                 stlist.Sort();
-                string a = stlist[0].ToString();
-                rer = int.Parse(a[1].ToString() + a[2].ToString() + a[3].ToString());
-                string b = stlist[stlist.Count - 1].ToString();
-                rerr = int.Parse(b[1].ToString() + b[2].ToString() + b[3].ToString());
-                string c = a[5].ToString() + a[6].ToString() + a[7].ToString();
-                string d = b[5].ToString() + b[6].ToString() + b[7].ToString();
+                string first_key = stlist[0].ToString();
+                rer = int.Parse(first_key[1].ToString() + first_key[2].ToString() + first_key[3].ToString());
+                string last_key = stlist[stlist.Count - 1].ToString();
+                rerr = int.Parse(last_key[1].ToString() + last_key[2].ToString() + last_key[3].ToString());
+                string first_col = first_key[5].ToString() + first_key[6].ToString() + first_key[7].ToString();
+                string last_col = last_key[5].ToString() + last_key[6].ToString() + last_key[7].ToString();
                 int smidon = dataGridView1.FirstDisplayedScrollingRowIndex;
-                if (aa)
+                if (undo)
                 {
                     // The undo entry has the form "firstRow-lastRow-firstCol-lastCol-scrollRow".
                     // The column parts stay as the three-digit text taken from the key.
-                    stack_un1.Push(rer.ToString() + "-" + rerr.ToString() + "-" + c + "-" + d + "-" + smidon.ToString());
+                    stack_un1.Push(rer.ToString() + "-" + rerr.ToString() + "-" + first_col + "-" + last_col + "-" + smidon.ToString());
                 }
                 else
                 {
-                    stack_re1.Push(rer.ToString() + "-" + rerr.ToString() + "-" + c + "-" + d + "-" + smidon.ToString());
+                    stack_re1.Push(rer.ToString() + "-" + rerr.ToString() + "-" + first_col + "-" + last_col + "-" + smidon.ToString());
                 }
             }
             else
             {
-                if (aa)
+                if (undo)
                 {
                     // An empty selection still pushes an entry, so stack_un1 grows by one on every
                     // call, just as stack_un2 and stack_un3 do.
@@ -120,10 +120,10 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 // Fills only rer and rerr, the first and last selected rows. Nothing is pushed
                 // onto any stack.
                 stlist.Sort();
-                string a = stlist[0].ToString();
-                rer = int.Parse(a[1].ToString() + a[2].ToString() + a[3].ToString());
-                string b = stlist[stlist.Count - 1].ToString();
-                rerr = int.Parse(b[1].ToString() + b[2].ToString() + b[3].ToString());
+                string first_key = stlist[0].ToString();
+                rer = int.Parse(first_key[1].ToString() + first_key[2].ToString() + first_key[3].ToString());
+                string last_key = stlist[stlist.Count - 1].ToString();
+                rerr = int.Parse(last_key[1].ToString() + last_key[2].ToString() + last_key[3].ToString());
             }
           }
         private void dataGridView1_CellMouseDown(object sender, System.Windows.Forms.DataGridViewCellMouseEventArgs e)
@@ -406,18 +406,18 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 차시늘리기ToolStripMenuItem.Enabled = 다음차시와합치기ToolStripMenuItem.Enabled = 이전차시와합치기ToolStripMenuItem.Enabled = false;
                 return;
             }
-            int ilksatir = dataGridView1.SelectedCells[0].RowIndex;
-            if (ilksatir < 0)
+            int row = dataGridView1.SelectedCells[0].RowIndex;
+            if (row < 0)
             {
                 차시늘리기ToolStripMenuItem.Enabled = 다음차시와합치기ToolStripMenuItem.Enabled = 이전차시와합치기ToolStripMenuItem.Enabled = false;
                 return;
             }
             차시늘리기ToolStripMenuItem.Enabled = 다음차시와합치기ToolStripMenuItem.Enabled = 이전차시와합치기ToolStripMenuItem.Enabled = true;
-            int upindex = fix_index_except_fixchasi_up(ilksatir - 1);
-            int downindex = fix_index_except_fixchasi_down(ilksatir + 1);
+            int upindex = fix_index_except_fixchasi_up(row - 1);
+            int downindex = fix_index_except_fixchasi_down(row + 1);
             int maxindex = dataGridView1.RowCount - 1;
-            string secili_hs = dataGridView1["Column1", ilksatir].FormattedValue.ToString();
-            string secili_cs = dataGridView1["Column2", ilksatir].FormattedValue.ToString();
+            string selected_hs = dataGridView1["Column1", row].FormattedValue.ToString();
+            string selected_cs = dataGridView1["Column2", row].FormattedValue.ToString();
             string upper_hs = "ロ";
             string lower_hs = "ヲ";
             if (upindex != -1)
@@ -431,11 +431,11 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 string downindex_cs = dataGridView1["Column2", downindex].FormattedValue.ToString();
             }
             // The first row has no previous lesson and the last row has no next one.
-            if (ilksatir == 0)
+            if (row == 0)
             {
                 이전차시와합치기ToolStripMenuItem.Enabled = false;
             }
-            if (ilksatir == maxindex)
+            if (row == maxindex)
             {
                 다음차시와합치기ToolStripMenuItem.Enabled = false;
             }
@@ -448,7 +448,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 {
                     return;
                 }
-                int eski_index = dataGridView1.SelectedCells[0].RowIndex;
+                int row = dataGridView1.SelectedCells[0].RowIndex;
                 System.Collections.Generic.List<int> indx_list = new System.Collections.Generic.List<int>();
                 for (int j = 0; j < dataGridView1.SelectedCells.Count; j++)
                 {
@@ -513,10 +513,10 @@ namespace dravalio.schoolmaster.edjindo2_form2
             {
                 if (dataGridView1.SelectedCells.Count > 0)
                 {
-                    int eski_index = dataGridView1.SelectedCells[0].RowIndex;
+                    int row = dataGridView1.SelectedCells[0].RowIndex;
                     // Only the row of SelectedCells[0] is checked. A blank Column9 there disables
                     // moving, merging, pasting and restructuring.
-                    if (dataGridView1["Column9", eski_index].FormattedValue.ToString() == "")
+                    if (dataGridView1["Column9", row].FormattedValue.ToString() == "")
                     {
                         다른학기로보내기ToolStripMenuItem.Enabled = 다른학기로복사하기ToolStripMenuItem.Enabled = false;
                         차시늘리기ToolStripMenuItem.Enabled = false;
@@ -641,8 +641,8 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 // reload.
                 paste_rows_other();
                 string a = stlist[0].ToString();
-                int rer = int.Parse(a[1].ToString() + a[2].ToString() + a[3].ToString());
-                int ttt = int.Parse(a[5].ToString() + a[6].ToString() + a[7].ToString());
+                int row = int.Parse(a[1].ToString() + a[2].ToString() + a[3].ToString());
+                int start_col = int.Parse(a[5].ToString() + a[6].ToString() + a[7].ToString());
 
 
 
@@ -653,57 +653,57 @@ namespace dravalio.schoolmaster.edjindo2_form2
                     // the paste starts at column 1 whatever column was selected.
                     if (strRiffMarker == "レ999レ")
                     {
-                        ttt = 1;
+                        start_col = 1;
                     }
                 }
-                int celsayac = 0;
+                int cell_idx = 0;
                 for (int k = 0; k < cell_list.Count; k++)
                 {
-                    // Before each source row, rer is passed through
+                    // Before each source row, the target row is passed through
                     // find_downidx_except_fixchasi_fromidx. A negative result ends the paste.
-                    rer = find_downidx_except_fixchasi_fromidx(rer);
-                    if (rer < 0) {
+                    row = find_downidx_except_fixchasi_fromidx(row);
+                    if (row < 0) {
                         break;
                     }
-                    if (rer >= 0 && rer < dataGridView1.Rows.Count)
+                    if (row >= 0 && row < dataGridView1.Rows.Count)
                     {
                         for (int j = 0; j < tdnum; j++)
                         {
                             try
                             {
                                 // gumsa_count returning "ロ" rejects the value. Rows with any
-                                // is_hjg mark and hidden columns are also left untouched. celsayac
+                                // is_hjg mark and hidden columns are also left untouched. cell_idx
                                 // still advances for them, so later cells stay aligned with their
                                 // source columns.
-                                string gumsa_value = gumsa_count(ttt + j, cell_list[celsayac]);
-                                if (gumsa_value != "ロ" && is_hjg(rer) == "" && dataGridView1.Columns[ttt + j].Visible)
+                                string gumsa_value = gumsa_count(start_col + j, cell_list[cell_idx]);
+                                if (gumsa_value != "ロ" && is_hjg(row) == "" && dataGridView1.Columns[start_col + j].Visible)
                                 {
                                     try
                                     {
                                         // A lone "&nbsp;" counts as an empty cell and clears the
                                         // target.
-                                        if (cell_list[celsayac] != "" && cell_list[celsayac] != null && cell_list[celsayac] != "&nbsp;")//new20131113:파워포인트에서 붙여넣을 때 빈셀을 감지 못함
+                                        if (cell_list[cell_idx] != "" && cell_list[cell_idx] != null && cell_list[cell_idx] != "&nbsp;")//new20131113:파워포인트에서 붙여넣을 때 빈셀을 감지 못함
                                         {
-                                            dataGridView1.Rows[rer].Cells[ttt + j].Value = gumsa_value;
+                                            dataGridView1.Rows[row].Cells[start_col + j].Value = gumsa_value;
                                         }
                                         else
                                         {
-                                            dataGridView1.Rows[rer].Cells[ttt + j].Value = "";
+                                            dataGridView1.Rows[row].Cells[start_col + j].Value = "";
                                         }
                                         // past_grid_row and past_grid_cell are appended together,
                                         // so index i in both names the same written cell.
-                                        past_grid_row.Add(rer);//new20131201
-                                        past_grid_cell.Add(ttt + j);//new20131201
+                                        past_grid_row.Add(row);//new20131201
+                                        past_grid_cell.Add(start_col + j);//new20131201
                                     }
                                     catch
                                     { }
                                 }
                             }
                             catch { islinebreak = true; }
-                            celsayac++;
+                            cell_idx++;
                         }
                     }
-                    rer++;
+                    row++;
                     // Together with the loop's k++, this moves k on by tdnum, one whole source
                     // row.
                     k = k + tdnum - 1;
@@ -811,7 +811,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             {
                 return;
             }
-            int ktsyic = 0;
+            int paste_rows = 0;
             System.Windows.Forms.IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject();
             if (iData.GetDataPresent(System.Windows.Forms.DataFormats.Html))
             {
@@ -825,40 +825,40 @@ namespace dravalio.schoolmaster.edjindo2_form2
                     doc = doc.Replace("</o:p>", "");
                     doc = doc.Replace("</p>", "");
                 }
-                string kel = "<tr";
+                string tr_tag = "<tr";
                 // Each "<tr" occurrence in the lower-cased HTML counts as one row that needs room.
                 // A plain-text clipboard needs one row.
-                for (int i = 0; doc.IndexOf(kel, i) != -1; i = doc.IndexOf(kel, i) + 3)
+                for (int i = 0; doc.IndexOf(tr_tag, i) != -1; i = doc.IndexOf(tr_tag, i) + 3)
                 {
-                    ktsyic++;
+                    paste_rows++;
                 }
             }
             else if (iData.GetDataPresent(System.Windows.Forms.DataFormats.Text))
             {
-                ktsyic = 1;
+                paste_rows = 1;
             }
             int new_max_row_csy = dataGridView1.RowCount;
-            int ilksatir = dataGridView1.SelectedCells[0].RowIndex;
+            int first_row = dataGridView1.SelectedCells[0].RowIndex;
             foreach (System.Windows.Forms.DataGridViewCell cell in dataGridView1.SelectedCells)
             {
-                if (cell.RowIndex < ilksatir)
+                if (cell.RowIndex < first_row)
                 {
-                    ilksatir = cell.RowIndex;
+                    first_row = cell.RowIndex;
                 }
             }
-            int sonsatir = dataGridView1.Rows.Count;
-            int bossa = 0;
-            // bossa counts the unmarked rows from the top selected row to the end. Only
+            int row_count = dataGridView1.Rows.Count;
+            int free_rows = 0;
+            // free_rows counts the unmarked rows from the top selected row to the end. Only
             // these rows can receive pasted values.
-            for (int j = ilksatir; j < sonsatir; j++)
+            for (int j = first_row; j < row_count; j++)
             {
                 if (is_hjg(j) == "")
                 {
-                    bossa++;
+                    free_rows++;
                 }
             }
             // When the unmarked rows are enough, nothing is written to the database.
-            if (bossa >= ktsyic)
+            if (free_rows >= paste_rows)
             {
                 return;
             }
@@ -868,7 +868,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             MyConnection3 = new System.Data.OleDb.OleDbConnection(ConStr1);
             MyConnection3.Open();
 
-            int row_ext = ktsyic - bossa;
+            int row_ext = paste_rows - free_rows;
 
             if (comboBox2.Text != "전체")
             {
@@ -916,23 +916,23 @@ namespace dravalio.schoolmaster.edjindo2_form2
             // The text goes only into the first cell in key order, the top row's leftmost selected
             // cell. Needs at least one selected cell.
             string a = stlist[0].ToString();
-            int rer = int.Parse(a[1].ToString() + a[2].ToString() + a[3].ToString());
-            int ttt = int.Parse(a[5].ToString() + a[6].ToString() + a[7].ToString());
-            string gumsa_value = gumsa_count(ttt, cell_list[0]);
-            if (gumsa_value != "ロ" && is_hjg(rer) == "")
+            int row = int.Parse(a[1].ToString() + a[2].ToString() + a[3].ToString());
+            int col = int.Parse(a[5].ToString() + a[6].ToString() + a[7].ToString());
+            string gumsa_value = gumsa_count(col, cell_list[0]);
+            if (gumsa_value != "ロ" && is_hjg(row) == "")
             {
                 try
                 {
                     if (cell_list[0] != "" && cell_list[0] != null && cell_list[0] != "&nbsp;")//new20131113:파워포인트에서 붙여넣을 때 빈셀을 감지 못함
                     {
-                        dataGridView1.Rows[rer].Cells[ttt].Value = gumsa_value;
+                        dataGridView1.Rows[row].Cells[col].Value = gumsa_value;
                     }
                     else
                     {
-                        dataGridView1.Rows[rer].Cells[ttt].Value = "";
+                        dataGridView1.Rows[row].Cells[col].Value = "";
                     }
-                    past_grid_row.Add(rer);//new20131201
-                    past_grid_cell.Add(ttt);//new20131201
+                    past_grid_row.Add(row);//new20131201
+                    past_grid_cell.Add(col);//new20131201
                 }
                 catch
                 { }
