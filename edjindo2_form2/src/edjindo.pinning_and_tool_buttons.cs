@@ -26,37 +26,37 @@ namespace dravalio.schoolmaster.edjindo2_form2
             DB1.Open();
 
             // Counts the stored rows for this sgs only, so any surplus in nn1 is the part that has
-            // no database row yet. With 12 stored rows and 15 edited rows, nn is 3 and rows 12, 13
+            // no database row yet. With 12 stored rows and 15 edited rows, extra is 3 and rows 12, 13
             // and 14 are inserted.
-            int i1 = (int)new OleDbCommand("Select count(sno) From 창 where sgs = '" + sgs + "'", DB1).ExecuteScalar();
-            int nn = nn1.Count - i1;
-            if (nn > 0)
+            int next_row = (int)new OleDbCommand("Select count(sno) From 창 where sgs = '" + sgs + "'", DB1).ExecuteScalar();
+            int extra = nn1.Count - next_row;
+            if (extra > 0)
             {
                 // Inserted rows start at sno 5000 and count upward. arrange_sno runs after the
                 // loop, once all inserts are done.
-                int n2 = 5000;
-                for (int i = 0; i < nn; i++)
+                int new_sno = 5000;
+                for (int i = 0; i < extra; i++)
                 {
-                    // Reads nn1[i1] rather than nn1[i], so the inserts pick up from the first row
-                    // past the stored count. i1 goes up even when a row is skipped, which keeps it
-                    // lined up with the list.
-                    string[] nnn = nn1[i1].Split('も');
-                    // Rows of fewer than 9 fields are skipped. The statement reads nnn[8],
+                    // Reads nn1[next_row] rather than nn1[i], so the inserts pick up from the first row
+                    // past the stored count. next_row goes up even when a row is skipped, which
+                    // keeps it lined up with the list.
+                    string[] fields = nn1[next_row].Split('も');
+                    // Rows of fewer than 9 fields are skipped. The statement reads fields[8],
                     // so a row needs 9 fields for the insert to run.
-                    if (nnn.Length >= 9)
+                    if (fields.Length >= 9)
                     {
                         // The insert leaves out sgt. It is only filled in by the update pass
                         // below, which runs over every row, the new ones included.
-                        new OleDbCommand("insert into 창 (sno, sgs, sdan, ssub, scs, sct, sjun, stjun, sp_t, ayoung) values(" + n2.ToString() + ", '" + sgs + "', '" + fhwp(nnn[1], 50) + "', '" + fhwp(nnn[2], 50) + "', '" + fhwp(nnn[3], 50) + "', '" + fhwp(nnn[4], 50) + "', '" + fhwp(nnn[5], 50) + "', '" + fhwp(nnn[6], 50) + "', '" + fhwp(nnn[7], 50) + "', '" + fhwp(nnn[8], 20) + "')", DB1).ExecuteNonQuery();
+                        new OleDbCommand("insert into 창 (sno, sgs, sdan, ssub, scs, sct, sjun, stjun, sp_t, ayoung) values(" + new_sno.ToString() + ", '" + sgs + "', '" + fhwp(fields[1], 50) + "', '" + fhwp(fields[2], 50) + "', '" + fhwp(fields[3], 50) + "', '" + fhwp(fields[4], 50) + "', '" + fhwp(fields[5], 50) + "', '" + fhwp(fields[6], 50) + "', '" + fhwp(fields[7], 50) + "', '" + fhwp(fields[8], 20) + "')", DB1).ExecuteNonQuery();
                         // The 창y copy is kept in step only when the first-semester option is
                         // chosen. The sj2.mdb block uses radioButton_hak2 for the same purpose.
                         if (radioButton_hak1.Checked)
                         {
-                            new OleDbCommand("insert into 창y (sno, sgs, sdan, ssub, scs, sct, sjun, stjun, sp_t, ayoung) values(" + n2.ToString() + ", '" + sgs + "', '" + fhwp(nnn[1], 50) + "', '" + fhwp(nnn[2], 50) + "', '" + fhwp(nnn[3], 50) + "', '" + fhwp(nnn[4], 50) + "', '" + fhwp(nnn[5], 50) + "', '" + fhwp(nnn[6], 50) + "', '" + fhwp(nnn[7], 50) + "', '" + fhwp(nnn[8], 20) + "')", DB1).ExecuteNonQuery();
+                            new OleDbCommand("insert into 창y (sno, sgs, sdan, ssub, scs, sct, sjun, stjun, sp_t, ayoung) values(" + new_sno.ToString() + ", '" + sgs + "', '" + fhwp(fields[1], 50) + "', '" + fhwp(fields[2], 50) + "', '" + fhwp(fields[3], 50) + "', '" + fhwp(fields[4], 50) + "', '" + fhwp(fields[5], 50) + "', '" + fhwp(fields[6], 50) + "', '" + fhwp(fields[7], 50) + "', '" + fhwp(fields[8], 20) + "')", DB1).ExecuteNonQuery();
                         }
                     }
-                    i1++;
-                    n2++;
+                    next_row++;
+                    new_sno++;
                 }
 
                 // Renumbers sno after the inserts. The update pass below matches rows by the snoh1
@@ -69,12 +69,12 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
             }
 
-            int j1 = 0;
+            int grid_pos1 = 0;
             for (int i = 0; i < nn1.Count; i++)
             {
-                // j1 is the 1-based grid position. The 창y update uses it as that table's sno,
+                // grid_pos1 is the 1-based grid position. The 창y update uses it as that table's sno,
                 // while 창 uses the stored key from snoh1.
-                j1++;
+                grid_pos1++;
 
                 // snoh1 holds one sno per stored row. Grid rows past its end have no key to
                 // update, so the loop stops there.
@@ -82,10 +82,10 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 {
                     break;
                 }
-                // This update pass reads nnn[9] for sgt, so a row needs 10 fields to get through
+                // This update pass reads fields[9] for sgt, so a row needs 10 fields to get through
                 // it.
-                string[] nnn = nn1[i].Split('も');
-                if (nnn.Length >= 10)
+                string[] fields = nn1[i].Split('も');
+                if (fields.Length >= 10)
                 {
                     // Keys listed in jujaesno_1hak are not overwritten, which leaves those rows
                     // exactly as they are stored.
@@ -94,10 +94,10 @@ namespace dravalio.schoolmaster.edjindo2_form2
                         // The truncation limits here (50, 200, 3, 3, 1000, 200, 100, 20, 15)
                         // differ from the insert limits above. A value longer than its limit is
                         // cut before it is saved.
-                        new OleDbCommand("update 창 set sgs = '" + sgs + "', sdan ='" + fhwp(nnn[1], 50) + "', ssub ='" + fhwp(nnn[2], 200) + "', scs ='" + fhwp(nnn[3], 3) + "', sct ='" + fhwp(nnn[4], 3) + "', sjun ='" + fhwp(nnn[5], 1000) + "', stjun ='" + fhwp(nnn[6], 200) + "', sp_t ='" + fhwp(nnn[7], 100) + "', ayoung = '" + fhwp(nnn[8], 20) + "', sgt = '" + fhwp(nnn[9], 15) + "' where sno = " + this.snoh1[i], DB1).ExecuteNonQuery();
+                        new OleDbCommand("update 창 set sgs = '" + sgs + "', sdan ='" + fhwp(fields[1], 50) + "', ssub ='" + fhwp(fields[2], 200) + "', scs ='" + fhwp(fields[3], 3) + "', sct ='" + fhwp(fields[4], 3) + "', sjun ='" + fhwp(fields[5], 1000) + "', stjun ='" + fhwp(fields[6], 200) + "', sp_t ='" + fhwp(fields[7], 100) + "', ayoung = '" + fhwp(fields[8], 20) + "', sgt = '" + fhwp(fields[9], 15) + "' where sno = " + this.snoh1[i], DB1).ExecuteNonQuery();
                         if (radioButton_hak1.Checked)
                         {
-                            new OleDbCommand("update 창y set sgs = '" + sgs + "', sdan ='" + fhwp(nnn[1], 50) + "', ssub ='" + fhwp(nnn[2], 200) + "', scs ='" + fhwp(nnn[3], 3) + "', sct ='" + fhwp(nnn[4], 3) + "', sjun ='" + fhwp(nnn[5], 1000) + "', stjun ='" + fhwp(nnn[6], 200) + "', sp_t ='" + fhwp(nnn[7], 100) + "', ayoung = '" + fhwp(nnn[8], 20) + "', sgt = '" + fhwp(nnn[9], 15) + "' where sno = " + j1.ToString(), DB1).ExecuteNonQuery();
+                            new OleDbCommand("update 창y set sgs = '" + sgs + "', sdan ='" + fhwp(fields[1], 50) + "', ssub ='" + fhwp(fields[2], 200) + "', scs ='" + fhwp(fields[3], 3) + "', sct ='" + fhwp(fields[4], 3) + "', sjun ='" + fhwp(fields[5], 1000) + "', stjun ='" + fhwp(fields[6], 200) + "', sp_t ='" + fhwp(fields[7], 100) + "', ayoung = '" + fhwp(fields[8], 20) + "', sgt = '" + fhwp(fields[9], 15) + "' where sno = " + grid_pos1.ToString(), DB1).ExecuteNonQuery();
                         }
                     }
                 }
@@ -111,26 +111,26 @@ namespace dravalio.schoolmaster.edjindo2_form2
             // radioButton_hak2.
             DB1 = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sj2.mdb");
             DB1.Open();
-            i1 = (int)new OleDbCommand("Select count(sno) From 창 where sgs = '" + sgs + "'", DB1).ExecuteScalar();
-            nn = nn2.Count - i1;
+            next_row = (int)new OleDbCommand("Select count(sno) From 창 where sgs = '" + sgs + "'", DB1).ExecuteScalar();
+            extra = nn2.Count - next_row;
 
-            if (nn > 0)
+            if (extra > 0)
             {
-                int n2 = 5000;
-                for (int i = 0; i < nn; i++)
+                int new_sno = 5000;
+                for (int i = 0; i < extra; i++)
                 {
-                    string[] nnn = nn2[i1].Split('も');
-                    if (nnn.Length >= 9)
+                    string[] fields = nn2[next_row].Split('も');
+                    if (fields.Length >= 9)
                     {
-                        new OleDbCommand("insert into 창 (sno, sgs, sdan, ssub, scs, sct, sjun, stjun, sp_t, ayoung) values(" + n2.ToString() + ", '" + sgs + "', '" + fhwp(nnn[1], 50) + "', '" + fhwp(nnn[2], 50) + "', '" + fhwp(nnn[3], 50) + "', '" + fhwp(nnn[4], 50) + "', '" + fhwp(nnn[5], 50) + "', '" + fhwp(nnn[6], 50) + "', '" + fhwp(nnn[7], 50) + "', '" + fhwp(nnn[8], 20) + "')", DB1).ExecuteNonQuery();
+                        new OleDbCommand("insert into 창 (sno, sgs, sdan, ssub, scs, sct, sjun, stjun, sp_t, ayoung) values(" + new_sno.ToString() + ", '" + sgs + "', '" + fhwp(fields[1], 50) + "', '" + fhwp(fields[2], 50) + "', '" + fhwp(fields[3], 50) + "', '" + fhwp(fields[4], 50) + "', '" + fhwp(fields[5], 50) + "', '" + fhwp(fields[6], 50) + "', '" + fhwp(fields[7], 50) + "', '" + fhwp(fields[8], 20) + "')", DB1).ExecuteNonQuery();
                         if (radioButton_hak2.Checked)
                         {
-                            new OleDbCommand("insert into 창y (sno, sgs, sdan, ssub, scs, sct, sjun, stjun, sp_t, ayoung) values(" + n2.ToString() + ", '" + sgs + "', '" + fhwp(nnn[1], 50) + "', '" + fhwp(nnn[2], 50) + "', '" + fhwp(nnn[3], 50) + "', '" + fhwp(nnn[4], 50) + "', '" + fhwp(nnn[5], 50) + "', '" + fhwp(nnn[6], 50) + "', '" + fhwp(nnn[7], 50) + "', '" + fhwp(nnn[8], 20) + "')", DB1).ExecuteNonQuery();
+                            new OleDbCommand("insert into 창y (sno, sgs, sdan, ssub, scs, sct, sjun, stjun, sp_t, ayoung) values(" + new_sno.ToString() + ", '" + sgs + "', '" + fhwp(fields[1], 50) + "', '" + fhwp(fields[2], 50) + "', '" + fhwp(fields[3], 50) + "', '" + fhwp(fields[4], 50) + "', '" + fhwp(fields[5], 50) + "', '" + fhwp(fields[6], 50) + "', '" + fhwp(fields[7], 50) + "', '" + fhwp(fields[8], 20) + "')", DB1).ExecuteNonQuery();
                         }
                     }
 
-                    i1++;
-                    n2++;
+                    next_row++;
+                    new_sno++;
                 }
 
                 this.arrange_sno("창", DB1);
@@ -141,24 +141,24 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
             }
 
-            int j2 = 0;
+            int grid_pos2 = 0;
             for (int i = 0; i < nn2.Count; i++)
             {
-                j2++;
+                grid_pos2++;
 
                 if (i >= this.snoh2.Count)
                 {
                     break;
                 }
-                string[] nnn = nn2[i].Split('も');
-                if (nnn.Length >= 10)
+                string[] fields = nn2[i].Split('も');
+                if (fields.Length >= 10)
                 {
                     if (this.jujaesno_2hak.Contains(this.snoh2[i]) == false)
                     {
-                        new OleDbCommand("update 창 set sgs = '" + sgs + "', sdan ='" + fhwp(nnn[1], 50) + "', ssub ='" + fhwp(nnn[2], 200) + "', scs ='" + fhwp(nnn[3], 3) + "', sct ='" + fhwp(nnn[4], 3) + "', sjun ='" + fhwp(nnn[5], 1000) + "', stjun ='" + fhwp(nnn[6], 200) + "', sp_t ='" + fhwp(nnn[7], 100) + "', ayoung = '" + fhwp(nnn[8], 20) + "', sgt = '" + fhwp(nnn[9], 15) + "' where sno = " + this.snoh2[i], DB1).ExecuteNonQuery();
+                        new OleDbCommand("update 창 set sgs = '" + sgs + "', sdan ='" + fhwp(fields[1], 50) + "', ssub ='" + fhwp(fields[2], 200) + "', scs ='" + fhwp(fields[3], 3) + "', sct ='" + fhwp(fields[4], 3) + "', sjun ='" + fhwp(fields[5], 1000) + "', stjun ='" + fhwp(fields[6], 200) + "', sp_t ='" + fhwp(fields[7], 100) + "', ayoung = '" + fhwp(fields[8], 20) + "', sgt = '" + fhwp(fields[9], 15) + "' where sno = " + this.snoh2[i], DB1).ExecuteNonQuery();
                         if (radioButton_hak2.Checked)
                         {
-                            new OleDbCommand("update 창y set sgs = '" + sgs + "', sdan ='" + fhwp(nnn[1], 50) + "', ssub ='" + fhwp(nnn[2], 200) + "', scs ='" + fhwp(nnn[3], 3) + "', sct ='" + fhwp(nnn[4], 3) + "', sjun ='" + fhwp(nnn[5], 1000) + "', stjun ='" + fhwp(nnn[6], 200) + "', sp_t ='" + fhwp(nnn[7], 100) + "', ayoung = '" + fhwp(nnn[8], 20) + "', sgt = '" + fhwp(nnn[9], 15) + "' where sno = " + j2.ToString(), DB1).ExecuteNonQuery();
+                            new OleDbCommand("update 창y set sgs = '" + sgs + "', sdan ='" + fhwp(fields[1], 50) + "', ssub ='" + fhwp(fields[2], 200) + "', scs ='" + fhwp(fields[3], 3) + "', sct ='" + fhwp(fields[4], 3) + "', sjun ='" + fhwp(fields[5], 1000) + "', stjun ='" + fhwp(fields[6], 200) + "', sp_t ='" + fhwp(fields[7], 100) + "', ayoung = '" + fhwp(fields[8], 20) + "', sgt = '" + fhwp(fields[9], 15) + "' where sno = " + grid_pos2.ToString(), DB1).ExecuteNonQuery();
                         }
                     }
                 }
@@ -228,50 +228,50 @@ namespace dravalio.schoolmaster.edjindo2_form2
             OleDbConnection Connsj = new OleDbConnection(this.ConStr1);
             Connsj.Open();
 
-            bool sol_doit = false;
-            List<int> sr = new List<int>();
-            DataGridViewSelectedCellCollection mm = dataGridView1.SelectedCells;
-            for (int i = 0; i < mm.Count; i++)
+            bool changed = false;
+            List<int> seen_rows = new List<int>();
+            DataGridViewSelectedCellCollection cells = dataGridView1.SelectedCells;
+            for (int i = 0; i < cells.Count; i++)
             {
-                int r1 = mm[i].RowIndex;
-                // A row can have several selected cells. sr makes sure each row is handled only
-                // once.
-                if (sr.Contains(r1) == false)
+                int row = cells[i].RowIndex;
+                // A row can have several selected cells. seen_rows makes sure each row is handled
+                // only once.
+                if (seen_rows.Contains(row) == false)
                 {
-                    sr.Add(r1);
-                    string hj = is_hjg(r1);
+                    seen_rows.Add(row);
+                    string hj = is_hjg(row);
 
                     if (hj == "" & gojung)
                     {
                         // The selection is saved and an undo backup is taken once, right before
                         // the first change. A click that changes nothing leaves the undo history
                         // as it was.
-                        if (sol_doit == false)
+                        if (changed == false)
                         {
                             this.re_select_cells(true);
                             this.backup_temp();
-                            sol_doit = true;
+                            changed = true;
                         }
 
-                        string ff1 = dataGridView1["Column_sgno", r1].FormattedValue.ToString();
-                        this.set_gojungjndo(ff1, gojung, Connsj);
+                        string sgno = dataGridView1["Column_sgno", row].FormattedValue.ToString();
+                        this.set_gojungjndo(sgno, gojung, Connsj);
                     }
                     else if (hj == "3" && gojung == false)
                     {
-                        if (sol_doit == false)
+                        if (changed == false)
                         {
                             this.re_select_cells(true);
                             this.backup_temp();
-                            sol_doit = true;
+                            changed = true;
                         }
 
-                        string ff1 = dataGridView1["Column_sgno", r1].FormattedValue.ToString();
-                        this.set_gojungjndo(ff1, gojung, Connsj);
+                        string sgno = dataGridView1["Column_sgno", row].FormattedValue.ToString();
+                        this.set_gojungjndo(sgno, gojung, Connsj);
                     }
                 }
             }
 
-            if (sol_doit)
+            if (changed)
             {
                 // The grid is reloaded only when at least one row changed. The same open
                 // connection is used for it.
@@ -595,27 +595,27 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
         private List<string> get_jujaetonghal_senolist()
         {
-            List<int> sr = new List<int>();
-            List<string> nn = new List<string>();
+            List<int> seen_rows = new List<int>();
+            List<string> senos = new List<string>();
 
-            DataGridViewSelectedCellCollection mm = this.dataGridView1.SelectedCells;
-            for (int i = 0; i < mm.Count; i++)
+            DataGridViewSelectedCellCollection cells = this.dataGridView1.SelectedCells;
+            for (int i = 0; i < cells.Count; i++)
             {
-                int r1 = mm[i].RowIndex;
+                int row = cells[i].RowIndex;
                 // Only rows whose is_hjg value is "2" are collected. The value comes from the
                 // xcolumn_spi column, once per row.
-                if (is_hjg(r1) == "2")
+                if (is_hjg(row) == "2")
                 {
-                    if (sr.Contains(r1) == false)
+                    if (seen_rows.Contains(row) == false)
                     {
-                        sr.Add(r1);
+                        seen_rows.Add(row);
 
-                        nn.Add(this.dataGridView1[this.xcolumn_spi, r1].FormattedValue.ToString());
+                        senos.Add(this.dataGridView1[this.xcolumn_spi, row].FormattedValue.ToString());
                     }
                 }
             }
 
-            return nn;
+            return senos;
         }
 
 
@@ -838,8 +838,8 @@ namespace dravalio.schoolmaster.edjindo2_form2
         {
             // The change flags are saved before the backup. On cancel, undo is applied, if it is
             // enabled, to drop that backup, and the flags are put back.
-            bool a = data_changed;
-            bool b = jucha_changed;
+            bool was_data_changed = data_changed;
+            bool was_jucha_changed = jucha_changed;
 
             this.re_select_cells(true);
             this.backup_temp();
@@ -870,47 +870,47 @@ namespace dravalio.schoolmaster.edjindo2_form2
                     do_undo();
                     set_undo_redo_button();
                 }
-                data_changed = a;
-                jucha_changed = b;
+                data_changed = was_data_changed;
+                jucha_changed = was_jucha_changed;
             }
         }
 
 
         private void 날짜시간바꾸기ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            List<int> sr = new List<int>();
+            List<int> seen_rows = new List<int>();
 
-            DataGridViewSelectedCellCollection mm = this.dataGridView1.SelectedCells;
-            for (int i = 0; i < mm.Count; i++)
+            DataGridViewSelectedCellCollection cells = this.dataGridView1.SelectedCells;
+            for (int i = 0; i < cells.Count; i++)
             {
-                int r1 = mm[i].RowIndex;
-                if (sr.Contains(r1) == false)
+                int row = cells[i].RowIndex;
+                if (seen_rows.Contains(row) == false)
                 {
-                    sr.Add(r1);
+                    seen_rows.Add(row);
                 }
             }
 
             // Exactly one row has to be selected. The first selected cell gives the row and column
             // that are passed on.
-            if (sr.Count < 1)
+            if (seen_rows.Count < 1)
             {
                 return;
             }
-            if (sr.Count > 1)
+            if (seen_rows.Count > 1)
             {
                 this.show_popup_message("다른 날짜-교시로 바꾸려는 진도를 한개만 선택하세요.", kjuclass.Form1.image_selection.information);
                 return;
             }
 
-            int sr2 = dataGridView1.SelectedCells[0].RowIndex;
-            int sc2 = dataGridView1.SelectedCells[0].ColumnIndex;
+            int sel_row = dataGridView1.SelectedCells[0].RowIndex;
+            int sel_col = dataGridView1.SelectedCells[0].ColumnIndex;
 
-            if (sr2 < 0)
+            if (sel_row < 0)
             {
                 return;
             }
 
-            change_jindo_mmdd(sr2, sc2);
+            change_jindo_mmdd(sel_row, sel_col);
         }
 
 

@@ -422,11 +422,11 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 MessageBox.Show(" 왼쪽에서 붙여넣을 셀을 가로로 한줄만 선택하신 후에 더블클릭해 주세요. ");
                 return;
             }
-            int cclines = dataGridView1.SelectedCells[0].RowIndex;
-            int ccrows = dataGridView1.SelectedCells[0].ColumnIndex;
+            int row = dataGridView1.SelectedCells[0].RowIndex;
+            int col = dataGridView1.SelectedCells[0].ColumnIndex;
             // For is_hjg codes, "1" and "2" block the paste and "3" asks first. Any other value
             // goes straight on.
-            string m_hjgchasi = is_hjg(cclines);
+            string m_hjgchasi = is_hjg(row);
             if (m_hjgchasi == "1")
             {
                 show_popup_message("행사로 적용된 차시입니다. 수정하시려면 해당 항목을 더블클릭하세요.", kjuclass.Form1.image_selection.빨간脆하코);
