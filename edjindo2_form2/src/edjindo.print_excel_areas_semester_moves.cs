@@ -125,7 +125,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             // Paths are relative to the current directory. It is kept in save_currentdir so
             // callers can restore it after a SaveFileDialog has changed it.
             string cur = Environment.CurrentDirectory;
-            string bbarun = cur + @"/excel/sampexl.xlsx";
+            string sample_path = cur + @"/excel/sampexl.xlsx";
             // Example: ayear "3" in semester 2 gives excel\3학년_2학기_창체진도표.xlsx.
             string save_excelpath = cur + @"/excel/" + ayear +  @"학년_" + hak.ToString() + @"학기_창체진도표.xlsx";
             save_excelfilename = save_excelpath;
@@ -137,7 +137,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             // The copy runs after save_jindo_excel, so the output holds whatever sampexl.xlsx
             // contains once the export has run.
             if (File.Exists(save_excelpath)) File.Delete(save_excelpath);
-            File.Copy(bbarun, save_excelpath, true);
+            File.Copy(sample_path, save_excelpath, true);
 
             Cursor.Current = Cursors.Default;
 
@@ -238,12 +238,12 @@ namespace dravalio.schoolmaster.edjindo2_form2
             //일단 순번 다시 넣어주기
             OleDbCommand cmd2 = new OleDbCommand("Select sno2 From 창y order by sno", Conn);
             OleDbDataReader re2 = cmd2.ExecuteReader();
-            int ijk1 = 1;
+            int sno = 1;
             while (re2.Read())
             {
-                OleDbCommand cmd3 = new OleDbCommand("update 창y set sno = " + ijk1.ToString() + " where sno2 = " + re2[0].ToString(), Conn);
+                OleDbCommand cmd3 = new OleDbCommand("update 창y set sno = " + sno.ToString() + " where sno2 = " + re2[0].ToString(), Conn);
                 cmd3.ExecuteNonQuery();
-                ijk1++;
+                sno++;
             }
             re2.Close();
         }
@@ -264,9 +264,9 @@ namespace dravalio.schoolmaster.edjindo2_form2
             if (selected_yungyuk == "전체") return;
             OleDbCommand cmd1 = new OleDbCommand("Select count(sno) From 창 Where sgs = ?", Conn);
             cmd1.Parameters.AddWithValue("?", selected_yungyuk);
-            int re1 = (int)(cmd1.ExecuteScalar());
+            int area_count = (int)(cmd1.ExecuteScalar());
             OleDbCommand cmd2 = new OleDbCommand("Select count(sno) From 창y", Conn);
-            int re2 = (int)(cmd2.ExecuteScalar());
+            int copy_count = (int)(cmd2.ExecuteScalar());
 
             OleDbCommand cmd3;
             OleDbCommand cmd4;
@@ -277,30 +277,30 @@ namespace dravalio.schoolmaster.edjindo2_form2
             // Brings 창 to the same number of rows for this area as 창y. When 창y has more, blank
             // rows with this sgs are appended. Their sno starts at the total row count of 창 plus
             // one, which places them after the last row only while sno runs 1..count without gaps.
-            if (re2 > re1)
+            if (copy_count > area_count)
             {
                 OleDbCommand cmd = new OleDbCommand("Select count(sno) From 창", Conn);
-                int ijk1 = (int)cmd.ExecuteScalar() + 1;
-                int ijk2 = re2 - re1;
+                int new_sno = (int)cmd.ExecuteScalar() + 1;
+                int add_count = copy_count - area_count;
 
-                for (int i = 0; i < ijk2; i++)
+                for (int i = 0; i < add_count; i++)
                 {
-                    OleDbCommand cmd11 = new OleDbCommand("insert into 창 (sno, sgs) values(" + ijk1.ToString() + ", ?)", Conn);
+                    OleDbCommand cmd11 = new OleDbCommand("insert into 창 (sno, sgs) values(" + new_sno.ToString() + ", ?)", Conn);
                     cmd11.Parameters.AddWithValue("?", selected_yungyuk);
                     cmd11.ExecuteNonQuery();
-                    ijk1++;
+                    new_sno++;
                 }
             }
-            else if (re2 < re1)
+            else if (copy_count < area_count)
             {
                 cmd3 = new OleDbCommand("Select sno From 창 order by sno", Conn);
                 re3 = cmd3.ExecuteReader();
-                int ijk2 = 5000;
+                int next_sno = 5000;
                 while (re3.Read())
                 {
-                    OleDbCommand cmd11 = new OleDbCommand("update 창 set sno = " + ijk2.ToString() + " where sno = " + re3.GetInt32(0).ToString(), Conn);
+                    OleDbCommand cmd11 = new OleDbCommand("update 창 set sno = " + next_sno.ToString() + " where sno = " + re3.GetInt32(0).ToString(), Conn);
                     cmd11.ExecuteNonQuery();
-                    ijk2++;
+                    next_sno++;
                 }
                 re3.Close();
 
@@ -314,10 +314,10 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 }
                 re4.Close();
                 // After the reverse the list runs from the highest sno down. The loop therefore
-                // removes the last re1 - re2 rows of the area, for example the last 3 when the
-                // area has 10 rows and 창y has 7.
+                // removes the last area_count - copy_count rows of the area, for example the last
+                // 3 when the area has 10 rows and 창y has 7.
                 sno.Reverse();
-                for (int i = 0; i < re1 - re2; i++)
+                for (int i = 0; i < area_count - copy_count; i++)
                 {
                     cmd5 = new OleDbCommand("delete from 창 where sno = " + sno[i].ToString(), Conn);
                     cmd5.ExecuteNonQuery();
@@ -325,12 +325,12 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
                 cmd3 = new OleDbCommand("Select sno2 From 창 order by sno", Conn);
                 re3 = cmd3.ExecuteReader();
-                ijk2 = 1;
+                next_sno = 1;
                 while (re3.Read())
                 {
-                    OleDbCommand cmd11 = new OleDbCommand("update 창 set sno = " + ijk2.ToString() + " where sno2 = " + re3.GetInt32(0).ToString(), Conn);
+                    OleDbCommand cmd11 = new OleDbCommand("update 창 set sno = " + next_sno.ToString() + " where sno2 = " + re3.GetInt32(0).ToString(), Conn);
                     cmd11.ExecuteNonQuery();
-                    ijk2++;
+                    next_sno++;
                 }
                 re3.Close();
             }
@@ -456,24 +456,24 @@ namespace dravalio.schoolmaster.edjindo2_form2
         {
             // Distinct row indexes of the selected cells are sorted ascending, so rows reach the
             // other semester in grid order.
-            List<int> sela = new List<int>(dataGridView1.SelectedCells.Count);
+            List<int> rows = new List<int>(dataGridView1.SelectedCells.Count);
             for (int i = 0; i < dataGridView1.SelectedCells.Count; ++i)
             {
                 int n = dataGridView1.SelectedCells[i].RowIndex;
-                if (sela.Contains(n) == false)
+                if (rows.Contains(n) == false)
                 {
-                    sela.Add(n);
+                    rows.Add(n);
                 }
             }
-            sela.Sort();
+            rows.Sort();
 
-            List<string> copyrow0 = new List<string>(dataGridView1.SelectedCells.Count);
-            foreach (int j in sela)
+            List<string> sno2s = new List<string>(dataGridView1.SelectedCells.Count);
+            foreach (int j in rows)
             {
                 // Moving skips rows shaded LightCyan. Copying takes every selected row.
                 if (copyok || dataGridView1["Column_sno2", j].Style.BackColor != Color.LightCyan)
                 {
-                    copyrow0.Add(dataGridView1["Column_sno2", j].FormattedValue.ToString());
+                    sno2s.Add(dataGridView1["Column_sno2", j].FormattedValue.ToString());
                 }
             }
 
@@ -484,29 +484,29 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
             // Inserted rows take sno 7000, 7001, … in selection order. Both semester databases are
             // then passed to set_jucha_jindo_new_subj.
-            int ijk1 = 7000;
-            for (int i = 0; i < copyrow0.Count; ++i)
+            int new_sno = 7000;
+            for (int i = 0; i < sno2s.Count; ++i)
             {
                 // Reads from the semester 2 database (sj2.mdb) and inserts into the semester 1
                 // database (sj1.mdb).
-                OleDbCommand cmd2 = new OleDbCommand("Select sdan, ssub, scs, sct, sgs, sgt, sjun, stjun, sil, sgno, aweekt, ayoung, sp_t, sp1, sp2, sp3, sp_i, h From 창 Where sno2 = " + copyrow0[i], Conn2d);
+                OleDbCommand cmd2 = new OleDbCommand("Select sdan, ssub, scs, sct, sgs, sgt, sjun, stjun, sil, sgno, aweekt, ayoung, sp_t, sp1, sp2, sp3, sp_i, h From 창 Where sno2 = " + sno2s[i], Conn2d);
                 OleDbDataReader reader2 = cmd2.ExecuteReader();
                 while (reader2.Read())
                 {
                     OleDbCommand cmd3 = new OleDbCommand("insert into 창 ( sno, sdan, ssub, scs, sct, sgs, sgt, sjun, stjun, sil, ayoung, sp_t, sp2, sp3, h) values(" +
-                        ijk1.ToString() + ", ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn1d);
+                        new_sno.ToString() + ", ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn1d);
                     // Indexes into the 18 selected columns, in the same order as the 14 insert
                     // columns. sgno (9), aweekt (10), sp1 (13) and sp_i (16) are not carried over.
                     foreach (int k in new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 11, 12, 14, 15, 17 })
                         cmd3.Parameters.AddWithValue("?", reader2[k].ToString());
                     cmd3.ExecuteNonQuery();
-                    ijk1++;
+                    new_sno++;
 
                     // On a move, the source row is deleted only when both sp_i and sp1 are empty.
                     // Otherwise it is copied and kept.
                     if (copyok == false && reader2[16].ToString() == "" && reader2[13].ToString() == "")
                     {
-                        OleDbCommand cmd4 = new OleDbCommand("delete from 창 where sno2 = " + copyrow0[i], Conn2d);
+                        OleDbCommand cmd4 = new OleDbCommand("delete from 창 where sno2 = " + sno2s[i], Conn2d);
                         cmd4.ExecuteNonQuery();
                     }
                 }
@@ -526,23 +526,23 @@ namespace dravalio.schoolmaster.edjindo2_form2
 
         private void send_to_2hak(string subjj, bool copyok)
         {
-            List<int> sela = new List<int>(dataGridView1.SelectedCells.Count);
+            List<int> rows = new List<int>(dataGridView1.SelectedCells.Count);
             for (int i = 0; i < dataGridView1.SelectedCells.Count; ++i)
             {
                 int n = dataGridView1.SelectedCells[i].RowIndex;
-                if (sela.Contains(n) == false)
+                if (rows.Contains(n) == false)
                 {
-                    sela.Add(n);
+                    rows.Add(n);
                 }
             }
-            sela.Sort();
+            rows.Sort();
 
-            List<string> copyrow0 = new List<string>(dataGridView1.SelectedCells.Count);
-            foreach (int j in sela)
+            List<string> sno2s = new List<string>(dataGridView1.SelectedCells.Count);
+            foreach (int j in rows)
             {
                 if (copyok || dataGridView1["Column_sno2", j].Style.BackColor != Color.LightCyan)
                 {
-                    copyrow0.Add(dataGridView1["Column_sno2", j].FormattedValue.ToString());
+                    sno2s.Add(dataGridView1["Column_sno2", j].FormattedValue.ToString());
                 }
             }
 
@@ -551,25 +551,25 @@ namespace dravalio.schoolmaster.edjindo2_form2
             OleDbConnection Conn1d = new OleDbConnection(ndon1); Conn1d.Open();
             OleDbConnection Conn2d = new OleDbConnection(ndon2); Conn2d.Open();
 
-            int ijk1 = 7000;
-            for (int i = 0; i < copyrow0.Count; ++i)
+            int new_sno = 7000;
+            for (int i = 0; i < sno2s.Count; ++i)
             {
                 // Reads from the semester 1 database (sj1.mdb) and inserts into the semester 2
                 // database (sj2.mdb). Column mapping and the delete rule match send_to_1hak.
-                OleDbCommand cmd2 = new OleDbCommand("Select sdan, ssub, scs, sct, sgs, sgt, sjun, stjun, sil, sgno, aweekt, ayoung, sp_t, sp1, sp2, sp3, sp_i, h From 창 Where sno2 = " + copyrow0[i], Conn1d);
+                OleDbCommand cmd2 = new OleDbCommand("Select sdan, ssub, scs, sct, sgs, sgt, sjun, stjun, sil, sgno, aweekt, ayoung, sp_t, sp1, sp2, sp3, sp_i, h From 창 Where sno2 = " + sno2s[i], Conn1d);
                 OleDbDataReader reader2 = cmd2.ExecuteReader();
                 while (reader2.Read())
                 {
                     OleDbCommand cmd3 = new OleDbCommand("insert into 창 ( sno, sdan, ssub, scs, sct, sgs, sgt, sjun, stjun, sil, ayoung, sp_t, sp2, sp3, h) values(" +
-                        ijk1.ToString() + ", ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn2d);
+                        new_sno.ToString() + ", ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", Conn2d);
                     foreach (int k in new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 11, 12, 14, 15, 17 })
                         cmd3.Parameters.AddWithValue("?", reader2[k].ToString());
                     cmd3.ExecuteNonQuery();
-                    ijk1++;
+                    new_sno++;
 
                     if (copyok == false && reader2[16].ToString() == "" && reader2[13].ToString() == "")
                     {
-                        OleDbCommand cmd4 = new OleDbCommand("delete from 창 where sno2 = " + copyrow0[i], Conn1d);
+                        OleDbCommand cmd4 = new OleDbCommand("delete from 창 where sno2 = " + sno2s[i], Conn1d);
                         cmd4.ExecuteNonQuery();
                     }
                 }
@@ -592,13 +592,13 @@ namespace dravalio.schoolmaster.edjindo2_form2
             if (!Directory.Exists("bin")) Directory.CreateDirectory("bin");
             // The database files are copied into bin before the change. The undo snapshot is taken
             // only when the change succeeds.
-            foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin/" + str2, true);
+            foreach (string file in backup_file_arr) File.Copy(file, @"bin/" + file, true);
 
             string hak = "1";
             if (radioButton_hak2.Checked) { hak = "2"; }
 
-            int aaa = dataGridView1.SelectedCells[0].RowIndex;
-            bool ok = twomake_selected_jindo(selected_subj, aaa, true, hak);
+            int row = dataGridView1.SelectedCells[0].RowIndex;
+            bool ok = twomake_selected_jindo(selected_subj, row, true, hak);
             if (ok) this.re_select_cells(true);
             if (ok) this.backup_db_undoredo2();
         }
@@ -606,27 +606,27 @@ namespace dravalio.schoolmaster.edjindo2_form2
         private void 선택한차시합치기감축ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (dataGridView1.SelectedCells.Count == 0) return;
-            List<int> ssa = new List<int>();
-            DataGridViewSelectedCellCollection dc = dataGridView1.SelectedCells;
-            for (int i = 0; i < dc.Count; ++i)
+            List<int> rows = new List<int>();
+            DataGridViewSelectedCellCollection cells = dataGridView1.SelectedCells;
+            for (int i = 0; i < cells.Count; ++i)
             {
-                int r = dc[i].RowIndex;
-                if (ssa.Contains(r) == false)
+                int row = cells[i].RowIndex;
+                if (rows.Contains(row) == false)
                 {
                     // Rows for which is_hjg returns text are left out. At least two rows must
                     // remain, and only the first two in row order are merged.
-                    if (is_hjg(r) == "")
-                        ssa.Add(r);
+                    if (is_hjg(row) == "")
+                        rows.Add(row);
                 }
             }
 
-            ssa.Sort();
-            if (ssa.Count >= 2)
+            rows.Sort();
+            if (rows.Count >= 2)
             {
                 if (!Directory.Exists("bin")) Directory.CreateDirectory("bin");
-                foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin/" + str2, true);
+                foreach (string file in backup_file_arr) File.Copy(file, @"bin/" + file, true);
 
-                bool ok = hapchigi_selected_jindo(selected_subj, ssa[0], ssa[1], true, 200, get_hakgi());
+                bool ok = hapchigi_selected_jindo(selected_subj, rows[0], rows[1], true, 200, get_hakgi());
                 if (ok) this.re_select_cells(true);
                 if (ok) this.backup_db_undoredo2();
             }
@@ -639,21 +639,20 @@ namespace dravalio.schoolmaster.edjindo2_form2
             string hak = "1";
             if (radioButton_hak2.Checked) { hak = "2"; }
 
-            int i1 = dataGridView1.SelectedCells[0].RowIndex;
+            int row = dataGridView1.SelectedCells[0].RowIndex;
             // Returns -1 when no earlier row can be merged. Otherwise the earlier row comes first
             // in the merge.
-            int i2 = fix_index_except_fixchasi_up(i1 - 1);
-            int i3 = i1;
-            if (i2 == -1)
+            int prev_row = fix_index_except_fixchasi_up(row - 1);
+            if (prev_row == -1)
             {
                 show_popup_message("합칠 수 있는 이전 차시가 존재하지 않습니다.", Form1.image_selection.star);
                 return;
             }
 
             if (!Directory.Exists("bin")) Directory.CreateDirectory("bin");
-            foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin/" + str2, true);
+            foreach (string file in backup_file_arr) File.Copy(file, @"bin/" + file, true);
 
-            bool ok = hapchigi_selected_jindo(selected_subj, i2, i3, true, 200, hak);
+            bool ok = hapchigi_selected_jindo(selected_subj, prev_row, row, true, 200, hak);
             if (ok) this.re_select_cells(true);
             if (ok) this.backup_db_undoredo2();
         }
@@ -665,19 +664,19 @@ namespace dravalio.schoolmaster.edjindo2_form2
             string hak = "1";
             if (radioButton_hak2.Checked) { hak = "2"; }
 
-            int i1 = dataGridView1.SelectedCells[0].RowIndex;
+            int row = dataGridView1.SelectedCells[0].RowIndex;
             // Returns -1 when no later row can be merged.
-            int i2 = fix_index_except_fixchasi_down(i1 + 1);
-            if (i2 == -1)
+            int next_row = fix_index_except_fixchasi_down(row + 1);
+            if (next_row == -1)
             {
                 show_popup_message("합칠 수 있는 다음 차시가 존재하지 않습니다.", Form1.image_selection.star);
                 return;
             }
 
             if (!Directory.Exists("bin")) Directory.CreateDirectory("bin");
-            foreach (string str2 in backup_file_arr) File.Copy(str2, @"bin/" + str2, true);
+            foreach (string file in backup_file_arr) File.Copy(file, @"bin/" + file, true);
 
-            bool ok = hapchigi_selected_jindo(selected_subj, i1, i2, true, 200, hak);
+            bool ok = hapchigi_selected_jindo(selected_subj, row, next_row, true, 200, hak);
             if (ok) this.re_select_cells(true);
             if (ok) this.backup_db_undoredo2();
         }
