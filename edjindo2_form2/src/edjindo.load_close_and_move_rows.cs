@@ -473,26 +473,26 @@ namespace dravalio.schoolmaster.edjindo2_form2
                         ConnY.Open();
                         System.Data.OleDb.OleDbConnection ConnSj = new System.Data.OleDb.OleDbConnection(ConStr1);
                         ConnSj.Open();
-                        string a = dataGridView1["Column9", i].FormattedValue.ToString();
-                        string b = dataGridView1["Column_sgno", i].FormattedValue.ToString();
-                        if (a != "" && b != "" && b[0].ToString() != "5")
+                        string area = dataGridView1["Column9", i].FormattedValue.ToString();
+                        string sgno = dataGridView1["Column_sgno", i].FormattedValue.ToString();
+                        if (area != "" && sgno != "" && sgno[0].ToString() != "5")
                         {
                             string upd = "update year_table set asubj = ? where anow = ?";
                             System.Data.OleDb.OleDbCommand cmd1 = new System.Data.OleDb.OleDbCommand(upd, ConnY);
-                            cmd1.Parameters.AddWithValue("?", a[0].ToString());
-                            cmd1.Parameters.AddWithValue("?", b);
+                            cmd1.Parameters.AddWithValue("?", area[0].ToString());
+                            cmd1.Parameters.AddWithValue("?", sgno);
                             cmd1.ExecuteNonQuery();
                             string gstr = get_hakgi();
                             dravalio.schoolmaster.apply_alldata.Form1 aa = new dravalio.schoolmaster.apply_alldata.Form1("1");
                             aa.set_jucha_jindo_new_subj(gstr, "창", ConnY, ConnSj);
                             aa.Dispose();
                         }
-                        else if (b != "" && b[0].ToString() == "5")
+                        else if (sgno != "" && sgno[0].ToString() == "5")
                         {
                             int rowidx = dataGridView1.SelectedCells[0].RowIndex;
                             string k = get_hangsa_fix_sno(rowidx).ToString();
-                            string imsiz = dataGridView1["Column9", rowidx].FormattedValue.ToString();
-                            string upd = "update 창 set sgs ='" + imsiz.Replace("'", "''") + "' where sno = " + k;
+                            string row_area = dataGridView1["Column9", rowidx].FormattedValue.ToString();
+                            string upd = "update 창 set sgs ='" + row_area.Replace("'", "''") + "' where sno = " + k;
                             System.Data.OleDb.OleDbCommand cmd1 = new System.Data.OleDb.OleDbCommand(upd, ConnSj);
                             cmd1.ExecuteNonQuery();
                         }
@@ -594,16 +594,16 @@ namespace dravalio.schoolmaster.edjindo2_form2
             {
                 return;
             }
-            bool ist = false;
+            bool has_free_row = false;
             for (int i = orglist[0] - 1; i >= 0; i--)
             {
                 if (is_hjg(i) == "")
                 {
-                    ist = true;
+                    has_free_row = true;
                     break;
                 }
             }
-            if (!ist)
+            if (!has_free_row)
             {
                 return;
             }
@@ -612,22 +612,22 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 re_select_cells(true);
                 backup_temp();
             }
-            int tf = dataGridView1.FirstDisplayedScrollingRowIndex;
+            int top_row = dataGridView1.FirstDisplayedScrollingRowIndex;
             isnotloading = false;
             stok = false;
-            bool iss = moveup_selectcell(-1);
+            bool moved = moveup_selectcell(-1);
             isnotloading = true;
             dataGridView1.Focus();
-            if (iss)
+            if (moved)
             {
-                int ffx = fix_index_except_fixchasi_up(scell_fidx - 1);
-                if (ffx < tf)
+                int edge_row = fix_index_except_fixchasi_up(scell_fidx - 1);
+                if (edge_row < top_row)
                 {
-                    tf = ffx;
+                    top_row = edge_row;
                 }
                 try
                 {
-                    dataGridView1.FirstDisplayedScrollingRowIndex = tf;
+                    dataGridView1.FirstDisplayedScrollingRowIndex = top_row;
                 }
                 catch
                 { }
@@ -684,16 +684,16 @@ namespace dravalio.schoolmaster.edjindo2_form2
             {
                 return;
             }
-            bool ist = false;
+            bool has_free_row = false;
             for (int i = lastrow + 1; i < dataGridView1.Rows.Count; i++)
             {
                 if (is_hjg(i) == "")
                 {
-                    ist = true;
+                    has_free_row = true;
                     break;
                 }
             }
-            if (!ist)
+            if (!has_free_row)
             {
                 return;
             }
@@ -702,25 +702,25 @@ namespace dravalio.schoolmaster.edjindo2_form2
                 re_select_cells(true);
                 backup_temp();
             }
-            int tf = dataGridView1.FirstDisplayedScrollingRowIndex;
+            int top_row = dataGridView1.FirstDisplayedScrollingRowIndex;
             stok = false;
             isnotloading = false;
-            bool iss = movedown_selectcell(-1);
+            bool moved = movedown_selectcell(-1);
             isnotloading = true;
 
             dataGridView1.Focus();
-            if (iss)
+            if (moved)
             {
-                int ffx = fix_index_except_fixchasi_down(scell_lastidx + 1);
+                int edge_row = fix_index_except_fixchasi_down(scell_lastidx + 1);
                 int m = dataGridView1.DisplayedRowCount(true);
-                int n = m + tf - 1;
-                if (ffx > n)
+                int n = m + top_row - 1;
+                if (edge_row > n)
                 {
-                    tf = ffx - m + 1;
+                    top_row = edge_row - m + 1;
                 }
                 try
                 {
-                    dataGridView1.FirstDisplayedScrollingRowIndex = tf;
+                    dataGridView1.FirstDisplayedScrollingRowIndex = top_row;
                 }
                 catch
                 { }
