@@ -228,8 +228,7 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_s
                     {
                         foreach (KeyValuePair<string, string> b in banhbigo)
                         {
-                            string valu = b.Value;
-                            string[] hses = valu.Split('レ');
+                            string[] hses = b.Value.Split('レ');
                             foreach (string hs in hses)
                             {
                                 string[] hs2 = hs.Split('ロ');
@@ -315,8 +314,7 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_s
                     {
                         foreach (KeyValuePair<string, string> b in banhbigo)
                         {
-                            string valu = b.Value;
-                            string[] hses = valu.Split('レ');
+                            string[] hses = b.Value.Split('レ');
                             foreach (string hs in hses)
                             {
                                 string[] hs2 = hs.Split('ロ');
@@ -738,9 +736,9 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_s
 
             // The file is written with the .hwp name and opened with whatever program is
             // registered for that extension.
-            StreamWriter uu = new StreamWriter(@"./hwp/학사일정표_세로.hwp");
-            uu.Write(strs);
-            uu.Close();
+            StreamWriter writer = new StreamWriter(@"./hwp/학사일정표_세로.hwp");
+            writer.Write(strs);
+            writer.Close();
             Process.Start(@".\hwp\학사일정표_세로.hwp");
         }
 
