@@ -37,55 +37,55 @@ namespace dravalio.schoolmaster.g_siilsu_get
 			{
 				barchasi = true;
 			}
-			List<string> list = new List<string>(100);
-			List<string> list2 = new List<string>(100);
-			bool flag = false;
+			List<string> dae_sgnos = new List<string>(100);
+			List<string> dae_titles = new List<string>(100);
+			bool show_daejujae = false;
 			string itemta = IniControl.getIni(@".\printhml.ini", "set", "daejujae");
 			if (itemta == "1")
 			{
-				flag = true;
+				show_daejujae = true;
 				OleDbDataReader oleDbDataReader = new OleDbCommand("Select sgno, ano From tongnae", Conn_sj).ExecuteReader();
 				while (oleDbDataReader.Read())
 				{
-					list.Add(oleDbDataReader[0].ToString());
-					list2.Add(get_dae_jujaea(oleDbDataReader[1].ToString(), Conn_sj));
+					dae_sgnos.Add(oleDbDataReader[0].ToString());
+					dae_titles.Add(get_dae_jujaea(oleDbDataReader[1].ToString(), Conn_sj));
 				}
 				oleDbDataReader.Close();
 			}
 			if (sub != "창")
 			{
-				string text = "";
-				List<string> list3 = new List<string>();
+				string ret = "";
+				List<string> rows = new List<string>();
 				string sql = "Select sdan, scs, sct, sgno, sp_t, sp_i From " + sub + " Where aweekt = ? order by sno";
 				OleDbDataReader oleDbDataReader = make_param_command(sql, Conn_sj, weekt).ExecuteReader();
 				string indys;
-				List<string> list4;
-				List<string> list5;
+				List<string> scs_list;
+				List<string> sct_list;
 				while (oleDbDataReader.Read())
 				{
-					string text2 = oleDbDataReader[3].ToString();
-					string text3 = oleDbDataReader[1].ToString();
-					string text4 = oleDbDataReader[2].ToString();
-					string text5 = oleDbDataReader[0].ToString();
+					string sgno = oleDbDataReader[3].ToString();
+					string scs = oleDbDataReader[1].ToString();
+					string sct = oleDbDataReader[2].ToString();
+					string dan = oleDbDataReader[0].ToString();
 					if (barchasi)
 					{
-						string text6 = oleDbDataReader[4].ToString();
-						if (text6 != "")
+						string remark = oleDbDataReader[4].ToString();
+						if (remark != "")
 						{
-							text5 = text5 + "ヲ【" + text6 + "】";
+							dan = dan + "ヲ【" + remark + "】";
 						}
 					}
-					if (flag && oleDbDataReader[5].ToString() != "")
+					if (show_daejujae && oleDbDataReader[5].ToString() != "")
 					{
-						int num = list.IndexOf(text2);
-						if (num != -1)
+						int idx = dae_sgnos.IndexOf(sgno);
+						if (idx != -1)
 						{
-							text5 = "《" + list2[num] + "》" + text5;
+							dan = "《" + dae_titles[idx] + "》" + dan;
 						}
 					}
-					if (text5 != "")
+					if (dan != "")
 					{
-						list3.Add(text2 + "レ" + text5 + "レ" + text3 + "レ" + text4);
+						rows.Add(sgno + "レ" + dan + "レ" + scs + "レ" + sct);
 					}
 				}
 				oleDbDataReader.Close();
@@ -120,10 +120,10 @@ namespace dravalio.schoolmaster.g_siilsu_get
 				oleDbDataReader = oleDbCommand.ExecuteReader();
 				while (oleDbDataReader.Read())
 				{
-					string text7 = oleDbDataReader[2].ToString();
-					string text8 = oleDbDataReader[4].ToString();
-					string text9 = oleDbDataReader[5].ToString();
-					string text10 = oleDbDataReader[3].ToString();
+					string sgno = oleDbDataReader[2].ToString();
+					string scs = oleDbDataReader[4].ToString();
+					string sct = oleDbDataReader[5].ToString();
+					string dan = oleDbDataReader[3].ToString();
 					// For 바/슬/즐 the value of column 6 is used only when it holds a 'レ'
 					// separator.
 					if ((sub == "바" || sub == "슬" || sub == "즐") && oleDbDataReader[6].ToString().Split(new char[]
@@ -131,87 +131,87 @@ namespace dravalio.schoolmaster.g_siilsu_get
 						'レ'
 					}).Length > 1)
 					{
-						string[] array = oleDbDataReader[6].ToString().Split(new char[]
+						string[] parts = oleDbDataReader[6].ToString().Split(new char[]
 						{
 							'レ'
 						});
 						// Column 6 holds two parts joined by 'レ', and the pair overrides scs/sct
 						// for these subjects.
-						text8 = array[0];
-						text9 = array[1];
+						scs = parts[0];
+						sct = parts[1];
 					}
 					// A row with an empty unit title is labelled by its sub column behind a ◈
 					// marker, so it still forms its own group instead of being dropped.
-					if (text10 == "")
+					if (dan == "")
 					{
-						text10 = "◈" + oleDbDataReader[0].ToString();
+						dan = "◈" + oleDbDataReader[0].ToString();
 					}
 					if (barchasi)
 					{
-						string text7_2 = oleDbDataReader[1].ToString();
-						if (text7_2 != "")
+						string remark = oleDbDataReader[1].ToString();
+						if (remark != "")
 						{
-							text10 = text10 + "ヲ【" + text7_2 + "】";
+							dan = dan + "ヲ【" + remark + "】";
 						}
 					}
-					if (flag)
+					if (show_daejujae)
 					{
 						string daejujae_hangsa_bysgno = get_daejujae_hangsa_bysgno(oleDbDataReader[2].ToString(), Conn_sj);
 						if (daejujae_hangsa_bysgno != "")
 						{
-							text10 = "《" + daejujae_hangsa_bysgno + "》" + text10;
+							dan = "《" + daejujae_hangsa_bysgno + "》" + dan;
 						}
 					}
-					if (text10 != "")
+					if (dan != "")
 					{
-						list3.Add(text7 + "レ" + text10 + "レ" + text8 + "レ" + text9);
+						rows.Add(sgno + "レ" + dan + "レ" + scs + "レ" + sct);
 					}
 				}
 				oleDbDataReader.Close();
 				// Sort on "sgno레sdan레scs레sct" keys; the grouping below
 				// needs rows of one title to be adjacent, which holds only while sgno orders them.
 				// Sgno compares as a number when both parse, so "9" sorts before "10".
-				list3.Sort(compare_sgno_keys);
+				rows.Sort(compare_sgno_keys);
 				indys = "";
-				list4 = new List<string>();
-				list5 = new List<string>();
-				foreach (string text11 in list3)
+				scs_list = new List<string>();
+				sct_list = new List<string>();
+				foreach (string row in rows)
 				{
-					string[] array2 = text11.Split(new char[]
+					string[] fields = row.Split(new char[]
 					{
 						'レ'
 					});
 					// Groups consecutive rows by title (field 1, which may carry the ヲ【...】 suffix
 					// and the 《...》 prefix); each run becomes one line with its first and last
 					// period.
-					if (indys == "" || indys == array2[1])
+					if (indys == "" || indys == fields[1])
 					{
-						indys = array2[1];
-						list4.Add(array2[2]);
-						list5.Add(array2[3]);
+						indys = fields[1];
+						scs_list.Add(fields[2]);
+						sct_list.Add(fields[3]);
 					}
 					else
 					{
-						string[] array3 = indys.Split(new char[]
+						string[] title_parts = indys.Split(new char[]
 						{
 							'ヲ'
 						});
-						if (list4.Count == 0)
+						if (scs_list.Count == 0)
 						{
-							text = text + headstring + array3[0] + "\r\n";
+							ret = ret + headstring + title_parts[0] + "\r\n";
 						}
-						else if (list4.Count == 1)
+						else if (scs_list.Count == 1)
 						{
 							// One period in the run: "(scs/sct)", e.g. "(3/12)".
-							text = string.Concat(new string[]
+							ret = string.Concat(new string[]
 							{
-								text,
+								ret,
 								headstring,
-								array3[0],
+								title_parts[0],
 								"(",
-								list4[0],
+								scs_list[0],
 								"/",
-								list5[0],
+								sct_list[0],
 								")\r\n"
 							});
 						}
@@ -219,83 +219,83 @@ namespace dravalio.schoolmaster.g_siilsu_get
 						{
 							// Several periods: "(first-last/sct)", e.g. scs 3,4,5 with sct 12
 							// gives "(3-5/12)"; sct comes from the first row only.
-							text = string.Concat(new string[]
+							ret = string.Concat(new string[]
 							{
-								text,
+								ret,
 								headstring,
-								array3[0],
+								title_parts[0],
 								"(",
-								list4[0],
+								scs_list[0],
 								"-",
-								list4[list4.Count - 1],
+								scs_list[scs_list.Count - 1],
 								"/",
-								list5[0],
+								sct_list[0],
 								")\r\n"
 							});
 						}
 						// Text after ヲ is the 【remark】 added for danjujae; it goes on its own line
 						// under the unit line.
-						if (array3.Length > 1 && array3[1] != "")
+						if (title_parts.Length > 1 && title_parts[1] != "")
 						{
-							text = text + array3[1] + "\r\n";
+							ret = ret + title_parts[1] + "\r\n";
 						}
-						list4.Clear();
-						list5.Clear();
-						indys = array2[1];
-						list4.Add(array2[2]);
-						list5.Add(array2[3]);
+						scs_list.Clear();
+						sct_list.Clear();
+						indys = fields[1];
+						scs_list.Add(fields[2]);
+						sct_list.Add(fields[3]);
 					}
 				}
 				// The loop only writes a group when the next title differs, so the last group is
 				// flushed here; indys stays "" only when no row was collected.
 				if (indys != "")
 				{
-					string[] array4 = indys.Split(new char[]
+					string[] title_parts = indys.Split(new char[]
 					{
 						'ヲ'
 					});
-					if (list4.Count == 0)
+					if (scs_list.Count == 0)
 					{
-						text = text + headstring + array4[0] + "\r\n";
+						ret = ret + headstring + title_parts[0] + "\r\n";
 					}
-					else if (list4.Count == 1)
+					else if (scs_list.Count == 1)
 					{
-						text = string.Concat(new string[]
+						ret = string.Concat(new string[]
 						{
-							text,
+							ret,
 							headstring,
-							array4[0],
+							title_parts[0],
 							"(",
-							list4[0],
+							scs_list[0],
 							"/",
-							list5[0],
+							sct_list[0],
 							")\r\n"
 						});
 					}
 					else
 					{
-						text = string.Concat(new string[]
+						ret = string.Concat(new string[]
 						{
-							text,
+							ret,
 							headstring,
-							array4[0],
+							title_parts[0],
 							"(",
-							list4[0],
+							scs_list[0],
 							"-",
-							list4[list4.Count - 1],
+							scs_list[scs_list.Count - 1],
 							"/",
-							list5[0],
+							sct_list[0],
 							")\r\n"
 						});
 					}
-					if (array4.Length > 1 && array4[1] != "")
+					if (title_parts.Length > 1 && title_parts[1] != "")
 					{
-						text = text + array4[1] + "\r\n";
+						ret = ret + title_parts[1] + "\r\n";
 					}
 				}
 				// Trims trailing '\n' first, then '\r', so the final "\r\n" is removed; an empty
 				// result stays "".
-				return text.TrimEnd(new char[]
+				return ret.TrimEnd(new char[]
 				{
 					'\n'
 				}).TrimEnd(new char[]
@@ -304,8 +304,8 @@ namespace dravalio.schoolmaster.g_siilsu_get
 				});
 			}
 			// Reached only when sub is "창"; the early branch returns for every other subject.
-			string text12 = "";
-			string[] array5 = new string[]
+			string chang_ret = "";
+			string[] areas = new string[]
 			{
 				"자율⋅자치활동",
 				"동아리활동",
@@ -315,7 +315,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
 			// must match the sgs values stored in the 창 table.
 			if (syear == "3" || syear == "4" || syear == "5" || syear == "6")
 			{
-				array5 = new string[]
+				areas = new string[]
 				{
 					"자율활동",
 					"동아리활동",
@@ -323,223 +323,222 @@ namespace dravalio.schoolmaster.g_siilsu_get
 					"진로활동"
 				};
 			}
-			string[] array6 = array5;
-			foreach (string text13 in array6)
+			foreach (string area in areas)
 			{
-				List<string> list6 = new List<string>();
+				List<string> rows = new List<string>();
 				// Table name is spliced into SQL from sub, so sub must be a real table name; only
 				// the values go through ? parameters.
-				OleDbDataReader oleDbDataReader = make_param_command("Select sdan, scs, sct, sgno, sp_t, sp_i From " + sub + " Where aweekt = ? and sgs = ? order by sno", Conn_sj, weekt, text13).ExecuteReader();
+				OleDbDataReader oleDbDataReader = make_param_command("Select sdan, scs, sct, sgno, sp_t, sp_i From " + sub + " Where aweekt = ? and sgs = ? order by sno", Conn_sj, weekt, area).ExecuteReader();
 				while (oleDbDataReader.Read())
 				{
-					string text14 = oleDbDataReader[3].ToString();
-					string text15 = oleDbDataReader[1].ToString();
-					string text16 = oleDbDataReader[2].ToString();
-					string text17 = oleDbDataReader[0].ToString();
+					string sgno = oleDbDataReader[3].ToString();
+					string scs = oleDbDataReader[1].ToString();
+					string sct = oleDbDataReader[2].ToString();
+					string dan = oleDbDataReader[0].ToString();
 					if (barchasi)
 					{
-						string text18 = oleDbDataReader[4].ToString();
-						if (text18 != "")
+						string remark = oleDbDataReader[4].ToString();
+						if (remark != "")
 						{
-							text17 = text17 + "ヲ【" + text18 + "】";
+							dan = dan + "ヲ【" + remark + "】";
 						}
 					}
-					if (flag && oleDbDataReader[5].ToString() != "")
+					if (show_daejujae && oleDbDataReader[5].ToString() != "")
 					{
-						int num2 = list.IndexOf(text14);
-						if (num2 != -1)
+						int idx = dae_sgnos.IndexOf(sgno);
+						if (idx != -1)
 						{
-							text17 = "《" + list2[num2] + "》" + text17;
+							dan = "《" + dae_titles[idx] + "》" + dan;
 						}
 					}
-					if (text17 != "")
+					if (dan != "")
 					{
-						list6.Add(text14 + "レ" + text17 + "レ" + text15 + "レ" + text16);
+						rows.Add(sgno + "レ" + dan + "レ" + scs + "レ" + sct);
 					}
 				}
 				oleDbDataReader.Close();
 		        // The first character of the area name (자, 동, 봉, 진) is the subj code used in 행, so
 		        // area names must start with that code.
-		        OleDbCommand oleDbCommand2 = make_param_command("Select sub, sp_t, sgno, sdan, scs, sct From 행 Where aweekt = ? and subj = ? order by sgno", Conn_sj, weekt, text13[0].ToString());
-				oleDbDataReader = oleDbCommand2.ExecuteReader();
+		        OleDbCommand oleDbCommand = make_param_command("Select sub, sp_t, sgno, sdan, scs, sct From 행 Where aweekt = ? and subj = ? order by sgno", Conn_sj, weekt, area[0].ToString());
+				oleDbDataReader = oleDbCommand.ExecuteReader();
 				while (oleDbDataReader.Read())
 				{
-					string text14_2 = oleDbDataReader[2].ToString();
-					string text15_2 = oleDbDataReader[4].ToString();
-					string text16_2 = oleDbDataReader[5].ToString();
-					string text17_2 = oleDbDataReader[3].ToString();
-					if (text17_2 == "")
+					string sgno = oleDbDataReader[2].ToString();
+					string scs = oleDbDataReader[4].ToString();
+					string sct = oleDbDataReader[5].ToString();
+					string dan = oleDbDataReader[3].ToString();
+					if (dan == "")
 					{
-						text17_2 = "◈" + oleDbDataReader[0].ToString();
+						dan = "◈" + oleDbDataReader[0].ToString();
 					}
 					if (barchasi)
 					{
-						string text7 = oleDbDataReader[1].ToString();
-						if (text7 != "")
+						string remark = oleDbDataReader[1].ToString();
+						if (remark != "")
 						{
-							text17_2 = text17_2 + "ヲ【" + text7 + "】";
+							dan = dan + "ヲ【" + remark + "】";
 						}
 					}
-					if (flag)
+					if (show_daejujae)
 					{
 						string daejujae_hangsa_bysgno = get_daejujae_hangsa_bysgno(oleDbDataReader[2].ToString(), Conn_sj);
 						if (daejujae_hangsa_bysgno != "")
 						{
-							text17_2 = "《" + daejujae_hangsa_bysgno + "》" + text17_2;
+							dan = "《" + daejujae_hangsa_bysgno + "》" + dan;
 						}
 					}
-					if (text17_2 != "")
+					if (dan != "")
 					{
-						list6.Add(text14_2 + "レ" + text17_2 + "レ" + text15_2 + "レ" + text16_2);
+						rows.Add(sgno + "レ" + dan + "レ" + scs + "レ" + sct);
 					}
 				}
 				oleDbDataReader.Close();
-				list6.Sort(compare_sgno_keys);
+				rows.Sort(compare_sgno_keys);
 				// Same grouping as above, but each line is prefixed "[x]" with the area's first
 				// character, e.g. "[자]".
 				string indys = "";
-				List<string> list4 = new List<string>();
-				List<string> list5 = new List<string>();
-				foreach (string text11 in list6)
+				List<string> scs_list = new List<string>();
+				List<string> sct_list = new List<string>();
+				foreach (string row in rows)
 				{
-					string[] array7 = text11.Split(new char[]
+					string[] fields = row.Split(new char[]
 					{
 						'レ'
 					});
-					if (indys == "" || indys == array7[1])
+					if (indys == "" || indys == fields[1])
 					{
-						indys = array7[1];
-						list4.Add(array7[2]);
-						list5.Add(array7[3]);
+						indys = fields[1];
+						scs_list.Add(fields[2]);
+						sct_list.Add(fields[3]);
 					}
 					else
 					{
-						string[] array3 = indys.Split(new char[]
+						string[] title_parts = indys.Split(new char[]
 						{
 							'ヲ'
 						});
-						if (list4.Count == 0)
+						if (scs_list.Count == 0)
 						{
-							text12 = string.Concat(new string[]
+							chang_ret = string.Concat(new string[]
 							{
-								text12,
+								chang_ret,
 								headstring,
 								"[",
-								text13[0].ToString(),
+								area[0].ToString(),
 								"]",
-								array3[0],
+								title_parts[0],
 								"\r\n"
 							});
 						}
-						else if (list4.Count == 1)
+						else if (scs_list.Count == 1)
 						{
-							text12 = string.Concat(new string[]
+							chang_ret = string.Concat(new string[]
 							{
-								text12,
+								chang_ret,
 								headstring,
 								"[",
-								text13[0].ToString(),
+								area[0].ToString(),
 								"]",
-								array3[0],
+								title_parts[0],
 								"(",
-								list4[0],
+								scs_list[0],
 								"/",
-								list5[0],
+								sct_list[0],
 								")\r\n"
 							});
 						}
 						else
 						{
-							text12 = string.Concat(new string[]
+							chang_ret = string.Concat(new string[]
 							{
-								text12,
+								chang_ret,
 								headstring,
 								"[",
-								text13[0].ToString(),
+								area[0].ToString(),
 								"]",
-								array3[0],
+								title_parts[0],
 								"(",
-								list4[0],
+								scs_list[0],
 								"-",
-								list4[list4.Count - 1],
+								scs_list[scs_list.Count - 1],
 								"/",
-								list5[0],
+								sct_list[0],
 								")\r\n"
 							});
 						}
-						if (array3.Length > 1 && array3[1] != "")
+						if (title_parts.Length > 1 && title_parts[1] != "")
 						{
-							text12 = text12 + array3[1] + "\r\n";
+							chang_ret = chang_ret + title_parts[1] + "\r\n";
 						}
-						list4.Clear();
-						list5.Clear();
-						indys = array7[1];
-						list4.Add(array7[2]);
-						list5.Add(array7[3]);
+						scs_list.Clear();
+						sct_list.Clear();
+						indys = fields[1];
+						scs_list.Add(fields[2]);
+						sct_list.Add(fields[3]);
 					}
 				}
 				if (indys != "")
 				{
-					string[] array4 = indys.Split(new char[]
+					string[] title_parts = indys.Split(new char[]
 					{
 						'ヲ'
 					});
-					if (list4.Count == 0)
+					if (scs_list.Count == 0)
 					{
-						text12 = string.Concat(new string[]
+						chang_ret = string.Concat(new string[]
 						{
-							text12,
+							chang_ret,
 							headstring,
 							"[",
-							text13[0].ToString(),
+							area[0].ToString(),
 							"]",
-							array4[0],
+							title_parts[0],
 							"\r\n"
 						});
 					}
-					else if (list4.Count == 1)
+					else if (scs_list.Count == 1)
 					{
-						text12 = string.Concat(new string[]
+						chang_ret = string.Concat(new string[]
 						{
-							text12,
+							chang_ret,
 							headstring,
 							"[",
-							text13[0].ToString(),
+							area[0].ToString(),
 							"]",
-							array4[0],
+							title_parts[0],
 							"(",
-							list4[0],
+							scs_list[0],
 							"/",
-							list5[0],
+							sct_list[0],
 							")\r\n"
 						});
 					}
 					else
 					{
-						text12 = string.Concat(new string[]
+						chang_ret = string.Concat(new string[]
 						{
-							text12,
+							chang_ret,
 							headstring,
 							"[",
-							text13[0].ToString(),
+							area[0].ToString(),
 							"]",
-							array4[0],
+							title_parts[0],
 							"(",
-							list4[0],
+							scs_list[0],
 							"-",
-							list4[list4.Count - 1],
+							scs_list[scs_list.Count - 1],
 							"/",
-							list5[0],
+							sct_list[0],
 							")\r\n"
 						});
 					}
-					if (array4.Length > 1 && array4[1] != "")
+					if (title_parts.Length > 1 && title_parts[1] != "")
 					{
-						text12 = text12 + array4[1] + "\r\n";
+						chang_ret = chang_ret + title_parts[1] + "\r\n";
 					}
 				}
 			}
-			return text12.TrimEnd(new char[]
+			return chang_ret.TrimEnd(new char[]
 			{
 				'\n'
 			}).TrimEnd(new char[]
@@ -571,62 +570,62 @@ namespace dravalio.schoolmaster.g_siilsu_get
 				"",
 				""
 			};
-			int num = 0;
-			int num2 = 0;
+			int week_sisu = 0;
+			int total_sisu = 0;
 			if (sub != "창")
 			{
 				// ailsu codes 1, 4 and 5 count as taught periods; st2y is the first ano of
 				// semester 2 and splits semester 1 (ano < st2y) from semester 2 (ano >= st2y).
-				string text = "Select count(ano) From year_table Where aweekt = ? and asubj = ? and ailsu in ('1', '4', '5') and ano < " + st2y;
+				string sql = "Select count(ano) From year_table Where aweekt = ? and asubj = ? and ailsu in ('1', '4', '5') and ano < " + st2y;
 				if (hakgi == "2")
 				{
-					text = "Select count(ano) From year_table Where aweekt = ? and asubj = ? and ailsu in ('1', '4', '5') and ano >= " + st2y;
+					sql = "Select count(ano) From year_table Where aweekt = ? and asubj = ? and ailsu in ('1', '4', '5') and ano >= " + st2y;
 				}
 				// Jet returns COUNT as Int32, which the (int) cast relies on.
-				num = (int)make_param_command(text, Conny, weekt, sub).ExecuteScalar();
-				string text2 = "";
+				week_sisu = (int)make_param_command(sql, Conny, weekt, sub).ExecuteScalar();
+				string last_ano = "";
 				// Takes only the largest ano of the week; the cumulative count then runs up to the
 				// week's last period within the chosen semester.
-				text = "Select ano From year_table Where aweekt = ? order by ano desc";
-				OleDbDataReader oleDbDataReader = make_param_command(text, Conny, weekt).ExecuteReader();
+				sql = "Select ano From year_table Where aweekt = ? order by ano desc";
+				OleDbDataReader oleDbDataReader = make_param_command(sql, Conny, weekt).ExecuteReader();
 				while (oleDbDataReader.Read())
 				{
-					text2 = oleDbDataReader[0].ToString();
+					last_ano = oleDbDataReader[0].ToString();
 					break;
 				}
 				oleDbDataReader.Close();
-				// An empty text2 means the week has no rows, so the cumulative count stays 0.
-				if (text2 != "")
+				// An empty last_ano means the week has no rows, so the cumulative count stays 0.
+				if (last_ano != "")
 				{
-					text = string.Concat(new string[]
+					sql = string.Concat(new string[]
 					{
 						"Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano <= ",
-						text2,
+						last_ano,
 						" and ano < ",
 						st2y
 					});
 					if (hakgi == "2")
 					{
-						text = string.Concat(new string[]
+						sql = string.Concat(new string[]
 						{
 							"Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano <= ",
-							text2,
+							last_ano,
 							" and ano >= ",
 							st2y
 						});
 					}
-					num2 = (int)make_param_command(text, Conny, sub).ExecuteScalar();
+					total_sisu = (int)make_param_command(sql, Conny, sub).ExecuteScalar();
 				}
-				sisunae[0] = num.ToString();
-				sisunae[1] = num2.ToString();
+				sisunae[0] = week_sisu.ToString();
+				sisunae[1] = total_sisu.ToString();
 			}
 			else
 			{
-				int num3 = 0;
-				int num4 = 0;
-				List<int> list = new List<int>();
-				List<int> list2 = new List<int>();
-				string[] array = new string[]
+				int week_sum = 0;
+				int total_sum = 0;
+				List<int> week_list = new List<int>();
+				List<int> total_list = new List<int>();
+				string[] areas = new string[]
 				{
 					"자",
 					"동",
@@ -634,7 +633,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
 				};
 				if (syear == "3" || syear == "4" || syear == "5" || syear == "6")
 				{
-					array = new string[]
+					areas = new string[]
 					{
 						"자",
 						"동",
@@ -642,92 +641,91 @@ namespace dravalio.schoolmaster.g_siilsu_get
 						"진"
 					};
 				}
-				string[] array2 = array;
-				foreach (string text3 in array2)
+				foreach (string area in areas)
 				{
-					int num5 = 0;
-					int num6 = 0;
-					string text = "Select count(ano) From year_table Where aweekt = ? and asubj = ? and ailsu in ('1', '4', '5') and ano < " + st2y;
+					int area_week = 0;
+					int area_total = 0;
+					string sql = "Select count(ano) From year_table Where aweekt = ? and asubj = ? and ailsu in ('1', '4', '5') and ano < " + st2y;
 					if (hakgi == "2")
 					{
-						text = "Select count(ano) From year_table Where aweekt = ? and asubj = ? and ailsu in ('1', '4', '5') and ano >= " + st2y;
+						sql = "Select count(ano) From year_table Where aweekt = ? and asubj = ? and ailsu in ('1', '4', '5') and ano >= " + st2y;
 					}
-					num5 = (int)make_param_command(text, Conny, weekt, text3).ExecuteScalar();
-					string text2 = "";
-					text = "Select ano From year_table Where aweekt = ? order by ano desc";
-					OleDbDataReader oleDbDataReader = make_param_command(text, Conny, weekt).ExecuteReader();
+					area_week = (int)make_param_command(sql, Conny, weekt, area).ExecuteScalar();
+					string last_ano = "";
+					sql = "Select ano From year_table Where aweekt = ? order by ano desc";
+					OleDbDataReader oleDbDataReader = make_param_command(sql, Conny, weekt).ExecuteReader();
 					while (oleDbDataReader.Read())
 					{
-						text2 = oleDbDataReader[0].ToString();
+						last_ano = oleDbDataReader[0].ToString();
 						break;
 					}
 					oleDbDataReader.Close();
-					if (text2 != "")
+					if (last_ano != "")
 					{
-						text = string.Concat(new string[]
+						sql = string.Concat(new string[]
 						{
 							"Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano <= ",
-							text2,
+							last_ano,
 							" and ano < ",
 							st2y
 						});
 						if (hakgi == "2")
 						{
-							text = string.Concat(new string[]
+							sql = string.Concat(new string[]
 							{
 								"Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano <= ",
-								text2,
+								last_ano,
 								" and ano >= ",
 								st2y
 							});
 						}
-						num6 = (int)make_param_command(text, Conny, text3).ExecuteScalar();
+						area_total = (int)make_param_command(sql, Conny, area).ExecuteScalar();
 					}
-					num3 += num5;
-					num4 += num6;
-					list.Add(num5);
-					list2.Add(num6);
+					week_sum += area_week;
+					total_sum += area_total;
+					week_list.Add(area_week);
+					total_list.Add(area_total);
 				}
-				num = num3;
-				num2 = num4;
+				week_sisu = week_sum;
+				total_sisu = total_sum;
 				// Example with counts 2, 1, 1 for 자/동/진: sisunae[0] becomes "2/1/1/4".
-				for (int j = 0; j < list.Count; j++)
+				for (int j = 0; j < week_list.Count; j++)
 				{
-					sisunae[0] = sisunae[0] + list[j].ToString() + "/";
-					sisunae[1] = sisunae[1] + list2[j].ToString() + "/";
+					sisunae[0] = sisunae[0] + week_list[j].ToString() + "/";
+					sisunae[1] = sisunae[1] + total_list[j].ToString() + "/";
 				}
-				sisunae[0] += num3.ToString();
-				sisunae[1] += num4.ToString();
+				sisunae[0] += week_sum.ToString();
+				sisunae[1] += total_sum.ToString();
 			}
 			return new int[]
 			{
-				num,
-				num2
+				week_sisu,
+				total_sisu
 			};
 		}
 
 		public string[] get_hakgi_sisu_all_subj(List<string> sublist, string st2y, string hakgi, string syear, OleDbConnection Conny)
 		{
-			int num = 0;
-			string text = "";
-			foreach (string current in sublist)
+			int total = 0;
+			string subj_text = "";
+			foreach (string subj in sublist)
 			{
-				if (current != "창")
+				if (subj != "창")
 				{
 					// Semester totals per subject; 창 is the sum of its areas and is listed after
-					// them, so num counts every area once and never 창 again.
-					string text2 = "Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano < " + st2y;
+					// them, so total counts every area once and never 창 again.
+					string sql = "Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano < " + st2y;
 					if (hakgi == "2")
 					{
-						text2 = "Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano >= " + st2y;
+						sql = "Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano >= " + st2y;
 					}
-					int num2 = (int)make_param_command(text2, Conny, current).ExecuteScalar();
-					num += num2;
-					text = text + this.fix_subjname2(current) + "(" + num2.ToString() + ")  ";
+					int count = (int)make_param_command(sql, Conny, subj).ExecuteScalar();
+					total += count;
+					subj_text = subj_text + this.fix_subjname2(subj) + "(" + count.ToString() + ")  ";
 				}
 				else
 				{
-					string[] array = new string[]
+					string[] areas = new string[]
 					{
 						"자",
 						"동",
@@ -735,7 +733,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
 					};
 					if (syear == "3" || syear == "4" || syear == "5" || syear == "6")
 					{
-						array = new string[]
+						areas = new string[]
 						{
 							"자",
 							"동",
@@ -743,30 +741,29 @@ namespace dravalio.schoolmaster.g_siilsu_get
 							"진"
 						};
 					}
-					int num3 = 0;
-					string[] array2 = array;
-					for (int i = 0; i < array2.Length; i++)
+					int chang_sum = 0;
+					for (int i = 0; i < areas.Length; i++)
 					{
-						string text3 = array2[i];
-						string text4 = "Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano < " + st2y;
+						string area = areas[i];
+						string sql = "Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano < " + st2y;
 						if (hakgi == "2")
 						{
-							text4 = "Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano >= " + st2y;
+							sql = "Select count(ano) From year_table Where asubj = ? and ailsu in ('1', '4', '5') and ano >= " + st2y;
 						}
-						int num2 = (int)make_param_command(text4, Conny, text3).ExecuteScalar();
-						num += num2;
-						num3 += num2;
-						text = text + this.fix_subjname2(text3) + "(" + num2.ToString() + ")  ";
+						int count = (int)make_param_command(sql, Conny, area).ExecuteScalar();
+						total += count;
+						chang_sum += count;
+						subj_text = subj_text + this.fix_subjname2(area) + "(" + count.ToString() + ")  ";
 					}
-					text = text + this.fix_subjname2("창") + "(" + num3.ToString() + ")  ";
+					subj_text = subj_text + this.fix_subjname2("창") + "(" + chang_sum.ToString() + ")  ";
 				}
 			}
 			// [0] is the total periods over all subjects, [1] a list like "국어(30)  수학(25)" with
 			// the trailing spaces trimmed.
 			return new string[]
 			{
-				num.ToString(),
-				text.TrimEnd(new char[0])
+				total.ToString(),
+				subj_text.TrimEnd(new char[0])
 			};
 		}
 
@@ -894,28 +891,28 @@ namespace dravalio.schoolmaster.g_siilsu_get
 			all_gigan = array_gigan[index];
 			all_month = array_month[index];
 			all_week = array_week[index];
-			List<string> list = array_weekt[index];
-			List<string> list2 = new List<string>(60);
-			List<string> list3 = new List<string>(60);
-			List<string> list4 = new List<string>(60);
-			List<string> list5 = new List<string>();
-			ilsuu = this.get_suup_ilsu_junilhangsailsu_per_week(syear, hakgi.ToString(), list, Connmd);
+			List<string> weekts = array_weekt[index];
+			List<string> subj_rows = new List<string>(60);
+			List<string> ilsu_rows = new List<string>(60);
+			List<string> sat_notes = new List<string>(60);
+			List<string> bigo = new List<string>();
+			ilsuu = this.get_suup_ilsu_junilhangsailsu_per_week(syear, hakgi.ToString(), weekts, Connmd);
 			// Reads the first ano of semester 2; with no u1='2' row, Read returns false and the
 			// indexer throws.
 			OleDbDataReader st2Reader = new OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conny).ExecuteReader();
 			st2Reader.Read();
-			string s = st2Reader[0].ToString();
+			string st2_ano = st2Reader[0].ToString();
 			st2Reader.Close();
-			bool flag = true;
-			string text = "";
-			bool flag2 = false;
-			List<string> list6 = new List<string>(60);
+			bool is_first_row = true;
+			string yuil = "";
+			bool has_saturday = false;
+			List<string> base_cells = new List<string>(60);
 			// With subj_only "5", entries of the form weekday + period digit + subject (e.g.
 			// "월3국") are built from cells a0..f9 of the base timetable row, so code-4 periods that
 			// match it can be blanked.
 			if (subj_only == "5")
 			{
-				string[] array3 = new string[]
+				string[] cols = new string[]
 				{
 					"a",
 					"b",
@@ -924,194 +921,193 @@ namespace dravalio.schoolmaster.g_siilsu_get
 					"e",
 					"f"
 				};
-				string[] array4 = array3;
-				for (int i = 0; i < array4.Length; i++)
+				for (int i = 0; i < cols.Length; i++)
 				{
-					string text2 = array4[i];
+					string col = cols[i];
 					for (int j = 0; j < 10; j++)
 					{
-						OleDbDataReader oleDbDataReader = new OleDbCommand("Select " + text2 + j.ToString() + " From time_table Where u1 = '1'", Conny).ExecuteReader();
+						OleDbDataReader oleDbDataReader = new OleDbCommand("Select " + col + j.ToString() + " From time_table Where u1 = '1'", Conny).ExecuteReader();
 						while (oleDbDataReader.Read())
 						{
-							list6.Add(this.conv_gitime(text2) + j.ToString() + oleDbDataReader[0].ToString());
+							base_cells.Add(this.conv_gitime(col) + j.ToString() + oleDbDataReader[0].ToString());
 						}
 						oleDbDataReader.Close();
 					}
 				}
 			}
-			for (int k = 0; k < list.Count; k++)
+			for (int k = 0; k < weekts.Count; k++)
 			{
-				string text3 = "";
-				string text4 = "";
-				string text5 = "";
-				string text6 = "";
-				string text7 = "";
-				// s is spliced in as a number; weekt goes through the ? parameter.
-				string sql = "Select asubj, ailsu, achasi, aday, adate From year_table Where ano < " + s + " and aweekt = ? order by ano";
+				string subj_cells = "";
+				string ilsu_cells = "";
+				string sat_chasis = "";
+				string sat_head = "";
+				string sat_subjs = "";
+				// st2_ano is spliced in as a number; weekt goes through the ? parameter.
+				string sql = "Select asubj, ailsu, achasi, aday, adate From year_table Where ano < " + st2_ano + " and aweekt = ? order by ano";
 				if (hakgi == 2)
 				{
-					sql = "Select asubj, ailsu, achasi, aday, adate From year_table Where ano >= " + s + " and aweekt = ? order by ano";
+					sql = "Select asubj, ailsu, achasi, aday, adate From year_table Where ano >= " + st2_ano + " and aweekt = ? order by ano";
 				}
-				OleDbDataReader oleDbDataReader = make_param_command(sql, Conny, list[k]).ExecuteReader();
+				OleDbDataReader oleDbDataReader = make_param_command(sql, Conny, weekts[k]).ExecuteReader();
 				while (oleDbDataReader.Read())
 				{
-					text = oleDbDataReader[3].ToString();
-					// Only before the first row ever read (flag is never reset), the grid is
+					yuil = oleDbDataReader[3].ToString();
+					// Only before the first row ever read (is_first_row is never reset), the grid is
 					// padded with 10 empty cells per weekday before the first day, so a week
 					// starting on Wednesday gets 20 ▒ cells.
-					if (flag)
+					if (is_first_row)
 					{
-						int num2 = this.yuilindex(text) * 10;
-						int num3 = 0;
-						while (num3 <= num2 - 1)
+						int pad_count = this.yuilindex(yuil) * 10;
+						int pad_i = 0;
+						while (pad_i <= pad_count - 1)
 						{
-							text3 += "▒も";
-							text4 += "99も";
-							num3++;
+							subj_cells += "▒も";
+							ilsu_cells += "99も";
+							pad_i++;
 						}
-						flag = false;
+						is_first_row = false;
 					}
-					string text8 = oleDbDataReader[1].ToString();
-					string text9 = oleDbDataReader[0].ToString();
-					if (monhy4 && (text9 == "자" || text9 == "동" || text9 == "봉" || text9 == "진" || text9 == "안"))
+					string ailsu = oleDbDataReader[1].ToString();
+					string asubj = oleDbDataReader[0].ToString();
+					if (monhy4 && (asubj == "자" || asubj == "동" || asubj == "봉" || asubj == "진" || asubj == "안"))
 					{
-						text9 = "창";
+						asubj = "창";
 					}
-					// text4 records the day code for every weekday row, so it and text3 stay
+					// ilsu_cells records the day code for every weekday row, so it and subj_cells stay
 					// aligned only while skipped codes are also weekdays.
-					if (text != "토" && text != "일")
+					if (yuil != "토" && yuil != "일")
 					{
-						text4 = text4 + text8 + "も";
+						ilsu_cells = ilsu_cells + ailsu + "も";
 					}
 					// Codes 8, 9, 11 and 19 and all Saturday rows add no cell to the subject grid.
-					if (text8 != "9" && text8 != "19" && text8 != "11" && text8 != "8" && text != "토")
+					if (ailsu != "9" && ailsu != "19" && ailsu != "11" && ailsu != "8" && yuil != "토")
 					{
 						if (subj_only == "")
 						{
-							text3 = text3 + text9 + "も";
+							subj_cells = subj_cells + asubj + "も";
 						}
 						else if (subj_only == "5")
 						{
-							if (text8 == "5")
+							if (ailsu == "5")
 							{
-								text3 = text3 + text9 + "も";
+								subj_cells = subj_cells + asubj + "も";
 							}
-							else if (text8 == "4")
+							else if (ailsu == "4")
 							{
 								// Code-4 periods that equal the base timetable entry are shown
 								// blank; only changed ones keep the subject.
-								if (!list6.Contains(oleDbDataReader[3].ToString() + oleDbDataReader[2].ToString() + text9))
+								if (!base_cells.Contains(oleDbDataReader[3].ToString() + oleDbDataReader[2].ToString() + asubj))
 								{
-									text3 = text3 + text9 + "も";
+									subj_cells = subj_cells + asubj + "も";
 								}
 								else
 								{
-									text3 += "も";
+									subj_cells += "も";
 								}
 							}
 							else
 							{
-								text3 += "も";
+								subj_cells += "も";
 							}
 						}
-						else if (this.is_same_yeartable_print(text9, subj_only))
+						else if (this.is_same_yeartable_print(asubj, subj_only))
 						{
-							if (text8 == "1" || text8 == "4" || text8 == "5")
+							if (ailsu == "1" || ailsu == "4" || ailsu == "5")
 							{
-								text3 = text3 + text9 + "も";
+								subj_cells = subj_cells + asubj + "も";
 							}
 							else
 							{
-								text3 += "も";
+								subj_cells += "も";
 							}
 						}
 						else
 						{
-							text3 += "も";
+							subj_cells += "も";
 						}
 					}
-					else if (text == "토")
+					else if (yuil == "토")
 					{
 						// Saturday periods with codes 1, 4, 5 or 71 are gathered into one remark
 						// such as "★date(토)-1,2교시[국,수]", using the date of the first such period.
-						if ((text8 == "1" || text8 == "4" || text8 == "5" || text8 == "71") && text9 != "")
+						if ((ailsu == "1" || ailsu == "4" || ailsu == "5" || ailsu == "71") && asubj != "")
 						{
-							text5 = text5 + oleDbDataReader[2].ToString() + ",";
-							text7 = text7 + text9 + ",";
-							if (text6 == "")
+							sat_chasis = sat_chasis + oleDbDataReader[2].ToString() + ",";
+							sat_subjs = sat_subjs + asubj + ",";
+							if (sat_head == "")
 							{
-								text6 = "★" + oleDbDataReader[4].ToString() + "(" + text + ")-";
+								sat_head = "★" + oleDbDataReader[4].ToString() + "(" + yuil + ")-";
 							}
-							flag2 = true;
+							has_saturday = true;
 						}
 					}
 					else
 					{
-						text3 += "も";
+						subj_cells += "も";
 					}
 				}
 				oleDbDataReader.Close();
 				// Pads after the last day so every week ends on Friday: 10 cells for each missing
 				// weekday, e.g. 30 after a Tuesday.
-				if (text != "금")
+				if (yuil != "금")
 				{
-					int num2 = this.yuilindex_rev(text) * 10;
-					int num3 = 0;
-					while (num3 <= num2 - 1)
+					int pad_count = this.yuilindex_rev(yuil) * 10;
+					int pad_i = 0;
+					while (pad_i <= pad_count - 1)
 					{
-						text3 += "▒も";
-						text4 += "99も";
-						num3++;
+						subj_cells += "▒も";
+						ilsu_cells += "99も";
+						pad_i++;
 					}
 				}
-				if (text3.Length > 0)
+				if (subj_cells.Length > 0)
 				{
-					// Drops the trailing も separator; an empty week adds nothing, so list2 can end
+					// Drops the trailing も separator; an empty week adds nothing, so subj_rows can end
 					// up shorter than the week list.
-					list2.Add(text3.Substring(0, text3.Length - 1));
+					subj_rows.Add(subj_cells.Substring(0, subj_cells.Length - 1));
 				}
-				if (text4.Length > 0)
+				if (ilsu_cells.Length > 0)
 				{
-					list3.Add(text4.Substring(0, text4.Length - 1));
+					ilsu_rows.Add(ilsu_cells.Substring(0, ilsu_cells.Length - 1));
 				}
-				string text10 = "";
-				if (text6 != "")
+				string sat_note = "";
+				if (sat_head != "")
 				{
-					text10 = text6 + this.fix_chasi_p1(text5.TrimEnd(new char[]
+					sat_note = sat_head + this.fix_chasi_p1(sat_chasis.TrimEnd(new char[]
 					{
 						','
-					})) + "교시[" + text7.TrimEnd(new char[]
+					})) + "교시[" + sat_subjs.TrimEnd(new char[]
 					{
 						','
 					}) + "]";
 				}
-				list4.Add(text10);
+				sat_notes.Add(sat_note);
 			}
-			bool flag3 = false;
-			string item111 = IniControl.getIni(@".\printhml.ini", "printform", "monhy");
-			if (item111=="1")
+			bool show_monhy = false;
+			string monhy_ini = IniControl.getIni(@".\printhml.ini", "printform", "monhy");
+			if (monhy_ini=="1")
 			{
-				flag3 = true;
+				show_monhy = true;
 			}
-            list5 = this.bigo_week(syear, false, false, false, "", false, flag3, false, Connmd)[index];
+            bigo = this.bigo_week(syear, false, false, false, "", false, show_monhy, false, Connmd)[index];
 			// Saturday remarks are merged only when the remark list has exactly one entry per
 			// week; otherwise they are dropped.
-			if (flag2 && list5.Count == list4.Count)
+			if (has_saturday && bigo.Count == sat_notes.Count)
 			{
-				for (int l = 0; l < list5.Count; l++)
+				for (int l = 0; l < bigo.Count; l++)
 				{
-					string text11 = list4[l];
-					if (text11 != "")
+					string sat_note = sat_notes[l];
+					if (sat_note != "")
 					{
-						list5[l] = list5[l] + "\r\n" + text11;
+						bigo[l] = bigo[l] + "\r\n" + sat_note;
 					}
 				}
 			}
 			return new List<string>[]
 			{
-				list2,
-				list3,
-				list5
+				subj_rows,
+				ilsu_rows,
+				bigo
 			};
 		}
 
