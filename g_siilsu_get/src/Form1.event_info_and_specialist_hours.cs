@@ -15,383 +15,383 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// </summary>
         public List<String>[] get_hangsa1_info(string syear, OleDbConnection Connm)
         {
-            List<int> list3 = new List<int>(30);
-            int num = 0;
-            List<string> list4 = new List<string>(30);
-            List<string> list5 = new List<string>(30);
-            List<string> list6 = new List<string>(30);
-            List<int> list7 = new List<int>(30);
-            List<string> list8 = new List<string>(30);
-            List<string> list9 = new List<string>(30);
-            List<string> list10 = new List<string>(30);
-            List<string> list11 = new List<string>(30);
-            List<string> list12 = new List<string>(30);
-            List<string> list13 = new List<string>();
+            List<int> run_counts = new List<int>(30);
+            int row_count = 0;
+            List<string> names = new List<string>(30);
+            List<string> shmds = new List<string>(30);
+            List<string> yuils = new List<string>(30);
+            List<int> hunos = new List<int>(30);
+            List<string> labels = new List<string>(30);
+            List<string> hakgis = new List<string>(30);
+            List<string> chasis = new List<string>(30);
+            List<string> subjs = new List<string>(30);
+            List<string> huyears = new List<string>(30);
+            List<string> summary = new List<string>();
             List<string>[] returnValue = new List<string>[]
             {
-        list4,
-        list5,
-        list6,
-        list8,
-        list9,
-        list10,
-        list11,
-        list12,
-        list13
+        names,
+        shmds,
+        yuils,
+        labels,
+        hakgis,
+        chasis,
+        subjs,
+        huyears,
+        summary
             };
             // "レ" marks that no row has been read yet. It has to be a value that conv_nayoung_trim
             // would not return for a real name, or the first run of names would be miscounted.
-            string text = "レ";
-            int num2 = 0;
+            string last_name = "レ";
+            int run_len = 0;
             OleDbCommand oleDbCommand = new OleDbCommand("Select baseno From basesmmd where abase = '4'", Connm);
             OleDbDataReader oleDbDataReader = oleDbCommand.ExecuteReader();
             oleDbDataReader.Read();
             // The basesmmd row with abase '4' holds the huno where the second semester starts.
             // Read() is not checked, so that row must exist.
-            int num3 = oleDbDataReader.GetInt32(0);
+            int st2_huno = oleDbDataReader.GetInt32(0);
             oleDbDataReader.Close();
-            string text2 = "";
+            string year_filter = "";
             if (syear != "0")
             {
                 // With syear "0" no grade filter is added. For a grade N only rows whose yN column
                 // is '1' are kept.
-                text2 = " and y" + syear + " = '1'";
+                year_filter = " and y" + syear + " = '1'";
             }
-            OleDbCommand oleDbCommand2 = new OleDbCommand("Select nayoung, shmd, yuil, huchasi, husubj, huno, huyear, huha From huhangsa where huha in ('4', '6', '11') " + text2 + " order by huno, nayoung, huyear, huchasi", Connm);
-            oleDbDataReader = oleDbCommand2.ExecuteReader();
+            OleDbCommand hangsa_command = new OleDbCommand("Select nayoung, shmd, yuil, huchasi, husubj, huno, huyear, huha From huhangsa where huha in ('4', '6', '11') " + year_filter + " order by huno, nayoung, huyear, huchasi", Connm);
+            oleDbDataReader = hangsa_command.ExecuteReader();
             while (oleDbDataReader.Read())
             {
-                string text3 = this.conv_nayoung_trim(oleDbDataReader[0].ToString());
-                list4.Add(text3);
-                num++;
+                string name = this.conv_nayoung_trim(oleDbDataReader[0].ToString());
+                names.Add(name);
+                row_count++;
                 // Counts runs of consecutive equal names in query order. For example, names A, A,
                 // B give runs 2 and 1. Each run is stored when the name changes, and the last run
                 // is stored after the loop.
-                if (text != "レ")
+                if (last_name != "レ")
                 {
-                    if (!(text3 != text))
+                    if (!(name != last_name))
                     {
-                        num2++;
+                        run_len++;
                     }
                     else
                     {
-                        list3.Add(num2);
-                        num2 = 1;
-                        text = text3;
+                        run_counts.Add(run_len);
+                        run_len = 1;
+                        last_name = name;
                     }
                 }
                 else
                 {
-                    text = text3;
-                    num2 = 1;
+                    last_name = name;
+                    run_len = 1;
                 }
-                list5.Add(oleDbDataReader[1].ToString());
-                list6.Add(oleDbDataReader[2].ToString());
-                list10.Add(this.fix_chasi_p1(oleDbDataReader[3].ToString()));
-                list11.Add(this.conv_year_hsubj3(oleDbDataReader[4].ToString(), syear));
-                list12.Add(oleDbDataReader[6].ToString());
-                string text4 = this.fix_ilsu_h1(oleDbDataReader[7].ToString());
+                shmds.Add(oleDbDataReader[1].ToString());
+                yuils.Add(oleDbDataReader[2].ToString());
+                chasis.Add(this.fix_chasi_p1(oleDbDataReader[3].ToString()));
+                subjs.Add(this.conv_year_hsubj3(oleDbDataReader[4].ToString(), syear));
+                huyears.Add(oleDbDataReader[6].ToString());
+                string label = this.fix_ilsu_h1(oleDbDataReader[7].ToString());
                 // Only huha 6 and 11 get a fixed label. For huha 4 the cell falls back to the
                 // teachers listed in hangsasubj for the same date, period and year, and can still
                 // be empty.
-                if (text4 == "")
+                if (label == "")
                 {
-                    text4 = this.get_jujae_from_hangsasubj(oleDbDataReader[1].ToString(), oleDbDataReader[3].ToString(), oleDbDataReader[6].ToString(), Connm);
+                    label = this.get_jujae_from_hangsasubj(oleDbDataReader[1].ToString(), oleDbDataReader[3].ToString(), oleDbDataReader[6].ToString(), Connm);
                 }
-                list8.Add(text4);
+                labels.Add(label);
                 // huno must parse as an integer, or the whole call throws. Rows below the
                 // semester-two start go to semester "1", and all others go to "2".
-                int item = int.Parse(oleDbDataReader[5].ToString());
-                list7.Add(item);
-                if (item < num3)
+                int huno = int.Parse(oleDbDataReader[5].ToString());
+                hunos.Add(huno);
+                if (huno < st2_huno)
                 {
-                    list9.Add("1");
+                    hakgis.Add("1");
                 }
                 else
                 {
-                    list9.Add("2");
+                    hakgis.Add("2");
                 }
             }
             oleDbDataReader.Close();
-            if (text != "レ")
+            if (last_name != "レ")
             {
-                list3.Add(num2);
+                run_counts.Add(run_len);
             }
             // There is one tally per grade, indexed by position in that grade's subject list. The
             // sizes 10, 15 and 16 must be at least the number of entries in the matching list. The
             // lists are the ini value with "창" removed plus the listed extras.
-            int[] array = new int[10];
-            int[] array2 = new int[10];
-            int[] array3 = new int[15];
-            int[] array4 = new int[15];
-            int[] array5 = new int[16];
-            int[] array6 = new int[16];
+            int[] grade1_counts = new int[10];
+            int[] grade2_counts = new int[10];
+            int[] grade3_counts = new int[15];
+            int[] grade4_counts = new int[15];
+            int[] grade5_counts = new int[16];
+            int[] grade6_counts = new int[16];
             // The ini value is joined straight onto the extras. It must therefore end with a
             // comma, or its last subject merges with "자".
-            string str = inicls.IniControl.getIni(".\\orid.ini", "subj", "1").Replace("창", "") + "자,동,진,A,B";
-            string str2 = inicls.IniControl.getIni(".\\orid.ini", "subj", "3").Replace("창", "") + "자,동,봉,진,A,B";
-            string str3 = inicls.IniControl.getIni(".\\orid.ini", "subj", "5").Replace("창", "") + "자,동,봉,진,A,B";
-            string[] array7 = str.Split(new char[]
+            string subjs_12_text = inicls.IniControl.getIni(".\\orid.ini", "subj", "1").Replace("창", "") + "자,동,진,A,B";
+            string subjs_34_text = inicls.IniControl.getIni(".\\orid.ini", "subj", "3").Replace("창", "") + "자,동,봉,진,A,B";
+            string subjs_56_text = inicls.IniControl.getIni(".\\orid.ini", "subj", "5").Replace("창", "") + "자,동,봉,진,A,B";
+            string[] subjs_12 = subjs_12_text.Split(new char[]
             {
         ','
             });
-            List<string> source = new List<string>(array7);
-            string[] array8 = str2.Split(new char[]
+            List<string> subj_list_12 = new List<string>(subjs_12);
+            string[] subjs_34 = subjs_34_text.Split(new char[]
             {
         ','
             });
-            List<string> source2 = new List<string>(array8);
-            string[] array9 = str3.Split(new char[]
+            List<string> subj_list_34 = new List<string>(subjs_34);
+            string[] subjs_56 = subjs_56_text.Split(new char[]
             {
         ','
             });
-            List<string> source3 = new List<string>(array9);
-            for (int i = 0; i < list12.Count; i++)
+            List<string> subj_list_56 = new List<string>(subjs_56);
+            for (int i = 0; i < huyears.Count; i++)
             {
                 // Each character of the subject string counts as one subject. A row adds to every
                 // grade whose digit appears in its huyear text, so one event can count for several
                 // grades.
-                for (int j = 0; j < list11[i].Length; j++)
+                for (int j = 0; j < subjs[i].Length; j++)
                 {
-                    if (list12[i].Contains("1"))
+                    if (huyears[i].Contains("1"))
                     {
                         // Lower grades use merged subject names from get_realsubj before the
                         // lookup. Subjects that are not in the list are not counted.
-                        int num4 = source.IndexOf(this.get_realsubj(list11[i][j].ToString(), "1"));
-                        if (num4 >= 0)
+                        int idx = subj_list_12.IndexOf(this.get_realsubj(subjs[i][j].ToString(), "1"));
+                        if (idx >= 0)
                         {
-                            array[num4]++;
+                            grade1_counts[idx]++;
                         }
                     }
-                    if (list12[i].Contains("2"))
+                    if (huyears[i].Contains("2"))
                     {
-                        int num5 = source.IndexOf(this.get_realsubj(list11[i][j].ToString(), "2"));
-                        if (num5 >= 0)
+                        int idx = subj_list_12.IndexOf(this.get_realsubj(subjs[i][j].ToString(), "2"));
+                        if (idx >= 0)
                         {
-                            array2[num5]++;
+                            grade2_counts[idx]++;
                         }
                     }
-                    if (list12[i].Contains("3"))
+                    if (huyears[i].Contains("3"))
                     {
-                        int num6 = source2.IndexOf(this.get_realsubj(list11[i][j].ToString(), "3"));
-                        if (num6 >= 0)
+                        int idx = subj_list_34.IndexOf(this.get_realsubj(subjs[i][j].ToString(), "3"));
+                        if (idx >= 0)
                         {
-                            array3[num6]++;
+                            grade3_counts[idx]++;
                         }
                     }
-                    if (list12[i].Contains("4"))
+                    if (huyears[i].Contains("4"))
                     {
-                        int num7 = source2.IndexOf(this.get_realsubj(list11[i][j].ToString(), "4"));
-                        if (num7 >= 0)
+                        int idx = subj_list_34.IndexOf(this.get_realsubj(subjs[i][j].ToString(), "4"));
+                        if (idx >= 0)
                         {
-                            array4[num7]++;
+                            grade4_counts[idx]++;
                         }
                     }
-                    if (list12[i].Contains("5"))
+                    if (huyears[i].Contains("5"))
                     {
-                        int num8 = source3.IndexOf(this.get_realsubj(list11[i][j].ToString(), "5"));
-                        if (num8 >= 0)
+                        int idx = subj_list_56.IndexOf(this.get_realsubj(subjs[i][j].ToString(), "5"));
+                        if (idx >= 0)
                         {
-                            array5[num8]++;
+                            grade5_counts[idx]++;
                         }
                     }
-                    if (list12[i].Contains("6"))
+                    if (huyears[i].Contains("6"))
                     {
-                        int num9 = source3.IndexOf(this.get_realsubj(list11[i][j].ToString(), "6"));
-                        if (num9 >= 0)
+                        int idx = subj_list_56.IndexOf(this.get_realsubj(subjs[i][j].ToString(), "6"));
+                        if (idx >= 0)
                         {
-                            array6[num9]++;
+                            grade6_counts[idx]++;
                         }
                     }
                 }
             }
             if (syear == "0")
             {
-                string text5 = "";
-                for (int k = 0; k < array.Length; k++)
+                string line = "";
+                for (int k = 0; k < grade1_counts.Length; k++)
                 {
-                    if (array[k] != 0)
+                    if (grade1_counts[k] != 0)
                     {
                         // Builds text such as "국(3), 수(2), ". Trim drops the final space and
                         // TrimEnd drops the final comma, which leaves "국(3), 수(2)".
-                        text5 = text5 + array7[k] + "(" + array[k].ToString() + "), ";
+                        line = line + subjs_12[k] + "(" + grade1_counts[k].ToString() + "), ";
                     }
                 }
                 // In the all-grades view, a grade that has no counted subjects gets no line.
-                if (text5 != "")
+                if (line != "")
                 {
-                    list13.Add("▣ 1학년: " + text5.Trim().TrimEnd(new char[]
+                    summary.Add("▣ 1학년: " + line.Trim().TrimEnd(new char[]
                     {
                         ','
                     }));
                 }
-                text5 = "";
-                for (int l = 0; l < array2.Length; l++)
+                line = "";
+                for (int l = 0; l < grade2_counts.Length; l++)
                 {
-                    if (array2[l] != 0)
+                    if (grade2_counts[l] != 0)
                     {
-                        text5 = text5 + array7[l] + "(" + array2[l].ToString() + "), ";
+                        line = line + subjs_12[l] + "(" + grade2_counts[l].ToString() + "), ";
                     }
                 }
-                if (text5 != "")
+                if (line != "")
                 {
-                    list13.Add("▣ 2학년: " + text5.Trim().TrimEnd(new char[]
+                    summary.Add("▣ 2학년: " + line.Trim().TrimEnd(new char[]
                     {
                         ','
                     }));
                 }
-                text5 = "";
-                for (int m = 0; m < array3.Length; m++)
+                line = "";
+                for (int m = 0; m < grade3_counts.Length; m++)
                 {
-                    if (array3[m] != 0)
+                    if (grade3_counts[m] != 0)
                     {
-                        text5 = text5 + array8[m] + "(" + array3[m].ToString() + "), ";
+                        line = line + subjs_34[m] + "(" + grade3_counts[m].ToString() + "), ";
                     }
                 }
-                if (text5 != "")
+                if (line != "")
                 {
-                    list13.Add("▣ 3학년: " + text5.Trim().TrimEnd(new char[]
+                    summary.Add("▣ 3학년: " + line.Trim().TrimEnd(new char[]
                     {
                         ','
                     }));
                 }
-                text5 = "";
-                for (int n = 0; n < array4.Length; n++)
+                line = "";
+                for (int n = 0; n < grade4_counts.Length; n++)
                 {
-                    if (array4[n] != 0)
+                    if (grade4_counts[n] != 0)
                     {
-                        text5 = text5 + array8[n] + "(" + array4[n].ToString() + "), ";
+                        line = line + subjs_34[n] + "(" + grade4_counts[n].ToString() + "), ";
                     }
                 }
-                if (text5 != "")
+                if (line != "")
                 {
-                    list13.Add("▣ 4학년: " + text5.Trim().TrimEnd(new char[]
+                    summary.Add("▣ 4학년: " + line.Trim().TrimEnd(new char[]
                     {
                         ','
                     }));
                 }
-                text5 = "";
-                for (int num10 = 0; num10 < array5.Length; num10++)
+                line = "";
+                for (int k = 0; k < grade5_counts.Length; k++)
                 {
-                    if (array5[num10] != 0)
+                    if (grade5_counts[k] != 0)
                     {
-                        text5 = text5 + array9[num10] + "(" + array5[num10].ToString() + "), ";
+                        line = line + subjs_56[k] + "(" + grade5_counts[k].ToString() + "), ";
                     }
                 }
-                if (text5 != "")
+                if (line != "")
                 {
-                    list13.Add("▣ 5학년: " + text5.Trim().TrimEnd(new char[]
+                    summary.Add("▣ 5학년: " + line.Trim().TrimEnd(new char[]
                     {
                         ','
                     }));
                 }
-                text5 = "";
-                for (int num11 = 0; num11 < array6.Length; num11++)
+                line = "";
+                for (int k = 0; k < grade6_counts.Length; k++)
                 {
-                    if (array6[num11] != 0)
+                    if (grade6_counts[k] != 0)
                     {
-                        text5 = text5 + array9[num11] + "(" + array6[num11].ToString() + "), ";
+                        line = line + subjs_56[k] + "(" + grade6_counts[k].ToString() + "), ";
                     }
                 }
-                if (text5 != "")
+                if (line != "")
                 {
-                    list13.Add("▣ 6학년: " + text5.Trim().TrimEnd(new char[]
+                    summary.Add("▣ 6학년: " + line.Trim().TrimEnd(new char[]
                     {
                         ','
                     }));
                 }
                 // This note is always added as the last line when syear is "0".
-                text5 = "※ 학년 간 과목이 다른 경우에는 유사과목으로 대체 (▶체육,음악,미술⇒즐생 ▶과학,실과⇒슬생 ▶도덕,사회⇒바생 ▶영어⇒창체)";
-                list13.Add(text5);
+                line = "※ 학년 간 과목이 다른 경우에는 유사과목으로 대체 (▶체육,음악,미술⇒즐생 ▶과학,실과⇒슬생 ▶도덕,사회⇒바생 ▶영어⇒창체)";
+                summary.Add(line);
             }
             else if (syear == "1")
             {
                 // In the single-grade views a line is always added. With no counted subjects it is
                 // just "▣".
-                string text6 = "▣ ";
-                for (int num12 = 0; num12 < array.Length; num12++)
+                string line = "▣ ";
+                for (int k = 0; k < grade1_counts.Length; k++)
                 {
-                    if (array[num12] != 0)
+                    if (grade1_counts[k] != 0)
                     {
-                        text6 = text6 + array7[num12] + "(" + array[num12].ToString() + "), ";
+                        line = line + subjs_12[k] + "(" + grade1_counts[k].ToString() + "), ";
                     }
                 }
-                list13.Add(text6.Trim().TrimEnd(new char[]
+                summary.Add(line.Trim().TrimEnd(new char[]
                 {
                     ','
                 }));
             }
             else if (syear == "2")
             {
-                string text7 = "▣ ";
-                for (int num13 = 0; num13 < array2.Length; num13++)
+                string line = "▣ ";
+                for (int k = 0; k < grade2_counts.Length; k++)
                 {
-                    if (array2[num13] != 0)
+                    if (grade2_counts[k] != 0)
                     {
-                        text7 = text7 + array7[num13] + "(" + array2[num13].ToString() + "), ";
+                        line = line + subjs_12[k] + "(" + grade2_counts[k].ToString() + "), ";
                     }
                 }
-                list13.Add(text7.Trim().TrimEnd(new char[]
+                summary.Add(line.Trim().TrimEnd(new char[]
                 {
                     ','
                 }));
             }
             else if (syear == "3")
             {
-                string text8 = "▣ ";
-                for (int num14 = 0; num14 < array3.Length; num14++)
+                string line = "▣ ";
+                for (int k = 0; k < grade3_counts.Length; k++)
                 {
-                    if (array3[num14] != 0)
+                    if (grade3_counts[k] != 0)
                     {
-                        text8 = text8 + array8[num14] + "(" + array3[num14].ToString() + "), ";
+                        line = line + subjs_34[k] + "(" + grade3_counts[k].ToString() + "), ";
                     }
                 }
-                list13.Add(text8.Trim().TrimEnd(new char[]
+                summary.Add(line.Trim().TrimEnd(new char[]
                 {
                     ','
                 }));
             }
             else if (syear == "4")
             {
-                string text9 = "▣ ";
-                for (int num15 = 0; num15 < array4.Length; num15++)
+                string line = "▣ ";
+                for (int k = 0; k < grade4_counts.Length; k++)
                 {
-                    if (array4[num15] != 0)
+                    if (grade4_counts[k] != 0)
                     {
-                        text9 = text9 + array8[num15] + "(" + array4[num15].ToString() + "), ";
+                        line = line + subjs_34[k] + "(" + grade4_counts[k].ToString() + "), ";
                     }
                 }
-                list13.Add(text9.Trim().TrimEnd(new char[]
+                summary.Add(line.Trim().TrimEnd(new char[]
                 {
                     ','
                 }));
             }
             else if (syear == "5")
             {
-                string text10 = "▣ ";
-                for (int num16 = 0; num16 < array5.Length; num16++)
+                string line = "▣ ";
+                for (int k = 0; k < grade5_counts.Length; k++)
                 {
-                    if (array5[num16] != 0)
+                    if (grade5_counts[k] != 0)
                     {
-                        text10 = text10 + array9[num16] + "(" + array5[num16].ToString() + "), ";
+                        line = line + subjs_56[k] + "(" + grade5_counts[k].ToString() + "), ";
                     }
                 }
-                list13.Add(text10.Trim().TrimEnd(new char[]
+                summary.Add(line.Trim().TrimEnd(new char[]
                 {
                     ','
                 }));
             }
             else if (syear == "6")
             {
-                string text11 = "▣ ";
-                for (int num17 = 0; num17 < array6.Length; num17++)
+                string line = "▣ ";
+                for (int k = 0; k < grade6_counts.Length; k++)
                 {
-                    if (array6[num17] != 0)
+                    if (grade6_counts[k] != 0)
                     {
-                        text11 = text11 + array9[num17] + "(" + array6[num17].ToString() + "), ";
+                        line = line + subjs_56[k] + "(" + grade6_counts[k].ToString() + "), ";
                     }
                 }
-                list13.Add(text11.Trim().TrimEnd(new char[]
+                summary.Add(line.Trim().TrimEnd(new char[]
                 {
                     ','
                 }));
@@ -413,30 +413,30 @@ namespace dravalio.schoolmaster.g_siilsu_get
             OleDbDataReader oleDbDataReader = oleDbCommand.ExecuteReader();
             while (oleDbDataReader.Read())
             {
-                string text = oleDbDataReader[0].ToString();
+                string cell = oleDbDataReader[0].ToString();
                 char[] separator = new char[]
                 {
             ','
                 };
-                string[] array = text.Split(separator);
-                for (int i = 0; i < array.Length; i++)
+                string[] names = cell.Split(separator);
+                for (int i = 0; i < names.Length; i++)
                 {
-                    string text2 = array[i].Trim();
-                    if (!(text2 == "") && !list.Contains(text2))
+                    string name = names[i].Trim();
+                    if (!(name == "") && !list.Contains(name))
                     {
-                        list.Add(text2);
+                        list.Add(name);
                     }
                 }
             }
             oleDbDataReader.Close();
-            string text3 = "";
-            foreach (string text4 in list)
+            string ret = "";
+            foreach (string name in list)
             {
-                text3 = text3 + text4 + "\r\n";
+                ret = ret + name + "\r\n";
             }
             // Removing '\n' and then '\r' strips the final "\r\n". For example, "A\r\nB\r\n"
             // becomes "A\r\nB".
-            return text3.TrimEnd(new char[]
+            return ret.TrimEnd(new char[]
             {
         '\n'
             }).TrimEnd(new char[]
@@ -540,34 +540,34 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// </summary>
         public int max_gysi_hangsa(string hakgi, OleDbConnection Conn_smmd)
         {
-            string text = "0";
+            string max_chasi = "0";
             string commandText = "Select ahchasi From hangsasubj order by ahchasi desc";
             if (hakgi != "0")
             {
                 OleDbCommand oleDbCommand = new OleDbCommand("Select baseno From basesmmd Where abase = '4'", Conn_smmd);
                 OleDbDataReader oleDbDataReader = oleDbCommand.ExecuteReader();
                 oleDbDataReader.Read();
-                string text2 = oleDbDataReader[0].ToString();
+                string st2_mdno = oleDbDataReader[0].ToString();
                 oleDbDataReader.Close();
                 if (hakgi == "1")
                 {
-                    commandText = "Select ahchasi From hangsasubj where mdno < " + text2 + " order by ahchasi desc";
+                    commandText = "Select ahchasi From hangsasubj where mdno < " + st2_mdno + " order by ahchasi desc";
                 }
                 else if (hakgi == "2")
                 {
-                    commandText = "Select ahchasi From hangsasubj where mdno >= " + text2 + " order by ahchasi desc";
+                    commandText = "Select ahchasi From hangsasubj where mdno >= " + st2_mdno + " order by ahchasi desc";
                 }
             }
-            OleDbCommand oleDbCommand2 = new OleDbCommand(commandText, Conn_smmd);
-            OleDbDataReader oleDbDataReader2 = oleDbCommand2.ExecuteReader();
-            while (oleDbDataReader2.Read())
+            OleDbCommand chasi_command = new OleDbCommand(commandText, Conn_smmd);
+            OleDbDataReader chasi_reader = chasi_command.ExecuteReader();
+            while (chasi_reader.Read())
             {
-                text = oleDbDataReader2[0].ToString();
+                max_chasi = chasi_reader[0].ToString();
                 // Rows are sorted descending, so only the first one is read.
                 break;
             }
-            oleDbDataReader2.Close();
-            return int.Parse(text) + 1;
+            chasi_reader.Close();
+            return int.Parse(max_chasi) + 1;
         }
 
         public int max_gysi_yeartable(string hakgi)
@@ -588,33 +588,33 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// </summary>
         public int max_gysi_yeartable(string hakgi, OleDbConnection Conny)
         {
-            string text = "0";
+            string max_chasi = "0";
             string commandText = "Select achasi From year_table Where ailsu in ('1', '5', '4') and asubj <> '' order by achasi desc";
             if (hakgi != "0")
             {
                 OleDbCommand oleDbCommand = new OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conny);
                 OleDbDataReader oleDbDataReader = oleDbCommand.ExecuteReader();
                 oleDbDataReader.Read();
-                string text2 = oleDbDataReader[0].ToString();
+                string st2_ano = oleDbDataReader[0].ToString();
                 oleDbDataReader.Close();
                 if (hakgi == "1")
                 {
-                    commandText = "Select achasi From year_table Where ano < " + text2 + " and ailsu in ('1', '5', '4') and asubj <> '' order by achasi desc";
+                    commandText = "Select achasi From year_table Where ano < " + st2_ano + " and ailsu in ('1', '5', '4') and asubj <> '' order by achasi desc";
                 }
                 else if (hakgi == "2")
                 {
-                    commandText = "Select achasi From year_table Where ano >= " + text2 + " and ailsu in ('1', '5', '4') and asubj <> '' order by achasi desc";
+                    commandText = "Select achasi From year_table Where ano >= " + st2_ano + " and ailsu in ('1', '5', '4') and asubj <> '' order by achasi desc";
                 }
             }
-            OleDbCommand oleDbCommand2 = new OleDbCommand(commandText, Conny);
-            OleDbDataReader oleDbDataReader2 = oleDbCommand2.ExecuteReader();
-            while (oleDbDataReader2.Read())
+            OleDbCommand chasi_command = new OleDbCommand(commandText, Conny);
+            OleDbDataReader chasi_reader = chasi_command.ExecuteReader();
+            while (chasi_reader.Read())
             {
-                text = oleDbDataReader2[0].ToString();
+                max_chasi = chasi_reader[0].ToString();
                 break;
             }
-            oleDbDataReader2.Close();
-            return int.Parse(text) + 1;
+            chasi_reader.Close();
+            return int.Parse(max_chasi) + 1;
         }
 
         /// <summary>
@@ -640,30 +640,30 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// </summary>
         private string dell_month(string gigan)
         {
-            string text = gigan;
+            string ret = gigan;
             try
             {
-                string[] array = gigan.Split(new char[]
+                string[] sides = gigan.Split(new char[]
                 {
             '~'
                 });
-                if (array.Length == 2)
+                if (sides.Length == 2)
                 {
-                    string[] array2 = array[0].Split(new char[]
+                    string[] from_parts = sides[0].Split(new char[]
                     {
                 '.'
                     });
-                    string[] array3 = array[1].Split(new char[]
+                    string[] to_parts = sides[1].Split(new char[]
                     {
                 '.'
                     });
-                    text = array2[1] + "~" + array3[1];
+                    ret = from_parts[1] + "~" + to_parts[1];
                 }
             }
             catch
             {
             }
-            return text;
+            return ret;
         }
 
         /// <summary>
@@ -673,9 +673,9 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// </summary>
         private string get_days_week_except_sunday(string week, string hakgi, string st2, OleDbConnection Conn_smmd)
         {
-            string text = "";
-            int num = 0;
-            string text2 = "";
+            string days = "";
+            int day_count = 0;
+            string first_yuil = "";
             string commandText = "Select amd, ay From sm_md Where mdno < " + st2 + " and atweek = ? order by mdno";
             if (hakgi == "2")
             {
@@ -686,43 +686,43 @@ namespace dravalio.schoolmaster.g_siilsu_get
             OleDbDataReader oleDbDataReader = oleDbCommand.ExecuteReader();
             while (oleDbDataReader.Read())
             {
-                text = text + oleDbDataReader[0].ToString().Split(new char[]
+                days = days + oleDbDataReader[0].ToString().Split(new char[]
                 {
             '.'
                 })[1] + ",";
-                num++;
-                if (text2 == "")
+                day_count++;
+                if (first_yuil == "")
                 {
-                    text2 = oleDbDataReader[1].ToString();
+                    first_yuil = oleDbDataReader[1].ToString();
                 }
             }
             oleDbDataReader.Close();
-            text = text.TrimEnd(new char[]
+            days = days.TrimEnd(new char[]
             {
         ','
             });
             // Short weeks are padded to six slots. When the first day read is "월" the blanks go at
             // the end, otherwise at the start. For example, 4 days starting "월" become
             // "3,4,5,6,,".
-            if (num != 6)
+            if (day_count != 6)
             {
-                int num2 = 6 - num;
-                if (text2 == "월")
+                int blanks = 6 - day_count;
+                if (first_yuil == "월")
                 {
-                    for (int i = 0; i < num2; i++)
+                    for (int i = 0; i < blanks; i++)
                     {
-                        text += ",";
+                        days += ",";
                     }
                 }
                 else
                 {
-                    for (int j = 0; j < num2; j++)
+                    for (int j = 0; j < blanks; j++)
                     {
-                        text = "," + text;
+                        days = "," + days;
                     }
                 }
             }
-            return text;
+            return days;
         }
 
         /// <summary>
@@ -766,10 +766,10 @@ namespace dravalio.schoolmaster.g_siilsu_get
             OleDbDataReader oleDbDataReader = oleDbCommand.ExecuteReader();
             while (oleDbDataReader.Read())
             {
-                string text = oleDbDataReader[0].ToString() + oleDbDataReader[2].ToString() + "-" + oleDbDataReader[1].ToString() + "반";
-                if (!list.Contains(text))
+                string key = oleDbDataReader[0].ToString() + oleDbDataReader[2].ToString() + "-" + oleDbDataReader[1].ToString() + "반";
+                if (!list.Contains(key))
                 {
-                    list.Add(text);
+                    list.Add(key);
                 }
             }
             oleDbDataReader.Close();
@@ -796,10 +796,10 @@ namespace dravalio.schoolmaster.g_siilsu_get
             OleDbDataReader oleDbDataReader = oleDbCommand.ExecuteReader();
             while (oleDbDataReader.Read())
             {
-                string text = oleDbDataReader[2].ToString() + "-" + oleDbDataReader[0].ToString() + "-" + oleDbDataReader[1].ToString();
-                if (!list.Contains(text))
+                string key = oleDbDataReader[2].ToString() + "-" + oleDbDataReader[0].ToString() + "-" + oleDbDataReader[1].ToString();
+                if (!list.Contains(key))
                 {
-                    list.Add(text);
+                    list.Add(key);
                 }
             }
             oleDbDataReader.Close();
@@ -827,16 +827,16 @@ namespace dravalio.schoolmaster.g_siilsu_get
             OleDbDataReader oleDbDataReader = oleDbCommand.ExecuteReader();
             while (oleDbDataReader.Read())
             {
-                string text = string.Concat(new string[]
+                string key = string.Concat(new string[]
                 {
             oleDbDataReader[0].ToString(),
             oleDbDataReader[2].ToString()[0].ToString(),
             "_",
             oleDbDataReader[1].ToString()
                 });
-                if (!list.Contains(text))
+                if (!list.Contains(key))
                 {
-                    list.Add(text);
+                    list.Add(key);
                 }
             }
             oleDbDataReader.Close();
@@ -881,7 +881,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
         /// </summary>
         public List<string> jundam_p_sisu(string dbpath, List<string> sub_hakban, out List<int> jsisu_1hak, out List<int> jsisu_2hak, out List<int> hsisu_1hak, out List<int> hsisu_2hak, string weekt, OleDbConnection Conny)
         {
-            List<string> list = new List<string>();
+            List<string> keys = new List<string>();
             jsisu_1hak = new List<int>();
             jsisu_2hak = new List<int>();
             hsisu_1hak = new List<int>();
@@ -898,23 +898,23 @@ namespace dravalio.schoolmaster.g_siilsu_get
                 while (oleDbDataReader.Read())
                 {
                     char c = oleDbDataReader[2].ToString()[0];
-                    string text = c.ToString() + "-" + oleDbDataReader[0].ToString() + oleDbDataReader[1].ToString();
-                    if (!list.Contains(text))
+                    string key = c.ToString() + "-" + oleDbDataReader[0].ToString() + oleDbDataReader[1].ToString();
+                    if (!keys.Contains(key))
                     {
-                        list.Add(text);
+                        keys.Add(key);
                     }
                 }
                 oleDbDataReader.Close();
                 oleDbConnection.Close();
-                list.Sort();
+                keys.Sort();
             }
             else
             {
                 // The caller's list is used and returned as the same object, so its order decides
                 // the index of each counter.
-                list = sub_hakban;
+                keys = sub_hakban;
             }
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < keys.Count; i++)
             {
                 jsisu_1hak.Add(0);
                 jsisu_2hak.Add(0);
@@ -923,36 +923,36 @@ namespace dravalio.schoolmaster.g_siilsu_get
             }
             // st2 from time_table is the first ano of semester two, and it splits the two passes
             // below.
-            OleDbCommand oleDbCommand2 = new OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conny);
-            OleDbDataReader oleDbDataReader2 = oleDbCommand2.ExecuteReader();
-            oleDbDataReader2.Read();
-            string text2 = oleDbDataReader2[0].ToString();
-            oleDbDataReader2.Close();
-            string text3 = "";
+            OleDbCommand st2_command = new OleDbCommand("Select st2 From time_table Where u1 = '2' ", Conny);
+            OleDbDataReader reader = st2_command.ExecuteReader();
+            reader.Read();
+            string st2_ano = reader[0].ToString();
+            reader.Close();
+            string last_ano = "";
             if (weekt != "")
             {
                 // Takes the ano of the last row that has this week and achasi '9'. That value
                 // becomes the upper bound for both semesters.
-                OleDbCommand oleDbCommand3 = new OleDbCommand("Select ano From year_table Where aweekt = ? and achasi = '9'", Conny);
-                oleDbCommand3.Parameters.AddWithValue("@aweekt", weekt ?? "");
-                oleDbDataReader2 = oleDbCommand3.ExecuteReader();
-                while (oleDbDataReader2.Read())
+                OleDbCommand week_command = new OleDbCommand("Select ano From year_table Where aweekt = ? and achasi = '9'", Conny);
+                week_command.Parameters.AddWithValue("@aweekt", weekt ?? "");
+                reader = week_command.ExecuteReader();
+                while (reader.Read())
                 {
-                    text3 = oleDbDataReader2[0].ToString();
+                    last_ano = reader[0].ToString();
                 }
-                oleDbDataReader2.Close();
+                reader.Close();
             }
-            string commandText = "Select asubj, sp3 From year_table Where ailsu in ( '1', '5', '4') and ano < " + text2;
+            string commandText = "Select asubj, sp3 From year_table Where ailsu in ( '1', '5', '4') and ano < " + st2_ano;
             if (weekt != "")
             {
-                commandText = "Select asubj, sp3 From year_table Where ano <= " + text3 + " and ailsu in ( '1', '5', '4') and ano < " + text2;
+                commandText = "Select asubj, sp3 From year_table Where ano <= " + last_ano + " and ailsu in ( '1', '5', '4') and ano < " + st2_ano;
             }
-            OleDbCommand oleDbCommand4 = new OleDbCommand(commandText, Conny);
-            oleDbDataReader2 = oleDbCommand4.ExecuteReader();
-            while (oleDbDataReader2.Read())
+            OleDbCommand hak1_command = new OleDbCommand(commandText, Conny);
+            reader = hak1_command.ExecuteReader();
+            while (reader.Read())
             {
-                string text4 = oleDbDataReader2[0].ToString();
-                if (text4 != "")
+                string cell = reader[0].ToString();
+                if (cell != "")
                 {
                     char[] separator = new char[]
                     {
@@ -960,89 +960,89 @@ namespace dravalio.schoolmaster.g_siilsu_get
                     };
                     // A cell can name several keys separated by 'レ'. Each match adds one hour, and
                     // unknown keys are ignored.
-                    string[] array = text4.Split(separator);
-                    for (int j = 0; j < array.Length; j++)
+                    string[] cell_keys = cell.Split(separator);
+                    for (int j = 0; j < cell_keys.Length; j++)
                     {
-                        string text5 = array[j];
-                        int num = list.IndexOf(text5);
-                        if (num >= 0)
+                        string cell_key = cell_keys[j];
+                        int idx = keys.IndexOf(cell_key);
+                        if (idx >= 0)
                         {
-                            jsisu_1hak[num]++;
+                            jsisu_1hak[idx]++;
                         }
                     }
                 }
-                text4 = oleDbDataReader2[1].ToString();
-                if (text4 != "")
+                cell = reader[1].ToString();
+                if (cell != "")
                 {
-                    char[] separator2 = new char[]
+                    char[] separator = new char[]
                     {
                 'レ'
                     };
-                    string[] array2 = text4.Split(separator2);
-                    for (int k = 0; k < array2.Length; k++)
+                    string[] cell_keys = cell.Split(separator);
+                    for (int k = 0; k < cell_keys.Length; k++)
                     {
-                        string text6 = array2[k];
-                        int num2 = list.IndexOf(text6);
-                        if (num2 >= 0)
+                        string cell_key = cell_keys[k];
+                        int idx = keys.IndexOf(cell_key);
+                        if (idx >= 0)
                         {
                             // sp3 entries add to the total count as well as to the h count, so
                             // jsisu always includes hsisu.
-                            jsisu_1hak[num2]++;
-                            hsisu_1hak[num2]++;
+                            jsisu_1hak[idx]++;
+                            hsisu_1hak[idx]++;
                         }
                     }
                 }
             }
-            oleDbDataReader2.Close();
-            commandText = "Select asubj, sp3 From year_table Where ailsu in ( '1', '5', '4') and ano >= " + text2;
+            reader.Close();
+            commandText = "Select asubj, sp3 From year_table Where ailsu in ( '1', '5', '4') and ano >= " + st2_ano;
             if (weekt != "")
             {
-                commandText = "Select asubj, sp3 From year_table Where ano <= " + text3 + " and ailsu in ( '1', '5', '4') and ano >= " + text2;
+                commandText = "Select asubj, sp3 From year_table Where ano <= " + last_ano + " and ailsu in ( '1', '5', '4') and ano >= " + st2_ano;
             }
-            OleDbCommand oleDbCommand5 = new OleDbCommand(commandText, Conny);
-            oleDbDataReader2 = oleDbCommand5.ExecuteReader();
-            while (oleDbDataReader2.Read())
+            OleDbCommand hak2_command = new OleDbCommand(commandText, Conny);
+            reader = hak2_command.ExecuteReader();
+            while (reader.Read())
             {
-                string text7 = oleDbDataReader2[0].ToString();
-                if (text7 != "")
+                string cell = reader[0].ToString();
+                if (cell != "")
                 {
-                    char[] separator3 = new char[]
+                    char[] separator = new char[]
                     {
                 'レ'
                     };
-                    string[] array3 = text7.Split(separator3);
-                    for (int l = 0; l < array3.Length; l++)
+                    string[] cell_keys = cell.Split(separator);
+                    for (int l = 0; l < cell_keys.Length; l++)
                     {
-                        string text8 = array3[l];
-                        int num3 = list.IndexOf(text8);
-                        if (num3 >= 0)
+                        string cell_key = cell_keys[l];
+                        int idx = keys.IndexOf(cell_key);
+                        if (idx >= 0)
                         {
-                            jsisu_2hak[num3]++;
+                            jsisu_2hak[idx]++;
                         }
                     }
                 }
-                text7 = oleDbDataReader2[1].ToString();
-                if (text7 != "")
+                cell = reader[1].ToString();
+                if (cell != "")
                 {
-                    char[] separator4 = new char[]
+                    char[] separator = new char[]
                     {
                 'レ'
                     };
-                    string[] array4 = text7.Split(separator4);
-                    for (int m = 0; m < array4.Length; m++)
+                    string[] cell_keys = cell.Split(separator);
+                    for (int m = 0; m < cell_keys.Length; m++)
                     {
-                        string text9 = array4[m];
-                        int num4 = list.IndexOf(text9);
-                        if (num4 >= 0)
+                        string cell_key = cell_keys[m];
+                        int idx = keys.IndexOf(cell_key);
+                        if (idx >= 0)
                         {
-                            jsisu_2hak[num4]++;
-                            hsisu_2hak[num4]++;
+                            jsisu_2hak[idx]++;
+                            hsisu_2hak[idx]++;
                         }
                     }
                 }
             }
-            oleDbDataReader2.Close();
-            return list;
+            reader.Close();
+            return keys;
         }
 
         /// <summary>
