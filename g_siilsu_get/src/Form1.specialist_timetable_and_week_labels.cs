@@ -414,40 +414,40 @@ namespace dravalio.schoolmaster.g_siilsu_get
             }
             dr1.Close();
 
-            int vsi00 = 0;
+            int class_week = 0;
 
             querz = "Select baseno From basesmmd Where abase = '4'";
             cmd1 = new OleDbCommand(querz, Conn_smmd);
             dr1 = cmd1.ExecuteReader();
             dr1.Read();
-            int divide1000 = int.Parse(dr1[0].ToString());
+            int st2_mdno = int.Parse(dr1[0].ToString());
             dr1.Close();
 
             for (int i = 0; i < vWeekt.Count; i++)
             {
                 // ExecuteScalar for COUNT here is cast straight to int, which relies on the
                 // provider returning an Int32.
-                if (((int)new OleDbCommand("Select count(mdno) from sm_md_haksa Where bcolor not in ('8', '9', '10', '11', '12', '13', '30') and atweek = '" + vWeekt[i].ToString() + "' and mdno < " + divide1000.ToString(), Conn_smmd
+                if (((int)new OleDbCommand("Select count(mdno) from sm_md_haksa Where bcolor not in " + no_class_color + " and atweek = '" + vWeekt[i].ToString() + "' and mdno < " + st2_mdno.ToString(), Conn_smmd
                     ).ExecuteScalar()) == 0)
                     vo1.Add("");
                 else
                 {
-                    vsi00 = vsi00 + 1;
-                    vo1.Add(vsi00.ToString());
+                    class_week = class_week + 1;
+                    vo1.Add(class_week.ToString());
                 }
             }
 
             // Term 2 numbering restarts at 1.
-            vsi00 = 0;
+            class_week = 0;
             for (int i = 0; i < vWeekt2.Count; i++)
             {
-                if (((int)new OleDbCommand("Select count(mdno) from sm_md_haksa Where bcolor not in ('8', '9', '10', '11', '12', '13', '30') and atweek = '" + vWeekt2[i].ToString() + "' and mdno >= " + divide1000.ToString(), Conn_smmd
+                if (((int)new OleDbCommand("Select count(mdno) from sm_md_haksa Where bcolor not in " + no_class_color + " and atweek = '" + vWeekt2[i].ToString() + "' and mdno >= " + st2_mdno.ToString(), Conn_smmd
                     ).ExecuteScalar()) == 0)
                     vo2.Add("");
                 else
                 {
-                    vsi00 = vsi00 + 1;
-                    vo2.Add(vsi00.ToString());
+                    class_week = class_week + 1;
+                    vo2.Add(class_week.ToString());
                 }
             }
 
@@ -486,18 +486,18 @@ namespace dravalio.schoolmaster.g_siilsu_get
             }
             dr1.Close();
 
-            int vsi00 = 0;
+            int class_week = 0;
 
             querz = "Select baseno From basesmmd Where abase = '4'";
             cmd1 = new OleDbCommand(querz, Conn_smmd);
             dr1 = cmd1.ExecuteReader();
             dr1.Read();
-            int divide1000 = int.Parse(dr1[0].ToString());
+            int st2_mdno = int.Parse(dr1[0].ToString());
             dr1.Close();
 
             for (int i = 0; i < vWeekt.Count; i++)
             {
-                if (((int)new OleDbCommand("Select count(mdno) from sm_md_haksa Where bcolor not in ('8', '9', '10', '11', '12', '13', '30') and atweek = '" + vWeekt[i].ToString() + "' and mdno < " + divide1000.ToString(), Conn_smmd
+                if (((int)new OleDbCommand("Select count(mdno) from sm_md_haksa Where bcolor not in " + no_class_color + " and atweek = '" + vWeekt[i].ToString() + "' and mdno < " + st2_mdno.ToString(), Conn_smmd
                     ).ExecuteScalar()) == 0)
                 {
                     vo1.Add("");
@@ -505,15 +505,15 @@ namespace dravalio.schoolmaster.g_siilsu_get
                 }
                 else
                 {
-                    vsi00 = vsi00 + 1;
-                    vo1.Add(vsi00.ToString());
+                    class_week = class_week + 1;
+                    vo1.Add(class_week.ToString());
                 }
             }
 
-            vsi00 = 0;
+            class_week = 0;
             for (int i = 0; i < vWeekt2.Count; i++)
             {
-                if (((int)new OleDbCommand("Select count(mdno) from sm_md_haksa Where bcolor not in ('8', '9', '10', '11', '12', '13', '30') and atweek = '" + vWeekt2[i].ToString() + "' and mdno >= " + divide1000.ToString(), Conn_smmd
+                if (((int)new OleDbCommand("Select count(mdno) from sm_md_haksa Where bcolor not in " + no_class_color + " and atweek = '" + vWeekt2[i].ToString() + "' and mdno >= " + st2_mdno.ToString(), Conn_smmd
                     ).ExecuteScalar()) == 0)
                 {
                     vo2.Add("");
@@ -521,8 +521,8 @@ namespace dravalio.schoolmaster.g_siilsu_get
                 }
                 else
                 {
-                    vsi00 = vsi00 + 1;
-                    vo2.Add(vsi00.ToString());
+                    class_week = class_week + 1;
+                    vo2.Add(class_week.ToString());
                 }
             }
 
