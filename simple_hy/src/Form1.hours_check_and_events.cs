@@ -40,24 +40,24 @@ namespace dravalio.schoolmaster.simple_hy
 						dHwpAction.Execute(hpset);
 					}
 				}
-				List<string> list = new List<string>();
-				string[] array = axHwpCtrl.GetFieldList().Split(new char[]
+				List<string> settings = new List<string>();
+				string[] field_list = axHwpCtrl.GetFieldList().Split(new char[]
 				{
 					'\u0002'
 				});
-				for (int j = 0; j < array.Length; j++)
+				for (int j = 0; j < field_list.Length; j++)
 				{
-					string text = array[j];
-					if (text.Length > 3 && text.Substring(0, 2) == "#$")
+					string field = field_list[j];
+					if (field.Length > 3 && field.Substring(0, 2) == "#$")
 					{
-						string[] array2 = text.Split(new char[]
+						string[] parts = field.Split(new char[]
 						{
 							'&'
 						});
-						for (int k = 0; k < array2.Length; k++)
+						for (int k = 0; k < parts.Length; k++)
 						{
-							string item = array2[k];
-							if (item.Length >= 3) list.Add(item);
+							string part = parts[k];
+							if (part.Length >= 3) settings.Add(part);
 						}
 					}
 				}
@@ -69,7 +69,7 @@ namespace dravalio.schoolmaster.simple_hy
 				}
 				// Counts the table's columns by stepping right from field 0_0 until the cell
 				// address wraps back to column 0. The count is capped at 500 steps.
-				int num2 = 1;
+				int col_count = 1;
 				axHwpCtrl.MoveToField("0_0");
 				for (int l = 0; l < 500; l++)
 				{
@@ -78,7 +78,7 @@ namespace dravalio.schoolmaster.simple_hy
 					{
 						break;
 					}
-					num2++;
+					col_count++;
 				}
 				if (insertfile_inbookmark != null && insertfile_inbookmark.Count > 0 && insertfile_inbookmark[0] != "-1")
 				{
@@ -88,79 +88,79 @@ namespace dravalio.schoolmaster.simple_hy
 					}
 					else
 					{
-						foreach (string current in insertfile_inbookmark)
+						foreach (string entry in insertfile_inbookmark)
 						{
-							string[] array3 = current.Split(new char[]
+							string[] entry_parts = entry.Split(new char[]
 							{
 								'レ'
 							});
-							if (array3.Length > 1)
+							if (entry_parts.Length > 1)
 							{
-								this.insert_file_to_bookmark(array3[0], array3[1], bookmarkfiledir, axHwpCtrl);
+								this.insert_file_to_bookmark(entry_parts[0], entry_parts[1], bookmarkfiledir, axHwpCtrl);
 							}
 						}
 					}
 				}
 				if (dellbookmark != null && dellbookmark.Count > 0)
 				{
-					foreach (string current2 in dellbookmark)
+					foreach (string bookmark in dellbookmark)
 					{
-						if (current2 != "")
+						if (bookmark != "")
 						{
-							this.delete_bookmark(current2, true, axHwpCtrl);
+							this.delete_bookmark(bookmark, true, axHwpCtrl);
 						}
 					}
 				}
 				this.send_event_progress(1);
-				List<int> list2 = new List<int>();
-				string text2 = "";
-				List<string> list3 = new List<string>();
-				List<string> list4 = new List<string>(dbarr[0].Split(new char[]
+				List<int> col_map = new List<int>();
+				string col_order = "";
+				List<string> template_cols = new List<string>();
+				List<string> header_cols = new List<string>(dbarr[0].Split(new char[]
 				{
 					'も'
 				}));
-				foreach (string current3 in list)
+				foreach (string setting in settings)
 				{
 					// A "#$4" setting lists the template's columns in order, separated by '^'.
 					// Without it, template columns map one-to-one onto the header columns.
-					if (current3.Substring(0, 3) == "#$4")
+					if (setting.Substring(0, 3) == "#$4")
 					{
-						text2 = current3.Substring(3);
+						col_order = setting.Substring(3);
 						break;
 					}
 				}
-				if (text2 == "")
+				if (col_order == "")
 				{
-					list3 = list4;
-					for (int m = 0; m < list4.Count; m++)
+					template_cols = header_cols;
+					for (int m = 0; m < header_cols.Count; m++)
 					{
-						list2.Add(m);
+						col_map.Add(m);
 					}
 				}
 				else
 				{
-					list3 = new List<string>(text2.Split(new char[]
+					template_cols = new List<string>(col_order.Split(new char[]
 					{
 						'^'
 					}));
-					for (int n = 0; n < list3.Count; n++)
+					for (int n = 0; n < template_cols.Count; n++)
 					{
-						string item2 = list3[n];
+						string col_name = template_cols[n];
 						// A template column missing from the header maps to -1, and its cells
 						// receive no value.
-						int item3 = list4.IndexOf(item2);
-						list2.Add(item3);
+						int header_idx = header_cols.IndexOf(col_name);
+						col_map.Add(header_idx);
 					}
 				}
 				this.send_event_progress(1);
-				int count2 = list2.Count;
+				int mapped_count = col_map.Count;
 				axHwpCtrl.MoveToField("0_0");
 				// Column 0 gets one field per data row. Row 1 reuses the template's second row and
 				// later rows are appended, so the field names run 0_0, 0_1, 0_2 and so on.
-				for (int num3 = 1; num3 < count; num3++)
+				for (int row = 1; row < count; row++)
 				{
-					string text3 = "0_" + num3;
-					if (num3 == 1)
+					string field_name = "0_" + row;
+					if (row == 1)
 					{
 						axHwpCtrl.Run("TableLowerCell");
 					}
@@ -168,108 +168,107 @@ namespace dravalio.schoolmaster.simple_hy
 					{
 						axHwpCtrl.Run("TableAppendRow");
 					}
-					axHwpCtrl.SetCurFieldName(text3);
+					axHwpCtrl.SetCurFieldName(field_name);
 				}
 				this.send_event_progress(1);
-				int num4 = ColorTranslator.ToWin32(Color.Gainsboro);
-				int num5 = ColorTranslator.ToWin32(Color.Azure);
+				int gray = ColorTranslator.ToWin32(Color.Gainsboro);
+				int azure = ColorTranslator.ToWin32(Color.Azure);
 				axHwpCtrl.MoveToField("0_0");
-				for (int num6 = 0; num6 < count; num6++)
+				for (int row = 0; row < count; row++)
 				{
-					string text4 = "0_" + num6;
-					string[] array4 = dbarr[num6 + 1].Split(new char[]
+					string field_name = "0_" + row;
+					string[] values = dbarr[row + 1].Split(new char[]
 					{
 						'も'
 					});
-					axHwpCtrl.MoveToField(text4);
+					axHwpCtrl.MoveToField(field_name);
 					// For the first two rows, an empty value clears the template text with
 					// DeleteLine instead of writing into the cell.
-					int num7 = list2[0];
-					if (num7 != -1)
+					int src_col = col_map[0];
+					if (src_col != -1)
 					{
-						if (num6 < 2 && array4[list2[0]] == "")
+						if (row < 2 && values[col_map[0]] == "")
 						{
-							axHwpCtrl.MoveToField(text4);
+							axHwpCtrl.MoveToField(field_name);
 							axHwpCtrl.Run("DeleteLine");
 						}
 						else
 						{
-							axHwpCtrl.PutFieldText(text4, array4[list2[0]]);
+							axHwpCtrl.PutFieldText(field_name, values[col_map[0]]);
 						}
 					}
 					// mmddhuha holds comma-separated day codes for each row. Columns 2 to 7 read
-					// codes 0 to 5, so column 4 uses array5[2], and every entry needs at least six
+					// codes 0 to 5, so column 4 uses day_codes[2], and every entry needs at least six
 					// items.
-					string[] array5 = mmddhuha[num6].Split(new char[]
+					string[] day_codes = mmddhuha[row].Split(new char[]
 					{
 						','
 					});
-					for (int num8 = 1; num8 < num2; num8++)
+					for (int col = 1; col < col_count; col++)
 					{
-						text4 = num8 + "_" + num6;
+						field_name = col + "_" + row;
 						axHwpCtrl.Run("TableRightCell");
-						axHwpCtrl.SetCurFieldName(text4);
-						if (num8 < count2)
+						axHwpCtrl.SetCurFieldName(field_name);
+						if (col < mapped_count)
 						{
-							num7 = list2[num8];
-							if (num7 != -1)
+							src_col = col_map[col];
+							if (src_col != -1)
 							{
-								if (num6 < 2 && array4[num7] == "")
+								if (row < 2 && values[src_col] == "")
 								{
-									axHwpCtrl.MoveToField(text4);
+									axHwpCtrl.MoveToField(field_name);
 									axHwpCtrl.Run("DeleteLine");
 								}
 								else
 								{
-									axHwpCtrl.PutFieldText(text4, array4[num7]);
+									axHwpCtrl.PutFieldText(field_name, values[src_col]);
 								}
 							}
-							else if (num6 < 2)
+							else if (row < 2)
 							{
-								axHwpCtrl.MoveToField(text4);
+								axHwpCtrl.MoveToField(field_name);
 								axHwpCtrl.Run("DeleteLine");
 							}
 						}
-						else if (num6 < 2)
+						else if (row < 2)
 						{
-							axHwpCtrl.MoveToField(text4);
+							axHwpCtrl.MoveToField(field_name);
 							axHwpCtrl.Run("DeleteLine");
 						}
-						if (num8 >= 2 && num8 <= 7)
+						if (col >= 2 && col <= 7)
 						{
-							int num9 = num8 - 2;
-							string text5 = array5[num9];
-							if (text5 == "7")
+							string day_code = day_codes[col - 2];
+							if (day_code == "7")
 							{
-								this.set_fieldsell_font(text4, "", 490740, true, false, false, axHwpCtrl);
-								this.set_field_backcolor(text4, num4, axHwpCtrl);
+								this.set_fieldsell_font(field_name, "", 490740, true, false, false, axHwpCtrl);
+								this.set_field_backcolor(field_name, gray, axHwpCtrl);
 							}
-							else if (text5 == "3" || text5 == "28" || text5 == "27" || text5 == "26")
+							else if (day_code == "3" || day_code == "28" || day_code == "27" || day_code == "26")
 							{
-								this.set_fieldsell_bold(text4, axHwpCtrl);
-								this.set_field_backcolor(text4, num4, axHwpCtrl);
+								this.set_fieldsell_bold(field_name, axHwpCtrl);
+								this.set_field_backcolor(field_name, gray, axHwpCtrl);
 							}
-							else if (text5 == "8" || text5 == "9" || text5 == "10" || text5 == "11" || text5 == "12" || text5 == "13" || text5 == "30")
+							else if (day_code == "8" || day_code == "9" || day_code == "10" || day_code == "11" || day_code == "12" || day_code == "13" || day_code == "30")
 							{
-								this.set_field_backcolor(text4, num4, axHwpCtrl);
+								this.set_field_backcolor(field_name, gray, axHwpCtrl);
 							}
-							else if (text5 == "0" || text5 == "50" || text5 == "31" || text5 == "23")
+							else if (day_code == "0" || day_code == "50" || day_code == "31" || day_code == "23")
 							{
-								this.set_fieldsell_font(text4, "", 599804, true, false, false, axHwpCtrl);
-								this.set_field_backcolor(text4, num4, axHwpCtrl);
+								this.set_fieldsell_font(field_name, "", 599804, true, false, false, axHwpCtrl);
+								this.set_field_backcolor(field_name, gray, axHwpCtrl);
 							}
-							else if (text5 == "4")
+							else if (day_code == "4")
 							{
-								this.set_fieldsell_font(text4, "궁서", 16524809, true, true, true, axHwpCtrl);
+								this.set_fieldsell_font(field_name, "궁서", 16524809, true, true, true, axHwpCtrl);
 							}
-							else if (text5 == "6")
+							else if (day_code == "6")
 							{
-								this.set_fieldsell_font(text4, "궁서", 16524809, true, true, true, axHwpCtrl);
-								this.set_field_backcolor(text4, num5, axHwpCtrl);
+								this.set_fieldsell_font(field_name, "궁서", 16524809, true, true, true, axHwpCtrl);
+								this.set_field_backcolor(field_name, azure, axHwpCtrl);
 							}
-							else if (text5 == "11")
+							else if (day_code == "11")
 							{
-								this.set_fieldsell_font(text4, "궁서", 636966, true, true, false, axHwpCtrl);
+								this.set_fieldsell_font(field_name, "궁서", 636966, true, true, false, axHwpCtrl);
 							}
 						}
 					}
@@ -282,7 +281,7 @@ namespace dravalio.schoolmaster.simple_hy
 				{
 					axHwpCtrl.MoveToField("0_0");
 					axHwpCtrl.Run("DeleteLine");
-					for (int num10 = 1; num10 < num2; num10++)
+					for (int col = 1; col < col_count; col++)
 					{
 						axHwpCtrl.Run("TableRightCell");
 						axHwpCtrl.Run("DeleteLine");
@@ -308,111 +307,111 @@ namespace dravalio.schoolmaster.simple_hy
 				axHwpCtrl.MoveToField("0_0");
 				// An empty hap_colume means the merge columns are read from the template's "#$6"
 				// setting. The value "-1" turns merging off.
-				string text6 = hap_colume;
-				if (text6 == "" && hap_colume != "-1")
+				string merge_setting = hap_colume;
+				if (merge_setting == "" && hap_colume != "-1")
 				{
-					string text7 = "";
-					foreach (string current4 in list)
+					string found = "";
+					foreach (string setting in settings)
 					{
-						if (current4.Substring(0, 3) == "#$6")
+						if (setting.Substring(0, 3) == "#$6")
 						{
-							text7 = current4.Substring(3);
+							found = setting.Substring(3);
 							break;
 						}
 					}
-					text6 = text7;
+					merge_setting = found;
 				}
-				List<string> list5 = new List<string>();
-				if (text6 != "" && hap_colume != "-1")
+				List<string> merge_cols = new List<string>();
+				if (merge_setting != "" && hap_colume != "-1")
 				{
-					string[] array6 = text6.Split(new char[]
+					string[] merge_names = merge_setting.Split(new char[]
 					{
 						'^'
 					});
-					for (int num11 = 0; num11 < array6.Length; num11++)
+					for (int name_idx = 0; name_idx < merge_names.Length; name_idx++)
 					{
-						string item4 = array6[num11];
-						// Merge columns are stored as positions in list3, which is the template
+						string merge_name = merge_names[name_idx];
+						// Merge columns are stored as positions in template_cols, which is the template
 						// column order.
-						int num12 = list3.IndexOf(item4);
-						if (num12 != -1)
+						int merge_idx = template_cols.IndexOf(merge_name);
+						if (merge_idx != -1)
 						{
-							list5.Add(num12.ToString());
+							merge_cols.Add(merge_idx.ToString());
 						}
 					}
-					List<string> list6 = new List<string>();
-					string text8 = "";
-					foreach (string current5 in list5)
+					List<string> runs = new List<string>();
+					string field_name = "";
+					foreach (string merge_col in merge_cols)
 					{
-						int num13 = 0;
-						string item5 = "";
-						string item6 = "";
+						int run_length = 0;
+						string run_text = "";
+						string run_start = "";
 						// Run-length scan over one column. Consecutive equal texts yield
 						// "startField レ text レ length" when the length is above 1. Rows A,A,B,B,B
 						// in column c give "c_0レAレ2" and "c_2レBレ3".
-						for (int num14 = 0; num14 < count; num14++)
+						for (int row = 0; row < count; row++)
 						{
-							text8 = current5 + "_" + num14;
-							string item7 = axHwpCtrl.GetFieldText(text8).ToString();
-							if (num14 == 0)
+							field_name = merge_col + "_" + row;
+							string cell_text = axHwpCtrl.GetFieldText(field_name).ToString();
+							if (row == 0)
 							{
-								item5 = item7;
-								num13 = 1;
-								item6 = text8;
+								run_text = cell_text;
+								run_length = 1;
+								run_start = field_name;
 							}
 							else
 							{
-								if (item5 == item7)
+								if (run_text == cell_text)
 								{
-									num13++;
+									run_length++;
 								}
 								else
 								{
-									if (num13 > 1)
+									if (run_length > 1)
 									{
-										list6.Add(string.Concat(new string[]
+										runs.Add(string.Concat(new string[]
 										{
-											item6,
+											run_start,
 											"レ",
-											item5,
+											run_text,
 											"レ",
-											num13.ToString()
+											run_length.ToString()
 										}));
 									}
-									item5 = item7;
-									num13 = 1;
-									item6 = text8;
+									run_text = cell_text;
+									run_length = 1;
+									run_start = field_name;
 								}
 							}
 						}
-						if (num13 > 1)
+						if (run_length > 1)
 						{
-							list6.Add(string.Concat(new string[]
+							runs.Add(string.Concat(new string[]
 							{
-								item6,
+								run_start,
 								"レ",
-								item5,
+								run_text,
 								"レ",
-								num13.ToString()
+								run_length.ToString()
 							}));
 						}
 					}
-					for (int num15 = 0; num15 < list6.Count; num15++)
+					for (int r = 0; r < runs.Count; r++)
 					{
-						string[] array7 = list6[num15].Split(new char[]
+						string[] run = runs[r].Split(new char[]
 						{
 							'レ'
 						});
-						axHwpCtrl.MoveToField(array7[0]);
+						axHwpCtrl.MoveToField(run[0]);
 						axHwpCtrl.Run("TableCellBlockExtendAbs");
-						int num16 = int.Parse(array7[2]) - 1;
-						for (int num17 = 0; num17 < num16; num17++)
+						int extra_rows = int.Parse(run[2]) - 1;
+						for (int step = 0; step < extra_rows; step++)
 						{
 							axHwpCtrl.Run("TableLowerCell");
 						}
 						// After the merge, the first field of the run is set to the shared value.
 						axHwpCtrl.Run("TableMergeCell");
-						axHwpCtrl.PutFieldText(array7[0], array7[1]);
+						axHwpCtrl.PutFieldText(run[0], run[1]);
 					}
 				}
 				this.send_event_progress(1);
@@ -420,60 +419,60 @@ namespace dravalio.schoolmaster.simple_hy
 				// setting when the argument is empty. The format is a column name, then an
 				// optional '^' and border width, with 4 as the default. Every row field of that
 				// column except the last existing one gets a thicker bottom border.
-				string text9 = thickline;
+				string thick_setting = thickline;
 				if (thickline == "" && thickline != "-1")
 				{
-					string text10 = "";
-					foreach (string current6 in list)
+					string found = "";
+					foreach (string setting in settings)
 					{
-						if (current6.Substring(0, 3) == "#$7")
+						if (setting.Substring(0, 3) == "#$7")
 						{
-							text10 = current6.Substring(3);
+							found = setting.Substring(3);
 							break;
 						}
 					}
-					text9 = text10;
+					thick_setting = found;
 				}
-				if (text9 != "" && thickline != "-1")
+				if (thick_setting != "" && thickline != "-1")
 				{
-					string[] array8 = text9.Split(new char[]
+					string[] thick_parts = thick_setting.Split(new char[]
 					{
 						'^'
 					});
-					string text11 = "";
-					int num18 = list3.IndexOf(array8[0]);
-					if (num18 != -1)
+					string thick_col = "";
+					int thick_idx = template_cols.IndexOf(thick_parts[0]);
+					if (thick_idx != -1)
 					{
-						text11 = num18.ToString();
+						thick_col = thick_idx.ToString();
 					}
-					if (text11 != "")
+					if (thick_col != "")
 					{
-						int num19 = 4;
-						if (array8.Length >= 2)
+						int border_width = 4;
+						if (thick_parts.Length >= 2)
 						{
-							num19 = int.Parse(array8[1]);
+							border_width = int.Parse(thick_parts[1]);
 						}
-						string text12 = "";
-						for (int num20 = count - 1; num20 >= 0; num20--)
+						string last_field = "";
+						for (int row = count - 1; row >= 0; row--)
 						{
-							string fieldName = text11 + "_" + num20;
+							string fieldName = thick_col + "_" + row;
 							if (axHwpCtrl.FieldExist(fieldName))
 							{
-								text12 = fieldName;
+								last_field = fieldName;
 								break;
 							}
 						}
-						for (int num21 = 0; num21 < count - 1; num21++)
+						for (int row = 0; row < count - 1; row++)
 						{
-							string text13 = text11 + "_" + num21;
-							if (axHwpCtrl.FieldExist(text13) && text13 != text12)
+							string field_name = thick_col + "_" + row;
+							if (axHwpCtrl.FieldExist(field_name) && field_name != last_field)
 							{
-								axHwpCtrl.MoveToField(text13);
+								axHwpCtrl.MoveToField(field_name);
 								axHwpCtrl.Run("TableCellBlockRow");
 								DHwpAction dHwpAction2 = (DHwpAction)axHwpCtrl.CreateAction("CellBorder");
 								DHwpParameterSet hpset2 = (DHwpParameterSet)dHwpAction2.CreateSet();
 								dHwpAction2.GetDefault(hpset2);
-								hpset2.SetItem("BorderWidthBottom", num19);
+								hpset2.SetItem("BorderWidthBottom", border_width);
 								dHwpAction2.Execute(hpset2);
 							}
 						}
@@ -483,33 +482,33 @@ namespace dravalio.schoolmaster.simple_hy
 				// A "#$8" setting has a five-character code: 811 is sum across, 812 sum down, 821
 				// average across and 822 average down. The rest of the setting lists target field
 				// names separated by '^', and each cell is cleared before its formula is inserted.
-				foreach (string current7 in list)
+				foreach (string setting in settings)
 				{
-					if (current7.Length > 5 && current7.Substring(0, 3) == "#$8")
+					if (setting.Length > 5 && setting.Substring(0, 3) == "#$8")
 					{
-						string text14 = current7.Substring(0, 5);
-						string[] array9 = current7.Substring(5).Split(new char[]
+						string formula_code = setting.Substring(0, 5);
+						string[] targets = setting.Substring(5).Split(new char[]
 						{
 							'^'
 						});
-						for (int num22 = 0; num22 < array9.Length; num22++)
+						for (int t = 0; t < targets.Length; t++)
 						{
-							string fieldName2 = array9[num22];
+							string fieldName2 = targets[t];
 							axHwpCtrl.MoveToField(fieldName2);
 							axHwpCtrl.Run("DeleteLine");
-							if (text14 == "#$811")
+							if (formula_code == "#$811")
 							{
 								axHwpCtrl.Run("TableFormulaSumHor");
 							}
-							else if (text14 == "#$812")
+							else if (formula_code == "#$812")
 							{
 								axHwpCtrl.Run("TableFormulaSumVer");
 							}
-							else if (text14 == "#$821")
+							else if (formula_code == "#$821")
 							{
 								axHwpCtrl.Run("TableFormulaAvgHor");
 							}
-							else if (text14 == "#$822")
+							else if (formula_code == "#$822")
 							{
 								axHwpCtrl.Run("TableFormulaAvgVer");
 							}
@@ -523,77 +522,77 @@ namespace dravalio.schoolmaster.simple_hy
 				{
 					DHwpAction dHwpAction3 = (DHwpAction)axHwpCtrl.CreateAction("AllReplace");
 					DHwpParameterSet hpset3 = (DHwpParameterSet)dHwpAction3.CreateSet();
-					for (int num23 = 0; num23 < st_old2.Count; num23++)
+					for (int i = 0; i < st_old2.Count; i++)
 					{
-						hpset3.SetItem("FindString", st_old2[num23]);
-						hpset3.SetItem("ReplaceString", st_new2[num23]);
+						hpset3.SetItem("FindString", st_old2[i]);
+						hpset3.SetItem("ReplaceString", st_new2[i]);
 						hpset3.SetItem("Direction", 2);
 						hpset3.SetItem("IgnoreMessage", 1);
 						dHwpAction3.Execute(hpset3);
 					}
 				}
-				int num24 = 0;
+				int rounds_done = 0;
 				// The column to stretch is adjcolnumidx, then the template's "#$5" setting, then
 				// the first column that is not merged.
 				if (adjust_height)
 				{
-					string text15 = adjcolnumidx;
-					if (text15 == "")
+					string stretch_col = adjcolnumidx;
+					if (stretch_col == "")
 					{
-						string text16 = "";
-						foreach (string current8 in list)
+						string found = "";
+						foreach (string setting in settings)
 						{
-							if (current8.Substring(0, 3) == "#$5")
+							if (setting.Substring(0, 3) == "#$5")
 							{
-								text16 = current8.Substring(3);
+								found = setting.Substring(3);
 								break;
 							}
 						}
-						text15 = text16;
-						if (text15 == "")
+						stretch_col = found;
+						if (stretch_col == "")
 						{
-							for (int num25 = 0; num25 < num2; num25++)
+							for (int col = 0; col < col_count; col++)
 							{
-								if (!list5.Contains(num25.ToString()))
+								if (!merge_cols.Contains(col.ToString()))
 								{
-									text15 = num25.ToString();
+									stretch_col = col.ToString();
 									break;
 								}
 							}
 						}
 					}
-					if (text15 != "")
+					if (stretch_col != "")
 					{
-						int num26 = axHwpCtrl.PageCount;
+						int start_pages = axHwpCtrl.PageCount;
 						bool resizeDone = false;
 						// When the document fits within maxpage (0 means no limit), each row cell
 						// of the column is grown once per round, for up to downnum rounds. As soon
 						// as the page count changes, cells are shrunk back in reverse order until
 						// the original page count returns, and growing stops.
-						if (num26 <= maxpage || maxpage == 0)
+						if (start_pages <= maxpage || maxpage == 0)
 						{
-							List<string> list7 = new List<string>();
-							for (int num27 = 0; num27 < downnum; num27++)
+							List<string> grown_fields = new List<string>();
+							for (int round = 0; round < downnum; round++)
 							{
-								for (int num28 = 0; num28 < count; num28++)
+								for (int row = 0; row < count; row++)
 								{
-									string text17 = text15 + "_" + num28;
-									list7.Add(text17);
-									axHwpCtrl.MoveToField(text17);
+									string field_name = stretch_col + "_" + row;
+									grown_fields.Add(field_name);
+									axHwpCtrl.MoveToField(field_name);
 									axHwpCtrl.Run("TableCellBlockExtendAbs");
 									axHwpCtrl.Run("TableResizeDown");
-									if (axHwpCtrl.PageCount != num26)
+									if (axHwpCtrl.PageCount != start_pages)
 									{
-										int num29 = 0;
-										for (int num30 = list7.Count - 1; num30 >= 0; num30--)
+										int restored = 0;
+										for (int back = grown_fields.Count - 1; back >= 0; back--)
 										{
-											axHwpCtrl.MoveToField(list7[num30]);
+											axHwpCtrl.MoveToField(grown_fields[back]);
 											axHwpCtrl.Run("TableCellBlockExtendAbs");
 											axHwpCtrl.Run("TableResizeUp");
-											if (axHwpCtrl.PageCount == num26)
+											if (axHwpCtrl.PageCount == start_pages)
 											{
-												num29++;
-												if (num29 >= 0)
+												restored++;
+												if (restored >= 0)
 												{
 													resizeDone = true;
 													break;
@@ -622,7 +621,7 @@ namespace dravalio.schoolmaster.simple_hy
 									{
 									}
 								}
-								num24++;
+								rounds_done++;
 								this.send_event_progress(1);
 							}
 						}
@@ -630,12 +629,12 @@ namespace dravalio.schoolmaster.simple_hy
 						{
 							// When the document is longer than maxpage, rows are shrunk instead
 							// until the page count equals maxpage.
-							for (int num31 = 0; num31 < downnum; num31++)
+							for (int round = 0; round < downnum; round++)
 							{
-								for (int num32 = 0; num32 < count; num32++)
+								for (int row = 0; row < count; row++)
 								{
-									string text17 = text15 + "_" + num32;
-									axHwpCtrl.MoveToField(text17);
+									string field_name = stretch_col + "_" + row;
+									axHwpCtrl.MoveToField(field_name);
 									axHwpCtrl.Run("TableCellBlockExtendAbs");
 									axHwpCtrl.Run("TableResizeUp");
 									if (axHwpCtrl.PageCount == maxpage)
@@ -660,7 +659,7 @@ namespace dravalio.schoolmaster.simple_hy
 									{
 									}
 								}
-								num24++;
+								rounds_done++;
 								this.send_event_progress(1);
 							}
 						}
@@ -679,9 +678,9 @@ namespace dravalio.schoolmaster.simple_hy
 				}
 				// Removes the names from rows beyond the first in column 0, so only 0_0 keeps its
 				// name in the saved document.
-				for (int num33 = 1; num33 < count; num33++)
+				for (int row = 1; row < count; row++)
 				{
-					axHwpCtrl.RenameField("0_" + num33, "");
+					axHwpCtrl.RenameField("0_" + row, "");
 				}
 				if (jgiho != "")
 				{
@@ -693,17 +692,17 @@ namespace dravalio.schoolmaster.simple_hy
 				{
 					// savefilename may be "pathレformat", which passes the format to SaveAs. After
 					// saving, the document is cleared.
-					string[] array10 = savefilename.Split(new char[]
+					string[] save_parts = savefilename.Split(new char[]
 					{
 						'レ'
 					});
-					if (array10.Length == 1)
+					if (save_parts.Length == 1)
 					{
 						axHwpCtrl.SaveAs(savefilename);
 					}
 					else
 					{
-						axHwpCtrl.SaveAs(array10[0], array10[1], "setcurdir:false");
+						axHwpCtrl.SaveAs(save_parts[0], save_parts[1], "setcurdir:false");
 					}
 					axHwpCtrl.Clear(1);
 				}
@@ -721,15 +720,15 @@ namespace dravalio.schoolmaster.simple_hy
 		{
 			try
 			{
-				string[] array = mm.Split(new char[]
+				string[] items = mm.Split(new char[]
 				{
 					','
 				});
-				if (array.Length == 1)
+				if (items.Length == 1)
 				{
 					return mm;
 				}
-				return array[hdx];
+				return items[hdx];
 			}
 			catch
 			{
@@ -781,37 +780,35 @@ namespace dravalio.schoolmaster.simple_hy
 				}
 				else
 				{
-					List<string> list = new List<string>();
-					string[] array = a.Replace("\r\n", "レ").Split(new char[]
+					List<string> keyed = new List<string>();
+					string[] a_lines = a.Replace("\r\n", "レ").Split(new char[]
 					{
 						'レ'
 					});
-					string[] array2 = b.Replace("\r\n", "レ").Split(new char[]
+					string[] b_lines = b.Replace("\r\n", "レ").Split(new char[]
 					{
 						'レ'
 					});
-					string[] array3 = array;
-					for (int i = 0; i < array3.Length; i++)
+					for (int i = 0; i < a_lines.Length; i++)
 					{
-						string nn = array3[i];
-						list.Add(this.fix_yuil_number(nn));
+						string nn = a_lines[i];
+						keyed.Add(this.fix_yuil_number(nn));
 					}
-					string[] array4 = array2;
-					for (int j = 0; j < array4.Length; j++)
+					for (int j = 0; j < b_lines.Length; j++)
 					{
-						string nn2 = array4[j];
-						list.Add(this.fix_yuil_number(nn2));
+						string nn2 = b_lines[j];
+						keyed.Add(this.fix_yuil_number(nn2));
 					}
-					list.Sort();
-					string text = "";
-					foreach (string current in list)
+					keyed.Sort();
+					string joined = "";
+					foreach (string line in keyed)
 					{
-						text = text + current.Split(new char[]
+						joined = joined + line.Split(new char[]
 						{
 							'レ'
 						})[1] + "\r";
 					}
-					result = text.TrimEnd(new char[]
+					result = joined.TrimEnd(new char[]
 					{
 						'\r'
 					});
@@ -826,45 +823,45 @@ namespace dravalio.schoolmaster.simple_hy
 		/// </summary>
 		private string fix_yuil_number(string nn)
 		{
-			string text = "일";
-			string[] array = nn.Split(new char[]
+			string day = "일";
+			string[] parts = nn.Split(new char[]
 			{
 				'('
 			});
-			if (array.Length >= 2 && array[1] != "")
+			if (parts.Length >= 2 && parts[1] != "")
 			{
-				text = array[1][0].ToString();
+				day = parts[1][0].ToString();
 			}
-			string text2 = "0";
-			if (text == "일")
+			string key = "0";
+			if (day == "일")
 			{
-				text2 = "0";
+				key = "0";
 			}
-			else if (text == "월")
+			else if (day == "월")
 			{
-				text2 = "1";
+				key = "1";
 			}
-			else if (text == "화")
+			else if (day == "화")
 			{
-				text2 = "2";
+				key = "2";
 			}
-			else if (text == "수")
+			else if (day == "수")
 			{
-				text2 = "3";
+				key = "3";
 			}
-			else if (text == "목")
+			else if (day == "목")
 			{
-				text2 = "4";
+				key = "4";
 			}
-			else if (text == "금")
+			else if (day == "금")
 			{
-				text2 = "5";
+				key = "5";
 			}
-			else if (text == "토")
+			else if (day == "토")
 			{
-				text2 = "6";
+				key = "6";
 			}
-			return text2 + "レ" + nn;
+			return key + "レ" + nn;
 		}
 
 		/// <summary>
@@ -915,15 +912,15 @@ namespace dravalio.schoolmaster.simple_hy
 		/// </summary>
 		public void p_sisucheck_all_hak(string syear, string joung, bool showbanh, bool show_hangsasubj, bool showyear, bool view_banhak, bool except_banghakweek, bool start_2hak1, string savefilename)
 		{
-			string text = this.make_hap_dir();
-			if (!(text == ""))
+			string hap_dir = this.make_hap_dir();
+			if (!(hap_dir == ""))
 			{
 				if (joung == "")
 				{
 					joung = "3";
 				}
-				this.p_sisucheck(syear, 1, joung, showbanh, show_hangsasubj, showyear, view_banhak, except_banghakweek, start_2hak1, text + "\\1");
-				this.p_sisucheck(syear, 2, joung, showbanh, show_hangsasubj, showyear, view_banhak, except_banghakweek, start_2hak1, text + "\\2");
+				this.p_sisucheck(syear, 1, joung, showbanh, show_hangsasubj, showyear, view_banhak, except_banghakweek, start_2hak1, hap_dir + "\\1");
+				this.p_sisucheck(syear, 2, joung, showbanh, show_hangsasubj, showyear, view_banhak, except_banghakweek, start_2hak1, hap_dir + "\\2");
 				if (syear == "0")
 				{
 					this.Text = (this.savefilenameonly_more = "연간수업일수및시수책정표[" + joung + "]");
@@ -932,7 +929,7 @@ namespace dravalio.schoolmaster.simple_hy
 				{
 					this.Text = (this.savefilenameonly_more = "연간수업일수및시수책정표-" + syear + "학년");
 				}
-				this.hapchigi_hfile(text, savefilename, "", true, false, true);
+				this.hapchigi_hfile(hap_dir, savefilename, "", true, false, true);
 			}
 		}
 
@@ -944,31 +941,31 @@ namespace dravalio.schoolmaster.simple_hy
 		{
 			Cursor.Current = Cursors.WaitCursor;
 			Graphics graphics = null;
-			string text;
-			string text2;
-			string text3;
-			this.get_yid_dbfile_name_by_pjj(syear, "", true, graphics, out text, out text2, out text3);
-			if (text == "")
+			string yid;
+			string dbfile;
+			string title;
+			this.get_yid_dbfile_name_by_pjj(syear, "", true, graphics, out yid, out dbfile, out title);
+			if (yid == "")
 			{
-				text = "$ggg";
+				yid = "$ggg";
 			}
-			if (text2 == "")
+			if (dbfile == "")
 			{
-				text2 = "hangsa1";
+				dbfile = "hangsa1";
 				if (syear == "0")
 				{
-					text2 = "hangsa1a";
+					dbfile = "hangsa1a";
 				}
 			}
-			if (text3 == "")
+			if (title == "")
 			{
 				if (syear == "0")
 				{
-					text3 = (this.savefilenameonly = "행사현황 - 전학년");
+					title = (this.savefilenameonly = "행사현황 - 전학년");
 				}
 				else
 				{
-					text3 = (this.savefilenameonly = string.Concat(new string[]
+					title = (this.savefilenameonly = string.Concat(new string[]
 					{
 						"행사현황 - ",
 						syear,
@@ -979,26 +976,26 @@ namespace dravalio.schoolmaster.simple_hy
 				{
 					this.progressBar1.Value = 0;
 					this.panel_progress.Visible = true;
-					text3 = string.Concat(new string[]
+					title = string.Concat(new string[]
 					{
 						"《 ",
-						text3,
+						title,
 						" 》양식을 작성하고 있습니다."
 					});
 					graphics = this.panel_progress.CreateGraphics();
-					graphics.DrawString(text3, this.Font, Brushes.Black, 5f, 8f);
+					graphics.DrawString(title, this.Font, Brushes.Black, 5f, 8f);
 				}
 				else
 				{
 					this.panel_progress.Visible = false;
-					text3 = "";
+					title = "";
 				}
 			}
 			// The template is copied from hdb2 when it is missing in hdb.
-			string text4 = "hdb/" + text2;
-			if (!File.Exists(text4))
+			string template_path = "hdb/" + dbfile;
+			if (!File.Exists(template_path))
 			{
-				File.Copy("hdb2/" + text2, text4, true);
+				File.Copy("hdb2/" + dbfile, template_path, true);
 			}
 			if (IniControl.getIni(".\\printhml.ini", "printform", "monh1") == "1")
 			{
@@ -1006,13 +1003,13 @@ namespace dravalio.schoolmaster.simple_hy
 			}
 			dravalio.schoolmaster.g_siilsu_get.Form1 form = new dravalio.schoolmaster.g_siilsu_get.Form1(1);
 			List<string>[] hangsa1_info = form.get_hangsa1_info(syear);
-			List<string> list = new List<string>();
+			List<string> dbarr = new List<string>();
 			if (syear == "0")
 			{
-				list.Add("행사명も날짜も요일も학기1も학기2も1も2も3も4も5も6も시간も과목も비고");
+				dbarr.Add("행사명も날짜も요일も학기1も학기2も1も2も3も4も5も6も시간も과목も비고");
 				for (int i = 0; i < hangsa1_info[0].Count; i++)
 				{
-					string text5 = string.Concat(new string[]
+					string head = string.Concat(new string[]
 					{
 						hangsa1_info[0][i],
 						"も",
@@ -1023,13 +1020,13 @@ namespace dravalio.schoolmaster.simple_hy
 					});
 					// Semester code "2" puts the mark in the second semester column, and any other
 					// code puts it in the first.
-					string text6 = "○もも";
+					string term_marks = "○もも";
 					if (hangsa1_info[3][i] == "2")
 					{
-						text6 = "も○も";
+						term_marks = "も○も";
 					}
 					string yearoo = this.get_yearoo(hangsa1_info[4][i]);
-					string text7 = string.Concat(new string[]
+					string tail = string.Concat(new string[]
 					{
 						hangsa1_info[5][i],
 						"も",
@@ -1037,21 +1034,21 @@ namespace dravalio.schoolmaster.simple_hy
 						"も",
 						hangsa1_info[7][i]
 					});
-					list.Add(string.Concat(new string[]
+					dbarr.Add(string.Concat(new string[]
 					{
-						text5,
-						text6,
+						head,
+						term_marks,
 						yearoo,
-						text7
+						tail
 					}));
 				}
 			}
 			else
 			{
-				list.Add("행사명も날짜も요일も학기1も학기2も시간も과목も비고");
+				dbarr.Add("행사명も날짜も요일も학기1も학기2も시간も과목も비고");
 				for (int j = 0; j < hangsa1_info[0].Count; j++)
 				{
-					string text5 = string.Concat(new string[]
+					string head = string.Concat(new string[]
 					{
 						hangsa1_info[0][j],
 						"も",
@@ -1060,12 +1057,12 @@ namespace dravalio.schoolmaster.simple_hy
 						hangsa1_info[2][j],
 						"も"
 					});
-					string text6 = "○もも";
+					string term_marks = "○もも";
 					if (hangsa1_info[3][j] == "2")
 					{
-						text6 = "も○も";
+						term_marks = "も○も";
 					}
-					string text7 = string.Concat(new string[]
+					string tail = string.Concat(new string[]
 					{
 						hangsa1_info[5][j],
 						"も",
@@ -1073,27 +1070,27 @@ namespace dravalio.schoolmaster.simple_hy
 						"も",
 						hangsa1_info[7][j]
 					});
-					list.Add(text5 + text6 + text7);
+					dbarr.Add(head + term_marks + tail);
 				}
 			}
-			string text8 = form.get_banh_nae2(syear);
-			string text9 = "";
+			string banh_nae = form.get_banh_nae2(syear);
+			string sum_nae = "";
 			foreach (string nae in hangsa1_info[8])
 			{
 				if (nae != "")
 				{
-					text9 = text9 + nae + "\r";
+					sum_nae = sum_nae + nae + "\r";
 				}
 			}
-			if (text8 != "")
+			if (banh_nae != "")
 			{
 				// Events whose dates differ by class are appended under their own heading after a
 				// blank line.
-				text9 = text9 + "\r《 반별로 날짜가 다른 행사 》\r" + text8.Replace("\r\n", "\r");
+				sum_nae = sum_nae + "\r《 반별로 날짜가 다른 행사 》\r" + banh_nae.Replace("\r\n", "\r");
 			}
 			else
 			{
-				text9 = text9.TrimEnd(new char[]
+				sum_nae = sum_nae.TrimEnd(new char[]
 				{
 					'\n'
 				}).TrimEnd(new char[]
@@ -1101,45 +1098,45 @@ namespace dravalio.schoolmaster.simple_hy
 					'\r'
 				});
 			}
-			List<string> list2 = new List<string>();
-			List<string> list3 = new List<string>();
-			list2.Add("▣합계");
-			list3.Add(text9);
+			List<string> st_old = new List<string>();
+			List<string> st_new = new List<string>();
+			st_old.Add("▣합계");
+			st_new.Add(sum_nae);
 			if (syear != "0")
 			{
-				list2.Add("○학년");
-				list3.Add(syear + "학년");
+				st_old.Add("○학년");
+				st_new.Add(syear + "학년");
 			}
 			else
 			{
-				list2.Add("○학년");
-				list3.Add("");
+				st_old.Add("○학년");
+				st_new.Add("");
 			}
-			List<string> list4 = new List<string>();
-			List<string> list5 = new List<string>();
+			List<string> st_old2 = new List<string>();
+			List<string> st_new2 = new List<string>();
 			// The default of 7 is the number of height-adjust rounds, and it is also counted in
 			// the progress maximum.
-			int num = 7;
+			int downnum = 7;
 			if (this.edit_adjmaxnum != -1)
 			{
-				num = this.edit_adjmaxnum;
+				downnum = this.edit_adjmaxnum;
 			}
 			bool adjust_height = true;
 			if (this.edit_filename != "")
 			{
 				adjust_height = this.edit_adjheight;
 			}
-			int count = list.Count - 1;
-			this.progressBar1.Maximum = 10 + count + num;
-			int num2 = this.progressBar1.Maximum - this.progressBar1.Value;
-			// Integer division: num2 never exceeds the maximum, so the result is 1 only when Value
+			int count = dbarr.Count - 1;
+			this.progressBar1.Maximum = 10 + count + downnum;
+			int remain = this.progressBar1.Maximum - this.progressBar1.Value;
+			// Integer division: remain never exceeds the maximum, so the result is 1 only when Value
 			// is 0, and 0 otherwise. A maximum of 20 with Value 0 gives 1.
-			this.proplusvalue = num2 / this.progressBar1.Maximum;
+			this.proplusvalue = remain / this.progressBar1.Maximum;
 			if (this.edit_filename != "")
 			{
 				this.FormSendEvent_max(this.progressBar1.Maximum);
 			}
-			this.make_line_set_field_load_db3m(list, text2, "", list2, list3, adjust_height, num, "행사명", "", "1", "", null, null, this.edit_past_clipboard, this.edit_dell_clipboard, "", false, text, "", list4, list5, 0, this.axHwpCtrl1, text3, graphics, null);
+			this.make_line_set_field_load_db3m(dbarr, dbfile, "", st_old, st_new, adjust_height, downnum, "행사명", "", "1", "", null, null, this.edit_past_clipboard, this.edit_dell_clipboard, "", false, yid, "", st_old2, st_new2, 0, this.axHwpCtrl1, title, graphics, null);
 			form.Dispose();
 			if (graphics != null)
 			{
