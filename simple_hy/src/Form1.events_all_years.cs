@@ -19,7 +19,7 @@ namespace dravalio.schoolmaster.simple_hy
         {
             Cursor.Current = Cursors.WaitCursor;
 
-            string yearss, dbfile, pcodess;
+            string yid, dbfile, title;
             System.Drawing.Graphics g = null;
 
             if (edit_filename == "")
@@ -27,9 +27,9 @@ namespace dravalio.schoolmaster.simple_hy
                 g = panel_progress.CreateGraphics(); // 일반 출력용
             }
 
-            get_yid_dbfile_name_by_pjj("", hakgi.ToString(), true, g, out yearss, out dbfile, out pcodess);
+            get_yid_dbfile_name_by_pjj("", hakgi.ToString(), true, g, out yid, out dbfile, out title);
 
-            if (yearss == "" || dbfile == "")
+            if (yid == "" || dbfile == "")
             {
                 return;
             }
@@ -248,7 +248,7 @@ namespace dravalio.schoolmaster.simple_hy
                 "", null, null,
                 edit_past_clipboard, edit_dell_clipboard, "",
                 false,
-                yearss, "", null, null, 0, axHwpCtrl1, banh_nae_body, pcodess, g,
+                yid, "", null, null, 0, axHwpCtrl1, banh_nae_body, title, g,
                 hanggyo_count);
 
             // The graphics object exists only when no edit file is set, so it may be null here.

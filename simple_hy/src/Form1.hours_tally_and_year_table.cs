@@ -982,14 +982,14 @@ namespace dravalio.schoolmaster.simple_hy
 
 
 
-            string pjj = "";
+            string yid = "";
             string dbfile = "";
           
             string oldfileonly = "";
-            get_yid_dbfile_name_by_pjj(syear, hakgi, false, null, out pjj, out dbfile, out oldfileonly);
-            if (pjj == "")
+            get_yid_dbfile_name_by_pjj(syear, hakgi, false, null, out yid, out dbfile, out oldfileonly);
+            if (yid == "")
             {
-                pjj = "$ggg";
+                yid = "$ggg";
             }
             
             if (dbfile == "")
@@ -1178,7 +1178,7 @@ namespace dravalio.schoolmaster.simple_hy
 
 
             int fecol = 1;
-            this.make_line_set_field_load_db3m_ytime(dbarrs, dbfile, "", add_dbstr4, add_dbstr8, bunduang_yn, bunwolsu, "", "", "2", "", null, null, this.edit_past_clipboard, this.edit_dell_clipboard, "", false, pjj, "", bunduang, bunduang_node, fecol, this.axHwpCtrl1, oldfileonly, g, one_week_node2[1], syear, hakgi, maxperiod, open_file_rigj, ispyhy, issms);
+            this.make_line_set_field_load_db3m_ytime(dbarrs, dbfile, "", add_dbstr4, add_dbstr8, bunduang_yn, bunwolsu, "", "", "2", "", null, null, this.edit_past_clipboard, this.edit_dell_clipboard, "", false, yid, "", bunduang, bunduang_node, fecol, this.axHwpCtrl1, oldfileonly, g, one_week_node2[1], syear, hakgi, maxperiod, open_file_rigj, ispyhy, issms);
 
             //푸터
 

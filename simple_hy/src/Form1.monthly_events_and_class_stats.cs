@@ -25,9 +25,9 @@ namespace dravalio.schoolmaster.simple_hy {
             Graphics gg = null;
             if (edit_filename == "")
                 gg = panel_progress.CreateGraphics();
-            string hmfile, dbfile,yoid;
-            get_yid_dbfile_name_by_pjj(syear, hakgi.ToString(), true, gg, out dbfile, out hmfile, out yoid);
-            if (hmfile == "" || dbfile == "")
+            string hmfile, yid,title;
+            get_yid_dbfile_name_by_pjj(syear, hakgi.ToString(), true, gg, out yid, out hmfile, out title);
+            if (hmfile == "" || yid == "")
                 return;
 
             List<string> dbarr = new List<string>();
@@ -140,7 +140,7 @@ namespace dravalio.schoolmaster.simple_hy {
                 FormSendEvent_max(this.progressBar1.Maximum);
 
             this.title_oneline = true;
-            this.makedb_hangsa4(dbarr, hmfile,"", fstrarr, fstrarr_new, adjheight4, maxpage, "월^날짜^행사명", "월", "4", "", null, null, this.edit_past_clipboard, this.edit_dell_clipboard, "", false, dbfile, "", gstrarr, gstrarr_new, 0, this.axHwpCtrl1,s6,yoid,gg);
+            this.makedb_hangsa4(dbarr, hmfile,"", fstrarr, fstrarr_new, adjheight4, maxpage, "월^날짜^행사명", "월", "4", "", null, null, this.edit_past_clipboard, this.edit_dell_clipboard, "", false, yid, "", gstrarr, gstrarr_new, 0, this.axHwpCtrl1,s6,title,gg);
             if (gg != null)
                 gg.Dispose();
 
@@ -775,12 +775,12 @@ namespace dravalio.schoolmaster.simple_hy {
 
         public void p_banp_tonggae(string savefilename) {
             Cursor.Current = Cursors.WaitCursor;
-            string naE = inicls.IniControl.getIni(".\\usd.ini", "login", "ayear");
+            string ayear = inicls.IniControl.getIni(".\\usd.ini", "login", "ayear");
             Graphics g = null;
             if (edit_filename == "")
                 g = panel_progress.CreateGraphics();
-            get_yid_dbfile_name_by_pjj(naE,"", true,g ,out string hmfile6,out string dbfile6, out string orid6);
-            if (hmfile6 == "" || dbfile6 == "")
+            get_yid_dbfile_name_by_pjj(ayear,"", true,g ,out string yid,out string dbfile, out string title);
+            if (yid == "" || dbfile == "")
                 return;
             if (edit_filename != "")
                 FormSendEvent_max(this.progressBar1.Maximum);
@@ -869,9 +869,9 @@ namespace dravalio.schoolmaster.simple_hy {
                 strarr.Add(jinba2[i] + "も" + n[i] + "も" + p[i] + "も" + sum1[i] + "も" + a1[i] + "も" + a2[i] + "も" + a3[i] + "も" + a4[i] + "も" + a5[i] + "も" + a6[i]);
             }
 
-            string newfile = "hdb/" + dbfile6;
+            string newfile = "hdb/" + dbfile;
             if (!File.Exists(newfile))
-                File.Copy("hdb2/" + dbfile6, newfile, true);
+                File.Copy("hdb2/" + dbfile, newfile, true);
 
             int mex = this.progressBar1.Maximum - this.progressBar1.Value;
             // A tenth of the remaining progress range is added per step, using integer division.
@@ -901,7 +901,7 @@ namespace dravalio.schoolmaster.simple_hy {
             int sum4 = sum2 + sum3;
             fstrarr_new.Add("총:" + sum4.ToString() + "명");
 
-            this.make_line_set_field_load_db3m(strarr, dbfile6, "", fstrarr, fstrarr_new, false, 1,"","","1", "", null, null, false, false, "", false, hmfile6,"",null,null, 1, this.axHwpCtrl1,orid6,g, null);
+            this.make_line_set_field_load_db3m(strarr, dbfile, "", fstrarr, fstrarr_new, false, 1,"","","1", "", null, null, false, false, "", false, yid,"",null,null, 1, this.axHwpCtrl1,title,g, null);
             if (g != null)
                 g.Dispose();
 

@@ -1062,12 +1062,12 @@ namespace dravalio.schoolmaster.simple_hy
 
             g_siilsu_get.Form1 siilsu_Mak1 = new g_siilsu_get.Form1(1);
 
-            string inifilename;
+            string yid;
             string hdbname;
             string defaultsavename;
-            get_yid_dbfile_name_by_pjj(syear, hakgi, false, null, out inifilename, out hdbname, out defaultsavename);
+            get_yid_dbfile_name_by_pjj(syear, hakgi, false, null, out yid, out hdbname, out defaultsavename);
 
-            if (inifilename == "") { inifilename = "$#gj_sj2^" + hakgi; }
+            if (yid == "") { yid = "$#gj_sj2^" + hakgi; }
             if (hdbname == "") { hdbname = "sj2"; }
             if (defaultsavename == "")
             {
@@ -1223,7 +1223,7 @@ namespace dravalio.schoolmaster.simple_hy
                 }
             }
 
-            make_line_set_field_load_db3m(send_data, hdbname, "", headerfield, headervalue, _ifsa, _axv, "월", "월^4", "2", "", null, null, edit_past_clipboard, edit_dell_clipboard, "", false, inifilename, "", page_ac_ji_arr, page_ac_yu_arr, arstat, axHwpCtrl1, defaultsavename, per, null, true);
+            make_line_set_field_load_db3m(send_data, hdbname, "", headerfield, headervalue, _ifsa, _axv, "월", "월^4", "2", "", null, null, edit_past_clipboard, edit_dell_clipboard, "", false, yid, "", page_ac_ji_arr, page_ac_yu_arr, arstat, axHwpCtrl1, defaultsavename, per, null, true);
 
         jump7:
 
