@@ -121,8 +121,8 @@ namespace dravalio.schoolmaster.simple_hy
                     // entries as st_old.
                     for (int i = 0; i < st_old.Count; i++)
                     {
-                        a2.SetItem("FindString", (object)st_old[i]);
-                        a2.SetItem("ReplaceString", (object)st_new[i]);
+                        a2.SetItem("FindString", st_old[i]);
+                        a2.SetItem("ReplaceString", st_new[i]);
 
                         // The same parameter set is reused for every pair, so each pass sets all
                         // four items again before it runs.
@@ -627,8 +627,8 @@ namespace dravalio.schoolmaster.simple_hy
 
                     for (int i = 0; i < st_old2.Count; i++)
                     {
-                        a2.SetItem("FindString", (object)st_old2[i]);
-                        a2.SetItem("ReplaceString", (object)st_new2[i]);
+                        a2.SetItem("FindString", st_old2[i]);
+                        a2.SetItem("ReplaceString", st_new2[i]);
 
                         a2.SetItem("Direction", (object)2);
                         a2.SetItem("IgnoreMessage", (object)1);

@@ -863,7 +863,7 @@ namespace dravalio.schoolmaster.simple_hy
         /// </summary>
         public bool p_sj_selectban(string syear, string hakgi, string savefilename)
         {
-            if((((Form)new dravalio.schoolmaster.hmake_hamsu.pop_insertok_sj()).ShowDialog() != DialogResult.OK)){
+            if(((new dravalio.schoolmaster.hmake_hamsu.pop_insertok_sj()).ShowDialog() != DialogResult.OK)){
                 return false;
 
             }

@@ -905,7 +905,7 @@ namespace dravalio.schoolmaster.simple_hy
                     }
                     else
                     {
-                        axHwpCtrl.SaveAs(savefileinfo[0],(object)savefileinfo[1],(object)"setcurdir:false");
+                        axHwpCtrl.SaveAs(savefileinfo[0],savefileinfo[1],"setcurdir:false");
                     }
                     axHwpCtrl.Clear(1);
                 }
