@@ -801,8 +801,8 @@ namespace dravalio.schoolmaster.simple_hy {
             List<string>[] slists = new List<string>[] { a1, a2, a3, a4, a5 };
 
             List<string> a6 = new List<string>();
-            int sum2 = 0;
-            int sum3 = 0;
+            int boys_sum = 0;
+            int girls_sum = 0;
             OleDbConnection myConnection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=gipil.mdb");
             myConnection.Open();
 
@@ -812,56 +812,56 @@ namespace dravalio.schoolmaster.simple_hy {
             OleDbCommand myCommand = new OleDbCommand("Select bpre From ban order by bpre", myConnection);
             OleDbDataReader myExecuteReader = myCommand.ExecuteReader();
             while (myExecuteReader.Read()) {
-                string mtext = fix_num_two(myExecuteReader[0].ToString()) + "レ" + myExecuteReader[0].ToString();
-                if (!oldbanlist.Contains(mtext))
-                    oldbanlist.Add(mtext);
+                string key = fix_num_two(myExecuteReader[0].ToString()) + "レ" + myExecuteReader[0].ToString();
+                if (!oldbanlist.Contains(key))
+                    oldbanlist.Add(key);
             }
             myExecuteReader.Close();
             oldbanlist.Sort();
-            foreach (string mi in oldbanlist) {
-                string s = mi.Split('レ')[1];
+            foreach (string entry in oldbanlist) {
+                string s = entry.Split('レ')[1];
                 if (!jinba2.Contains(s))
                     jinba2.Add(s);
             }
 
             for (int i = 0; i < jinba2.Count; i++) {
-                string plt = jinba2[i];
-                int stXq1 = 0;
-                int stXq2 = 0;
-                int stXq3 = 0;
+                string ban = jinba2[i];
+                int boys = 0;
+                int cnt = 0;
+                int both = 0;
                 myCommand = new OleDbCommand("Select count(bpri) From ban Where bpre = ? and bsex = '남'", myConnection);
-                myCommand.Parameters.AddWithValue("?", plt);
+                myCommand.Parameters.AddWithValue("?", ban);
                 // Jet returns COUNT as an int, which the cast relies on.
-                stXq1 = (int)myCommand.ExecuteScalar();
-                sum2 += stXq1;
+                boys = (int)myCommand.ExecuteScalar();
+                boys_sum += boys;
                 myCommand = new OleDbCommand("Select count(bpri) From ban Where bpre = ? and bsex = '여'", myConnection);
-                myCommand.Parameters.AddWithValue("?", plt);
-                stXq2 = (int)myCommand.ExecuteScalar();
-                stXq3 = stXq1 + stXq2;
-                sum3 += stXq2;
-                n.Add(stXq1.ToString());
-                p.Add(stXq2.ToString());
-                sum1.Add(stXq3.ToString());
+                myCommand.Parameters.AddWithValue("?", ban);
+                cnt = (int)myCommand.ExecuteScalar();
+                both = boys + cnt;
+                girls_sum += cnt;
+                n.Add(boys.ToString());
+                p.Add(cnt.ToString());
+                sum1.Add(both.ToString());
 
-                int stqwn = 0;
+                int category_sum = 0;
                 for (int c = 0; c < scols.Length; c++) {
                     // The five categories are counted with substring matches on bbigo, so one
                     // student whose note names two categories is counted in both.
                     myCommand = new OleDbCommand("Select count(bpri) From ban Where bpre = ? and bbigo like ?", myConnection);
-                    myCommand.Parameters.AddWithValue("?", plt);
+                    myCommand.Parameters.AddWithValue("?", ban);
                     myCommand.Parameters.AddWithValue("?", "%" + scols[c] + "%");
-                    stXq2 = (int)myCommand.ExecuteScalar();
-                    stqwn += stXq2;
-                    slists[c].Add(stXq2.ToString());
+                    cnt = (int)myCommand.ExecuteScalar();
+                    category_sum += cnt;
+                    slists[c].Add(cnt.ToString());
                 }
 
                 // "기타" is the number of students with any note minus the category counts. It can
                 // go negative when categories overlap.
                 myCommand = new OleDbCommand("Select count(bpri) From ban Where bpre = ? and bbigo <> ''", myConnection);
-                myCommand.Parameters.AddWithValue("?", plt);
-                stXq2 = (int)myCommand.ExecuteScalar();
-                int gita12 = stXq2 - stqwn;
-                a6.Add(gita12.ToString());
+                myCommand.Parameters.AddWithValue("?", ban);
+                cnt = (int)myCommand.ExecuteScalar();
+                int other = cnt - category_sum;
+                a6.Add(other.ToString());
             }
             myConnection.Close();
 
@@ -873,9 +873,9 @@ namespace dravalio.schoolmaster.simple_hy {
             if (!File.Exists(newfile))
                 File.Copy("hdb2/" + dbfile, newfile, true);
 
-            int mex = this.progressBar1.Maximum - this.progressBar1.Value;
+            int remain = this.progressBar1.Maximum - this.progressBar1.Value;
             // A tenth of the remaining progress range is added per step, using integer division.
-            this.proplusvalue = mex / 10;
+            this.proplusvalue = remain / 10;
 
             // The next-year line uses grade + 1 and school year + 1. For example, grade 3 in 2024
             // gives "2025학년도 4학년".
@@ -896,10 +896,10 @@ namespace dravalio.schoolmaster.simple_hy {
             fstrarr.Add("여:○명");
             fstrarr.Add("총:○명");
 
-            fstrarr_new.Add("남:" + sum2.ToString() + "명");
-            fstrarr_new.Add("여:" + sum3.ToString() + "명");
-            int sum4 = sum2 + sum3;
-            fstrarr_new.Add("총:" + sum4.ToString() + "명");
+            fstrarr_new.Add("남:" + boys_sum.ToString() + "명");
+            fstrarr_new.Add("여:" + girls_sum.ToString() + "명");
+            int total = boys_sum + girls_sum;
+            fstrarr_new.Add("총:" + total.ToString() + "명");
 
             this.make_line_set_field_load_db3m(strarr, dbfile, "", fstrarr, fstrarr_new, false, 1,"","","1", "", null, null, false, false, "", false, yid,"",null,null, 1, this.axHwpCtrl1,title,g, null);
             if (g != null)
