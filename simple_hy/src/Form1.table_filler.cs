@@ -640,16 +640,16 @@ namespace dravalio.schoolmaster.simple_hy
                 // is used only when hap_colume is empty, and "-1" turns merging off entirely.
                 if (hap_colume == "" && hap_colume != "-1")
                 {
-                    string s3_1 = "";
+                    string found = "";
                     foreach (string cf in arr_fieldlist)
                     {
                         if (cf.Substring(0, 3) == "#$6")
                         {
-                            s3_1 = cf.Substring(3);
+                            found = cf.Substring(3);
                             break;
                         }
                     }
-                    hap_colume2 = s3_1;
+                    hap_colume2 = found;
                 }
                 arr_sum_fld_cols = new List<string>();
                 if (hap_colume2 != "" && hap_colume != "-1")
@@ -667,61 +667,61 @@ namespace dravalio.schoolmaster.simple_hy
                     // as "start fieldレvalueレlength". For example, the values A, A, A, B in column
                     // 2 give "2_0レAレ3", while single values are never stored.
                     List<string> less_col_arr = new List<string>();
-                    string n10 = "";
-                    foreach (string n9 in arr_sum_fld_cols)
+                    string field_name = "";
+                    foreach (string merge_col in arr_sum_fld_cols)
                     {
-                        int n20 = 0;
-                        string f101 = "";
-                        string f102 = "";
-                        for (int n17 = 0; n17 < dbarr_count_1; n17++)
+                        int run_length = 0;
+                        string run_text = "";
+                        string run_start = "";
+                        for (int row = 0; row < dbarr_count_1; row++)
                         {
-                            n10 = n9 + "_" + n17.ToString();
-                            string f18dd = axHwpCtrl.GetFieldText(n10).ToString();
-                            if (n17 == 0)
+                            field_name = merge_col + "_" + row.ToString();
+                            string cell_text = axHwpCtrl.GetFieldText(field_name).ToString();
+                            if (row == 0)
                             {
-                                f101 = f18dd;
-                                n20 = 1;
-                                f102 = n10;
+                                run_text = cell_text;
+                                run_length = 1;
+                                run_start = field_name;
                             }
                             else
                             {
-                                if (f101 == f18dd)
+                                if (run_text == cell_text)
                                 {
-                                    n20++;
+                                    run_length++;
                                 }
                                 else
                                 {
-                                    if (n20 > 1)
+                                    if (run_length > 1)
                                     {
-                                        less_col_arr.Add(f102 + "レ" + f101 + "レ" + n20.ToString());
+                                        less_col_arr.Add(run_start + "レ" + run_text + "レ" + run_length.ToString());
                                     }
-                                    f101 = f18dd;
-                                    n20 = 1;
-                                    f102 = n10;
+                                    run_text = cell_text;
+                                    run_length = 1;
+                                    run_start = field_name;
                                 }
                             }
                         }
-                        if (n20 > 1)
+                        if (run_length > 1)
                         {
-                            less_col_arr.Add(f102 + "レ" + f101 + "レ" + n20.ToString());
+                            less_col_arr.Add(run_start + "レ" + run_text + "レ" + run_length.ToString());
                         }
                     }
 
                     for (int i = 0; i < less_col_arr.Count; i++)
                     {
-                        string[] temp3f = less_col_arr[i].Split('レ');
-                        axHwpCtrl.MoveToField(temp3f[0]);
+                        string[] run = less_col_arr[i].Split('レ');
+                        axHwpCtrl.MoveToField(run[0]);
                         axHwpCtrl.Run("TableCellBlockExtendAbs");
                         // A run of n cells needs n-1 moves down from its start cell before
                         // TableMergeCell. The merged cell keeps the start field name, so the value
                         // is written back through that name.
-                        int aa20 = int.Parse(temp3f[2]) - 1;
-                        for (int j = 0; j < aa20; j++)
+                        int extra_rows = int.Parse(run[2]) - 1;
+                        for (int j = 0; j < extra_rows; j++)
                         {
                             axHwpCtrl.Run("TableLowerCell");
                         }
                         axHwpCtrl.Run("TableMergeCell");
-                        axHwpCtrl.PutFieldText(temp3f[0], temp3f[1]);
+                        axHwpCtrl.PutFieldText(run[0], run[1]);
                     }
 
 
@@ -739,26 +739,26 @@ namespace dravalio.schoolmaster.simple_hy
                 // and the width defaults to 4 when it is missing.
                 if (thickline == "" && thickline != "-1")
                 {
-                    string s3_1 = "";
+                    string found = "";
                     foreach (string cf in arr_fieldlist)
                     {
                         if (cf.Substring(0, 3) == "#$7")
                         {
-                            s3_1 = cf.Substring(3);
+                            found = cf.Substring(3);
                             break;
                         }
                     }
-                    thickline2 = s3_1;
+                    thickline2 = found;
                 }
                 if (thickline2 != "" && thickline != "-1")
                 {
                     string[] temp2_sum = thickline2.Split('^');
-                    string n21 = "";
+                    string thick_col = "";
                     int s_dbnum = arr.IndexOf(temp2_sum[0]);
                     if (s_dbnum != -1)
-                        n21 = s_dbnum.ToString();
+                        thick_col = s_dbnum.ToString();
 
-                    if (n21 != "")
+                    if (thick_col != "")
                     {
                         int thick_line_len = 4;
                         if (temp2_sum.Length >= 2)
@@ -766,7 +766,7 @@ namespace dravalio.schoolmaster.simple_hy
                             thick_line_len = int.Parse(temp2_sum[1]);
                         }
 
-                        string tn = "";
+                        string last_field = "";
                         // When is_hapsell is false, the last cell that still exists in the line
                         // column gets no thick bottom border. Cells merged away by the earlier
                         // step no longer exist and are skipped, so a line comes only after a
@@ -775,10 +775,10 @@ namespace dravalio.schoolmaster.simple_hy
                         {
                             for (int i = (dbarr_count_1 - 1); i >= 0; i--)
                             {
-                                string n10 = n21 + "_" + i.ToString();
-                                if (axHwpCtrl.FieldExist(n10) == true)
+                                string field_name = thick_col + "_" + i.ToString();
+                                if (axHwpCtrl.FieldExist(field_name) == true)
                                 {
-                                    tn = n10;
+                                    last_field = field_name;
                                     break;
                                 }
                             }
@@ -788,18 +788,18 @@ namespace dravalio.schoolmaster.simple_hy
                         // thick border from this loop.
                         for (int i = 0; i < dbarr_count_1 - 1; i++)
                         {
-                            string n10 = n21 + "_" + i.ToString();
-                            if (axHwpCtrl.FieldExist(n10) == true)
+                            string field_name = thick_col + "_" + i.ToString();
+                            if (axHwpCtrl.FieldExist(field_name) == true)
                             {
-                                if (n10 != tn)
+                                if (field_name != last_field)
                                 {
-                                    axHwpCtrl.MoveToField(n10);
+                                    axHwpCtrl.MoveToField(field_name);
                                     axHwpCtrl.Run("TableCellBlockRow");
-                                    DHwpAction n12 = (DHwpAction)axHwpCtrl.CreateAction("CellBorder");
-                                    DHwpParameterSet n13 = (DHwpParameterSet)n12.CreateSet();
-                                    n12.GetDefault(n13);
-                                    n13.SetItem("BorderWidthBottom", thick_line_len);
-                                    n12.Execute(n13);
+                                    DHwpAction border_act = (DHwpAction)axHwpCtrl.CreateAction("CellBorder");
+                                    DHwpParameterSet border_set = (DHwpParameterSet)border_act.CreateSet();
+                                    border_act.GetDefault(border_set);
+                                    border_set.SetItem("BorderWidthBottom", thick_line_len);
+                                    border_act.Execute(border_set);
                                 }
                             }
                         }
@@ -817,26 +817,26 @@ namespace dravalio.schoolmaster.simple_hy
                     {
                         if (cf.Substring(0, 3) == "#$8")
                         {
-                            string cf9 = cf.Substring(0, 5);
+                            string formula_code = cf.Substring(0, 5);
 
                             string[] temp2_sum = cf.Substring(5).Split(new char[1] { '^' });
                             for (int i = 0; i < temp2_sum.Length; i++)
                             {
                                 axHwpCtrl.MoveToField(temp2_sum[i]);
                                 axHwpCtrl.Run("DeleteLine");
-                                if (cf9 == "#$811")
+                                if (formula_code == "#$811")
                                 {
                                     axHwpCtrl.Run("TableFormulaSumHor");
                                 }
-                                else if (cf9 == "#$812")
+                                else if (formula_code == "#$812")
                                 {
                                     axHwpCtrl.Run("TableFormulaSumVer");
                                 }
-                                else if (cf9 == "#$821")
+                                else if (formula_code == "#$821")
                                 {
                                     axHwpCtrl.Run("TableFormulaAvgHor");
                                 }
-                                else if (cf9 == "#$822")
+                                else if (formula_code == "#$822")
                                 {
                                     axHwpCtrl.Run("TableFormulaAvgVer");
                                 }
@@ -872,66 +872,66 @@ namespace dravalio.schoolmaster.simple_hy
                     // template field, and otherwise from the first column that is not a merge
                     // column. Merged cells span several rows, so resizing them would move whole
                     // groups.
-                    string s16 = adjcolnumidx;
-                    if (s16 == "")
+                    string stretch_col = adjcolnumidx;
+                    if (stretch_col == "")
                     {
-                        string s6 = "";
+                        string found = "";
                         foreach (string cf in arr_fieldlist)
                         {
                             if (cf.Substring(0, 3) == "#$5")
                             {
-                                s6 = cf.Substring(3);
+                                found = cf.Substring(3);
                                 break;
                             }
                         }
-                        s16 = s6;
-                        if (s16 == "")
+                        stretch_col = found;
+                        if (stretch_col == "")
                         {
                             for (int i = 0; i < ool_col_count; i++)
                             {
                                 if (!(arr_sum_fld_cols.Contains(i.ToString())))
                                 {
-                                    s16 = i.ToString();
+                                    stretch_col = i.ToString();
                                     break;
                                 }
                             }
                         }
                     }
 
-                    if (s16 != "")
+                    if (stretch_col != "")
                     {
-                        int s13 = axHwpCtrl.PageCount;
+                        int start_pages = axHwpCtrl.PageCount;
                         // If the document is within maxpage pages, or maxpage is 0, the rows are
                         // made taller step by step up to downnum passes. When a page is added,
                         // earlier resizes are undone in reverse order until the page count
                         // returns, and then the fitting stops.
-                        if (s13 <= maxpage || maxpage == 0)
+                        if (start_pages <= maxpage || maxpage == 0)
                         {
-                            List<string> s17 = new List<string>();
+                            List<string> grown_fields = new List<string>();
                             for (int i = 0; i < downnum; i++)
                             {
                                 for (int j = 0; j < dbarr_count_1; j++)
                                 {
-                                    string s10 = s16 + "_" + j.ToString();
-                                    s17.Add(s10);
-                                    axHwpCtrl.MoveToField(s10);
+                                    string field_name = stretch_col + "_" + j.ToString();
+                                    grown_fields.Add(field_name);
+                                    axHwpCtrl.MoveToField(field_name);
                                     axHwpCtrl.Run("TableCellBlockExtendAbs");
                                     axHwpCtrl.Run("TableResizeDown");
-                                    if (axHwpCtrl.PageCount != s13)
+                                    if (axHwpCtrl.PageCount != start_pages)
                                     {
-                                        int aa = 0;
-                                        for (int k = (s17.Count - 1); k >= 0; k--)
+                                        int restored = 0;
+                                        for (int k = (grown_fields.Count - 1); k >= 0; k--)
                                         {
-                                            axHwpCtrl.MoveToField(s17[k]);
+                                            axHwpCtrl.MoveToField(grown_fields[k]);
                                             axHwpCtrl.Run("TableCellBlockExtendAbs");
                                             axHwpCtrl.Run("TableResizeUp");
-                                            if (axHwpCtrl.PageCount == s13)
+                                            if (axHwpCtrl.PageCount == start_pages)
                                             {
-                                                aa++;
-                                                // aa was already raised to at least 1, so this
+                                                restored++;
+                                                // restored was already raised to at least 1, so this
                                                 // always jumps out on the first resize that restores
                                                 // the page count.
-                                                if (aa >= 0)
+                                                if (restored >= 0)
                                                 {
                                                     goto out1;
                                                 }
@@ -967,8 +967,8 @@ namespace dravalio.schoolmaster.simple_hy
                             {
                                 for (int j = 0; j < dbarr_count_1; j++)
                                 {
-                                    string s10 = s16 + "_" + j.ToString();
-                                    axHwpCtrl.MoveToField(s10);
+                                    string field_name = stretch_col + "_" + j.ToString();
+                                    axHwpCtrl.MoveToField(field_name);
                                     axHwpCtrl.Run("TableCellBlockExtendAbs");
                                     axHwpCtrl.Run("TableResizeUp");
                                     if (axHwpCtrl.PageCount == maxpage)
@@ -1008,10 +1008,10 @@ namespace dravalio.schoolmaster.simple_hy
 
     // Resize passes that were skipped after an early exit are still counted into the progress, so
     // the total still reaches its end.
-    int s41 = downnum - adjheight_new_downcount;
-    if (s41 > 0)
+    int rounds_left = downnum - adjheight_new_downcount;
+    if (rounds_left > 0)
     {
-        add_adjh_num_progress(s41, 1);
+        add_adjh_num_progress(rounds_left, 1);
     }
     axHwpCtrl.MovePos();
 
@@ -1056,14 +1056,14 @@ namespace dravalio.schoolmaster.simple_hy
     {
         // A save name "pathレformat" passes the format to SaveAs. Without the separator the control
         // chooses the format. The document is cleared after saving.
-        string[] temp_f = savefilename.Split('レ');
-        if (temp_f.Length == 1)
+        string[] save_parts = savefilename.Split('レ');
+        if (save_parts.Length == 1)
         {
             axHwpCtrl.SaveAs(savefilename);
         }
         else
         {
-            axHwpCtrl.SaveAs(temp_f[0], temp_f[1], "setcurdir:false");
+            axHwpCtrl.SaveAs(save_parts[0], save_parts[1], "setcurdir:false");
         }
         axHwpCtrl.Clear(1);
 
