@@ -103,12 +103,12 @@ namespace dravalio.schoolmaster.simple_hy {
             fstrarr_new.Add(IniControl.getIni(".\\usd.ini", "login", "aban") + "반");
 
             fstrarr.Add("○학기");
-            string stset14 = hakgi.ToString() + "학기";
+            string hakgi_label = hakgi.ToString() + "학기";
             // Term 0 clears the term placeholder instead of printing "0학기".
             if (hakgi == 0) {
-                stset14 = "";
+                hakgi_label = "";
             }
-            fstrarr_new.Add(stset14);
+            fstrarr_new.Add(hakgi_label);
 
             fstrarr.Add("▣통계");
             fstrarr_new.Add(s6);
@@ -309,18 +309,18 @@ namespace dravalio.schoolmaster.simple_hy {
                         this.insert_file_to_bookmark(bookmarkfiledir, axHwpCtrl);  //잠시 null값일때는 원래대로
                     } else {
                         foreach (string s in insertfile_inbookmark) {
-                            string[] strbk22 = s.Split('レ');
-                            if (strbk22.Length > 1) {
-                                this.insert_file_to_bookmark(strbk22[0], strbk22[1], bookmarkfiledir, axHwpCtrl);
+                            string[] entry_parts = s.Split('レ');
+                            if (entry_parts.Length > 1) {
+                                this.insert_file_to_bookmark(entry_parts[0], entry_parts[1], bookmarkfiledir, axHwpCtrl);
                             }
                         }
                     }
                 }
 
                 if (dellbookmark != null && dellbookmark.Count > 0) {
-                    foreach (string dstrrow in dellbookmark) {
-                        if (dstrrow != "") {
-                            this.delete_bookmark(dstrrow, true, axHwpCtrl);
+                    foreach (string bookmark in dellbookmark) {
+                        if (bookmark != "") {
+                            this.delete_bookmark(bookmark, true, axHwpCtrl);
                         }
                     }
                 }
@@ -359,7 +359,7 @@ namespace dravalio.schoolmaster.simple_hy {
 
                 this.send_event_progress(1);
 
-                int nn_idx2 = newth.Count;
+                int mapped_count = newth.Count;
                 axHwpCtrl.MoveToField("0_0");
                 // The data rows are created one at a time. The first move steps into the row below
                 // the header and later passes append a new row. Each new first cell is named
@@ -380,7 +380,7 @@ namespace dravalio.schoolmaster.simple_hy {
                 // Row r of the table takes dbarr[r + 1], because dbarr[0] holds the header names.
                 for (int rowidx = 0; rowidx < p_num; rowidx++) {
                     string curf2 = "0_" + rowidx.ToString();
-                    string[] dstrarr2 = dbarr[rowidx + 1].Split('も');
+                    string[] values = dbarr[rowidx + 1].Split('も');
 
                     axHwpCtrl.MoveToField(curf2);
 
@@ -389,11 +389,11 @@ namespace dravalio.schoolmaster.simple_hy {
                         // In the first two rows an empty value deletes the cell's line instead of
                         // writing text. This keeps the template rows from keeping placeholder text
                         // when there is little data.
-                        if (rowidx < 2 && dstrarr2[newth[0]] == "") {
+                        if (rowidx < 2 && values[newth[0]] == "") {
                             axHwpCtrl.MoveToField(curf2);
                             axHwpCtrl.Run("DeleteLine");
                         } else {
-                            axHwpCtrl.PutFieldText(curf2, dstrarr2[ix]);
+                            axHwpCtrl.PutFieldText(curf2, values[ix]);
                         }
                     }
                     // Cells to the right of the first are renamed "col_row" while the cursor walks
@@ -406,14 +406,14 @@ namespace dravalio.schoolmaster.simple_hy {
 
                         // A template column with no matching data column gets no text. In the
                         // first two rows it is cleared so that no sample text is left.
-                        if (ncol < nn_idx2) {
+                        if (ncol < mapped_count) {
                             ix = newth[ncol];
                             if (ix != -1) {
-                                if (rowidx < 2 && dstrarr2[ix] == "") {
+                                if (rowidx < 2 && values[ix] == "") {
                                     axHwpCtrl.MoveToField(curf2);
                                     axHwpCtrl.Run("DeleteLine");
                                 } else
-                                    axHwpCtrl.PutFieldText(curf2, dstrarr2[ix]);
+                                    axHwpCtrl.PutFieldText(curf2, values[ix]);
                             } else {
                                 if (rowidx < 2) {
                                     axHwpCtrl.PutFieldText(curf2, "");
@@ -461,8 +461,8 @@ namespace dravalio.schoolmaster.simple_hy {
 
                 // The merge columns come from the hap_colume argument, or else from a "#$6"
                 // template setting. The value "-1" turns merging off.
-                string stred_cadd = hap_colume;
-                if (stred_cadd == "" && hap_colume != "-1") {
+                string merge_setting = hap_colume;
+                if (merge_setting == "" && hap_colume != "-1") {
                     string strcol6Field = "";
                     foreach (string s in tfieldlist) {
                         if (s.Substring(0, 3) == "#$6") {
@@ -471,12 +471,12 @@ namespace dravalio.schoolmaster.simple_hy {
                         }
                     }
 
-                    stred_cadd = strcol6Field;
+                    merge_setting = strcol6Field;
                 }
 
                 List<string> intcolindex = new List<string>();
-                if (stred_cadd != "" && hap_colume != "-1") {
-                    string[] strcolarr = stred_cadd.Split('^');
+                if (merge_setting != "" && hap_colume != "-1") {
+                    string[] strcolarr = merge_setting.Split('^');
                     for (int i = 0; i < strcolarr.Length; i++) {
                         // Merge column names are turned into positions in the displayed header.
                         // Names that are not displayed are skipped.
@@ -486,8 +486,8 @@ namespace dravalio.schoolmaster.simple_hy {
                     }
 
                     //자울동아리한줄로
-                    List<string> imsicolnum2 = new List<string>();
-                    string mfielda2 = "";
+                    List<string> runs = new List<string>();
+                    string field_name = "";
                     foreach (string s in intcolindex) {
                         int cnt = 0;
                         string oldstr = "";
@@ -498,40 +498,40 @@ namespace dravalio.schoolmaster.simple_hy {
                         // equal neighbouring cells as "field レ text レ count". A run still open at
                         // the end of the column is added after the loop.
                         for (int ri = 0; ri < p_num; ri++) {
-                            mfielda2 = s + "_" + ri.ToString();
-                            string strvv = axHwpCtrl.GetFieldText(mfielda2).ToString();
+                            field_name = s + "_" + ri.ToString();
+                            string cell_text = axHwpCtrl.GetFieldText(field_name).ToString();
                             if (ri == 0) {
-                                oldstr = strvv;
+                                oldstr = cell_text;
                                 cnt = 1;
-                                firstf = mfielda2;
+                                firstf = field_name;
                             } else {
-                                if (oldstr == strvv) {
+                                if (oldstr == cell_text) {
                                     cnt++;
                                 } else {
                                     if (cnt > 1) {
                                         // A run of length 1 is not recorded, so single cells are
                                         // never merged.
-                                        imsicolnum2.Add(firstf + "レ" + oldstr + "レ" + cnt.ToString());
+                                        runs.Add(firstf + "レ" + oldstr + "レ" + cnt.ToString());
                                     }
-                                    oldstr = strvv;
+                                    oldstr = cell_text;
                                     cnt = 1;
-                                    firstf = mfielda2;
+                                    firstf = field_name;
                                 }
                             }
                         }
                         if (cnt > 1) {
-                            imsicolnum2.Add(firstf + "レ" + oldstr + "レ" + cnt.ToString());
+                            runs.Add(firstf + "レ" + oldstr + "レ" + cnt.ToString());
                         }
                     }
-                    for (int i = 0; i < imsicolnum2.Count; i++) {
-                        string[] strarr2 = imsicolnum2[i].Split('レ');
+                    for (int i = 0; i < runs.Count; i++) {
+                        string[] strarr2 = runs[i].Split('レ');
                         axHwpCtrl.MoveToField(strarr2[0]);
                         axHwpCtrl.Run("TableCellBlockExtendAbs");
                         // The stored run count includes the first cell, so the block is extended
                         // one cell fewer than the count. For example, a run of 3 equal cells gives
                         // 2 moves down before the merge.
-                        int icnt = int.Parse(strarr2[2]) - 1;
-                        for (int c = 0; c < icnt; c++) {
+                        int extra_rows = int.Parse(strarr2[2]) - 1;
+                        for (int c = 0; c < extra_rows; c++) {
                             axHwpCtrl.Run("TableLowerCell");
                         }
                         // After the merge only the top cell keeps its field name, so the shared
@@ -545,7 +545,7 @@ namespace dravalio.schoolmaster.simple_hy {
 
                 // The thick-line setting comes from thickline or a "#$7" setting, in the form
                 // "header^width". The width defaults to 4 when it is missing.
-                string strletheader_thickidx = thickline;
+                string thick_setting = thickline;
                 if (thickline == "" && thickline != "-1") {
                     string strcol7Field = "";
                     foreach (string s in tfieldlist) {
@@ -554,21 +554,21 @@ namespace dravalio.schoolmaster.simple_hy {
                             break;
                         }
                     }
-                    strletheader_thickidx = strcol7Field;
+                    thick_setting = strcol7Field;
                 }
 
-                if (strletheader_thickidx != "" && thickline != "-1") {
-                    string[] ltfldarr = strletheader_thickidx.Split('^');
+                if (thick_setting != "" && thickline != "-1") {
+                    string[] thick_parts = thick_setting.Split('^');
                     string fieldname = "";
-                    int idx = newheader.IndexOf(ltfldarr[0]);
+                    int idx = newheader.IndexOf(thick_parts[0]);
                     if (idx != -1) {
                         fieldname = idx.ToString() + "_";             //대상필드셀
                     }
 
                     if (fieldname != "") {
                         int thickness = 4;
-                        if (ltfldarr.Length >= 2)
-                            thickness = int.Parse(ltfldarr[1]);
+                        if (thick_parts.Length >= 2)
+                            thickness = int.Parse(thick_parts[1]);
 
                         string denyfield = "";
                         //가장 마지막 열을 가져온다.
@@ -606,20 +606,20 @@ namespace dravalio.schoolmaster.simple_hy {
                     // and filled with a sum (1) or average (2) formula, horizontal (xy = x1) or
                     // vertical (xy = x2).
                     if (s.Length > 5 && s.Substring(0, 3) == "#$8") {
-                        string mfiledname = s.Substring(0, 5);
+                        string formula_code = s.Substring(0, 5);
                         string[] strarrf = s.Substring(5).Split('^');
 
                         foreach (string s2 in strarrf) {
                             axHwpCtrl.MoveToField(s2);
                             axHwpCtrl.Run("DeleteLine");
 
-                            if (mfiledname == "#$811") {
+                            if (formula_code == "#$811") {
                                 axHwpCtrl.Run("TableFormulaSumHor");
-                            } else if (mfiledname == "#$812") {
+                            } else if (formula_code == "#$812") {
                                 axHwpCtrl.Run("TableFormulaSumVer");
-                            } else if (mfiledname == "#$821") {
+                            } else if (formula_code == "#$821") {
                                 axHwpCtrl.Run("TableFormulaAvgHor");
-                            } else if (mfiledname == "#$822") {
+                            } else if (formula_code == "#$822") {
                                 axHwpCtrl.Run("TableFormulaAvgVer");
                             }
                         }
@@ -645,8 +645,8 @@ namespace dravalio.schoolmaster.simple_hy {
                     // The column used for height fitting comes from adjcolnumidx, else a "#$5"
                     // setting, else the first column that is not merged. Merged cells would resize
                     // several rows at once.
-                    string strhhh3 = adjcolnumidx;
-                    if (strhhh3 == "") {
+                    string stretch_col = adjcolnumidx;
+                    if (stretch_col == "") {
                         string strcol5Field = "";
                         foreach (string s in tfieldlist) {
                             if (s.Substring(0, 3) == "#$5") {
@@ -654,39 +654,39 @@ namespace dravalio.schoolmaster.simple_hy {
                                 break;
                             }
                         }
-                        strhhh3 = strcol5Field;
-                        if (strhhh3 == "") {
+                        stretch_col = strcol5Field;
+                        if (stretch_col == "") {
                             for (int i = 0; i < t_num_cell; i++) {
                                 if (!intcolindex.Contains(i.ToString())) {
-                                    strhhh3 = i.ToString();
+                                    stretch_col = i.ToString();
                                     break;
                                 }
                             }
                         }
                     }
 
-                    if (strhhh3 != "") {
-                        int iN_pagecount = axHwpCtrl.PageCount;
+                    if (stretch_col != "") {
+                        int start_pages = axHwpCtrl.PageCount;
                         // When the document is within maxpage pages (or maxpage is 0), rows are
                         // grown one step at a time for downnum passes. As soon as the page count
                         // changes, the grown rows are shrunk back in reverse until the original
                         // count returns.
-                        if (iN_pagecount <= maxpage || maxpage == 0) {
+                        if (start_pages <= maxpage || maxpage == 0) {
                             List<string> clist = new List<string>();
                             for (int i = 0; i < downnum; i++) {
                                 for (int j = 0; j < p_num; j++) {
-                                    string curf = strhhh3 + "_" + j.ToString();
+                                    string curf = stretch_col + "_" + j.ToString();
                                     clist.Add(curf);
 
                                     axHwpCtrl.MoveToField(curf);
                                     axHwpCtrl.Run("TableCellBlockExtendAbs");
                                     axHwpCtrl.Run("TableResizeDown");
-                                    if (axHwpCtrl.PageCount != iN_pagecount) {
+                                    if (axHwpCtrl.PageCount != start_pages) {
                                         for (int k = clist.Count - 1; k >= 0; k--) {
                                             axHwpCtrl.MoveToField(clist[k]);
                                             axHwpCtrl.Run("TableCellBlockExtendAbs");
                                             axHwpCtrl.Run("TableResizeUp");
-                                            if (axHwpCtrl.PageCount == iN_pagecount) {
+                                            if (axHwpCtrl.PageCount == start_pages) {
                                                 goto L0;
                                             }
                                         }
@@ -699,7 +699,7 @@ namespace dravalio.schoolmaster.simple_hy {
                             // passes.
                             for (int i = 0; i < downnum; i++) {
                                 for (int j = 0; j < p_num; j++) {
-                                    string curf = strhhh3 + "_" + j.ToString();
+                                    string curf = stretch_col + "_" + j.ToString();
                                     axHwpCtrl.MoveToField(curf);
                                     axHwpCtrl.Run("TableCellBlockExtendAbs");
                                     axHwpCtrl.Run("TableResizeUp");
@@ -738,12 +738,12 @@ namespace dravalio.schoolmaster.simple_hy {
                     // A save name containing 'レ' is split into file name and format. A plain name
                     // is saved with the control's defaults. The document is cleared after saving
                     // either way.
-                    string[] reF2 = savefilename.Split('レ');
-                    if (reF2.Length == 1) {
+                    string[] save_parts = savefilename.Split('レ');
+                    if (save_parts.Length == 1) {
                         // 다른이름으로 저장
                         axHwpCtrl.SaveAs(savefilename);
                     } else {
-                        axHwpCtrl.SaveAs(reF2[0], reF2[1], "setcurdir:false");
+                        axHwpCtrl.SaveAs(save_parts[0], save_parts[1], "setcurdir:false");
                     }
                     axHwpCtrl.Clear(1);
                 }
