@@ -130,14 +130,14 @@ namespace dravalio.schoolmaster.simple_hy
 
                 #region -- 여백내에 딱 맞는지 재검사. 기존 계산으로는 한쪽 여백을 벗어나기도 한다.
 
-                int[] datt = get_table_height(jgiho2, axHwpCtrl);
-                int tablentn = datt[0];
+                int[] measured = get_table_height(jgiho2, axHwpCtrl);
+                int measured_height = measured[0];
                 // Rounding each cell separately can leave the table a few units off the target.
                 // This is that gap: the requested height plus the top and bottom margin, minus the
                 // measured height and the outside margins. For example, 120000 + 2000 - 120950 -
                 // 1000 = 50 units still to add; a negative result shrinks the table.
-                int new6_tabh_us = gheight_hunit + gtop_bottommargin - tablentn - tablemargins_us;
-                if (new6_tabh_us != 0)
+                int height_gap = gheight_hunit + gtop_bottommargin - measured_height - tablemargins_us;
+                if (height_gap != 0)
                 {
                     axHwpCtrl.SaveAs(tempfullfilename, "HWPML2X", "lock:FALSE");
                     axHwpCtrl.Clear(1);
@@ -152,8 +152,8 @@ namespace dravalio.schoolmaster.simple_hy
                     {
                         // This loop has no inner catch, so a Height that cannot be parsed here
                         // ends in the outer catch and the method returns an empty string.
-                        int ne = int.Parse(xnd.Attributes["Height"].Value) + new6_tabh_us;
-                        xnd.Attributes["Height"].Value = ne.ToString();
+                        int new_height = int.Parse(xnd.Attributes["Height"].Value) + height_gap;
+                        xnd.Attributes["Height"].Value = new_height.ToString();
                     }
 
                     xdo.Save(tempfullfilename);
@@ -227,12 +227,12 @@ namespace dravalio.schoolmaster.simple_hy
             if (!File.Exists(dir + "/" + fromfile))
                 return dir + "/" + fromfile;
 
-            string drt = System.IO.Path.GetFileNameWithoutExtension(fromfile);
-            string fjan = System.IO.Path.GetExtension(fromfile);
-            string topath = drt;
+            string name = System.IO.Path.GetFileNameWithoutExtension(fromfile);
+            string ext = System.IO.Path.GetExtension(fromfile);
+            string topath = name;
             for (int n = 0; n < 9000; n++)
             {
-                topath = dir + "/" + drt + n.ToString() + "." + fjan;
+                topath = dir + "/" + name + n.ToString() + "." + ext;
                 if (!File.Exists(topath)) return topath;
             }
             return "";
@@ -768,18 +768,18 @@ namespace dravalio.schoolmaster.simple_hy
                 if (stcha.ItemExist("Height")) h = stcha.Item("Height").ToString();
                 // If either item is missing, the empty string fails to parse and the catch below
                 // leaves the cell unchanged.
-                var ha = int.Parse(w);
-                var haa = int.Parse(h);
+                var cell_width = int.Parse(w);
+                var char_height = int.Parse(h);
                 // Integer halves of the cell width minus the character height give the left inner
                 // margin. For example, 10000/2 - 1000/2 = 4500.
-                var centerdfdf = ha / 2 - haa / 2;
+                var margin_left = cell_width / 2 - char_height / 2;
 
-                DHwpParameterSet st234 = (DHwpParameterSet)axHwpCtrl.CreateSet("Table");
-                DHwpParameterSet st334 = (DHwpParameterSet)st234.CreateItemSet("Cell", "Cell");
-                st334.SetItem("MarginLeft", centerdfdf); //CellMarginLeft
+                DHwpParameterSet table_set = (DHwpParameterSet)axHwpCtrl.CreateSet("Table");
+                DHwpParameterSet cell_set = (DHwpParameterSet)table_set.CreateItemSet("Cell", "Cell");
+                cell_set.SetItem("MarginLeft", margin_left); //CellMarginLeft
                 // HasMargin 1 makes the cell use its own margin; only the left margin is set.
-                st334.SetItem("HasMargin", 1);    //cell.HasMargin.
-                axHwpCtrl.CellShape = st234;
+                cell_set.SetItem("HasMargin", 1);    //cell.HasMargin.
+                axHwpCtrl.CellShape = table_set;
             }
             catch
             { }
