@@ -887,9 +887,9 @@ namespace dravalio.schoolmaster.simple_hy
                     // Picks the column to stretch in this order: the argument, then the template's
                     // #$5, then the first column that is not in a merge list. Merged columns are
                     // avoided because their cells span rows.
-                    string tester337 = adjcolnumidx;
+                    string stretch_col = adjcolnumidx;
 
-                    if (tester337 == "")
+                    if (stretch_col == "")
                     {
                         string ta = "";
 
@@ -902,15 +902,15 @@ namespace dravalio.schoolmaster.simple_hy
                             }
                         }
 
-                        tester337 = ta;
+                        stretch_col = ta;
 
-                        if (tester337 == "")
+                        if (stretch_col == "")
                         {
                             for (int inums = 0; inums < tk_cellcount; inums++)
                             {
                                 if (hcollist.Contains(inums.ToString())== false)
                                 {
-                                    tester337 = inums.ToString();
+                                    stretch_col = inums.ToString();
                                     break;
                                 }
                             }
@@ -922,7 +922,7 @@ namespace dravalio.schoolmaster.simple_hy
                     }
 
 
-                    if (tester337 != "")
+                    if (stretch_col != "")
                     {
                         int chk_page = axHwpCtrl.PageCount;
 
@@ -938,7 +938,7 @@ namespace dravalio.schoolmaster.simple_hy
                             {
                                 for (int tkidx = 0; tkidx < toji; tkidx++)
                                 {
-                                    string field = tester337 + "_" + tkidx.ToString();
+                                    string field = stretch_col + "_" + tkidx.ToString();
                                     changedfieldlist.Add(field);
                                     axHwpCtrl.MoveToField(field);
                                     axHwpCtrl.Run("TableCellBlockExtendAbs");
@@ -998,7 +998,7 @@ namespace dravalio.schoolmaster.simple_hy
                             {
                                 for (int tkidx = 0; tkidx < toji; tkidx++)
                                 {
-                                    string field = tester337 + "_" + tkidx.ToString();
+                                    string field = stretch_col + "_" + tkidx.ToString();
                                     axHwpCtrl.MoveToField(field);
                                     axHwpCtrl.Run("TableCellBlockExtendAbs");
                                     axHwpCtrl.Run("TableResizeUp");
@@ -1248,13 +1248,13 @@ namespace dravalio.schoolmaster.simple_hy
                 axHwpCtrl.Run("TableRightCell");
             }
 
-            string k_pk90d12 = "$$0_0_";
+            string total_field_prefix = "$$0_0_";
 
             if (hakgi == "1")
             {
                 for (int inum = 0; inum < 3; inum++)
                 {
-                    axHwpCtrl.MoveToField(k_pk90d12 + inum.ToString());
+                    axHwpCtrl.MoveToField(total_field_prefix + inum.ToString());
                     axHwpCtrl.Run("TableDeleteRow");
                 }
                 axHwpCtrl.PutFieldText("$$0_0_3", "1학기" + " 계");

@@ -472,11 +472,11 @@ namespace dravalio.schoolmaster.simple_hy
                 // holds 13 rows minus the subject count. Example: with 9 subjects, rows 12_0 to
                 // 9_0 are removed. This assumes no more than 13 subjects, since some_field is
                 // indexed by subject position.
-                string[] zzz123 = {"12_0", "11_0", "10_0", "9_0", "8_0", "7_0", "6_0", "5_0", "4_0", "3_0", "2_0", "1_0", "0_0" };
-                int del_count = zzz123.Length - sublist.Count;
+                string[] subject_rows = {"12_0", "11_0", "10_0", "9_0", "8_0", "7_0", "6_0", "5_0", "4_0", "3_0", "2_0", "1_0", "0_0" };
+                int del_count = subject_rows.Length - sublist.Count;
                 for (int i = 0; i < del_count; i++)
                 {
-                    if (axHwpCtrl.MoveToField(zzz123[i]))
+                    if (axHwpCtrl.MoveToField(subject_rows[i]))
                     {
                         axHwpCtrl.Run("TableDeleteRow");
                     }
@@ -587,8 +587,8 @@ namespace dravalio.schoolmaster.simple_hy
                 }
 
                 List<string> fieldlist2 = new List<string>();
-                string[] s456 = axHwpCtrl.GetFieldList().Split('\x02');
-                foreach (string k in s456)
+                string[] template_fields = axHwpCtrl.GetFieldList().Split('\x02');
+                foreach (string k in template_fields)
                 {
                     if (k.Length > 3 && k.Substring(0, 2) == "#$")
                     {

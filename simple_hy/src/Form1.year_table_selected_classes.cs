@@ -375,7 +375,7 @@ namespace dravalio.schoolmaster.simple_hy
                 m3m.Add(result[0][i]);
             }
 
-            string string77 = "";
+            string sisu_summary = "";
 
             if (syear != "주별")
             {
@@ -386,10 +386,10 @@ namespace dravalio.schoolmaster.simple_hy
 
                 bool sagyo = false;
                 bool cheyuk = false;
-                foreach (string var70 in result[2])
+                foreach (string subj in result[2])
                 {
-                    if (var70 == "A") { sagyo = true; }
-                    if (var70 == "B") { cheyuk = true; }
+                    if (subj == "A") { sagyo = true; }
+                    if (subj == "B") { cheyuk = true; }
                 }
 
                 if (sagyo)
@@ -403,15 +403,15 @@ namespace dravalio.schoolmaster.simple_hy
 
                 int[] sisuints = new int[subjaa2.Count];
                 int creative = 0;
-                foreach (string var70 in result[2])
+                foreach (string subj in result[2])
                 {
                     try
                     {
                         // A subject not in the list gives IndexOf -1, and the array access throws;
                         // the catch drops that hour from the per-subject and creative counts. 총계
                         // still includes it, because it uses result[2].Count.
-                        sisuints[subjaa2.IndexOf(var70)] = sisuints[subjaa2.IndexOf(var70)] + 1;
-                        if (var70 == "자" || var70 == "동" || var70 == "봉" || var70 == "진") { creative++; }
+                        sisuints[subjaa2.IndexOf(subj)] = sisuints[subjaa2.IndexOf(subj)] + 1;
+                        if (subj == "자" || subj == "동" || subj == "봉" || subj == "진") { creative++; }
                     }
                     catch
                     {
@@ -420,14 +420,14 @@ namespace dravalio.schoolmaster.simple_hy
 
                 for (int i = 0; i < subjaa2.Count; i++)
                 {
-                    string77 = string77 + subjaa2[i] + "(" + sisuints[i].ToString() + "), ";
+                    sisu_summary = sisu_summary + subjaa2[i] + "(" + sisuints[i].ToString() + "), ";
                 }
 
                 // 창 is the sum of 자, 동, 봉 and 진, already listed separately, so it is not added
                 // into 총계.
-                string77 = string77 + "창(" + creative.ToString() + "), ";
+                sisu_summary = sisu_summary + "창(" + creative.ToString() + "), ";
 
-                string77 = string77 + "총계(" + result[2].Count.ToString() + ")";
+                sisu_summary = sisu_summary + "총계(" + result[2].Count.ToString() + ")";
             }
 
             List<string> minfo = new List<string>();
@@ -437,7 +437,7 @@ namespace dravalio.schoolmaster.simple_hy
             minfo.Add("20○○학년도");
             minfo2.Add(inicls.IniControl.getIni(".\\inis.ini", "ayear", "ayear") + "학년도");
             minfo.Add("▣시수");
-            minfo2.Add(string77);
+            minfo2.Add(sisu_summary);
             if (syear == "주별")
             {
                 minfo.Add("과목별 시수");
