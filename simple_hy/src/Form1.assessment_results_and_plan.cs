@@ -44,7 +44,7 @@ namespace dravalio.schoolmaster.simple_hy {
             Fg_siilsu_get.Dispose();
             string temp_answer = "";
             // Builds the numbered column header. Three items give "1も2も3も", and the trailing
-            // separator is trimmed on line 47. With no items, line 47 leaves just "번호も이름".
+            // separator is trimmed below. With no items, the trim leaves just "번호も이름".
             for (int i = 1; i <= suhsubj_okque.Count; i++) { temp_answer += i.ToString() + "も"; }
             field_list.Add("번호も이름も" + temp_answer.TrimEnd(new char[] { 'も' }));
             foreach (string t in sresult_list) { field_list.Add(t); }
@@ -177,8 +177,8 @@ namespace dravalio.schoolmaster.simple_hy {
             int[] suhcounts;
             foreach (string suh in Fg_siilsu_get.suh_plan_aweekt_shot(hakgi, subjlist, out suhcounts)) {
                 string[] dt = suh.Split(new[] { 'も' });
-                // The converted week is wrapped in ヲ markers. This marked string is passed as a
-                // token on line 203, and the row key with the detail appended is kept separately.
+                // The converted week is wrapped in ヲ markers. This marked string becomes a token
+                // for the fill routine, and the row key with the detail appended is kept separately.
                 string dustr1 = "ヲ" + conv_2num(dt[2]) + "ヲ";
                 string dustr2 = dustr1 + dt[3];
                 schoolweek_list.Add(dustr1);
