@@ -971,15 +971,15 @@ namespace dravalio.schoolmaster.simple_hy
             axHwpCtrl1.Run("ViewOptionPaper");
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
-            string filenoo = "";
+            string yid = "";
             string hwpfile = "";
             string yname = "";
             // This Graphics object is disposed both by the fill method and again below.
             Graphics g = panel_progress.CreateGraphics();
 
-            if (filenoo == "")
+            if (yid == "")
             {
-                filenoo = "$ggg";
+                yid = "$ggg";
 
                 if (subj == "창체")
                 {
@@ -1002,33 +1002,33 @@ namespace dravalio.schoolmaster.simple_hy
                 g.DrawString(yname, this.Font, Brushes.Black, 5, 8);
             }
 
-            List<string> nnnn = new List<string>();
-            List<string> oooo = new List<string>();
-            List<string> ppp = new List<string>();
-            List<string> qqq = new List<string>();
+            List<string> st_old = new List<string>();
+            List<string> st_new = new List<string>();
+            List<string> st_old2 = new List<string>();
+            List<string> st_new2 = new List<string>();
 
-            List<string> jgiho = new List<string>();
+            List<string> dellfield = new List<string>();
 
-            int maxx = 0;
+            int user_maxnum = 0;
             if (edit_adjmaxnum != -1)
             {
-                maxx = edit_adjmaxnum;
+                user_maxnum = edit_adjmaxnum;
             }
 
-            bool hghg = false;
+            bool user_adjheight = false;
             if (edit_filename != "")
             {
 
-                hghg = edit_adjheight;
+                user_adjheight = edit_adjheight;
             }
             // The bar's maximum is 10 fixed steps, plus one step for each data row, plus the
             // fitting rounds.
-            int dddd = dbnae.Count - 1;
-            this.progressBar1.Maximum = 10 + dddd + maxx;
-            int prex2 = this.progressBar1.Maximum - this.progressBar1.Value;
+            int alist_count = dbnae.Count - 1;
+            this.progressBar1.Maximum = 10 + alist_count + user_maxnum;
+            int prepos = this.progressBar1.Maximum - this.progressBar1.Value;
             // Integer division of values at most equal to Maximum gives 0, or 1 only when Value is
             // 0.
-            proplusvalue = prex2 / this.progressBar1.Maximum;
+            proplusvalue = prepos / this.progressBar1.Maximum;
             if (edit_filename != "")
             {
                 FormSendEvent_max.Invoke(this.progressBar1.Maximum);
@@ -1037,10 +1037,10 @@ namespace dravalio.schoolmaster.simple_hy
             make_line_set_field_load_db3m(dbnae,
             hwpfile,
             "",
-            nnnn,
-            oooo,
-            hghg,
-            maxx,
+            st_old,
+            st_new,
+            user_adjheight,
+            user_maxnum,
             "",
             "",
             "",
@@ -1051,15 +1051,15 @@ namespace dravalio.schoolmaster.simple_hy
             edit_dell_clipboard,
             "",
             true,
-            filenoo,
+            yid,
             "",
-            ppp,
-            qqq,
+            st_old2,
+            st_new2,
             0,
             axHwpCtrl1,
             yname,
             g,
-            jgiho);
+            dellfield);
 
             if (g != null)
             {
@@ -1085,13 +1085,13 @@ namespace dravalio.schoolmaster.simple_hy
             toolbar_hide();
             axHwpCtrl1.Run("ViewOptionPaper");
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-            string filenoo = "";
+            string yid = "";
             string hwpfile = "";
             string yname = "";
             Graphics g = panel_progress.CreateGraphics();
-            if (filenoo == "")
+            if (yid == "")
             {
-                filenoo = "$ggg";
+                yid = "$ggg";
 
                 hwpfile = @"hdb22/lastsj_chh";
 
@@ -1104,29 +1104,29 @@ namespace dravalio.schoolmaster.simple_hy
                 g.DrawString(yname, this.Font, Brushes.Black, 5, 8);
             }
 
-            List<string> nnnn = new List<string>();
-            List<string> oooo = new List<string>();
-            List<string> ppp = new List<string>();
-            List<string> qqq = new List<string>();
+            List<string> st_old = new List<string>();
+            List<string> st_new = new List<string>();
+            List<string> st_old2 = new List<string>();
+            List<string> st_new2 = new List<string>();
 
-            List<string> jgiho = new List<string>();
+            List<string> dellfield = new List<string>();
 
-            int maxx = 0;
+            int user_maxnum = 0;
             if (edit_adjmaxnum != -1)
             {
-                maxx = edit_adjmaxnum;
+                user_maxnum = edit_adjmaxnum;
             }
 
-            bool hghg = false;
+            bool user_adjheight = false;
             if (edit_filename != "")
             {
 
-                hghg = edit_adjheight;
+                user_adjheight = edit_adjheight;
             }
-            int dddd = dbnae.Count - 1;
-            this.progressBar1.Maximum = 10 + dddd + maxx;
-            int prex2 = this.progressBar1.Maximum - this.progressBar1.Value;
-            proplusvalue = prex2 / this.progressBar1.Maximum;
+            int alist_count = dbnae.Count - 1;
+            this.progressBar1.Maximum = 10 + alist_count + user_maxnum;
+            int prepos = this.progressBar1.Maximum - this.progressBar1.Value;
+            proplusvalue = prepos / this.progressBar1.Maximum;
             if (edit_filename != "")
             {
                 FormSendEvent_max.Invoke(this.progressBar1.Maximum);
@@ -1137,10 +1137,10 @@ namespace dravalio.schoolmaster.simple_hy
             make_line_set_field_load_db3m(dbnae,
             hwpfile,
             "",
-            nnnn,
-            oooo,
-            hghg,
-            maxx,
+            st_old,
+            st_new,
+            user_adjheight,
+            user_maxnum,
             "영역",
             "",
             "",
@@ -1151,15 +1151,15 @@ namespace dravalio.schoolmaster.simple_hy
             edit_dell_clipboard,
             "",
             true,
-            filenoo,
+            yid,
             "",
-            ppp,
-            qqq,
+            st_old2,
+            st_new2,
             0,
             axHwpCtrl1,
             yname,
             g,
-            jgiho);
+            dellfield);
 
             if (g != null)
             {
@@ -1292,13 +1292,13 @@ namespace dravalio.schoolmaster.simple_hy
   string savefilename,string subjname)
         {
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-            string filenoo = "";
+            string yid = "";
             string hwpfile = "";
             string yname = "";
             Graphics g = panel_progress.CreateGraphics();
-            if (filenoo == "")
+            if (yid == "")
             {
-                filenoo = "$ggg";
+                yid = "$ggg";
 
                 hwpfile = @"hdb22/pre_sj";
 
@@ -1314,33 +1314,33 @@ namespace dravalio.schoolmaster.simple_hy
 
 
 
-            List<string> nnnn = new List<string>();
-            List<string> oooo = new List<string>();
-            List<string> ppp = new List<string>();
-            List<string> qqq = new List<string>();
+            List<string> st_old = new List<string>();
+            List<string> st_new = new List<string>();
+            List<string> st_old2 = new List<string>();
+            List<string> st_new2 = new List<string>();
 
             // The subject title is placed through the first replacement pass.
-            nnnn.Add("◈교과명");
-            oooo.Add(subjname);
+            st_old.Add("◈교과명");
+            st_new.Add(subjname);
 
-            List<string> jgiho = new List<string>();
+            List<string> dellfield = new List<string>();
 
-            int maxx = 0;
+            int user_maxnum = 0;
             if (edit_adjmaxnum != -1)
             {
-                maxx = edit_adjmaxnum;
+                user_maxnum = edit_adjmaxnum;
             }
 
-            bool hghg = false;
+            bool user_adjheight = false;
             if (edit_filename != "")
             {
 
-                hghg = edit_adjheight;
+                user_adjheight = edit_adjheight;
             }
-            int dddd = dbnae.Count - 1;
-            this.progressBar1.Maximum = 10 + dddd + maxx;
-            int prex2 = this.progressBar1.Maximum - this.progressBar1.Value;
-            proplusvalue = prex2 / this.progressBar1.Maximum;
+            int alist_count = dbnae.Count - 1;
+            this.progressBar1.Maximum = 10 + alist_count + user_maxnum;
+            int prepos = this.progressBar1.Maximum - this.progressBar1.Value;
+            proplusvalue = prepos / this.progressBar1.Maximum;
             if (edit_filename != "")
             {
                 FormSendEvent_max.Invoke(this.progressBar1.Maximum);
@@ -1349,10 +1349,10 @@ namespace dravalio.schoolmaster.simple_hy
             make_line_set_field_load_db3m(dbnae,
             hwpfile,
             "",
-            nnnn,
-            oooo,
-            hghg,
-            maxx,
+            st_old,
+            st_new,
+            user_adjheight,
+            user_maxnum,
             "",
             "",
             "",
@@ -1363,15 +1363,15 @@ namespace dravalio.schoolmaster.simple_hy
             edit_dell_clipboard,
             "",
             true,
-            filenoo,
+            yid,
             "",
-            ppp,
-            qqq,
+            st_old2,
+            st_new2,
             0,
             axHwpCtrl1,
             yname,
             g,
-            jgiho);
+            dellfield);
 
             if (g != null)
             {
