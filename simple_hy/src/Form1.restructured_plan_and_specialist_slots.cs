@@ -1149,9 +1149,9 @@ namespace dravalio.schoolmaster.simple_hy
             dbreplaceold2.Add("▣ 합계");
             dbreplacenew2.Add(hf);
 
-            List<string> nae1 = new List<string>();
-            List<string> nae2 = new List<string>();
-            List<string> cn = new List<string>();
+            List<string> st_old2 = new List<string>();
+            List<string> st_new2 = new List<string>();
+            List<string> dellfield = new List<string>();
 
             // The page limit defaults to 7 and can be overridden by edit_adjmaxnum, unless that
             // value is -1.
@@ -1166,23 +1166,23 @@ namespace dravalio.schoolmaster.simple_hy
 
 
             //높이도 조정
-            bool ahe = true;
+            bool user_adjheight = true;
             if (edit_filename != "")
             {
-                ahe = edit_adjheight;
+                user_adjheight = edit_adjheight;
             }
-            int loastarr = ssubj2txt.Count - 1;
+            int alist_count = ssubj2txt.Count - 1;
 
             // The bar has one step per data row, plus up to maxpage height passes, plus 10 fixed
             // steps.
-            progressBar1.Maximum = 10 + loastarr + maxpage;
-            int kk = progressBar1.Maximum - progressBar1.Value;
-            proplusvalue = kk / progressBar1.Maximum;
+            progressBar1.Maximum = 10 + alist_count + maxpage;
+            int prepos = progressBar1.Maximum - progressBar1.Value;
+            proplusvalue = prepos / progressBar1.Maximum;
             if (edit_filename != "")
             {
                 FormSendEvent_max.Invoke(progressBar1.Maximum);
             }
-            make_line_set_field_load_db3m(ssubj2txt, dbname, "", dbreplaceold2, dbreplacenew2, ahe, maxpage, "과목^단원", "과목", "2", "", null, null, edit_past_clipboard, edit_dell_clipboard, "", true, idxname, "", nae1, nae2, 0, axHwpCtrl1, everysavefile, g, cn);
+            make_line_set_field_load_db3m(ssubj2txt, dbname, "", dbreplaceold2, dbreplacenew2, user_adjheight, maxpage, "과목^단원", "과목", "2", "", null, null, edit_past_clipboard, edit_dell_clipboard, "", true, idxname, "", st_old2, st_new2, 0, axHwpCtrl1, everysavefile, g, dellfield);
             if (g != null)
             {
                 g.Dispose();

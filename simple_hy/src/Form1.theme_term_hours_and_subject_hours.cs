@@ -67,18 +67,18 @@ namespace dravalio.schoolmaster.simple_hy
 
             progressBar1.Maximum = 100;
 
-            String file12 = Eestr_filename;
+            String title = Eestr_filename;
 
           
-            System.Drawing.Graphics ig22 = null;
+            System.Drawing.Graphics g = null;
             if (edit_filename == "")
             {
                 progressBar1.Value = 0;
                 panel_progress.Visible = true;
-                Eestr_filename = "《 " + file12 + " 》양식을 작성하고 있습니다.";
+                Eestr_filename = "《 " + title + " 》양식을 작성하고 있습니다.";
 
-                ig22 = panel_progress.CreateGraphics();
-                ig22.DrawString(Eestr_filename, this.Font, System.Drawing.Brushes.Black, 5, 8);
+                g = panel_progress.CreateGraphics();
+                g.DrawString(Eestr_filename, this.Font, System.Drawing.Brushes.Black, 5, 8);
             }
             else
             {
@@ -113,24 +113,24 @@ namespace dravalio.schoolmaster.simple_hy
 
 
             List<string> bege_table = new List<string>();
-            List<string> uuxx7 = new List<string>();
+            List<string> bege_values = new List<string>();
             bege_table.Add("20○○학년도"); //0
-            uuxx7.Add("");
+            bege_values.Add("");
             string hakgi_str = "";
 
             bege_table.Add("○학기");
-            uuxx7.Add(hakgi_str);
+            bege_values.Add(hakgi_str);
 
 
 
             bege_table.Add("○학년");
             if (sj_dbpath == "")
             {
-                uuxx7.Add(IniControl.getIni(@".\usd.ini", "login", "ayear") + "학년");
+                bege_values.Add(IniControl.getIni(@".\usd.ini", "login", "ayear") + "학년");
             }
             else
             {
-                uuxx7.Add(IniControl.getIni(sj_dbpath + "\\usd.ini", "login", "ayear") + "학년");
+                bege_values.Add(IniControl.getIni(sj_dbpath + "\\usd.ini", "login", "ayear") + "학년");
             }
 
 
@@ -138,22 +138,22 @@ namespace dravalio.schoolmaster.simple_hy
 
             if (sj_dbpath == "")
             {
-                uuxx7.Add(IniControl.getIni(@".\usd.ini", "login", "aban") + "반");
+                bege_values.Add(IniControl.getIni(@".\usd.ini", "login", "aban") + "반");
             }
             else
             {
-                uuxx7.Add(IniControl.getIni(sj_dbpath + "\\usd.ini", "login", "aban") + "반");
+                bege_values.Add(IniControl.getIni(sj_dbpath + "\\usd.ini", "login", "aban") + "반");
             }
 
 
             bege_table.Add("○시간");
-            uuxx7.Add(jujaemaxsisu.ToString() + "시간");
+            bege_values.Add(jujaemaxsisu.ToString() + "시간");
 
             // The extra label pair is added only for the safety-only report.
             if (jong != "1" && jong != "3")
             {
                 bege_table.Add("범교과");
-                uuxx7.Add("7대 안전");
+                bege_values.Add("7대 안전");
             }
 
 
@@ -190,17 +190,17 @@ namespace dravalio.schoolmaster.simple_hy
             // ssigap. rssigap_max above still counts ssigap.
             string sagochahi = "";
             make_line_set_field_load_db3m(rssigap, Eestr_svrdbname, "", 
-                bege_table, uuxx7, adj_py_height, 
+                bege_table, bege_values, adj_py_height, 
                 Next_pnum, sagochahi, 
                 "", "", "",  null, null, 
                 edit_past_clipboard, edit_dell_clipboard, "", false, 
                 Eestr_yid,  "",
-                table3, table4, 0,  axHwpCtrl1, Eestr_filename, ig22, null, true);
+                table3, table4, 0,  axHwpCtrl1, Eestr_filename, g, null, true);
 
 
 
-            if (ig22 != null) {
-                ig22.Dispose();
+            if (g != null) {
+                g.Dispose();
             }
 
             if (savefilename != "")
