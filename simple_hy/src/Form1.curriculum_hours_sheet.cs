@@ -25,34 +25,34 @@ namespace dravalio.schoolmaster.simple_hy
         public void p_sp(string syear, string joung, string savefilename, OleDbConnection Conng)
         {
             Cursor.Current = Cursors.WaitCursor;
-            String titel, hangeul_if, eng_if, printf;
+            String yid, dbfile, filename;
             Graphics g = null;
             // Progress text is drawn only for a fresh build; when edit_filename is set, g stays
             // null and the drawing steps are skipped.
             if (edit_filename == "") g = this.panel_progress.CreateGraphics();
-            get_yid_dbfile_name_by_pjj(syear, "", false, g, out titel, out hangeul_if, out printf);
+            get_yid_dbfile_name_by_pjj(syear, "", false, g, out yid, out dbfile, out filename);
 
-            // An empty title means no stored file matched, so the template name is built here,
+            // An empty yid means no stored file matched, so the template name is built here,
             // e.g. joung "8" with syear "3" gives "sp8c3", and all grades gives "sp8ac".
-            if (titel == "")
+            if (yid == "")
             {
-                titel = "$ggg";
-                if (syear == "0") hangeul_if = "sp" + joung + "ac";
-                else hangeul_if = "sp" + joung + "c" + syear;
-                printf = savefilenameonly = "교육과정 시수편제표";
+                yid = "$ggg";
+                if (syear == "0") dbfile = "sp" + joung + "ac";
+                else dbfile = "sp" + joung + "c" + syear;
+                filename = savefilenameonly = "교육과정 시수편제표";
                 if (edit_filename == "")
                 {
                     this.progressBar1.Value = 0;
                     this.panel_progress.Visible = true;
-                    printf = "《 " + printf + " 》양식을 작성하고 있습니다.";
-                    g.DrawString(printf, this.Font, Brushes.Black, 5, 8);
+                    filename = "《 " + filename + " 》양식을 작성하고 있습니다.";
+                    g.DrawString(filename, this.Font, Brushes.Black, 5, 8);
                 }
             }
 
 
             // The all-grades template takes a "y" suffix when the ini setting nohakgisisu is "1".
             if (syear == "0" && edit_filename == "" && IniControl.getIni(".\\printhml.ini", "printform", "nohakgisisu") == "1")
-                hangeul_if += "y";
+                dbfile += "y";
 
             bool on_hak = false, on_hak2 = false;
 
@@ -134,8 +134,8 @@ namespace dravalio.schoolmaster.simple_hy
             // must match an existing template.
             if (joung != "8")
             {
-                if (on_hak && on_hak2 == true) hangeul_if += "_h2"; //둘다
-                else if (on_hak || on_hak2) hangeul_if += "_h1"; //하나만 
+                if (on_hak && on_hak2 == true) dbfile += "_h2"; //둘다
+                else if (on_hak || on_hak2) dbfile += "_h1"; //하나만 
             }
 
             // The page-size flag is raised only while the document opens and is cleared right
@@ -152,9 +152,9 @@ namespace dravalio.schoolmaster.simple_hy
                 axHwpCtrl1.RegisterModule("FilePathCheckDLL", modulename);
                 axHwpCtrl1.Open(edit_filename);
             }
-            else if (hangeul_if != "")
+            else if (dbfile != "")
             {
-                if (open_hfilecopy(hangeul_if) == "")
+                if (open_hfilecopy(dbfile) == "")
                 {
                     show_popup_message("데이터 파일을 여는 데 실패했습니다. 스쿨마스터를 종료하신 후에 다시 시도해 보세요.", kjuclass.Form1.image_selection.경고);
                     return;
@@ -173,8 +173,8 @@ namespace dravalio.schoolmaster.simple_hy
             // has that field.
             if (this.axHwpCtrl1.MoveToField("0_0"))
             {
-                this.axHwpCtrl1.SetCurFieldName(titel);
-                set_bookmark(titel, this.axHwpCtrl1);
+                this.axHwpCtrl1.SetCurFieldName(yid);
+                set_bookmark(yid, this.axHwpCtrl1);
             }
             
             if (savefilename != "") axHwpCtrl1.SaveAs(savefilename);
