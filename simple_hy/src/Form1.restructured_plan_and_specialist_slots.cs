@@ -1245,35 +1245,35 @@ namespace dravalio.schoolmaster.simple_hy
             string[] tru = { "", "", "", "", "", "", "", "" };
             string[] fri = { "", "", "", "", "", "", "", "" };
             string[] sat = { "", "", "", "", "", "", "", "" };
-            string[][] fileee = { mon, tys, wen, tru, fri, sat };
+            string[][] grid = { mon, tys, wen, tru, fri, sat };
 
-            string[] kkuuoo = dbfilearr[1].Split('コ');
-            foreach (string kkuuoo2 in kkuuoo)
+            string[] records = dbfilearr[1].Split('コ');
+            foreach (string record in records)
             {
                 // Each record is "teacherヲslotsヲ…" and needs at least three parts. Slots are
                 // joined by 'レ', and each slot is "day_period_grade_class_subject". For example,
                 // the slot "월_3_4_2_과학" of teacher T puts "T(4-2-과학)" in period 3 of the day index
                 // that yuil_index_mon returns for 월.
-                string[] il = kkuuoo2.Split('ヲ');
-                if (il.Length >= 3)
+                string[] fields = record.Split('ヲ');
+                if (fields.Length >= 3)
                 {
-                    string[] jons = il[1].Split('レ');
-                    foreach (string jons2 in jons)
+                    string[] slots = fields[1].Split('レ');
+                    foreach (string slot in slots)
                     {
-                        string[] jons3 = jons2.Split('_');
-                        if (jons3.Length >= 5)
+                        string[] parts = slot.Split('_');
+                        if (parts.Length >= 5)
                         {
-                            int idill = yuil_index_mon(jons3[0]);
-                            int idipx = int.Parse(jons3[1]) - 1;
+                            int day = yuil_index_mon(parts[0]);
+                            int period = int.Parse(parts[1]) - 1;
                             // Several assignments in one slot are stacked in the same cell, one
                             // per line.
-                            if (fileee[idill][idipx] == "")
+                            if (grid[day][period] == "")
                             {
-                                fileee[idill][idipx] = get_jundamname(il[0], jons3[2], jons3[3], jons3[4]);
+                                grid[day][period] = get_jundamname(fields[0], parts[2], parts[3], parts[4]);
                             }
                             else
                             {
-                                fileee[idill][idipx] += "\r\n" + get_jundamname(il[0], jons3[2], jons3[3], jons3[4]);
+                                grid[day][period] += "\r\n" + get_jundamname(fields[0], parts[2], parts[3], parts[4]);
                             }
 
                         }
@@ -1303,7 +1303,7 @@ namespace dravalio.schoolmaster.simple_hy
                 for (int x = 0; x < mon.Length; x++)
                 {
                     int y = x + 1;
-                    snts.Add(y.ToString() + "교시も" + fileee[0][x] + "も" + fileee[1][x] + "も" + fileee[2][x] + "も" + fileee[3][x] + "も" + fileee[4][x] + "も" + fileee[5][x]);
+                    snts.Add(y.ToString() + "교시も" + grid[0][x] + "も" + grid[1][x] + "も" + grid[2][x] + "も" + grid[3][x] + "も" + grid[4][x] + "も" + grid[5][x]);
                 }
             }
             else
@@ -1312,7 +1312,7 @@ namespace dravalio.schoolmaster.simple_hy
                 for (int x = 0; x < mon.Length; x++)
                 {
                     int y = x + 1;
-                    snts.Add(y.ToString() + "교시も" + fileee[0][x] + "も" + fileee[1][x] + "も" + fileee[2][x] + "も" + fileee[3][x] + "も" + fileee[4][x] + "も" + fileee[5][x]);
+                    snts.Add(y.ToString() + "교시も" + grid[0][x] + "も" + grid[1][x] + "も" + grid[2][x] + "も" + grid[3][x] + "も" + grid[4][x] + "も" + grid[5][x]);
                 }
             }
             try
