@@ -242,15 +242,7 @@ namespace dravalio.schoolmaster.edjindo2_form
                 clp99m += "\r\n";
             }
             b.Append(clp10 + clp11 + clp13);
-            string html = b.ToString();
-            int hs = (clp1 + clp2 + clp3 + clp4 + clp5).Length;
-            int fs = Encoding.UTF8.GetByteCount(html.Substring(0, html.IndexOf("<!--StartFragment-->", StringComparison.Ordinal) + "<!--StartFragment-->".Length));
-            int fe = Encoding.UTF8.GetByteCount(html.Substring(0, html.IndexOf("<!--EndFragment-->", StringComparison.Ordinal)));
-            int he = Encoding.UTF8.GetByteCount(html);
-            b.Replace(clp2, "\r\nStartHTML:" + hs.ToString("D10"), 0, hs);
-            b.Replace(clp3, "\r\nEndHTML:" + he.ToString("D10"), 0, hs);
-            b.Replace(clp4, "\r\nStartFragment:" + fs.ToString("D10"), 0, hs);
-            b.Replace(clp5, "\r\nEndFragment:" + fe.ToString("D10"), 0, hs);
+            dravalio.get_clipboard_html.Class1.SetOffsets(b, (clp1 + clp2 + clp3 + clp4 + clp5).Length);
 
             //MemoryStream türü의 데이터로 변환하여야 함, 重要
             System.IO.MemoryStream m = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(b.ToString()));

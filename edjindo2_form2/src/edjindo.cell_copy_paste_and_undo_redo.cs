@@ -78,15 +78,7 @@ namespace dravalio.schoolmaster.edjindo2_form2
             }
 
             builder.Append(fragment_close + table_close + html_close);
-            string html = builder.ToString();
-            int hs = (version + start_html + end_html + start_fragment + end_fragment).Length;
-            int fs = System.Text.Encoding.UTF8.GetByteCount(html.Substring(0, html.IndexOf("<!--StartFragment-->", StringComparison.Ordinal) + "<!--StartFragment-->".Length));
-            int fe = System.Text.Encoding.UTF8.GetByteCount(html.Substring(0, html.IndexOf("<!--EndFragment-->", StringComparison.Ordinal)));
-            int he = System.Text.Encoding.UTF8.GetByteCount(html);
-            builder.Replace(start_html, "\r\nStartHTML:" + hs.ToString("D10"), 0, hs);
-            builder.Replace(end_html, "\r\nEndHTML:" + he.ToString("D10"), 0, hs);
-            builder.Replace(start_fragment, "\r\nStartFragment:" + fs.ToString("D10"), 0, hs);
-            builder.Replace(end_fragment, "\r\nEndFragment:" + fe.ToString("D10"), 0, hs);
+            dravalio.get_clipboard_html.Class1.SetOffsets(builder, (version + start_html + end_html + start_fragment + end_fragment).Length);
             MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(builder.ToString()));
             DataObject da = new DataObject();
             da.SetData(DataFormats.Html, ms);
