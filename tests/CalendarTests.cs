@@ -65,9 +65,14 @@ namespace Tests
         [Fact]
         public void HorizontalCalendarForAllGradesShowsGradesAndNeedsWeeksInBothHalves()
         {
+            Ui.Sql("bin/sm_md.mdb",
+                "insert into huhangsa (huno, sno, shmd, huchasi, huha, huyear, huweek, nayoung, yuil, y1, y2, y3, y4, y5, y6) values (4, 6, '3.4', '', '6', '1,2,3,4,5,6', '1', '주간 달리기', '수', '1', '1', '1', '1', '1', '1')",
+                "insert into huhangsa (huno, sno, shmd, huchasi, huha, huyear, huweek, nayoung, yuil, y1, y2, y3, y4, y5, y6) values (185, 7, '9.1', '', '6', '1,2,3,4,5,6', '25', '달맞이 주간', '화', '1', '1', '1', '1', '1', '1')");
             string hwp = write(() => new dravalio.schoolmaster.hf_save_sisucheck_g.Form1("0"), "hwp/학사일정표_가로.hwp");
             Assert.Contains("∎입학식(1학년)", hwp);
             Assert.Contains("∎학부모총회</CHAR>", hwp);
+            Assert.Contains("∎주간 달리기</CHAR>", hwp);
+            Assert.Contains("∎달맞이 주간</CHAR>", hwp);
             Assert.Contains("학년도 하반기", hwp);
 
             File.Delete("hwp/학사일정표_가로.hwp");

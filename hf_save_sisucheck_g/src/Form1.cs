@@ -919,6 +919,15 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_g
                         bodytr.Append(row3);
                     }
 
+                    // The week and month go in before the event texts, so a 주 or 달 in an event stays as written.
+                    bodytr.Replace("주", weeks[tdi2]);
+                    if (j == 0)
+                    {
+                        // The month cell exists only in the first row of each month and spans that
+                        // month's week count.
+                        bodytr.Replace("レ로스팬", weekCnt[i].ToString());
+                        bodytr.Replace("달", weekALL[i]);
+                    }
 
                     for (int k = 0; k < pttds.Length; k++)
                     {
@@ -944,15 +953,6 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_g
                     // event texts together.
                     bodytr.Replace("レ높", heights[tdi2].ToString());
                     bodytr.Replace("レ로에", rowa.ToString());
-                    bodytr.Replace("주", weeks[tdi2]);
-
-                    if (j == 0)
-                    {
-                        // The month cell exists only in the first row of each month and spans that
-                        // month's week count.
-                        bodytr.Replace("レ로스팬", weekCnt[i].ToString());
-                        bodytr.Replace("달", weekALL[i]);
-                    }
 
                     rptTotal.Append(bodytr);
                     bodytr.Remove(0, bodytr.Length);
@@ -1039,6 +1039,12 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_g
                         bodytr.Append(row3);
                     }
 
+                    bodytr.Replace("주", weeks2[tdi2]);
+                    if (j == 0)
+                    {
+                        bodytr.Replace("レ로스팬", weekCnt2[i].ToString());
+                        bodytr.Replace("달", weekALL2[i]);
+                    }
 
                     for (int k = 0; k < pttds.Length; k++)
                     {
@@ -1057,13 +1063,6 @@ namespace dravalio.schoolmaster.hf_save_sisucheck_g
                     }
                     bodytr.Replace("レ높", heights2[tdi2].ToString());
                     bodytr.Replace("レ로에", rowa.ToString());
-                    bodytr.Replace("주", weeks2[tdi2]);
-
-                    if (j == 0)
-                    {
-                        bodytr.Replace("レ로스팬", weekCnt2[i].ToString());
-                        bodytr.Replace("달", weekALL2[i]);
-                    }
 
                     rptTotal.Append(bodytr);
                     bodytr.Remove(0, bodytr.Length);
