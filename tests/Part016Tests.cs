@@ -69,5 +69,17 @@ namespace Tests
             Assert.Equal(new[] { "화/국", "수/자" }, Ui.Rows(f.Ee_nn, "select yuil, subj from tongnae order by sgno"));
             f.Dispose();
         }
+
+        [Fact]
+        public void ClosingWithEditsAndACancelledHwpSaveKeepsTheEditorOpen()
+        {
+            AxHwpCtrl hwp;
+            pop_edit_hwp f = open("", out hwp);
+            hwp.PutFieldText("$##1", "겨울");
+            Assert.Single(Part002Tests.Dialogs(() => f.Close(), null, DialogResult.No));
+            Assert.False(f.IsDisposed);
+            Assert.Equal("겨울", hwp.GetFieldText("$##1"));
+            f.Dispose();
+        }
     }
 }

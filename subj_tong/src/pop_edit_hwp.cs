@@ -134,10 +134,16 @@ namespace dravalio.schoolmaster.subj_tong
                 else if (result == System.Windows.Forms.DialogResult.No)
                 {
                     // No saves to an HWP file, then closes with an empty ee_nn so the caller
-                    // receives no database path.
-                    save_hwpfile();
-                    ee_nn = "";
-                    this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                    // receives no database path; a cancelled file dialog keeps the form open.
+                    if (save_hwpfile())
+                    {
+                        ee_nn = "";
+                        this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                    }
+                    else
+                    {
+                        e.Cancel = true;
+                    }
                 }
                 else if (result == System.Windows.Forms.DialogResult.Cancel)
                 {
@@ -919,7 +925,7 @@ namespace dravalio.schoolmaster.subj_tong
             save_hwpfile();
         }
 
-        private void save_hwpfile()
+        private bool save_hwpfile()
         {
             // Builds a suggested name such as "교과주제통합_<title>_1학기"; a name over 100 characters is
             // cut to 90.
@@ -962,6 +968,7 @@ namespace dravalio.schoolmaster.subj_tong
             }
             dbform.Dispose();
             axHwpCtrl1.Focus();
+            return savepath != "";
         }
 
         private void button4_Click(object sender, System.EventArgs e)
