@@ -223,6 +223,8 @@ namespace dravalio.schoolmaster.sm_todaywork
 
 			set_hwpctrl_ini();
 
+			// Loaded before the mode setup, so print mode's Paste goes into the loaded document.
+			alrim_db = load_hwp_from_base64(ee_hwp);
 
 			// Ee_jj and Ee_hwp must be set before the form loads: "1" edits, "2" prints, anything
 			// else shows maximized.
@@ -238,8 +240,6 @@ namespace dravalio.schoolmaster.sm_todaywork
 			{
 				WindowState = FormWindowState.Maximized;
 			}
-			// Runs after the mode setup, so print mode's Paste comes before this load.
-			alrim_db = load_hwp_from_base64(ee_hwp);
 
 
 		}
