@@ -334,7 +334,7 @@ namespace Tests
             f.Dispose();
         }
         [Fact]
-        public void ExcelSaveWritesTheSubjectsLessons()
+        public void ExcelSaveWritesTheSubjectsLessonsAndLoadingTheFilePutsThemBack()
         {
             edjindo f = open();
             Ui.Answering(DialogResult.OK, () => f.save_excel_file(new List<string> { "국" }, false, false));
@@ -345,6 +345,10 @@ namespace Tests
             while (r.Read()) rows.Add(r[3] + "," + r[5] + "," + r[6]);
             con.Close();
             Assert.Equal(new[] { "국어,시 읽기,10", "국어,시 쓰기,12" }, rows);
+
+            Ui.Sql("sj1.mdb", "delete from 국", "insert into 국 (sno, ssub, sgs) values (1, '다른 내용', '1')");
+            Part002Tests.Dialogs(() => Ui.Click(f, "선택과목불러오기ToolStripMenuItem_Click"), Path.Combine(dir, "excel/3학년_1학기_국어_진도표.xlsx"), DialogResult.OK);
+            Assert.Equal("시 읽기/10 시 쓰기/12", lessons("sj1.mdb"));
             f.Dispose();
         }
 

@@ -353,23 +353,33 @@ namespace dravalio.schoolmaster.edjindo2_form
 
         private void 선택과목불러오기ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            string currentdir = Environment.CurrentDirectory;
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "엑셀파일 (*.xlsx)|*.xlsx";
+            dialog.Title = "진도표 엑셀파일 불러오기";
+            string file = dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : "";
+            Environment.CurrentDirectory = currentdir;
+            dialog.Dispose();
+            if (file == "") { return; }
+
             // 선택셀 초기화
             re_select_cells(true);
             // A backup is taken before loading, so the load can be undone.
             backup_temp();
 
-            // 과목불러오기
-            List<string> vc = new List<string>();                // 사회,과학,도덕,음악,국어,
-            vc.Add("사");
-            vc.Add("과");
-            vc.Add("도");
-            vc.Add("음");
-            vc.Add("국");
+            // 과목불러오기: the selected subject of the selected term and grade, as the selected-subject save writes them
+            List<string> vc = new List<string>();
+            if (comboBox1.Text == "통합")
+            {
+                vc.Add("바"); vc.Add("슬"); vc.Add("즐");
+            }
+            else
+            {
+                vc.Add(selected_subj);
+            }
                       
             exc_jindo.Form1 hf = new exc_jindo.Form1(1);
-            // The subject list, the term 1, grade "5" and the file "dd.xlsx" are fixed here,
-            // whatever is selected on the form.
-            hf.load_jindo_excel(vc, 1, "5", "dd.xlsx");
+            hf.load_jindo_excel(vc, radioButton_hak2.Checked ? 2 : 1, ayear, file);
             hf.Dispose();
             load_data();
             data_changed = true;
