@@ -654,9 +654,8 @@ namespace dravalio.schoolmaster.edjindo2_form
                 i++;
             }
             Readers.Close();
-            // The unit prefixes "1." through "10." are LIKE patterns. "1.%" also matches a unit
-            // starting "10.", so unit 10 rows are taken in the unit 1 pass and end up ordered
-            // there.
+            // The unit prefixes "1." through "10." are LIKE patterns; "1.%" needs the dot second,
+            // so it does not take a unit starting "10.".
             string[] dan = { "1.%", "2.%", "3.%", "4.%", "5.%", "6.%", "7.%", "8.%", "9.%", "10.%" };
             string[] youngyuk;
             // Years "11", "12" and "13" use three domains. Every other year uses two, and one of
